@@ -1,0 +1,42 @@
+using LitJson;
+using MVCS;
+using UniRx;
+using UniRx.Triggers;
+using UnityEngine;
+public class CharactorStep : BaseStepRecord
+{
+    CharactorController mCharactorController;
+    CharacterItem mCharacterItem;
+    private int actionId;
+    void Start()
+    {
+        mCharactorController = transform.GetComponent<CharactorController>();
+    }
+    public override void openStream()
+    {
+        // Zip pairs the nth value of each stream, so a save needs all four conditions to have
+        // fired, not just one.
+        IObservable<Unit> p1 = this.UpdateAsObservable().Where(_ => (transform.position - position).magnitude > 1);
+        IObservable<Unit> p2 = this.UpdateAsObservable().Where(_ => transform.eulerAngles != rotation);
+        IObservable<Unit> p3 = this.UpdateAsObservable().Where(_ => (transform.localScale - scale).magnitude > 0.1f);
+        // Skipped until the controller is found in Start.
+        IObservable<Unit> p4 = this.UpdateAsObservable().Where(_ => mCharactorController).Where(_ => actionId != mCharactorController.Status);
+        stream = Observable.Zip(p1, p2, p3, p4).Where(_ => condition).Subscribe(_ =>
+        {
+            SaveData();
+            actionId = mCharactorController.Status;
+        }).AddTo(this);
+    }
+    public override JsonData getItemData()
+    {
+        JsonData json = new JsonData();
+        json["itemName"] = gameObject.name;
+        json["position"] = ToolUtils.Vec2Str(position);
+        json["rotation"] = ToolUtils.Vec2Str(rotation);
+        json["scale"] = ToolUtils.Vec2Str(scale);
+        json["status"] = actionId;
+        // mCharacterItem is never assigned in this class.
+        json["clothes"] = mCharacterItem.GetClothesJson();
+        return json;
+    }
+}

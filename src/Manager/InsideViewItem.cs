@@ -1,0 +1,9 @@
+namespace Manager
+{
+    /// <summary>
+    /// 场景中内嵌UI的物体基类
+    /// </summary>
+    public class InsideViewItem : BaseItem
+    {
+    }
+}

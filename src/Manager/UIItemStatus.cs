@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace Manager{
+/// <summary>
+/// Holds no behaviour.
+/// </summary>
+public class UIItemStatus : MonoBehaviour {
+}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Manager
+{
+	/// <summary>
+	/// Empty behaviour component.
+	/// </summary>
+	public class ViewFinder : MonoBehaviour
+	{
+	}
+
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+using Assets.Scripts.Behavior;
+
+/// <summary>
+/// No behaviour. The empty Update still runs each frame.
+/// </summary>
+public class NewItemOnDrag : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

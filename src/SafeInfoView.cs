@@ -1,0 +1,7 @@
+/// <summary>
+/// Safety page; it adds nothing to BaseInfoView.
+/// </summary>
+public class SafeInfoView : BaseInfoView
+{
+
+}

@@ -1,0 +1,24 @@
+using MVCS;
+using UnityEngine;
+
+public class SaveBGPicPanelData
+{
+
+    public SaveBGPicPanelData()
+    {
+    }
+
+    public void LoadSaveData(string modelData,GameObject itemGo)
+    {
+
+    }
+
+
+    //数据为空的时候需要返回
+    public string BuildModelData(Transform transform)
+    {
+        string jsonData = string.Empty;
+
+        return jsonData;
+    }
+}

@@ -1,0 +1,6 @@
+public abstract class Singleton<T> where T : Singleton<T>
+{
+    protected Singleton()
+    {
+    }
+}

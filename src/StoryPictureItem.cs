@@ -1,0 +1,20 @@
+using UnityEngine;
+
+using MVCS_Unity;
+using MVCS;
+
+/// <summary>
+/// Holds an id and a record field but no behaviour.
+/// </summary>
+public class StoryPictureItem : MonoBehaviour
+{
+    public long id;
+    private DB_SigPictrureBean sigPictureBean;
+    void Start ()
+    {
+    }
+
+    void Update ()
+    {
+    }
+}

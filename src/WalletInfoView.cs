@@ -1,0 +1,7 @@
+/// <summary>
+/// Wallet page; it adds nothing to BaseInfoView.
+/// </summary>
+public class WalletInfoView : BaseInfoView
+{
+
+}
