@@ -1,6 +1,5 @@
 using UniRx;
 using UnityEngine;
-using PanelSystem;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 

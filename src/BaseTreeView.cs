@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using RTS;
-using ResourceLib;
 using UnityEngine.UI;
 
 /// <summary>

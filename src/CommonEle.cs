@@ -1,4 +1,3 @@
-using Assets.Scripts.Loader;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Data;
 using LitJson;
 using MVCS;
 using UnityEngine;

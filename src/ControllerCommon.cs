@@ -1,6 +1,5 @@
 using DG.Tweening;
 using MVCS;
-using Ookii.Dialogs;
 using System;
 using System.Collections;
 using System.Collections.Generic;

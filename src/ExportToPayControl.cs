@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MVCS;
-using KmCore;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -10,8 +9,6 @@ using ZXing.QrCode;
 using ZXing.QrCode.Internal;
 using LitJson;
 using SynlitecImageFilter;
-using MaterialData;
-using KmSdk;
 /// <summary>
 /// Holds the export screen's paging state and fills its labels with user data and the product
 /// price. It keeps no UI references of its own; callers pass in the transforms, buttons and texts.

@@ -206,7 +206,7 @@ public class ExportToPayPanel : UIPanel
             controller.pointsMirror.OrderAdd(nowNum,(string url) =>
             {
                 exportPayPanel.SetActive(true);
-                controller.imageLoader.LoadImage(url, imPayment,callback:null);
+                controller.imageLoader.LoadImage(url, imPayment,action:null);
                 // Client authorization starts only after the payment is reported as paid. Closing
                 // the pay panel does not cancel the order or this wait.
                 controller.pointsMirror.OrderIsPayOk(()=> 

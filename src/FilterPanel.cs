@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using LitJson;
 using System.IO;
+using SynlitecImageFilter;
 
 /// <summary>
 /// 滤镜菜单的控制脚本

@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using MVCS;
-using HighlightingSystem;
 using System.Timers;
 
 /// <summary>

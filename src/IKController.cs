@@ -1,6 +1,5 @@
 using System.IO;
 using System.Collections.Generic;
-using KmCore;
 using LitJson;
 using MVCS;
 using RootMotion.FinalIK;

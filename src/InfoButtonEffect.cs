@@ -3,7 +3,6 @@ using UniRx;
 using UniRx.Triggers;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Pathfinding.Serialization.JsonFx;
 using LitJson;
 
 /// <summary>

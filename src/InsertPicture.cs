@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using MVCS;
 
 /// <summary> 插入快捷图层 </summary>
 public class InsertPicture : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BeautifyEffect;
 using DG.Tweening;
 using MVCS;
-using OPS.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

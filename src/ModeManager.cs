@@ -1,5 +1,4 @@
 using MVCS;
-using MVCS.View;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

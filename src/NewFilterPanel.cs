@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
+using SynlitecImageFilter;
 
 public class NewFilterPanel : UIPanel
 {

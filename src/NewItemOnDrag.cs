@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Assets.Scripts.Behavior;
 
 /// <summary>
 /// No behaviour. The empty Update still runs each frame.

@@ -1,4 +1,3 @@
-using DanielLochner.Assets.SimpleScrollSnap;
 using MVCS;
 using System;
 using System.Collections;

@@ -13,7 +13,7 @@ using System.Security.Cryptography;
 /// Panel for the shot thumbnail strip; it tracks one single-clicked and one double-clicked
 /// thumbnail, and never lets both refer to the same item.
 /// </summary>
-public class ProjectPanelCanvas : UIPanel
+public class ProjectPanelCanvas : MVCS.UIPanel
 {
     int childIndex = -1;//选择当前线稿的子序列
 
@@ -608,7 +608,7 @@ public class ProjectPanelCanvas : UIPanel
     /// <summary> 撤销删除的项目 </summary>
     public void ReductionQuickPic(GameObject itemGo, DB_SigPictrureBean bean, Action callback)
     {
-        Sprite sprite = Manager.ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(bean.shot_path_3d,138,77));
+        Sprite sprite = ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(bean.shot_path_3d,138,77));
 
         //缩略图恢复
         QuickPictureItem quickItem = CreateQuickPicture(sprite, bean);

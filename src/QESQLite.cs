@@ -708,14 +708,13 @@ public class QESQLite : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns -1 when the reader has no rows. An empty MAX gives an empty string, and int.Parse
-	/// throws on it.
+	/// Returns -1 when the scene has no rows (an empty MAX is NULL).
 	/// </summary>
 	public int GetMaxWeight(long projectId, int sceneId)
 	{
 		SqliteDataReader dataReader = mSql.SelectMAXWeightTableData(GetSigPictureTableName(), projectId, sceneId);
 		int result = -1;
-		while (dataReader.Read())
+		while (dataReader.Read() && !dataReader.IsDBNull(0))
 		{
 			result = int.Parse(dataReader[0].ToString());
 		}
@@ -727,7 +726,7 @@ public class QESQLite : MonoBehaviour
 	{
 		SqliteDataReader dataReader = mSql.SelectMAXStoryboardWeightTableData(GetSigPictureTableName(), projectId, sceneId);
 		int result = -1;
-		while (dataReader.Read())
+		while (dataReader.Read() && !dataReader.IsDBNull(0))
 		{
 			result = int.Parse(dataReader[0].ToString());
 		}
@@ -736,33 +735,27 @@ public class QESQLite : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads from the storyboard table instead of the shot table. The rows are read only when
-	/// RecordsAffected is positive, and a SELECT never reports that as positive, so the method
-	/// returns -1 in that case.
+	/// Returns -1 when the project has no storyboard weight yet.
 	/// </summary>
 	public int GetMaxStoryboardWeight(long projectId)
 	{
-		SqliteDataReader dataReader = mSql.SelectMAXStoryboardWeightTableData(GetStoryboardTableName(), projectId);
+		SqliteDataReader dataReader = mSql.SelectMAXStoryboardWeightTableData(GetSigPictureTableName(), projectId);
 		int result = -1;
-		if (dataReader.RecordsAffected > 0)
+		while (dataReader.Read() && !dataReader.IsDBNull(0))
 		{
-			while (dataReader.Read())
-			{
-				result = int.Parse(dataReader[0].ToString());
-			}
+			result = int.Parse(dataReader[0].ToString());
 		}
 		dataReader.Close();
 		return result;
 	}
 
 	/// <summary>
-	/// No Read() call comes before the column access, so this depends on how the helper positions
-	/// the reader. A NULL MAX, meaning the table is empty, maps to 0.
+	/// A NULL MAX, meaning the table is empty, maps to 0.
 	/// </summary>
 	public int GetMaxSceneId()
 	{
 		SqliteDataReader dataReader = mSql.SelectMAXSceneIdTableData(GetSigPictureTableName());
-		if (dataReader.IsDBNull(0))
+		if (!dataReader.Read() || dataReader.IsDBNull(0))
 		{
 			dataReader.Close();
 			return 0;
@@ -1073,7 +1066,7 @@ public class QESQLite : MonoBehaviour
 
 	public void InsertDataToResourceTable(DB_ResourceBean resourceBean)
 	{
-		string[] field = new string[13]
+		string[] field = new string[18]
 		{
 			"resourceName",
 			"resourceType",
@@ -1087,7 +1080,12 @@ public class QESQLite : MonoBehaviour
 			"weight",
 			"reserved1",
 			"sceneType",
-			"smallSceneType"
+			"smallSceneType",
+			"assetTheme",
+			"SceneIntroducePicturePathOne",
+			"SceneIntroducePicturePathTwo",
+			"SceneIntroducePicturePathThree",
+			"SceneIntroduceText"
 		};
 		// The rows go to the master database through InsertMasterData. The user resource table is
 		// written by UserDataResourceInterposition.
@@ -2068,10 +2066,9 @@ public class QESQLite : MonoBehaviour
 
 	public void UpdatePictureShotData(DB_UserDataPicture pictureData)
 	{
-		// The shot path is written to the "name" column.
 		string[] fields = new string[1]
 		{
-			"name='" + EscapeSql(pictureData.shot_path) + "'"
+			"shot_path='" + EscapeSql(pictureData.shot_path) + "'"
 		};
 		string[] wheres = new string[1]
 		{

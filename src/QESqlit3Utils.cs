@@ -81,7 +81,7 @@ public class QESqlit3Utils
     /// <param name="tableName">Table name.</param>
     public SqliteDataReader CreateSigPictureTable(string tableName)
     {
-        string comm = "CREATE TABLE IF NOT EXISTS'" + tableName + "'('ID' INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,'project_ID'  INTEGER NOT NULL,'3d_shot_path'  TEXT,'3d_sence_path' TEXT,'create_time'  TEXT,'create_user'  TEXT,'update_time'  TEXT,'status'  INTEGER,'scene_ID'  INTEGER NOT NULL,'scene_name'  TEXT NOT NULL, 'weight' INTEGER NOT NULL,'islink' INTEGER NOT NULL,'dimension' INTEGER ,  'dispatch'  TEXT NOT NULL,'movement'  TEXT NOT NULL,'dialogue'  TEXT NOT NULL,'time'  TEXT NOT NULL,'reserved1' TEXT,'reserved2' TEXT,'reserved3' TEXT,'reserved4' TEXT,'reserved5' TEXT);";
+        string comm = "CREATE TABLE IF NOT EXISTS'" + tableName + "'('ID' INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,'project_ID'  INTEGER NOT NULL,'3d_shot_path'  TEXT,'3d_sence_path' TEXT,'create_time'  TEXT,'create_user'  TEXT,'update_time'  TEXT,'status'  INTEGER,'scene_ID'  INTEGER NOT NULL,'scene_name'  TEXT NOT NULL, 'weight' INTEGER NOT NULL,'islink' INTEGER NOT NULL,'dimension' INTEGER ,  'dispatch'  TEXT NOT NULL,'movement'  TEXT NOT NULL,'dialogue'  TEXT NOT NULL,'time'  TEXT NOT NULL,'reserved1' TEXT,'reserved2' TEXT,'reserved3' TEXT,'reserved4' TEXT,'reserved5' TEXT,'weight_storyborad' INTEGER,'storyboard_editor' TEXT);";
         return ExecuteCommand(userConnection, comm);
     }
     /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MVCS_Unity;
 using UnityEngine.UI;
 using MVCS;
 

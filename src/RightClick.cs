@@ -106,7 +106,7 @@ public class RightClick : MonoBehaviour, IPointerClickHandler
         Vector2 local;
         // A null camera is passed, which fits a Screen Space - Overlay canvas; the 5 pixel x
         // offset keeps the menu just right of the pointer.
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(controller.view.storyBoardPanel.mStoryPanel, Input.mousePosition, null, out local);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(controller.view.storyBoardPanel.mStoryPanel as RectTransform, Input.mousePosition, null, out local);
         StoryBoardPanel.m_rightClickPanel.transform.localPosition = new Vector2(local.x + 5f, local.y);
 
 

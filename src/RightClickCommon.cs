@@ -123,7 +123,7 @@ public class RightClickCommon
     /// <summary>
     /// 复制后 粘贴物体
     /// </summary>
-    public void PasteObjects(bool usePos)
+    public void PasteObjects(bool usePos = false)
     {
         RightClickPanelHide();
         // A non-empty list means the last copy was a multi-copy. That path returns early and never

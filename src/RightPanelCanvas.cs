@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LitJson;
 using MVCS;
-using MyTool;
 using RuntimeGizmos;
 using UnityEngine;
 using UnityEngine.Events;

@@ -8,8 +8,6 @@ using DG.Tweening.Plugins.Options;
 using System.Linq;
 using DG.Tweening;
 using DG.Tweening.Core;
-using Ookii.Dialogs;
-using GameSystem.Model;
 using MVCS;
 using UnityEngine;
 
@@ -256,7 +254,7 @@ public class SaveManager {
                 }
 
                 //先要检查 设计需要是 需要相同 IK数据
-                if (data.Contains("ikData") && data["ikData"] != null && data["ikData"].ToString() != string.Empty)
+                if (data.ContainsKey("ikData") && data["ikData"] != null && data["ikData"].ToString() != string.Empty)
                 {
                     IKSolverFullBodyControl fullBody = item.GetComponent<IKSolverFullBodyControl>();
 
@@ -268,7 +266,7 @@ public class SaveManager {
                     
                 }
                 
-                if (data.Contains("wallPath") && data["wallPath"] != null && data["wallPath"].ToString()!=string.Empty)
+                if (data.ContainsKey("wallPath") && data["wallPath"] != null && data["wallPath"].ToString()!=string.Empty)
                 {
                     item.GetComponent<Wall>().LoadPicture(data["wallPath"].ToString());
                 }
@@ -442,7 +440,7 @@ public class SaveManager {
             }
 
             //先要检查 设计需要是 需要相同 IK数据
-            if (myValue.json.Contains("ikData") && myValue.json["ikData"] != null && myValue.json["ikData"].ToString() != string.Empty)
+            if (myValue.json.ContainsKey("ikData") && myValue.json["ikData"] != null && myValue.json["ikData"].ToString() != string.Empty)
             {
                 IKSolverFullBodyControl fullBody = myValue.obj.GetComponent<IKSolverFullBodyControl>();
                 
@@ -451,7 +449,7 @@ public class SaveManager {
                 fullBody.Skeleton.enabled = bool.Parse(myValue.json["ikSkeleton"].ToString());
             }
 
-            if (myValue.json.Contains("wallPath") && myValue.json["wallPath"] != null && myValue.json["wallPath"].ToString() != string.Empty)
+            if (myValue.json.ContainsKey("wallPath") && myValue.json["wallPath"] != null && myValue.json["wallPath"].ToString() != string.Empty)
             {
                 myValue.obj.GetComponent<Wall>().LoadPicture(myValue.json["wallPath"].ToString());
             }

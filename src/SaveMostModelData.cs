@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameSystem;
-using GameSystem.AppCommon;
-using GameSystem.Model;
 using MVCS;
 using UnityEngine;
 

@@ -588,7 +588,7 @@ public class SceneData
                         }
 
 
-                        if (personData.Contains("bindikData"))
+                        if (personData.ContainsKey("bindikData"))
                             if (personData["bindikData"] != null)
                                 if (personData["bindikData"].ToString() != string.Empty)
                                 {
@@ -705,7 +705,7 @@ public class SceneData
             }
 
             //ik信息读取
-            if (data.Contains("ikData"))
+            if (data.ContainsKey("ikData"))
                 if (data["ikData"] != null)
                     if (data["ikData"].ToString() != string.Empty)
                     {
@@ -717,7 +717,7 @@ public class SceneData
                     }
 
             //多图信息读取
-            if (data.Contains("wallPath"))
+            if (data.ContainsKey("wallPath"))
                 if (data["wallPath"] != null)
                     if (data["wallPath"].ToString() != string.Empty)
                         itemGo.GetComponent<Wall>().LoadPicture(data["wallPath"].ToString());
@@ -1316,7 +1316,7 @@ public class SceneData
                 }
             }
             //ik信息读取
-            if (vyValue.json.Contains("ikData"))
+            if (vyValue.json.ContainsKey("ikData"))
                 if (vyValue.json["ikData"] != null)
                     if (vyValue.json["ikData"].ToString() != string.Empty)
                     {
@@ -1327,7 +1327,7 @@ public class SceneData
                     }
 
             //多图信息读取
-            if (vyValue.json.Contains("wallPath"))
+            if (vyValue.json.ContainsKey("wallPath"))
                 if (vyValue.json["wallPath"] != null)
                     if (vyValue.json["wallPath"].ToString() != string.Empty)
                         vyValue.obj.GetComponent<Wall>().LoadPicture(vyValue.json["wallPath"].ToString());

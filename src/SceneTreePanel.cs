@@ -14,7 +14,7 @@ using UnityEngine.UI;
 public class SceneTreePanel : UIPanel
 {
 
-    public TreeView mTreeView;
+    public SuperTreeView.TreeView mTreeView;
 
     private Transform mTreeViewTrans;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using cakeslice;
+using Outline = cakeslice.Outline;
 using Manager;
 using UnityEngine;
 using UnityEngine.UI;

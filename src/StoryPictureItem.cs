@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using MVCS_Unity;
 using MVCS;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Generic;
 using MVCS;
 using UnityEngine;
 using Manager;

@@ -11,7 +11,7 @@ public class UserBehaviorPost {
     /// <summary>
     /// 相机功能埋点
     /// </summary>
-    public void CameraFunction(string uiName, string btnName, string arg = "-") {
+    public void CameraFunction(string uiName, string btnName = "-", string arg = "-") {
         PostBehaviorCamera("相机功能", uiName, btnName, arg);
     }
     /// <summary>

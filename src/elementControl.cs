@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using MVCS;
-using Synlitec;
 /// <summary>
 /// 对应物体 从3D对应到2D
 /// </summary>

@@ -46,7 +46,7 @@ public class TransformCommand : BaseCommand
     /// The object's current character and IK state are captured here. The pos, rota and scale
     /// arguments are later applied as local values.
     /// </summary>
-    public TransformCommand(Transform target, Vector3 pos, Quaternion rota, Vector3 scale, Transform parent)
+    public TransformCommand(Transform target, Vector3 pos, Quaternion rota, Vector3 scale, Transform parent = null)
     {
         this.scenceNow = Constant.CURRENT_SCENEID;
         this.target = target;

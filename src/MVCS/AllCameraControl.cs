@@ -1,6 +1,5 @@
 using DG.Tweening;
 using RENMEREN;
-using RhythmGame;
 using UnityEngine;
 namespace MVCS
 {
@@ -225,7 +224,7 @@ namespace MVCS
         {
             // On the complete page, opening and closing are both skipped, leaving the cursor state
             // unchanged.
-            if (PublicAttribute.mPageType == EnumController.EnuPageType.SCEFileCompletePage)
+            if (PublicAttribute.mPageType == EnumController.PageType.SCEFileCompletePage)
             {
                 return;
             }
@@ -248,7 +247,7 @@ namespace MVCS
         /// </summary>
         public void ClosecameraCtrl()
         {
-            if (PublicAttribute.mPageType == EnumController.EnuPageType.SCEFileCompletePage)
+            if (PublicAttribute.mPageType == EnumController.PageType.SCEFileCompletePage)
             {
                 return;
             }

@@ -160,7 +160,7 @@ namespace MVCS
                     Observable.Timer(TimeSpan.FromMilliseconds(10)).Subscribe(_ => 
                     {
                         Constant.CURRENT_SCENEID = bean.sceneId;
-                        GameManager.Instance.LoadSceneData(Constant.CURRENT_PROJECTID, bean.sceneId, null);
+                        GameManager.Instance.LoadSceneData(Constant.CURRENT_PROJECTID, bean.sceneId);
                     }).AddTo(this);                    
                 });
             }
@@ -198,7 +198,7 @@ namespace MVCS
             {
                 mUIRoot.SaveScene();
                 Constant.CURRENT_SCENEID = sceneBean.sceneId;
-                GameManager.Instance.LoadSceneData(Constant.CURRENT_PROJECTID,sceneBean.sceneId, null);
+                GameManager.Instance.LoadSceneData(Constant.CURRENT_PROJECTID,sceneBean.sceneId);
             });
             Btn_AddScene.transform.SetAsLastSibling();
         }

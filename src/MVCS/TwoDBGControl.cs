@@ -1,5 +1,4 @@
 using cakeslice;
-using DaikonForge.DynImage;
 using DG.Tweening;
 using MVCS;
 using System;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Pathfinding.Ionic.Zip;
 using DG.Tweening;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using SynlitecImageFilter;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using EnumType = EnumController;
-using Pathfinding.Ionic.Zip;
-using localDb = LocalDB;
 using Mono.Data.Sqlite;
 
 namespace MVCS

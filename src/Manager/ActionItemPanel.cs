@@ -1,7 +1,6 @@
 using UnityEngine;
 using MVCS;
 using Tools;
-using EasyMobile;
 using UnityEngine.UI;
 using System;
 using DG.Tweening;

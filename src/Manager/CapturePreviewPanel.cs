@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Manager;
-using ShotingBall;
 using UnityEngine;
 using UnityEngine.UI;
 namespace Manager

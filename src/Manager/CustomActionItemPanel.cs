@@ -1,5 +1,4 @@
 using System.Linq;
-using DBHelper;
 using MVCS;
 using UniRx;
 using UnityEngine;

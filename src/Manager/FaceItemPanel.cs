@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using DBHelper;
 using MVCS;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using DBHelper;
 using MVCS;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,3 @@
-using com.ops.assets.tool;
-using com.ops.assets.tool.shpingtool;
 using cakeslice;
 using ICSharpCode.SharpZipLib.Zip;
 using LitJson;
@@ -1144,7 +1142,7 @@ namespace Manager
         /// childCount is read once, so items recycled out of ObjectPool during the loop shift the
         /// indices GetChild(i) refers to.
         /// </summary>
-        public void RecycleAllItemClearCatch(bool needClearCactch)
+        public void RecycleAllItemClearCatch(bool needClearCactch = false)
         {
             ResetItem();
             Transform ObjectPoolTrans = GameObject.Find("ObjectPool").transform;

@@ -180,7 +180,7 @@ namespace Manager
                      Observable.Timer(TimeSpan.FromMilliseconds(10)).Subscribe(_ =>
                      {
                          Constant.CURRENT_SCENEID = bean.sceneId;
-                         MonoSingleton<GameManager>.Instance.LoadSceneData(Constant.CURRENT_PROJECTID, bean.sceneId, null);
+                         MonoSingleton<GameManager>.Instance.LoadSceneData(Constant.CURRENT_PROJECTID, bean.sceneId);
                      }).AddTo(this);
                  });
             }
@@ -228,7 +228,7 @@ namespace Manager
             {
                 mUIRootManager.SaveScene();
                 Constant.CURRENT_SCENEID = sceneBean.sceneId;
-                MonoSingleton<GameManager>.Instance.LoadSceneData(Constant.CURRENT_PROJECTID, sceneBean.sceneId, null);
+                MonoSingleton<GameManager>.Instance.LoadSceneData(Constant.CURRENT_PROJECTID, sceneBean.sceneId);
             });
 
             Btn_AddScene.transform.SetAsLastSibling();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using LitJson;
 using MVCS;
-using SuperScrollView;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Manager;
-using OPS.Obfuscator.Attribute;
 
 namespace Manager
 {

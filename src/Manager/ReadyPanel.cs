@@ -4,7 +4,6 @@ using Manager;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using Model;
 using MVCS;
 
 namespace Manager
@@ -103,7 +102,7 @@ namespace Manager
                             {
                                 mUIRootManager.CreateItemScene(sceneList);
                                 var sceneId = sceneList[0].sceneId;
-                                GameManager.Instance.LoadSceneData(itemBean.id,sceneId,null);
+                                GameManager.Instance.LoadSceneData(itemBean.id,sceneId);
                                 Constant.CURRENT_SCENEID = sceneId;
                             }
                         });

@@ -1,9 +1,7 @@
-using Deform.Demo;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using Model;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using MVCS;

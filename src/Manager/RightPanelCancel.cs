@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using UniRx;
 using UniRx.Triggers;
 
-using MVCS_Unity;
 
 namespace Manager
 {

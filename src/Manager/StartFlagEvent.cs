@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using MVCS_Unity;
 
 namespace Manager {
     public class StartFlagEvent : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler,IPointerDownHandler

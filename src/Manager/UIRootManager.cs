@@ -1,4 +1,3 @@
-using IKProject;
 using System.Collections;
 using System;
 using System.Collections.Generic;
@@ -6,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Common;
 using UniRx;
-using Grid;
 
 namespace Manager
 {
@@ -738,7 +736,7 @@ namespace Manager
             StoryPageControl.GetTransForm(storyBoardItem.transform, "Time").GetComponent<InputField>().text = bean.time;
             if (StoryPageControl.GetTransformByTag(storyBoardItem.transform, "SpriteObj"))
             {
-                savePlaneManager.LoadStoryAltasData(bean.dispatch, StoryPageControl.GetTransformByTag(storyBoardItem.transform, "SpriteObj"));
+                MVCS.ControllerManager.Instance.controllerCommon.LoadStoryAltasData(bean.dispatch, StoryPageControl.GetTransformByTag(storyBoardItem.transform, "SpriteObj"));
             }
             // The thumbnail is loaded from the 3D shot path at 138 by 77.
             StoryPageControl.GetTransformByTag(storyBoardItem.transform, "SpriteObj").GetComponent<Image>().sprite = ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(bean.shot_path_3d, 138, 77));
@@ -803,7 +801,7 @@ namespace Manager
             {
                 // Loads the data of the new current scene first, then applies the sample data and
                 // sets the main body.
-                MonoSingleton<GameManager>.Instance.LoadSceneData(Constant.CURRENT_PROJECTID, Constant.CURRENT_SCENEID, null);
+                MonoSingleton<GameManager>.Instance.LoadSceneData(Constant.CURRENT_PROJECTID, Constant.CURRENT_SCENEID);
                 SaveManager.LoadSceneData(sceneData);
                 MonoSingleton<GameManager>.Instance.SetMainBodyTrans();
             });

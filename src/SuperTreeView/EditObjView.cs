@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using MVCS;
 using DG.Tweening;
-using OPS.AntiCheat.Field;
-using OPS.AntiCheat.Prefs;
 
 namespace SuperTreeView
 {
