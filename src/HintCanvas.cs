@@ -677,7 +677,7 @@ public class HintCanvas : MonoBehaviour
     /// </summary>
     /// <param name="isShut">false关闭窗口，true打开窗口</param>
     /// <param name="hint">调用时传进来需要显示的文本</param>
-    public void HintWindo(bool isShut, string hint)
+    public void HintWindo(bool isShut, string hint = "")
     {
         SetLoadPanel(false);
         ShadeOnOff(isShut);

@@ -6,14 +6,14 @@ namespace Tools
 {
     /// <summary>
     /// AES of the project files (.sbm, .td) and of stored resource paths: Base64 text out, text in.
-    /// The key (and the iv, where one is given) are taken as UTF-8 bytes, zero-padded or cut to
-    /// 32 (16) bytes; without an iv the mode is ECB, with one it is CBC.
+    /// The key and the iv are taken as UTF-8 bytes, zero-padded or cut to 32 and 16 bytes (AES-256,
+    /// CBC); without an iv it is all zeros, the same as an empty one.
     /// </summary>
     public static class EncryptionAES
     {
         public static string AESEncrypts(string plain, string key)
         {
-            return AESEncrypts(plain, key, null);
+            return AESEncrypts(plain, key, string.Empty);
         }
 
         public static string AESEncrypts(string plain, string key, string iv)
@@ -27,7 +27,7 @@ namespace Tools
 
         public static string AESDecrypts(string cipher, string key)
         {
-            return AESDecrypts(cipher, key, null);
+            return AESDecrypts(cipher, key, string.Empty);
         }
 
         public static string AESDecrypts(string cipher, string key, string iv)
@@ -41,7 +41,7 @@ namespace Tools
 
         internal static byte[] Transform(byte[] data, string key, bool encrypt)
         {
-            Aes aes = Create(key, null);
+            Aes aes = Create(key, string.Empty);
             using (ICryptoTransform transform = encrypt ? aes.CreateEncryptor() : aes.CreateDecryptor())
             {
                 return transform.TransformFinalBlock(data, 0, data.Length);
@@ -52,15 +52,8 @@ namespace Tools
         {
             Aes aes = Aes.Create();
             aes.Key = Fit(key, 32);
-            if (iv == null)
-            {
-                aes.Mode = CipherMode.ECB;
-            }
-            else
-            {
-                aes.Mode = CipherMode.CBC;
-                aes.IV = Fit(iv, 16);
-            }
+            aes.IV = Fit(iv, 16);
+            aes.Mode = CipherMode.CBC;
             aes.Padding = PaddingMode.PKCS7;
             return aes;
         }
