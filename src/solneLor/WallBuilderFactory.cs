@@ -2,6 +2,8 @@ using UnityEngine;
 
 
 using solneLor.Builders;
+using solneLor.Factories;
+using solneLor.Interfaces;
 
 namespace solneLor
 {
@@ -16,7 +18,23 @@ namespace solneLor
 
 		public static WallBuilderBase Create(WallMeshBuilder _meshBuilder, WallDetails.WallTypes wallType, BuildingUnits builderUnits)
 		{
-			return null;	
+			// The first style (index 0) of the wall type's strategy, sized by builderUnits.
+			return WallBuilderStrategyFactory.Create(wallType).BuilderFactory(_meshBuilder, wallType, 0, new UnitsContext(builderUnits));
+		}
+
+		private class UnitsContext : IWallBuilderContext
+		{
+			private readonly BuildingUnits _units;
+
+			public UnitsContext(BuildingUnits units)
+			{
+				_units = units;
+			}
+
+			public BuildingUnits BuildingUnitsContext
+			{
+				get { return _units; }
+			}
 		}
 	}
 }
