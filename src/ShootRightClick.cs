@@ -129,7 +129,7 @@ public class ShootRightClick : MonoBehaviour, IPointerClickHandler
         Vector2 local;
         // The local point is taken in the shot background's space, so the menu must be a child of
         // that space.
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(controller.view.storyBoardPanel.mStoryShootBG.transform, Input.mousePosition, null, out local);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(controller.view.storyBoardPanel.mStoryShootBG.transform as RectTransform, Input.mousePosition, null, out local);
         StoryBoardPanel.mrightShootClickPanel.transform.localPosition = new Vector2(local.x + 5f, local.y);
     }
 }
