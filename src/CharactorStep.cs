@@ -1,3 +1,4 @@
+using System;
 using LitJson;
 using MVCS;
 using UniRx;

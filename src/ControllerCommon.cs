@@ -1399,30 +1399,30 @@ public class ControllerCommon
                 }
 
                 // 数据重建
-                GameObject item = initScene2DEle(name);
-                if (item)
+                GameObject eleItem = initScene2DEle(name);
+                if (eleItem)
                 {
-                    item.transform.SetParent(transform, false);
+                    eleItem.transform.SetParent(transform, false);
 
-                    item.transform.GetChild(0).gameObject.Hide();
+                    eleItem.transform.GetChild(0).gameObject.Hide();
 
                     // The board copy scales the other way, board width over editor width. With the
                     // same sizes that gives 0.25, applied to both scale and position.
-                    float num = item.transform.parent.GetComponent<RectTransform>().rect.width
+                    float num = eleItem.transform.parent.GetComponent<RectTransform>().rect.width
                                 / controller.view.mStoryEdior.GetComponent<RectTransform>().rect.width;
 
-                    item.transform.localScale = new Vector2(num, num);
+                    eleItem.transform.localScale = new Vector2(num, num);
 
                     // InitItem can be null here if creating it failed above. This line reads its
                     // position without a check.
                     Vector2 newAnchoredPos = InitItem.GetComponent<RectTransform>().anchoredPosition * num;
 
-                    item.transform.GetComponent<RectTransform>().anchoredPosition = newAnchoredPos;
+                    eleItem.transform.GetComponent<RectTransform>().anchoredPosition = newAnchoredPos;
 
-                    item.transform.eulerAngles = InitItem.transform.eulerAngles;
+                    eleItem.transform.eulerAngles = InitItem.transform.eulerAngles;
 
-                    item.GetComponent<RectTransform>().sizeDelta = InitItem.GetComponent<RectTransform>().sizeDelta;
-                    element.EleEdiotrMark.Add(InitItem, item);
+                    eleItem.GetComponent<RectTransform>().sizeDelta = InitItem.GetComponent<RectTransform>().sizeDelta;
+                    element.EleEdiotrMark.Add(InitItem, eleItem);
                 }
             }
         }

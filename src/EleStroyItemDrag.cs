@@ -311,8 +311,8 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
         if (eventData.pointerCurrentRaycast.gameObject == null)
         {
             GameObjectExpansion.Hide(controller.view.storyBoardPanel.DragStoryAltasMark);
-            Transform[] translist = controller.view.storyGridPanel.GetComponentsInChildren<Transform>();
-            foreach (Transform t in translist)
+            Transform[] childList = controller.view.storyGridPanel.GetComponentsInChildren<Transform>();
+            foreach (Transform t in childList)
             {
                 if (t.name == "DivisionLineTop" || t.name == "DivisionLineDown")
                 {

@@ -45,6 +45,14 @@ public static class JsonUtils
         return data.ToJson();
     }
 
+    /// <summary>
+    /// Lets a JsonData object be written with a collection initializer of key/value pairs.
+    /// </summary>
+    public static void Add(this JsonData json, string key, JsonData value)
+    {
+        json[key] = value;
+    }
+
     public static string GetMsgParameter(int type)
     {
         JsonData data = new JsonData();

@@ -244,10 +244,10 @@ public class ProjectPanelCanvas : MVCS.UIPanel
     void Jump2DPage()
     {
         PublicAttribute.CanScreenShot = false;
-        PublicAttribute.mOperatingType = OperatingType.UGUI;
-        PublicAttribute.mPageType = PageType.TwoD;
-        view.HideUIPanel(UIPanelType.RightPanel);
-        view.ShowUIPanel(UIPanelType.StoryboardPanel);
+        PublicAttribute.mOperatingType = EnumController.OperatingType.UGUI;
+        PublicAttribute.mPageType = EnumController.PageType.TwoD;
+        view.HideUIPanel(EnumController.UIPanelType.RightPanel);
+        view.ShowUIPanel(EnumController.UIPanelType.StoryboardPanel);
         controller.controllerCommon.InitScenceView();
     }
 
@@ -255,10 +255,10 @@ public class ProjectPanelCanvas : MVCS.UIPanel
     public void Return3DPage(long id)
     {
         PublicAttribute.CanScreenShot = true;
-        PublicAttribute.mOperatingType = OperatingType.Item;
-        PublicAttribute.mPageType = PageType.ThreeD;
+        PublicAttribute.mOperatingType = EnumController.OperatingType.Item;
+        PublicAttribute.mPageType = EnumController.PageType.ThreeD;
         GameObjectExpansion.Hide(view.storyBoardPanel.gameObject);
-        controller.view.ShowUIPanel(UIPanelType.RightPanel);//右上控制面板需要显示出来
+        controller.view.ShowUIPanel(EnumController.UIPanelType.RightPanel);//右上控制面板需要显示出来
         LoadScene3DData(id);
         RecordStepManager.ClearCatch();
         controller.controllerCommon.InitScenceView();//重置操作界面信息
@@ -266,14 +266,14 @@ public class ProjectPanelCanvas : MVCS.UIPanel
 
     public void Return3DPage()
     {
-        PublicAttribute.mOperatingType = OperatingType.Item;
-        PublicAttribute.mPageType = PageType.ThreeD;
+        PublicAttribute.mOperatingType = EnumController.OperatingType.Item;
+        PublicAttribute.mPageType = EnumController.PageType.ThreeD;
         GameObjectExpansion.Hide(view.storyBoardPanel.gameObject);
-        if (PublicAttribute.mDimension == Dimension.THREE)
+        if (PublicAttribute.mDimension == EnumController.Dimension.THREE)
         {
             GameObjectExpansion.Show(view.transform.Find("mainCanvas/LeftPanel").gameObject);
         }
-        view.ShowUIPanel(UIPanelType.RightPanel);
+        view.ShowUIPanel(EnumController.UIPanelType.RightPanel);
     }
 
 
@@ -338,7 +338,7 @@ public class ProjectPanelCanvas : MVCS.UIPanel
                     LoadScene3DData(id);
                 }
 
-                if (PublicAttribute.mPageType == PageType.TwoD)//二维页面下
+                if (PublicAttribute.mPageType == EnumController.PageType.TwoD)//二维页面下
                 {
                     controller.storyBoardCommon.SaveStoryBoardData();
                     Return3DPage();
@@ -411,7 +411,7 @@ public class ProjectPanelCanvas : MVCS.UIPanel
     public void LoadScene3DData(long id)
     {
         DB_SigPictrureBean bean = mode.SelectSigPictureFromID(id);
-        PublicAttribute.mDimension = (Dimension)bean.dimension;
+        PublicAttribute.mDimension = (EnumController.Dimension)bean.dimension;
         controller.controllerCommon.switchDimension();
         //控制器队列里的对象全部回收，不保存状态
         controller.controllerCommon.RecycleAllItemClearCatch(false);

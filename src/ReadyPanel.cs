@@ -351,7 +351,7 @@ public class ReadyPanel : UIPanel
         ControllerManager.Instance.ready.Init(listModelTrans);
         BtnDown(btnRecently);
         view.controller.ready.BtnRecently(mRecentlyPanel.gameObject, panelList);
-        view.HideUIPanel(UIPanelType.BottomBar);
+        view.HideUIPanel(EnumController.UIPanelType.BottomBar);
         init = 1;
         PublicAttribute.isClickRecently = true;
     }
@@ -529,7 +529,7 @@ public class ReadyPanel : UIPanel
         {
             BtnDown(btnRecently);
             gameObject.SetActive(false);
-            PublicAttribute.mOperatingType = OperatingType.Unsetectitem;
+            PublicAttribute.mOperatingType = EnumController.OperatingType.Unsetectitem;
             BtnDownPanel();
             view.controller.controllerCommon.InitScenceView();
         });
@@ -638,7 +638,7 @@ public class ReadyPanel : UIPanel
                     {
                         controller.ready.Conserve(() =>
                         {
-                            PublicAttribute.mDimension = Dimension.THREE;
+                            PublicAttribute.mDimension = EnumController.Dimension.THREE;
                             controller.video.FristVideo(controller.view.videoPanel.gameObject);
                             view.controller.newScene.ShowProjectWindow(() =>
                             {
@@ -650,7 +650,7 @@ public class ReadyPanel : UIPanel
                     }, () =>
                     {
                         
-                        PublicAttribute.mDimension = Dimension.THREE;
+                        PublicAttribute.mDimension = EnumController.Dimension.THREE;
                         view.controller.newScene.ShowProjectWindow(() =>
                         {
                             string name = mNewProjectPanelInputField.text;
@@ -766,7 +766,7 @@ public class ReadyPanel : UIPanel
     {
         if (Constant.isNewScene)
         {
-            PublicAttribute.mDimension = Dimension.TWO;
+            PublicAttribute.mDimension = EnumController.Dimension.TWO;
             controller.newScene.NewScene("图片场景", () =>
             {
                 HidePanel();
@@ -796,7 +796,7 @@ public class ReadyPanel : UIPanel
                 {
                     controller.ready.Conserve(() =>
                     {
-                        PublicAttribute.mDimension = Dimension.TWO;
+                        PublicAttribute.mDimension = EnumController.Dimension.TWO;
                         view.controller.newScene.ShowProjectWindow(() =>
                         {
                             string name = mNewProjectPanelInputField.text;
@@ -806,7 +806,7 @@ public class ReadyPanel : UIPanel
                     });
                 }, () =>
                 {
-                    PublicAttribute.mDimension = Dimension.TWO;
+                    PublicAttribute.mDimension = EnumController.Dimension.TWO;
                     view.controller.newScene.ShowProjectWindow(() =>
                     {
                         string name = mNewProjectPanelInputField.text;
@@ -861,9 +861,9 @@ public class ReadyPanel : UIPanel
     private void ShowGamePanel()
     {
         this.gameObject.SetActive(false);
-        view.ShowUIPanel(UIPanelType.ProjectPanel);
-        view.ShowUIPanel(UIPanelType.RightPanel);
-        view.ShowUIPanel(UIPanelType.LeftPanel);
+        view.ShowUIPanel(EnumController.UIPanelType.ProjectPanel);
+        view.ShowUIPanel(EnumController.UIPanelType.RightPanel);
+        view.ShowUIPanel(EnumController.UIPanelType.LeftPanel);
     }
 
     /// <summary>
@@ -1086,16 +1086,16 @@ public class ReadyPanel : UIPanel
     {
         if (PublicAttribute.isStoryBoardPanel)
         {
-            view.ShowUIPanel(UIPanelType.ProjectPanel);
-            view.ShowUIPanel(UIPanelType.BottomBar);
+            view.ShowUIPanel(EnumController.UIPanelType.ProjectPanel);
+            view.ShowUIPanel(EnumController.UIPanelType.BottomBar);
             view.projectPanel.SetDendrogram(false);
         }
         else
         {
-            view.ShowUIPanel(UIPanelType.ProjectPanel);
-            view.ShowUIPanel(UIPanelType.RightPanel);
-            view.ShowUIPanel(UIPanelType.LeftPanel);
-            view.ShowUIPanel(UIPanelType.BottomBar);
+            view.ShowUIPanel(EnumController.UIPanelType.ProjectPanel);
+            view.ShowUIPanel(EnumController.UIPanelType.RightPanel);
+            view.ShowUIPanel(EnumController.UIPanelType.LeftPanel);
+            view.ShowUIPanel(EnumController.UIPanelType.BottomBar);
             view.projectPanel.SetDendrogram(true);
         }
     }
@@ -1123,7 +1123,7 @@ public class ReadyPanel : UIPanel
             BtnNewProjectDown(btn3DScene);
             mProjectScenePanel.gameObject.SetActive(true);
             ProjectSceneChoose(btn_ProjectOutSideButton);
-            view.HideUIPanel(UIPanelType.BottomBar);
+            view.HideUIPanel(EnumController.UIPanelType.BottomBar);
             if (Constant.CURRENT_PROJECTID > 0)
             {
                 SetButton(btnReturn, true);

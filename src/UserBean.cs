@@ -57,6 +57,13 @@ public class UserBean
 
     public class UserData
     {
+        /// <summary>Goods category of a membership (server categoryId).</summary>
+        public enum VipType
+        {
+            Professional = 1,
+            Professional2Day = 2
+        }
+
         public UserData()
         {
         }
@@ -68,19 +75,19 @@ public class UserBean
             if (StringUtils.CheckContains(jsonData, "birthday"))
                 Birthday = long.Parse(jsonData["birthday"].ToString());
             Img = ToolsCommon.GetJsonString(jsonData, "img");
-            if (jsonData.Contains("province") && jsonData["province"] != null)
+            if (jsonData.ContainsKey("province") && jsonData["province"] != null)
                 Province = jsonData["province"].ToString();
-            if (jsonData.Contains("city") && jsonData["city"] != null)
+            if (jsonData.ContainsKey("city") && jsonData["city"] != null)
                 City = jsonData["city"].ToString();
             Phone = ToolsCommon.GetJsonString(jsonData, "phone");
             NickName = ToolsCommon.GetJsonString(jsonData, "nickName");
             Sex = ToolsCommon.GetJsonInt(jsonData, "sex");
-            if (jsonData.Contains("school") && jsonData["school"] != null)
+            if (jsonData.ContainsKey("school") && jsonData["school"] != null)
                 School = jsonData["school"].ToString();
-            if (jsonData.Contains("district") && jsonData["district"] != null)
+            if (jsonData.ContainsKey("district") && jsonData["district"] != null)
                 District = jsonData["district"].ToString();
             Id = long.Parse(jsonData["id"].ToString());
-            if (jsonData.Contains("info") && jsonData["info"] != null)
+            if (jsonData.ContainsKey("info") && jsonData["info"] != null)
                 Info = jsonData["info"].ToString();
             IsVip = ToolsCommon.GetJsonInt(jsonData, "isVip");
             VipExpireDate = ToolsCommon.GetJsonString(jsonData, "vipExpireDate");

@@ -1,6 +1,5 @@
 namespace Manager
 {
-    using Data.DB;
     using System;
     using System.Collections.Generic;
     using SuperTreeView;

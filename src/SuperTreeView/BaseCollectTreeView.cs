@@ -49,7 +49,7 @@ namespace SuperTreeView
         /// The enable hook runs for every custom event before the disabled check, so disabled items
         /// still reach OnItemIsEnable.
         /// </summary>
-        protected override void OnItemCustomEvent(TreeViewItem item, CustomEvent customEvent, object param)
+        protected override void OnItemCustomEvent(TreeViewItem item, CustomEvent customEvent, object param = null)
         {
             OnItemIsEnable(item.IsEnable);
             if (!item.IsEnable)

@@ -1,0 +1,5 @@
+/// <summary>Something that records an undo snapshot of its state when asked.</summary>
+public interface ISaveData
+{
+    void SaveData();
+}
