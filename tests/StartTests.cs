@@ -1,0 +1,35 @@
+using System.IO;
+using System.Reflection;
+using MVCS;
+using Xunit;
+
+[Collection("program")]
+public class StartTests
+{
+    [Fact]
+    public void StartSetsFlagsVersionServerDatabaseAndEveryController()
+    {
+        Assert.Equal(EnumController.UseType.StandaloneVersion, PublicAttribute.useType);
+        Assert.Equal(EnumController.IntranetOutsideScreen.Outside, PublicAttribute.screen);
+        Assert.True(PublicAttribute.isLog);
+        Assert.False(PublicAttribute.isShotAES);
+        Assert.Equal("1.0.0", PublicAttribute.userVersion);
+        Assert.Equal(Program.DefaultServer, InterfaceConstant.HOST);
+        Assert.True(File.Exists(Constant.CATCHPATH_DB + Constant.UserDatabaseName));
+
+        ControllerManager controller = ControllerManager.Instance;
+        Assert.NotNull(controller);
+        Assert.Same(controller, Singleton<ControllerManager>.Instance);
+        Assert.Same(controller, MVCS.Singleton<ControllerManager>.Instance);
+        foreach (PropertyInfo property in typeof(ControllerManager).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+        {
+            if (property.GetIndexParameters().Length > 0 || property.Name.StartsWith("NowSelect"))
+            {
+                continue;
+            }
+            object value = property.GetValue(controller);
+            Assert.True(value != null, property.Name + " is not handed out");
+            Assert.Same(value, property.GetValue(Singleton<ControllerManager>.Instance));
+        }
+    }
+}
