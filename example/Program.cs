@@ -4,6 +4,8 @@
 // Settings: STORYBOARD_DATA is the data folder (Application.DataRoot), STORYBOARD_SERVER the
 // server address that InterfaceConstant.HOST points at (default: the server stand-in on this machine).
 using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using MVCS;
 using UnityEngine;
@@ -24,22 +26,21 @@ public static class Program
     }
 
     /// <summary>
-    /// Loads the first scene: the version data, the "Controller" and "Mode" objects under the
-    /// scene's root, and the ConfigurationTable with its inspector values (standalone mode).
+    /// Loads the first scene: the version data, the scene skeleton (scene.txt beside this program)
+    /// under its root "loginMvcs", and the ConfigurationTable with its inspector values (standalone
+    /// mode). The table comes after the scene, so ViewManager.Start has filled its panel table when
+    /// ConfigurationTable.Start shows the ReadyPanel.
     /// </summary>
     public static void Boot()
     {
+        // The installed program ships its CatchFile folder beside the data folder; the databases live there.
+        Directory.CreateDirectory(Constant.CATCHPATH_DB);
         VersionData versionData = new VersionData();
         versionData.windows32Version = new VersionContent { os = "windows32", versionName = "1.0.0", versionCode = 1 };
         versionData.windows64Version = new VersionContent { os = "windows64", versionName = "1.0.0", versionCode = 1 };
         SceneComponent<VersionMgr>(new GameObject("VersionMgr"), mgr => SetField(mgr, "versionData", versionData));
 
-        GameObject root = new GameObject("loginMvcs");
-        new GameObject("Controller").transform.SetParent(root.transform, false);
-        root.transform.Find("Controller").gameObject.AddComponent<ControllerManager>();
-        GameObject mode = new GameObject("Mode");
-        mode.transform.SetParent(root.transform, false);
-        mode.AddComponent<ModeManager>();
+        LoadScene("loginMvcs", Path.Combine(Path.GetDirectoryName(new Uri(typeof(Program).Assembly.CodeBase).LocalPath), "scene.txt"));
 
         SceneComponent<ConfigurationTable>(new GameObject("ConfigurationTable"), table =>
         {
@@ -48,6 +49,51 @@ public static class Program
         });
         // The scene's address is a fixed one; the setting points it at this machine instead.
         InterfaceConstant.HOST = Environment.GetEnvironmentVariable("STORYBOARD_SERVER") ?? DefaultServer;
+    }
+
+    /// <summary>
+    /// Builds a scene skeleton from a text file under a new inactive root, then activates the root,
+    /// so every Awake runs once the whole tree exists, as a scene load does. One object a line:
+    /// `path : Component, Component` (path under the root, classes by simple or full name, `#Tag`
+    /// sets the tag); a leading `-` leaves the object inactive; a line starting `#` is a comment.
+    /// Missing parents are made plain; every object under "View" (the UI) has a RectTransform.
+    /// </summary>
+    public static GameObject LoadScene(string rootName, string file)
+    {
+        Type[] types = typeof(ViewManager).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
+            .Where(t => typeof(Component).IsAssignableFrom(t)).ToArray();
+        GameObject root = new GameObject(rootName);
+        root.SetActive(false);
+        foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+        {
+            string[] parts = line.TrimStart('-').Split(':');
+            string[] names = parts[0].Trim().Split('/');
+            Transform node = root.transform;
+            foreach (string name in names)
+            {
+                Transform child = node.Find(name);
+                if (child == null)
+                {
+                    child = (names[0] == "View" ? new GameObject(name, typeof(RectTransform)) : new GameObject(name)).transform;
+                    child.SetParent(node, false);
+                }
+                node = child;
+            }
+            foreach (string n in parts.Length > 1 ? parts[1].Split(',').Select(c => c.Trim()) : Enumerable.Empty<string>())
+            {
+                if (n.StartsWith("#"))
+                {
+                    node.gameObject.tag = n.Substring(1);
+                }
+                else
+                {
+                    node.gameObject.AddComponent(types.FirstOrDefault(t => t.FullName == n) ?? types.Single(t => t.Name == n));
+                }
+            }
+            node.gameObject.SetActive(!line.StartsWith("-"));
+        }
+        root.SetActive(true);
+        return root;
     }
 
     /// <summary>

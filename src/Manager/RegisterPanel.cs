@@ -210,7 +210,7 @@ namespace Manager
                 fs.SetLength(0);
                 fs.Close();
                 PlayerPrefs.SetInt("i", 0);
-                PlayerPrefs.SetString("FileTime", limitTime);
+                PlayerPrefs.SetInt("FileTime", Convert.ToInt32(limitTime));
             }
             if (Convert.ToInt32(PlayerPrefs.GetInt("FileTime")) == Convert.ToInt32(limitTime))
             {
@@ -273,7 +273,7 @@ namespace Manager
 			char[] separator = { '/' };
 			string[] substrings = lastWriteTime.Split(separator);
 			UnityEngine.Debug.Log(substrings[1]);
-			PlayerPrefs.SetString("FileTime",substrings[1]);
+			PlayerPrefs.SetInt("FileTime", Convert.ToInt32(substrings[1]));
 		}
 		//读取txt
 		public void ReadOutTxt (string filename) {
