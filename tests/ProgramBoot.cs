@@ -5,17 +5,41 @@ using Xunit;
 
 /// <summary>
 /// One shared boot of the program, as the README's start command does it, in a data folder of
-/// its own. Every test that runs jobs is in the "program" collection and uses this boot.
+/// its own, with the server stand-in on a free port of this machine as the server setting. Every
+/// test that runs jobs is in the "program" collection and uses this boot.
 /// </summary>
-public sealed class ProgramBoot
+public sealed class ProgramBoot : IDisposable
 {
     public static readonly string DataRoot = Path.Combine(Path.GetTempPath(), "storyboard-tests-" + Guid.NewGuid().ToString("N"));
 
+    public static StoryboardServer.Server Server { get; private set; }
+
     public ProgramBoot()
     {
+        Server = new StoryboardServer.Server(Path.Combine(DataRoot, "server"));
+        Server.Start(0);
+        Environment.SetEnvironmentVariable("STORYBOARD_SERVER", Server.BaseUrl);
         Application.DataRoot = DataRoot;
         Program.Boot();
         EngineLoop.Run(3);
+    }
+
+    /// <summary>
+    /// Steps frames until the condition holds (a server reply, a coroutine's end), at most the given frames.
+    /// </summary>
+    public static void RunUntil(Func<bool> done, int frames = 600)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineLoop.Step();
+            System.Threading.Thread.Sleep(2);
+        }
+        Assert.True(done(), "the program did not get there in " + frames + " frames");
+    }
+
+    public void Dispose()
+    {
+        Server.Stop();
     }
 }
 

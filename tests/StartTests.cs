@@ -14,7 +14,7 @@ public class StartTests
         Assert.True(PublicAttribute.isLog);
         Assert.False(PublicAttribute.isShotAES);
         Assert.Equal("1.0.0", PublicAttribute.userVersion);
-        Assert.Equal(Program.DefaultServer, InterfaceConstant.HOST);
+        Assert.Equal(ProgramBoot.Server.BaseUrl, InterfaceConstant.HOST);
         Assert.True(File.Exists(Constant.CATCHPATH_DB + Constant.UserDatabaseName));
 
         ControllerManager controller = ControllerManager.Instance;

@@ -79,7 +79,7 @@ namespace StoryboardServer
             }
             Port = port;
             string file = Path.Combine(dataDir, "assets.json");
-            if (!File.Exists(file)) file = Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "assets.json");
+            if (!File.Exists(file)) file = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Server).Assembly.CodeBase).LocalPath), "assets.json");
             catalog = JsonMapper.ToObject(File.ReadAllText(file).Replace("{HOST}", BaseUrl));
             listener = new HttpListener();
             listener.Prefixes.Add(BaseUrl);
