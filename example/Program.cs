@@ -33,8 +33,10 @@ public static class Program
     /// </summary>
     public static void Boot()
     {
-        // The installed program ships its CatchFile folder beside the data folder; the databases live there.
+        // The installed program ships its CatchFile folder beside the data folder; the databases live there,
+        // and the unpacked asset bundles in Versions/Decompression (read when a project file is opened).
         Directory.CreateDirectory(Constant.CATCHPATH_DB);
+        Directory.CreateDirectory(Constant.CATCHPATH_DECOMPRESSION);
         VersionData versionData = new VersionData();
         versionData.windows32Version = new VersionContent { os = "windows32", versionName = "1.0.0", versionCode = 1 };
         versionData.windows64Version = new VersionContent { os = "windows64", versionName = "1.0.0", versionCode = 1 };

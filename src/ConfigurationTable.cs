@@ -96,6 +96,7 @@ public class ConfigurationTable : MonoBehaviour
     private void Start()
     {
         controller = Singleton<ControllerManager>.Instance;
+        controller.exceptionHandling.InitEnroll();
 
         // Standalone mode skips the login flow: the mode is initialised here and the login canvas
         // stops refreshing itself.

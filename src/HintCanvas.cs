@@ -333,6 +333,8 @@ public class HintCanvas : MonoBehaviour
 		{
 			RootWindo(false);
 		});
+		btnRootFile.onClick.AddListener(() => new ProjectPath().OpenDirectory());
+		btnRootOn.onClick.AddListener(() => new ProjectPath().OnPreservePath(inputRootField.text));
 		#endregion
         #region 收藏按钮的点击事件
         btnCollectYes.onClick.AddListener(() =>

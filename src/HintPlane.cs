@@ -13,12 +13,12 @@ public class HintPlane : MonoBehaviour
     void Start()
     {
         newPlane = gameObject;
-        // Both 0 and 1 for the "new" preference lead to the same call, so the guide opens whether
-        // or not it was finished before.
+        // 1 (finished, stored by FinshBut) keeps the guide closed, at its first page for the Help menu.
         int a = PlayerPrefs.GetInt("new");
         if (a == 1)
         {
             newPlaneStart();
+            newPlane.SetActive(false);
         }
         if (a == 0)
         {

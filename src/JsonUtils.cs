@@ -7,13 +7,13 @@ using LitJson;
 public static class JsonUtils
 {
     /// <summary>
-    /// Returns null for an empty or unreadable list.
+    /// An empty list for a project with no scenes yet (new projects store none); null for unreadable JSON.
     /// </summary>
     public static List<SceneBean> ParseSceneJson(string json)
     {
         if (string.IsNullOrEmpty(json))
         {
-            return null;
+            return new List<SceneBean>();
         }
         try
         {

@@ -15,9 +15,8 @@ public class LoginCanvas : MonoBehaviour
     private ControllerManager controller;
 
     /// <summary>
-    /// Allmytxt, mRegisterUseNum, the reader and writer and mRegisterSet_phonenum are passed by
-    /// value into the message-code call. Nothing here assigns them again, so that call receives
-    /// whatever is in them at the time.
+    /// Allmytxt, mRegisterUseNum, the reader and writer and mRegisterSet_phonenum (the phone typed)
+    /// go into the message-code call.
     /// </summary>
     private List<int> Allmytxt = new List<int>();
 
@@ -246,6 +245,7 @@ public class LoginCanvas : MonoBehaviour
         mForgetBtnClose = mForgetPasswordPanel.Find("Btn_Close").GetComponent<Button>();
         mForgetBtnMsgCode = mForgetPasswordPanel.Find("InputField_VerificationCode/Btn_GetVerficationCode").GetComponent<Button>();
         mForgetCountDownTimer = mForgetBtnMsgCode.transform.Find("Text").GetComponent<Text>();
+        mForgetResponsibilityText = mForgetPasswordPanel.Find("Tips").GetComponent<Text>();
 
         //忘记密码成功界面
         mForgetPasswordSucceedPanel = this.transform.Find("ForgetPasswordPanelSucceed");
@@ -344,10 +344,10 @@ public class LoginCanvas : MonoBehaviour
 
         });
 
-        // The phone-number and use-count fields are passed as they stand. Nothing in this class
-        // assigns mRegisterSet_phonenum.
+        // The phone number typed is the one the daily code limit counts.
         mRegisterBtnMsgCode.onClick.AddListener(() =>
         {
+            mRegisterSet_phonenum = mRegisterInputAccount.text;
             controller.login.OnRegisterGetMsgCodeClick(mRegisterCountDownTimer, mRegisterBtnMsgCode, mRegisterInputAccount, mRegisterSet_phonenum, mRegisterUseNum, Allmytxt, mRegisterWriter, mRegisterReader);
         });
 

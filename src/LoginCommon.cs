@@ -35,7 +35,8 @@ public class LoginCommon
 
     /// <summary>
     /// Reads a log-in reply (decoded data as getUserInfo's, plus "token"). Status 1 stores the
-    /// user, its id, the account name and the token, and returns true.
+    /// user, its id, the account name (the reply's phone when none is given) and the token, starts
+    /// the token check, and returns true.
     /// </summary>
     public static bool ApplyLogin(string raw, string account)
     {
@@ -50,12 +51,13 @@ public class LoginCommon
         {
             Constant.USER_ID = bean.userData.Id;
         }
-        Constant.USER_NAME = account;
+        Constant.USER_NAME = account ?? ToolsCommon.GetJsonString(data, "phone");
         string token = ToolsCommon.GetJsonString(data, "token");
         if (!string.IsNullOrEmpty(token))
         {
             Constant.NETWORK_TOKEN = token;
         }
+        ControllerManager.Instance.controllerCommon.VerifyToken();
         return true;
     }
 
@@ -159,8 +161,36 @@ public class LoginCommon
         register.interactable = isOn;
     }
 
+    /// <summary>
+    /// The register code, as RegisterPanel.Limit allows it (same num.txt and PlayerPrefs keys):
+    /// once per phone number, three times a day on this machine.
+    /// </summary>
     public void OnRegisterGetMsgCodeClick(Text countdown, Button btn, InputField account, string phone, int useNum, List<int> sent, StreamWriter writer, StreamReader reader)
     {
+        if (!string.IsNullOrEmpty(phone))
+        {
+            if (PlayerPrefs.HasKey(phone))
+            {
+                Toast("号码已经被注册过！");
+                return;
+            }
+            PlayerPrefs.SetString(phone, phone);
+            string path = Application.dataPath + "/num.txt";
+            if (!File.Exists(path) || PlayerPrefs.GetInt("FileTime") != DateTime.Now.Day)
+            {
+                File.WriteAllText(path, string.Empty);
+                PlayerPrefs.SetInt("i", 0);
+                PlayerPrefs.SetInt("FileTime", DateTime.Now.Day);
+            }
+            if (PlayerPrefs.GetInt("i") > 2)
+            {
+                Toast("次数已达上限，请明天再来！");
+                return;
+            }
+            File.AppendAllText(path, useNum + Environment.NewLine);
+            PlayerPrefs.SetInt("i", File.ReadAllLines(path).Length);
+            Toast("今天还剩下" + (3 - PlayerPrefs.GetInt("i")) + "次注册机会");
+        }
         SendMsgCode(countdown, btn, account, InterfaceConstant.REG_TYPE);
     }
 
@@ -363,7 +393,7 @@ public class LoginCommon
             }
             ServerRequest.Post(InterfaceConstant.GetWechatLogin(), ServerRequest.Json("state", state), raw =>
             {
-                if (round == wechatRound && ApplyLogin(raw, state))
+                if (round == wechatRound && ApplyLogin(raw, null))
                 {
                     wechatRound++;
                     EnterProgram();

@@ -179,6 +179,7 @@ public class PanelInterfave : UIPanel
 		mProjectChooseSceneBtns.Add(btn_ProjectOutSideButton);
 		mProjectChooseSceneBtns.Add(btn_ProjectInsideButton);
 		mStoryBoardGrid = base.transform.parent.Find("StoryboardPanel/StoryPanelBG/StoryPanel/Panel/Panel/GridPanel");
+		mRefreshStoryBoard = base.transform.parent.Find("StoryboardPanel").GetComponent<RefreshStoryboard>();
 		mExportText = btnExport.transform.Find("Text").GetComponent<Text>();
 		mProjectIntroducePanel = base.transform.Find("NewProjectPanel/ProjectScenePanel/ProjectSceneIntroducePanel").gameObject;
 		panelList.Add(mRecentlyPanel.gameObject);
@@ -252,7 +253,7 @@ public class PanelInterfave : UIPanel
 		{
 			mUIRootManager.ShowNewProjectWindow(delegate
 			{
-				string text = mNewProjectPanelInputField.text;
+				MVCS.ControllerManager.Instance.view.readyPanel.input_ProjectName.text = mNewProjectPanelInputField.text;
 				mNewPanel.NewEstablishProject();
 			});
 		});
@@ -301,7 +302,7 @@ public class PanelInterfave : UIPanel
 				GameObject itemGo = UnityEngine.Object.Instantiate(img_ContextGo);
 				itemGo.name = itemBean.id.ToString();
 				itemGo.transform.SetParent(mListModelTrans, false);
-				GameManager.Instance.SelectProjectPicture(itemBean.id, delegate(string result)
+				MVCS.ControllerManager.Instance.mode.SelectProjectPicture(itemBean.id, delegate(string result)
 				{
 					if (!string.IsNullOrEmpty(result))
 					{
@@ -486,7 +487,7 @@ public class PanelInterfave : UIPanel
 			{
 				mUIRootManager.ShowNewProjectWindow(delegate
 				{
-					string text = mNewProjectPanelInputField.text;
+					MVCS.ControllerManager.Instance.view.readyPanel.input_ProjectName.text = mNewProjectPanelInputField.text;
 					SceneIntroduceSetInit();
 					mNewPanel.NewEstablishProject();
 				});

@@ -868,8 +868,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         timeStr = TimeStamp.GetTimeStame();
 
         // The extension follows the encryption setting, .tds when isShotAES is set and .jpg
-        // otherwise, and the filtered file uses the same rule. CopyPastrToTopPos always writes
-        // .jpg.
+        // otherwise, and the filtered file uses the same rule.
         if (PublicAttribute.isShotAES)
             File.Copy(Constant.CATCHPATH_CAPTURE + beanCopy.shot_path_3d, Constant.CATCHPATH_CAPTURE + timeStr + ".tds");
         else
@@ -961,7 +960,8 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         DB_SigPictrureBean beanPasteTo = MVCS.Singleton<MVCS.ControllerManager>.Instance.mode.SelectSigPictureFromID(pasteToTop.GetId());
         DB_SigPictrureBean bean = new DB_SigPictrureBean();
         timeStr = TimeStamp.GetTimeStame();
-        File.Copy(Constant.CATCHPATH_CAPTURE + beanCopy.shot_path_3d, Constant.CATCHPATH_CAPTURE + timeStr + ".jpg");
+        string ext = PublicAttribute.isShotAES ? ".tds" : ".jpg";
+        File.Copy(Constant.CATCHPATH_CAPTURE + beanCopy.shot_path_3d, Constant.CATCHPATH_CAPTURE + timeStr + ext);
 
         bean.create_time = timeStr;
         bean.create_user = Constant.USER_ID.ToString();
@@ -970,7 +970,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         bean.status = beanCopy.status;
         bean.dimension = beanCopy.dimension;
         bean.scene_ID = beanCopy.scene_ID;
-        bean.shot_path_3d = timeStr + ".jpg";
+        bean.shot_path_3d = timeStr + ext;
         bean.dispatch = beanCopy.dispatch;
         bean.scene_path_3d = beanCopy.scene_path_3d;
         bean.movement = beanCopy.movement;
@@ -982,8 +982,8 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         }
         else
         {
-            File.Copy(Constant.CATCHPATH_CAPTURE + beanCopy.filter_path_3d, Constant.CATCHPATH_CAPTURE + timeStr + "_Filtered.jpg");
-            bean.filter_path_3d = timeStr + "_Filtered.jpg";
+            File.Copy(Constant.CATCHPATH_CAPTURE + beanCopy.filter_path_3d, Constant.CATCHPATH_CAPTURE + timeStr + "_Filtered" + ext);
+            bean.filter_path_3d = timeStr + "_Filtered" + ext;
         }
         bean.weight = beanPasteTo.weight;
         bean.amplitude = beanCopy.amplitude;
@@ -1038,8 +1038,8 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
     }
 
     /// <summary>
-    /// Cut only records the source; the item moves when Paste runs. There are no weight updates on
-    /// that path.
+    /// Cut only records the source; the item moves when Paste runs, and the move writes the
+    /// strip's new order as the weights.
     /// </summary>
     public void Shear()
     {
@@ -1081,7 +1081,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
     #region 右键粘贴
     /// <summary>
     /// Pastes after the clicked item, or at the front when the start flag is the target. Copy
-    /// creates a new record and files, while cut only moves the existing item's sibling position.
+    /// creates a new record and files, while cut moves the existing item and renumbers the weights.
     /// Without both a clicked item and a source, it does nothing.
     /// </summary>
     public void Paste()

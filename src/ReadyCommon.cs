@@ -347,7 +347,7 @@ public class ReadyCommon
                     ///否则打印文件不存在；删除record
                     itemGo.GetComponentInChildren<Text>().color = Color.red;
                     // A missing file is shown in red and its record is set to status 0, so the
-                    // next list load leaves it out. The item hides after one second.
+                    // next list load leaves it out; nothing loads. The item hides after one second.
                     itemGo.GetComponentInChildren<Text>().text = "指定文件不存在！";
                     itemBean.status = 0;
                     controller.mode.UpdateDataToProjectTable(itemBean);
@@ -356,6 +356,8 @@ public class ReadyCommon
                     {
                         itemGo.SetActive(false);
                     });
+                    PublicAttribute.isClickRecently = false;
+                    return;
                 }
             }
 
@@ -872,8 +874,7 @@ public class ReadyCommon
         //插入工程库
         NewProject(view.readyPanel.input_ProjectName.text, delegate ()
         {
-            // This sets 3D mode even though the method opens a 2D editor.
-            PublicAttribute.mDimension = EnumController.Dimension.THREE;
+            PublicAttribute.mDimension = EnumController.Dimension.TWO;
             view.HideUIPanel(EnumController.UIPanelType.ReadyPanel);
             view.ShowUIPanel(EnumController.UIPanelType.RightPanel);
             view.ShowUIPanel(EnumController.UIPanelType.LeftPanel);

@@ -205,6 +205,7 @@ public class ReadyPanel : UIPanel
     private void Awake()
     {
         view = GetComponentInParent<ViewManager>();
+        controller = ControllerManager.Instance;
     }
 
     protected override void Start()

@@ -77,8 +77,10 @@ public class RecycleBinPanel : UIPanel
         ClearList();
         DestoryItem();
         LoadRecycleBin();
+        pageBefore = PublicAttribute.mPageType;
         PublicAttribute.mPageType = EnumController.PageType.TwoD;
     }
+    private EnumController.PageType pageBefore = EnumController.PageType.ThreeD;
     private Button mBtnDelete;
     private GameObject mBtnDeletePanel;
     private RectTransform mRectTrans;
@@ -86,10 +88,11 @@ public class RecycleBinPanel : UIPanel
     {
         ResetList();
         ClearList();
-        // The page type only returns to 3D when a mode manager was found in Awake.
+        // The page type returns to the page the bin was opened from, when a mode manager was found
+        // in Awake.
         if (mode)
         {
-            PublicAttribute.mPageType = EnumController.PageType.ThreeD;
+            PublicAttribute.mPageType = pageBefore;
         }
     }
 
@@ -151,7 +154,7 @@ public class RecycleBinPanel : UIPanel
                 itemGo.transform.SetParent(mContentRect, false);
                 // Each item is named projectId_sceneId_pictureId. Delete reads the picture id back
                 // from the third part.
-                itemGo.GetComponent<Image>().sprite = ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(bean.shot_path_3d, 137, 7));
+                itemGo.GetComponent<Image>().sprite = ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(bean.shot_path_3d, 137, 77));
                 itemGo.name = bean.project_id + "_" + bean.scene_ID + "_" + bean.id;
 
                 //恢复

@@ -17,9 +17,9 @@ public class RecyclePictureItem : MonoBehaviour,IPointerDownHandler
     /// </summary>
     public void DeleteData()
     {
-        // The database row goes first; the scene object is destroyed afterwards, and the picture
-        // file on disk is not removed here.
+        // The database row goes first, then the picture file; the scene object is destroyed last.
         DeleteDataFromDB();//先删除数据库
+        DeletePictureFile();
         Destroy(this.gameObject);//销毁图片
     }
     /// <summary>

@@ -398,7 +398,7 @@ public class SaveOpenProject {
     private void NewIsDowon(DB_ProjectBean dbBean) {
         List<SceneBean> sceneBeanList = JsonUtils.ParseSceneJson(dbBean.scene_name);
         int sceneId = 0;
-
+        isOpenProject = true;
         SceneData.StartList();
         for (int i = 0; i < sceneBeanList.Count; i++) {
             sceneId = sceneBeanList[i].sceneId;

@@ -92,6 +92,8 @@ public class SceneItemList : MonoBehaviour
     /// <param name="sceneBean"></param>
     public void generateScene(SceneBean sceneBean)
     {
+        // A project can open in the frame the panel is first shown, before its Start.
+        initViews();
         GameObject go = GameObject.Instantiate(sourceSceneItem);
         go.transform.localScale = new Vector3(1, 1, 1);
         // The item is named by its sceneId alone, and OnClickHighlight and updateSceneName match

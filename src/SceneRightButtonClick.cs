@@ -53,7 +53,7 @@ public class SceneRightButtonClick : MonoBehaviour, IPointerClickHandler
                                 controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, scenebeanlist[i - 1].sceneId, controller.controllerCommon.LoadLastSnapshot);
                             }
                         }
-                        else
+                        else if (id == scenebeanlist[i].sceneId)
                         {
                             controller.mode.DeleteScene(id);
                             controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, Constant.CURRENT_SCENEID, controller.controllerCommon.LoadSnapshotPic);
@@ -134,7 +134,7 @@ public class SceneRightButtonClick : MonoBehaviour, IPointerClickHandler
                                 controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, scenebeanlist[i - 1].sceneId, controller.controllerCommon.LoadLastSnapshot);
                             }
                         }
-                        else
+                        else if (id == scenebeanlist[i].sceneId)
                         {
                             controller.mode.DeleteScene(id);
                             controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, Constant.CURRENT_SCENEID, controller.controllerCommon.LoadSnapshotPic);

@@ -38,21 +38,20 @@ public class ToastPanel : MonoBehaviour
     private void Awake()
     {
         _instance = this;
+        mToastContent = transform.Find("ToastPanel").gameObject;
+        mToastContent.Hide();
     }
     public static ToastPanel getInstane()
     {
         if (_instance == null)
         {
-            _instance = new ToastPanel();
+            _instance = FindObjectOfType<ToastPanel>();
         }
         return _instance;
     }
     void Start()
     {
-        
-        mToastContent = transform.Find("ToastPanel").gameObject;
         DontDestroyOnLoad(this.gameObject);
-        mToastContent.Hide();
     }
 
     /// <summary>

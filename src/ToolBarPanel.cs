@@ -457,8 +457,8 @@ public class ToolBarPanel : UIPanel
             controller.tool.ShowUserInfoPanel();
         });
         // Read once at startup, so the label does not change if the expiry changes later in the
-        // session.
-        VipDayText.text = controller.view.personal.GetTxtVipExpire();
+        // session. The standalone start has no signed-in user: the label stays empty there.
+        if (Constant.USER_BEAN != null) VipDayText.text = controller.view.personal.GetTxtVipExpire();
 
         Notice.onClick.AddListener(delegate ()
         {

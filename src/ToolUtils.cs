@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// Engine-side helpers: vector text, sprites, cursor, the open-image dialog, screen capture of
-/// quick pictures, and sibling reordering of the quick-picture strip.
+/// quick pictures, and reordering of the quick-picture strip with its weights.
 /// </summary>
 public static class ToolUtils
 {
@@ -116,15 +116,29 @@ public static class ToolUtils
         int index = a.transform.GetSiblingIndex();
         a.transform.SetSiblingIndex(b.transform.GetSiblingIndex());
         b.transform.SetSiblingIndex(index);
+        WriteStripWeights(a.transform.parent);
     }
 
     public static void InsertPosition(GameObject drag, GameObject target)
     {
         drag.transform.SetSiblingIndex(target.transform.GetSiblingIndex());
+        WriteStripWeights(drag.transform.parent);
     }
 
     public static void InsertTopPostion(GameObject drag, GameObject first)
     {
         drag.transform.SetAsFirstSibling();
+        WriteStripWeights(drag.transform.parent);
+    }
+
+    /// <summary>
+    /// The strip's order is the pictures' order: after a move each picture's weight is its place.
+    /// </summary>
+    public static void WriteStripWeights(Transform strip)
+    {
+        foreach (Transform item in strip)
+        {
+            MVCS.ControllerManager.Instance.mode.UpdateSigPictureWeight(item.GetComponent<QuickPictureItem>().GetId(), item.GetSiblingIndex());
+        }
     }
 }

@@ -189,6 +189,22 @@ public class VideoPanel : MonoBehaviour
             ShowPause(true);
             ShowBtnClick(btn_StoryPanel);
         });
+        // The other eight topics load clips 9 to 16, in the order their buttons are declared.
+        Button[] topics = { btn_Asset, btn_CharactorAsset, btn_Scene, btn_Custom, btn_Recycle, btn_ProjectWind, btn_Export, btn_ShortcutKey };
+        for (int n = 0; n < topics.Length; n++)
+        {
+            Button topic = topics[n];
+            string clip = (n + 9).ToString();
+            topic.onClick.AddListener(() =>
+            {
+                Restore();
+                VideoPlayerPanel.GetComponent<Image>().material = VideoPlayerPanel.transform.Find("VideoImage").GetComponent<Image>().material;
+                videoPlayer.url = controller.video.GetFilePath(clip, ".mp4");
+                videoPlayer.Pause();
+                ShowPause(true);
+                ShowBtnClick(topic);
+            });
+        }
         #region 关闭|停止
         CloseBtn.onClick.AddListener(() =>
         {

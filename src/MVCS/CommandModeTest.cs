@@ -11,7 +11,7 @@ namespace MVCS
         public GameObject g1;
 
         private CommandManager _commandManager;
-        Player player;
+        public Player player;
 
         private void Awake()
         {

@@ -65,6 +65,7 @@ namespace Manager
         // Use this for initialization
         void Start()
         {
+            InitListener();
             OpenStream();
         }
 

@@ -101,6 +101,11 @@ namespace Manager
 
         public void OnPointerClick(PointerEventData eventData)
         {
+            // A click with Ctrl held adds the picture to (or takes it out of) the multi-selection.
+            if (Input.GetKey(KeyCode.LeftControl))
+            {
+                MonoSingleton<QuickPictureSelectController>.Instance.StateChange(gameObject);
+            }
             SelectNowItem();
         }
         void SelectNowItem()

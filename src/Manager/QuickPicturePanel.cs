@@ -73,10 +73,12 @@ namespace Manager
             mDragTrans.SetSiblingIndex(index);
             layoutGroup.enabled = true;
             mDragTrans = null;
+            UpdateDBData();
         }
 
         void UpdateDBData()
         {
+            ToolUtils.WriteStripWeights(transform);
         }
 
     }

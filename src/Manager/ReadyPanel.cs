@@ -70,7 +70,7 @@ namespace Manager
                         
                         // 图片
                     
-                        GameManager.Instance.SelectProjectPicture(itemBean.id, (result) =>
+                        ControllerManager.Instance.mode.SelectProjectPicture(itemBean.id, (result) =>
                         {
                             // An empty path leaves the default image and colour in place.
                             if (!string.IsNullOrEmpty(result))

@@ -31,7 +31,7 @@ namespace solneLor
         public WallTypes WallType = WallTypes.BrickWall;
 
         /// <summary>
-        /// Index into the strategy's StyleList.
+        /// Index of the style in the strategy's styles enum.
         /// </summary>
         public int StyleIndex;
 

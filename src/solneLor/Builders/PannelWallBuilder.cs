@@ -158,7 +158,6 @@ namespace solneLor.Builders
             public UVSet Front { get; set; }
             public UVSet LeftSide { get; set; }
             public UVSet RightSide { get; set; }
-            public UVSet Underside { get; set; }
         }
     }
 }

@@ -58,26 +58,12 @@ namespace solneLor.Builders
             part.Triangles.AddRange(new[] { first, first + 1, first + 2, first + 2, first + 1, first + 3 });
         }
 
-        public int QuadCount(string material)
-        {
-            MaterialPart part;
-            return _parts.TryGetValue(material, out part) ? part.Vertices.Count / 4 : 0;
-        }
-
         /// <summary>
         /// One mesh of every material's quads, the materials one after another in MaterialNames order.
         /// </summary>
         public Mesh CreateMesh()
         {
             return CreateMesh(_materialNames);
-        }
-
-        /// <summary>
-        /// The quads of one material only (an empty mesh for a name with none).
-        /// </summary>
-        public Mesh CreateMesh(string material)
-        {
-            return CreateMesh(new[] { material });
         }
 
         private Mesh CreateMesh(IEnumerable<string> materials)

@@ -1,5 +1,3 @@
-using System;
-
 using solneLor.Builders;
 using solneLor.Interfaces;
 
@@ -10,29 +8,17 @@ namespace solneLor.Factories
     /// </summary>
     public class BrickTowersWallFactory : IWallBuilderStrategy
     {
-        IUseFeature _feature = new BrickWallWithTowersFeatureDetails();
-
         /// <summary>
-        /// The values are the style indexes passed to BuilderFactory, in StyleList order.
+        /// The values are the style indexes passed to BuilderFactory.
         /// </summary>
         public enum BrickTowersWallStyles
         {
             BrickWallWithTowers = 0
         }
 
-        public string[] StyleList
-        {
-            get { return Enum.GetNames(typeof(BrickTowersWallStyles)); }
-        }
-
         public string Material
         {
             get { return "BrickWallWithTowers"; }
-        }
-
-        public IUseFeature GetFeatureDetails
-        {
-            get { return _feature; }
         }
 
         /// <summary>

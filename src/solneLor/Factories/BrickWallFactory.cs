@@ -1,5 +1,3 @@
-using System;
-
 using solneLor.Builders;
 using solneLor.Interfaces;
 
@@ -10,10 +8,8 @@ namespace solneLor.Factories
     /// </summary>
     public class BrickWallFactory : IWallBuilderStrategy
     {
-        IUseFeature _feature = new BrickWallFeatureDetails();
-
         /// <summary>
-        /// The values are the style indexes passed to BuilderFactory, in StyleList order.
+        /// The values are the style indexes passed to BuilderFactory.
         /// </summary>
         public enum BrickWallStyles
         {
@@ -21,19 +17,9 @@ namespace solneLor.Factories
             LowBrickWall
         }
 
-        public string[] StyleList
-        {
-            get { return Enum.GetNames(typeof(BrickWallStyles)); }
-        }
-
         public string Material
         {
             get { return "BrickWall"; }
-        }
-
-        public IUseFeature GetFeatureDetails
-        {
-            get { return _feature; }
         }
 
         /// <summary>

@@ -1,5 +1,3 @@
-using System;
-
 using solneLor.Builders;
 using solneLor.Interfaces;
 
@@ -10,29 +8,17 @@ namespace solneLor.Factories
     /// </summary>
     public class FarmFenceFactory : IWallBuilderStrategy
     {
-        IUseFeature _feature = new FarmFenceFeatureDetails();
-
         /// <summary>
-        /// The values are the style indexes passed to BuilderFactory, in StyleList order.
+        /// The values are the style indexes passed to BuilderFactory.
         /// </summary>
         public enum FarmFenceStyles
         {
             FarmFence = 0
         }
 
-        public string[] StyleList
-        {
-            get { return Enum.GetNames(typeof(FarmFenceStyles)); }
-        }
-
         public string Material
         {
             get { return "FarmFence"; }
-        }
-
-        public IUseFeature GetFeatureDetails
-        {
-            get { return _feature; }
         }
 
         /// <summary>

@@ -1,5 +1,3 @@
-using System;
-
 using solneLor.Builders;
 using solneLor.Interfaces;
 
@@ -10,29 +8,17 @@ namespace solneLor.Factories
     /// </summary>
     public class MetalRailingFactory : IWallBuilderStrategy
     {
-        IUseFeature _feature = new MetalRailingFeatureDetails();
-
         /// <summary>
-        /// The values are the style indexes passed to BuilderFactory, in StyleList order.
+        /// The values are the style indexes passed to BuilderFactory.
         /// </summary>
         public enum MetalRailingStyles
         {
             MetalRailings = 0
         }
 
-        public string[] StyleList
-        {
-            get { return Enum.GetNames(typeof(MetalRailingStyles)); }
-        }
-
         public string Material
         {
             get { return "MetalRailings"; }
-        }
-
-        public IUseFeature GetFeatureDetails
-        {
-            get { return _feature; }
         }
 
         /// <summary>

@@ -1,5 +1,3 @@
-using System;
-
 using solneLor.Builders;
 using solneLor.Interfaces;
 
@@ -10,29 +8,17 @@ namespace solneLor.Factories
     /// </summary>
     public class WoodenPannelFenceFactory : IWallBuilderStrategy
     {
-        IUseFeature _feature = new GateFeatureDetails();
-
         /// <summary>
-        /// The values are the style indexes passed to BuilderFactory, in StyleList order.
+        /// The values are the style indexes passed to BuilderFactory.
         /// </summary>
         public enum WoodenPannelFenceStyles
         {
             WoodenPannelFence = 0
         }
 
-        public string[] StyleList
-        {
-            get { return Enum.GetNames(typeof(WoodenPannelFenceStyles)); }
-        }
-
         public string Material
         {
             get { return "WoodenFence"; }
-        }
-
-        public IUseFeature GetFeatureDetails
-        {
-            get { return _feature; }
         }
 
         /// <summary>

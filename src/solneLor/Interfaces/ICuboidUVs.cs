@@ -10,6 +10,5 @@ namespace solneLor.Interfaces
         UVSet Front { get; }
         UVSet LeftSide { get; }
         UVSet RightSide { get; }
-        UVSet Underside { get; }
     }
 }

@@ -25,7 +25,6 @@ namespace DG.Tweening
         static Tweener()
         {
             EngineLoop.Frame += StepAll;
-            EngineLoop.Resetting += running.Clear;
         }
 
         internal Tweener(Transform target, float duration, Func<Action<float>> startup)

@@ -6,7 +6,6 @@ namespace cakeslice
 {
     public class Outline : MonoBehaviour
     {
-        public int color;
         public bool eraseRenderer;
     }
 }

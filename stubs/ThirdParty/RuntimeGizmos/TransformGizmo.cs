@@ -33,23 +33,12 @@ namespace RuntimeGizmos
             }
         }
 
-        // The last target added.
-        public Transform mainTargetRoot
-        {
-            get { return targetRootsOrdered.Count > 0 ? targetRootsOrdered[targetRootsOrdered.Count - 1] : null; }
-        }
-
         public void AddTarget(Transform target, bool addCommand = true)
         {
             if (target != null && !targetRootsOrdered.Contains(target))
             {
                 targetRootsOrdered.Add(target);
             }
-        }
-
-        public void RemoveTarget(Transform target, bool addCommand = true)
-        {
-            targetRootsOrdered.Remove(target);
         }
 
         public void ClearTargets(bool addCommand = true)

@@ -32,9 +32,6 @@ namespace TreeView
         public string Header;
         public object Data;
         public TreeViewItem Parent;
-        public bool IsExpanded;
-        public bool IsChecked;
-        public bool IsSelected;
         public readonly List<TreeViewItem> Items = new List<TreeViewItem>();
 
         public EventHandler Click;

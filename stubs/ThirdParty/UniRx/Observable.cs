@@ -124,7 +124,6 @@ namespace UniRx
 
         // Steps run once per engine frame; a step that returns false, is disposed, or throws (logged, as an
         // exception ends a UniRx stream) is dropped. Lifetime watchers (first = true) run before the streams.
-        // EngineLoop.Reset drops them all.
         internal static class Frames
         {
             static readonly List<KeyValuePair<Handle, Func<bool>>> steps = new List<KeyValuePair<Handle, Func<bool>>>();
@@ -132,7 +131,6 @@ namespace UniRx
             static Frames()
             {
                 EngineLoop.Frame += Tick;
-                EngineLoop.Resetting += steps.Clear;
             }
 
             public static IDisposable Add(Func<bool> step, bool first = false)
@@ -405,11 +403,6 @@ namespace UniRx
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError)
         {
             return source.Subscribe(new Sink<T>(onNext, onError, () => { }));
-        }
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted)
-        {
-            return source.Subscribe(new Sink<T>(onNext, onError, onCompleted));
         }
 
         // Disposes the subscription once the component is destroyed (seen on the next frame).

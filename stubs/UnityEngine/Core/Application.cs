@@ -114,14 +114,5 @@ namespace UnityEngine
             Directory.CreateDirectory(dir);
             File.WriteAllBytes(filename, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
         }
-
-        internal static void ResetState()
-        {
-            IsQuitting = false;
-            lock (made)
-                made.Clear();
-            logCallback = null;
-            targetFrameRate = -1;
-        }
     }
 }

@@ -46,8 +46,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return m_Enabled && (object)go != null && go.activeInHierarchy; } }
-
         internal void SetEnabledRaw(bool value) { m_Enabled = value; }
     }
 

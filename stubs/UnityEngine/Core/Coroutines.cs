@@ -37,9 +37,6 @@ namespace UnityEngine
         public virtual bool isDone { get { return m_Done || sceneLoad && allowSceneActivation; } }
         public virtual float progress { get { return isDone ? 1f : sceneLoad ? 0.9f : 0f; } }
         public bool allowSceneActivation { get; set; } = true;
-
-        // Marks the operation finished (for the stand-ins that run one).
-        protected internal void Complete() { m_Done = true; }
     }
 
     public class ResourceRequest : AsyncOperation

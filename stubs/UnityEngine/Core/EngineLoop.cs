@@ -13,9 +13,6 @@ namespace UnityEngine
         // Raised once per frame after Update and the coroutines (tweens, Rx and other stand-ins hook it).
         public static event Action Frame;
 
-        // Raised at the end of Reset so other stand-ins can clear their own state.
-        public static event Action Resetting;
-
         // Runs one frame: time, input edges, Start, FixedUpdate, Update, coroutines, Frame, LateUpdate,
         // end-of-frame coroutines, then the pending Destroys.
         public static void Step()
@@ -39,25 +36,6 @@ namespace UnityEngine
         {
             for (int i = 0; i < frames && !Application.IsQuitting; i++)
                 Step();
-        }
-
-        // Destroys every object and clears the engine's state (PlayerPrefs' file stays).
-        public static void Reset()
-        {
-            foreach (var root in Transform.Roots.ToArray())
-                Object.DestroyNow(root.gameObject);
-            Transform.Roots.Clear();
-            live.Clear();
-            pendingStarts.Clear();
-            pendingDestroys.Clear();
-            Coroutine.running.Clear();
-            Time.ResetTime();
-            Input.ResetState();
-            Application.ResetState();
-            Resources.ResetState();
-            Screen.ResetState();
-            Cursor.ResetState();
-            Raise(Resetting);
         }
 
         internal static void ScheduleDestroy(Object obj, float delay)

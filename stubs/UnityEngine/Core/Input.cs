@@ -40,21 +40,6 @@ namespace UnityEngine
         // The key is up on the next frame (GetKeyUp true for that one frame). Press then release = a tap.
         public static void ReleaseKey(KeyCode key) { pendingUp.Add(key); }
 
-        // Mouse buttons 0 (left), 1 (right), 2 (middle), as PressKey/ReleaseKey.
-        public static void SetMouseButton(int button, bool pressed)
-        {
-            if (pressed)
-                PressKey(KeyCode.Mouse0 + button);
-            else
-                ReleaseKey(KeyCode.Mouse0 + button);
-        }
-
-        // Sets an axis ("Mouse X", "Mouse Y", "Mouse ScrollWheel", ...) until it is set again.
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-
-        // The text is this frame's inputString on the next frame (for one frame).
-        public static void TypeText(string text) { pendingText += text; }
-
         internal static void BeginFrame()
         {
             inputString = pendingText;
@@ -69,15 +54,6 @@ namespace UnityEngine
                     up.Add(k);
             pendingDown.Clear();
             pendingUp.Clear();
-        }
-
-        internal static void ResetState()
-        {
-            foreach (var set in new[] { held, down, up, pendingDown, pendingUp })
-                set.Clear();
-            axes.Clear();
-            inputString = pendingText = "";
-            mousePosition = Vector3.zero;
         }
     }
 

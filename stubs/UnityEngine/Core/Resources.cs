@@ -59,11 +59,5 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(Load<T>(path)); }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(true); }
-
-        internal static void ResetState()
-        {
-            cache.Clear();
-            registered.Clear();
-        }
     }
 }

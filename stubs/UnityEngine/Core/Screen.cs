@@ -51,16 +51,6 @@ namespace UnityEngine
         public static bool visible { get; set; } = true;
         public static CursorLockMode lockState { get; set; }
 
-        // The texture last set (null = the system cursor).
-        public static Texture2D Current { get; private set; }
-
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { Current = texture; }
-
-        internal static void ResetState()
-        {
-            visible = true;
-            lockState = CursorLockMode.None;
-            Current = null;
-        }
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
 }

@@ -16,12 +16,5 @@ namespace UnityEngine
             deltaTime = captureDeltaTime;
             time += deltaTime;
         }
-
-        internal static void ResetTime()
-        {
-            time = 0f;
-            deltaTime = 0f;
-            frameCount = 0;
-        }
     }
 }

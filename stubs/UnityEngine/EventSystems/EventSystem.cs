@@ -12,16 +12,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        protected readonly EventSystem m_EventSystem;
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-        public void Reset() { used = false; }
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem.currentSelectedGameObject; }
-            set { m_EventSystem.SetSelectedGameObject(value, this); }
-        }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
@@ -33,45 +24,28 @@ namespace UnityEngine.EventSystems
         public int pointerId;
         public Vector2 position;
         public Vector2 delta;
-        public Vector2 pressPosition;
-        public Vector2 scrollDelta;
         public InputButton button;
         public int clickCount;
-        public float clickTime;
-        public bool dragging;
         public bool eligibleForClick;
-        public bool useDragThreshold = true;
         public GameObject pointerEnter;
-        public GameObject pointerPress;
-        public GameObject rawPointerPress;
-        public GameObject pointerDrag;
         public RaycastResult pointerCurrentRaycast;
         public RaycastResult pointerPressRaycast;
-        public Camera enterEventCamera { get { return pointerCurrentRaycast.eventCamera; } }
         public Camera pressEventCamera { get { return pointerPressRaycast.eventCamera; } }
-        public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject;
         public Camera eventCamera;
-        public float distance;
         public int index;
         public int depth;
-        public int sortingOrder;
         public Vector3 worldPosition;
-        public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public bool isValid { get { return gameObject != null; } }
-        public void Clear() { this = default(RaycastResult); }
     }
 
     public class EventSystem : UIBehaviour
     {
         static EventSystem s_Current;
-
-        static EventSystem() { EngineLoop.Resetting += () => { s_Current = null; pointerOverGameObject = false; }; }
 
         // What IsPointerOverGameObject answers: the start or a test sets it (nothing draws, so nothing can tell).
         public static bool pointerOverGameObject;
@@ -89,7 +63,6 @@ namespace UnityEngine.EventSystems
         }
 
         public bool sendNavigationEvents = true;
-        public int pixelDragThreshold = 10;
         GameObject m_Selected;
         bool m_Selecting;
 
@@ -97,7 +70,6 @@ namespace UnityEngine.EventSystems
         void OnDisable() { if (s_Current == this) s_Current = null; }
 
         public GameObject currentSelectedGameObject { get { return m_Selected != null ? m_Selected : null; } }
-        public bool alreadySelecting { get { return m_Selecting; } }
 
         public void SetSelectedGameObject(GameObject selected) { SetSelectedGameObject(selected, new BaseEventData(this)); }
 
@@ -122,7 +94,6 @@ namespace UnityEngine.EventSystems
         }
 
         public bool IsPointerOverGameObject() { return pointerOverGameObject; }
-        public bool IsPointerOverGameObject(int pointerId) { return pointerOverGameObject; }
 
         // Hits every raycast-target Graphic whose rect holds the pointer, topmost (last drawn) first.
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)

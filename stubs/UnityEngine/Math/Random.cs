@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
-
         // In [0, 1], both ends included.
         public static float value { get { return (float)(rng.Next(0, 16777217) / 16777216.0); } }
 

@@ -10,9 +10,6 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
-        static readonly List<AssetBundle> loaded = new List<AssetBundle>();
-
-        static AssetBundle() { EngineLoop.Resetting += () => loaded.Clear(); }
         readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
         internal static AssetBundle FromBytes(byte[] data, string bundleName)
@@ -22,9 +19,7 @@ namespace UnityEngine
                 Debug.LogError("Failed to decompress data for the AssetBundle '" + bundleName + "'.");
                 return null;
             }
-            var ab = new AssetBundle { name = bundleName ?? "" };
-            loaded.Add(ab);
-            return ab;
+            return new AssetBundle { name = bundleName ?? "" };
         }
 
         public static AssetBundle LoadFromFile(string path)
@@ -35,13 +30,6 @@ namespace UnityEngine
                 return null;
             }
             return FromBytes(File.ReadAllBytes(path), Path.GetFileName(path));
-        }
-
-        public static AssetBundle LoadFromMemory(byte[] binary) { return FromBytes(binary, ""); }
-
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (var ab in loaded.ToArray()) ab.Unload(unloadAllObjects);
         }
 
         public string[] GetAllAssetNames() { return new[] { name.ToLowerInvariant() }; }
@@ -69,7 +57,6 @@ namespace UnityEngine
 
         public void Unload(bool unloadAllLoadedObjects)
         {
-            loaded.Remove(this);
             if (unloadAllLoadedObjects)
                 foreach (var a in assets.Values) Object.Destroy(a);
             assets.Clear();

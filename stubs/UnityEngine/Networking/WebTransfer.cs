@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's web transport behind WWW and UnityWebRequest: real HTTP (HttpWebRequest) and real
+// Stand-in for the Unity engine's web transport behind WWW: real HTTP (HttpWebRequest) and real
 // file reads for file:// urls (and plain absolute paths), on a background thread.
 using System;
 using System.Collections.Generic;
@@ -15,11 +15,8 @@ namespace UnityEngine.Networking
         public long status;
         public byte[] body = new byte[0];
         public string error;
-        public bool networkError;
         public string statusLine;
-        public float uploadProgress, downloadProgress;
         public readonly Dictionary<string, string> responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        volatile HttpWebRequest request;
 
         public static WebTransfer Start(string url, string method, byte[] upload, IDictionary<string, string> headers, int timeoutSeconds, Action<WebTransfer> onDone)
         {
@@ -39,7 +36,6 @@ namespace UnityEngine.Networking
                     try { onDone(t); }
                     catch (Exception e) { t.Fail(e.Message); }
                 }
-                t.uploadProgress = t.downloadProgress = 1f;
                 t.done = true;
             }) { IsBackground = true, Name = "WebTransfer " + url }.Start();
             return t;
@@ -47,7 +43,6 @@ namespace UnityEngine.Networking
 
         void Fail(string message)
         {
-            networkError = true;
             error = message;
         }
 
@@ -77,7 +72,6 @@ namespace UnityEngine.Networking
                 return;
             }
             var req = (HttpWebRequest)WebRequest.Create(url);
-            request = req;
             req.Method = method;
             req.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             if (timeoutSeconds > 0) req.Timeout = req.ReadWriteTimeout = timeoutSeconds * 1000;
@@ -95,7 +89,6 @@ namespace UnityEngine.Networking
                 req.ContentLength = upload.Length;
                 using (Stream s = req.GetRequestStream()) s.Write(upload, 0, upload.Length);
             }
-            uploadProgress = 1f;
             HttpWebResponse resp;
             try
             {
@@ -117,12 +110,6 @@ namespace UnityEngine.Networking
                 }
                 if (status >= 400) error = statusLine;
             }
-        }
-
-        public void Abort()
-        {
-            var r = request;
-            if (r != null) r.Abort();
         }
     }
 }

@@ -1,11 +1,6 @@
-// Stand-in for UnityEngine.Graphics, GL, Material, Shader, Light, RenderSettings, QualitySettings, SystemInfo and
-// ScreenCapture (Unity engine): values are kept; nothing is drawn. Blit copies pixels when the source holds some;
-// a screen capture is a blank PNG of the screen's size.
-using System;
+// Stand-in for UnityEngine.Graphics, GL, Material, Shader, Light, RenderSettings, QualitySettings and SystemInfo
+// (Unity engine): values are kept; nothing is drawn. Blit copies pixels when the source holds some.
 using System.Collections.Generic;
-using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -62,13 +57,6 @@ namespace UnityEngine
             name = shader != null ? shader.name : "";
         }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            name = source.name;
-            foreach (var kv in source.props) props[kv.Key] = kv.Value;
-        }
-
         T Get<T>(string name)
         {
             object v;
@@ -78,15 +66,10 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { props[name] = value; }
         public float GetFloat(string name) { return Get<float>(name); }
         public void SetInt(string name, int value) { props[name] = (float)value; }
-        public int GetInt(string name) { return (int)Get<float>(name); }
         public void SetColor(string name, Color value) { props[name] = value; }
-        public Color GetColor(string name) { return Get<Color>(name); }
         public void SetVector(string name, Vector4 value) { props[name] = value; }
-        public Vector4 GetVector(string name) { return Get<Vector4>(name); }
         public void SetTexture(string name, Texture value) { props[name] = value; }
-        public Texture GetTexture(string name) { return Get<Texture>(name); }
         public void SetMatrix(string name, Matrix4x4 value) { props[name] = value; }
-        public bool HasProperty(string name) { return props.ContainsKey(name); }
         public bool SetPass(int pass) { return true; }
     }
 
@@ -112,37 +95,5 @@ namespace UnityEngine
         public static bool supportsImageEffects { get { return true; } }
         public static int graphicsShaderLevel { get { return 50; } }
         public static bool SupportsRenderTextureFormat(RenderTextureFormat format) { return true; }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-
-        // Stable for this machine and user: a hash of both names.
-        public static string deviceUniqueIdentifier
-        {
-            get
-            {
-                using (var sha = SHA1.Create())
-                {
-                    byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
-                    return BitConverter.ToString(hash).Replace("-", "").ToLowerInvariant();
-                }
-            }
-        }
-    }
-
-    public static class ScreenCapture
-    {
-        public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 1); }
-        public static void CaptureScreenshot(string filename, int superSize)
-        {
-            string dir = Path.GetDirectoryName(Path.GetFullPath(filename));
-            Directory.CreateDirectory(dir);
-            File.WriteAllBytes(filename, CaptureScreenshotAsTexture(superSize).EncodeToPNG());
-        }
-
-        public static Texture2D CaptureScreenshotAsTexture(int superSize = 1)
-        {
-            // A new RGB24 texture is opaque black: the screen as this stand-in renders it.
-            return new Texture2D(Mathf.Max(1, Screen.width * superSize), Mathf.Max(1, Screen.height * superSize), TextureFormat.RGB24, false);
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics, Collider, BoxCollider, MeshCollider and RaycastHit (Unity engine): no physics
+// Stand-in for UnityEngine.Physics, Collider, BoxCollider and RaycastHit (Unity engine): no physics
 // world; Physics.Raycast tests the ray against the world-space bounding boxes of the enabled colliders of active objects.
 using System.Linq;
 
@@ -16,7 +16,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
 
         // Local box of the collider; a plain Collider has none.
         internal virtual bool LocalBox(out Vector3 center, out Vector3 size)
@@ -63,20 +62,6 @@ namespace UnityEngine
         {
             c = center;
             s = size;
-            return true;
-        }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-
-        internal override bool LocalBox(out Vector3 c, out Vector3 s)
-        {
-            c = s = Vector3.zero;
-            if (sharedMesh == null) return false;
-            c = sharedMesh.bounds.center;
-            s = sharedMesh.bounds.size;
             return true;
         }
     }

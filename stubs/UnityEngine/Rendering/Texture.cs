@@ -68,16 +68,8 @@ namespace UnityEngine
             return c;
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, m_Width - 1);
-            y = Mathf.Clamp(y, 0, m_Height - 1);
-            return pixels[y * m_Width + x];
-        }
-
         public Color[] GetPixels() { return GetPixels(0); }
         public Color[] GetPixels(int miplevel) { return pixels.Select(p => (Color)p).ToArray(); }
-        public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
 
         public void SetPixel(int x, int y, Color color)
         {
@@ -92,8 +84,6 @@ namespace UnityEngine
         }
 
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
         public void Compress(bool highQuality) { }
 
         // Reads the rectangle from RenderTexture.active (or the screen, which renders nothing and so reads black).
@@ -190,8 +180,6 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        static RenderTexture() { EngineLoop.Resetting += () => active = null; }
-
         public static RenderTexture active { get; set; }
 
         public int depth { get; set; }
@@ -210,8 +198,6 @@ namespace UnityEngine
         public override int width { set { m_Width = value; pixels = null; } }
         public override int height { set { m_Height = value; pixels = null; } }
 
-        public bool Create() { return true; }
-        public bool IsCreated() { return true; }
         public void Release() { pixels = null; }
         public void DiscardContents() { pixels = null; }
 

@@ -16,16 +16,14 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static bool Button(Rect position, string text) { return false; }
     }
 
     public class GUIUtility
     {
-        // Kept in memory (cleared by EngineLoop.Reset); tests read what a copy put here.
+        // Kept in memory; tests read what a copy put here.
         public static string systemCopyBuffer = "";
-        static GUIUtility() { EngineLoop.Resetting += () => systemCopyBuffer = ""; }
     }
 
     public class TextEditor

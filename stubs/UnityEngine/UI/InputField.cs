@@ -34,10 +34,8 @@ namespace UnityEngine.UI
         public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; UpdateLabel(); } }
 
         public string text { get { return m_Text; } set { SetText(value, true); } }
-        public void SetTextWithoutNotify(string input) { SetText(input, false); }
 
         public int caretPosition { get { return m_Caret; } set { m_Caret = m_Anchor = Clamp(value); } }
-        public int selectionFocusPosition { get { return m_Caret; } set { m_Caret = Clamp(value); } }
         public int selectionAnchorPosition { get { return m_Anchor; } set { m_Anchor = Clamp(value); } }
 
         int Clamp(int pos) { return Math.Max(0, Math.Min(pos, m_Text.Length)); }

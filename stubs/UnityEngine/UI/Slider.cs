@@ -19,7 +19,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
         public virtual float value { get { return m_Value; } set { Set(value, true); } }
         public float normalizedValue
         {
@@ -55,7 +54,6 @@ namespace UnityEngine.UI
         public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
         public int numberOfSteps;
         public float value { get { return m_Value; } set { Set(value, true); } }
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
         void Set(float input, bool sendCallback)
         {
@@ -79,23 +77,11 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
-        public MovementType movementType = MovementType.Elastic;
-        public float scrollSensitivity = 1f;
-        public Vector2 velocity;
 
         Vector2 m_Position = new Vector2(0f, 1f);
         Scrollbar m_HorizontalScrollbar, m_VerticalScrollbar;
         [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
-        public Scrollbar horizontalScrollbar
-        {
-            get { return m_HorizontalScrollbar; }
-            set { m_HorizontalScrollbar = value; if (value != null) value.onValueChanged.AddListener(v => horizontalNormalizedPosition = v); }
-        }
         public Scrollbar verticalScrollbar
         {
             get { return m_VerticalScrollbar; }
@@ -116,9 +102,6 @@ namespace UnityEngine.UI
                 m_OnValueChanged.Invoke(v);
             }
         }
-        public float horizontalNormalizedPosition { get { return m_Position.x; } set { normalizedPosition = new Vector2(value, m_Position.y); } }
         public float verticalNormalizedPosition { get { return m_Position.y; } set { normalizedPosition = new Vector2(m_Position.x, value); } }
-
-        public void StopMovement() { velocity = Vector2.zero; }
     }
 }
