@@ -16,11 +16,11 @@ public class ProjectTests
     private static ControllerManager C { get { return ControllerManager.Instance; } }
     private const string Chooser = "NewProjectPanel/ProjectScenePanel/";
 
-    // Scenes and prefabs are not written: the scene's item root "ObjectPool", the scene list and the
-    // project tree of the workspace (SceneItemList, SceneTreePanel.mTreeView), the intro parts of the
-    // new-project chooser, the depth-of-field controls saving reads and LeftPanel.controller (an inspector
-    // value) get here the named children and
-    // components their Find/GetComponent calls ask for; the recent-list item prefab is registered.
+    // Scenes and prefabs are not written: the scene's item root "ObjectPool", the workspace's scene list
+    // and project tree (SceneItemList, SceneTreePanel.mTreeView and its row prefab), the new-project
+    // chooser's intro and category parts, the depth-of-field controls saving reads and the inspector value
+    // LeftPanel.controller get here what their Find/GetComponent calls ask for; the recent-list item
+    // prefab is registered.
     private static void Workspace()
     {
         if (GameObject.Find("ObjectPool") == null)
