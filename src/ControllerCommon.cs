@@ -1215,17 +1215,11 @@ public class ControllerCommon
         write.WritePropertyName("data");
         write.WriteArrayStart();
 
-        // Each child's sprite path is written as a bare property inside the "data" array, and each
-        // matching mark is written as an object. LoadStoryAltasData reads only the objects'
-        // "spritePath" key.
+        // Each matching mark is written as an object, with the child's hand-drawn sprite path inside
+        // it, where LoadStoryAltasData reads "spritePath".
         foreach (Transform tran in trans)
         {
-            if (tran.GetComponent<ElementData>())
-            {
-                string spritePath = tran.GetComponent<ElementData>().spritePath;
-                write.WritePropertyName("spritePath");
-                write.Write(spritePath);
-            }
+            string spritePath = tran.GetComponent<ElementData>() ? tran.GetComponent<ElementData>().spritePath : null;
 
             // EleEdiotrMark maps editor copy to board copy. Marks are found by matching the board
             // copy to this child, and the editor copy's transform is saved.
@@ -1234,6 +1228,11 @@ public class ControllerCommon
                 {
                    GameObject newKey = kv.Key;
                     write.WriteObjectStart();
+                    if (spritePath != null)
+                    {
+                        write.WritePropertyName("spritePath");
+                        write.Write(spritePath);
+                    }
 
                     write.WritePropertyName("itemName");
                     write.Write(newKey.name);

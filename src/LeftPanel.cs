@@ -292,12 +292,12 @@ public class LeftPanel : UIPanel {
             Debug.Log("画幅设置");
             // The Up button sends -1 and Down sends +1. Which way the focal length moves is
             // decided by foucsSelect.
-            controller.leftPanelControl.foucsSelect(cameraViewEveryReduceValue, sliderFocus, textRotate, sliderSpeed, textSpeed, sliderSpeed);
+            controller.leftPanelControl.foucsSelect(cameraViewEveryReduceValue, sliderFocus, textRotate, sliderRotate, textSpeed, sliderSpeed);
             controller.userBehavior.CameraFunction("镜头焦段调整");            //用户行为统计
         });
         btn_FocusDown.onClick.AddListener(delegate ()
         {
-            controller.leftPanelControl.foucsSelect(cameraViewEveryAddValue, sliderFocus, textRotate, sliderSpeed, textSpeed, sliderSpeed);
+            controller.leftPanelControl.foucsSelect(cameraViewEveryAddValue, sliderFocus, textRotate, sliderRotate, textSpeed, sliderSpeed);
             controller.userBehavior.CameraFunction("镜头焦段调整");            //用户行为统计
         });
         // Every slider change, including values set from code, is pushed to the camera through
@@ -309,16 +309,16 @@ public class LeftPanel : UIPanel {
         {
             // Down passes decrement (+1) and Up passes increment (-1). SetCameraRotate decides how
             // the sign maps to speed.
-            controller.leftPanelControl.SetCameraRotate(decrement, textRotate, mSpeedTittleGroup, sliderSpeed);
+            controller.leftPanelControl.SetCameraRotate(decrement, textRotate, mSpeedTittleGroup, sliderRotate);
             controller.userBehavior.CameraFunction("镜头速度调整");            //用户行为统计
         });
         btn_RotateUp.onClick.AddListener(delegate ()
         {
-            controller.leftPanelControl.SetCameraRotate(increment, textRotate, mSpeedTittleGroup, sliderSpeed);
+            controller.leftPanelControl.SetCameraRotate(increment, textRotate, mSpeedTittleGroup, sliderRotate);
             controller.userBehavior.CameraFunction("镜头速度调整");            //用户行为统计
         });
         // The float slider value is truncated to int before it is shown and applied.
-        sliderRotate.onValueChanged.AddListener((float value) => { controller.leftPanelControl.SetRotateText((int)value, textRotate, mSpeedTittleGroup, sliderSpeed); });
+        sliderRotate.onValueChanged.AddListener((float value) => { controller.leftPanelControl.SetRotateText((int)value, textRotate, mSpeedTittleGroup, sliderRotate); });
 
         //机位速度调节
         btn_SpeedDown.onClick.AddListener(delegate ()
@@ -759,7 +759,7 @@ public class LeftPanel : UIPanel {
     {
         if (controller)
         {
-            controller.leftPanelControl.SetCameraRotate(value,textRotate,mSpeedTittleGroup,sliderSpeed);
+            controller.leftPanelControl.SetCameraRotate(value,textRotate,mSpeedTittleGroup,sliderRotate);
         }
     }
 
@@ -949,7 +949,7 @@ public class LeftPanel : UIPanel {
 
     public void LoadSetFoucs(int foucsIndex)
     {
-        controller.leftPanelControl.foucsConversion(foucsIndex, sliderFocus, textRotate, sliderSpeed, textSpeed, sliderSpeed);
+        controller.leftPanelControl.foucsConversion(foucsIndex, sliderFocus, textRotate, sliderRotate, textSpeed, sliderSpeed);
     }
 
     public void SetFocusDepthImage(bool ison)

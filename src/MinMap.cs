@@ -44,9 +44,7 @@ public class MinMap : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, 
 		// The quad follows the camera in x and z and keeps its own height, marking the view on the
 		// minimap.
 		QuadPosition.position = new Vector3(Camera.main.transform.position.x, QuadPosition.position.y, Camera.main.transform.position.z);
-		// rotation.y is a quaternion component between -1 and 1, not degrees, so the marker barely
-		// turns.
-		QuadPosition.rotation = Quaternion.Euler(new Vector3(90f, 0f, Camera.main.transform.rotation.y));
+		QuadPosition.rotation = Quaternion.Euler(new Vector3(90f, 0f, Camera.main.transform.eulerAngles.y));
 		if (isEnter && Input.GetMouseButtonDown(0))
 		{
 			GetRealPos();

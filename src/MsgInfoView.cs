@@ -219,6 +219,7 @@ public class MsgInfoView : BaseInfoView
                 {
                     childItem.transform.Find("ReadStatus").gameObject.Hide();
                     readData(msgBean.Id);
+                    msgBean.IsRead = 1;
                 }
             });
         }

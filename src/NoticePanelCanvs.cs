@@ -135,11 +135,10 @@ public class NoticePanelCanvs : MonoBehaviour
             ((Transform)item).gameObject.SetActive(false);
         }
 
-        // Panels is ordered update, video, scene, letter while buttons is ordered update, scene,
-        // video, letter, so the same index picks different tabs in the two lists.
+        // Panels and buttons are both in notice-type order: update, scene, video, letter.
         Panels.Add(UpdatePanel);
-        Panels.Add(NewVideoPanel);
         Panels.Add(NewScenePanel);
+        Panels.Add(NewVideoPanel);
         Panels.Add(LetterPanel);
 
         buttons.Add(btn_Update);
@@ -267,8 +266,6 @@ public class NoticePanelCanvs : MonoBehaviour
             {
                 Panels[value].gameObject.SetActive(true);
                 CurrentPanel = Panels[value];
-                // The same index is used in both lists, so 1 opens the video panel but highlights
-                // the new-scene button, and 2 the reverse.
                 ShowBtnClick(buttons[value]);
             }
         });

@@ -123,8 +123,8 @@ public class PayPanel : MonoBehaviour
         mIntroHolder = mPayPage.transform.Find("IntroHolder").gameObject;
         mPayHolder = mPayPage.transform.Find("PayHolder").gameObject;
         mItemHolder = mPayHolder.transform.Find("ItemHolder");
-        // The payment calls go through the IPay component found on the NetworkManager object.
-        iPay = GameObject.Find("NetworkManager").GetComponent<IPay>();
+        // The payment calls go through the IPay component of the Stores object, as in UserInfoPanel.
+        iPay = GameObject.Find("Stores").GetComponent<IPay>();
         masterGroup = mItemHolder.GetComponent<MasterToggleGroup>();
 
         InitView();

@@ -100,7 +100,7 @@ public class PersonalCenter
     }
 
     /// <summary>
-    /// Switches every goods row off and forgets the pick.
+    /// Switches every goods row off; the last pick stays in toggleMoney (the paid callback reads it).
     /// </summary>
     public void SetToggles()
     {
@@ -112,7 +112,6 @@ public class PersonalCenter
                 toggle.isOn = false;
             }
         }
-        toggleMoney = null;
     }
 
     public void SetState(bool isVip)

@@ -864,6 +864,7 @@ public class PersonalCenterUI : MVCS.UIPanel
                         scrollNews.btnRead.onClick.AddListener(() =>
                         {
                             controller.personalCenter.ReadMsg(news[vlaue].id);
+                            news[vlaue].isRead = 1;
                             scrollNews.newNews.SetActive(false);
                             scrollNews.btnRead.gameObject.SetActive(false);
                         });

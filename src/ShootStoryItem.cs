@@ -160,25 +160,13 @@ public class ShootStoryItem : MonoBehaviour
                 upSelectObjBean.time = controller.view.storyBoardPanel.mShootTime.text;
 
 
-                // A custom number is saved only when it differs from the automatic one, which is
-                // the sibling index plus one.
-                if (controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber").GetComponent<InputField>().text != (controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.GetSiblingIndex() + 1).ToString())
-                {
-                    upSelectObjBean.mirrorText =
-                        controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber")
-                            .GetComponent<InputField>().text;
-                }
+                // A custom number is saved only when it differs from the automatic one (the
+                // sibling index plus one); an emptied one goes back to automatic.
+                string mirror = controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber").GetComponent<InputField>().text;
+                upSelectObjBean.mirrorText = mirror.Trim().Length == 0 || mirror == (controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.GetSiblingIndex() + 1).ToString() ? null : mirror;
 
-                if (controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber").GetComponent<InputField>().text.Length == 0)
-                {
-                    // An empty field is stored as one space so it reads as custom text and the
-                    // automatic number does not come back.
-                    upSelectObjBean.mirrorText = " ";
-                }
-
-                // Note that this saves the drawing from this item's transform, not the previous
-                // item's.
-                string pathStr2d = controller.controllerCommon.SaveStoryAltasData(transform);
+                // The previous item's own marks.
+                string pathStr2d = controller.controllerCommon.SaveStoryAltasData(controller.view.storyBoardPanel.mShootSelectItemGo.transform);
                 upSelectObjBean.draw_path_2d = pathStr2d;
                 controller.mode.UpdateSigPicture(upSelectObjBean);
             }

@@ -71,6 +71,10 @@ public class SkyBoxManager : MonoBehaviour
         }
         MainLight = lights[0];
         ViceLight = lights[1];
+        if (lights.Length == 3)
+        {
+            FillLight = lights[2];
+        }
         if (isSun)
         {
             NightSkyBoxChange();
@@ -82,6 +86,10 @@ public class SkyBoxManager : MonoBehaviour
             // example 2 becomes 0.5 and then 2 again.
             lights[0].intensity = lights[0].intensity / 4;
             lights[1].intensity = lights[1].intensity / 4;
+            if (FillLight)
+            {
+                FillLight.gameObject.SetActive(false);
+            }
             transform.GetComponent<Image>().enabled = false;
             transform.Find("Sun").GetComponent<Image>().enabled = true;
             // The flag is written back so that the next click toggles the other way.
@@ -94,6 +102,10 @@ public class SkyBoxManager : MonoBehaviour
             SkyBoxActive(true);
             lights[0].intensity = lights[0].intensity * 4;
             lights[1].intensity = lights[1].intensity * 4;
+            if (FillLight)
+            {
+                FillLight.gameObject.SetActive(true);
+            }
             transform.GetComponent<Image>().enabled = true;
             transform.Find("Sun").GetComponent<Image>().enabled = false;
             ControllerManager.Instance.lights.currentLight.GetComponent<ItemLight>().isSun = true;

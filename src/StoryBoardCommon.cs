@@ -139,20 +139,9 @@ public class StoryBoardCommon
                     bean.time = tinme;
                     bean.dispatch = controller.controllerCommon.SaveStoryAltasData(controller.controllerCommon.GetTransformByTag(item, "SpriteObj"));
                     bean.amplitude = amplitude;
-                    // A shot number equal to the row's one-based position is treated as the
-                    // default and not stored. This keeps automatic numbering in sync after
-                    // reorders.
-                    if (mirrorText != (item.GetSiblingIndex() + 1).ToString())
-                    {
-                        bean.mirrorText = mirrorText;
-                    }
-                    // An empty shot number is stored as a single space. The loaders only fall back
-                    // to weight + 1 when the value is null or empty, so the space keeps the field
-                    // blank.
-                    if (mirrorText.Length == 0)
-                    {
-                        bean.mirrorText = " ";
-                    }
+                    // A shot number equal to the row's one-based position, or an emptied one, goes
+                    // back to the automatic number (weight + 1), so numbering follows reorders.
+                    bean.mirrorText = mirrorText.Trim().Length == 0 || mirrorText == (item.GetSiblingIndex() + 1).ToString() ? null : mirrorText;
                     controller.mode.UpdateSigPicture(bean);
                 }
             }
@@ -167,16 +156,9 @@ public class StoryBoardCommon
                 bean.movement = controller.view.storyBoardPanel.mShootActionInput.text;
                 bean.dialogue = controller.view.storyBoardPanel.mShootDialogue.text;
                 bean.time = controller.view.storyBoardPanel.mShootTime.text;
-                //镜头号
-                if (controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber").GetComponent<InputField>().text != (controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.GetSiblingIndex() + 1).ToString())
-                {
-                    bean.mirrorText = controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber").GetComponent<InputField>().text;
-                }
-                // Here the single space goes into the row's input field, not into the bean.
-                if (controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber").GetComponent<InputField>().text.Length == 0)
-                {
-                    controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber").GetComponent<InputField>().text = " ";
-                }
+                //镜头号: as in the storyboard branch, the position's number or an empty one is automatic
+                string mirror = controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("MirrorNumber").GetComponent<InputField>().text;
+                bean.mirrorText = mirror.Trim().Length == 0 || mirror == (controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.GetSiblingIndex() + 1).ToString() ? null : mirror;
                 controller.mode.UpdateSigPicture(bean);
 
                 // The editor is emptied after saving so the next frame does not inherit its text.

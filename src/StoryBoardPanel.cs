@@ -962,17 +962,14 @@ public class StoryBoardPanel : UIPanel
                     if (m_GameObject.name == "MirrorNumber" && PublicAttribute.storyBoardType == EnumController.StoryBoardType.Shooting)
                     {
                         mirrotText = m_GameObject.GetComponent<InputField>().text;
+                        m_GameObject.GetComponent<InputField>().onEndEdit.RemoveAllListeners();
                         m_GameObject.GetComponent<InputField>().onEndEdit.AddListener(delegate (string value) {
                  
                             if (mirrotText != value)
                             {
                                     Transform mTran = m_GameObject.transform.parent;
                                     var target = controller.mode.SelectSigPictureFromID(long.Parse(mTran.name));
-                                    target.mirrorText = value;
-                                    if (value.Length == 0)
-                                    {
-                                        target.mirrorText = " ";
-                                    }
+                                    target.mirrorText = value.Trim();   // emptied: back to the automatic number
                                     controller.mode.UpdateSigPictureMirrorText(long.Parse(mTran.name), target.mirrorText);
                             }
 
@@ -1318,6 +1315,8 @@ public class StoryBoardPanel : UIPanel
         }
         mCursor.Hide();
         rectTrans.GetComponent<Image>().sprite = null;
+        // The drop spot's exit comes after the cursor is hidden and clears nothing: forget it here.
+        isInsert = isFrontInset = false;
     }
 
     // 拖动后的位置插入操作  

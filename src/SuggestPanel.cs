@@ -280,6 +280,7 @@ public class SuggestPanel : MonoBehaviour
 			this.images[i].sprite = null;
 			this.images[i].gameObject.Hide();
 		}
+		this.btnAddImage.gameObject.Show();
 	}
 
     /// <summary>

@@ -41,6 +41,7 @@ public class UserInfoPanel : MVCS.UIPanel, IUpdateUserData
     private void Awake()
     {
         storesManager = ControllerManager.Instance.stores;
+        ControllerManager.Instance.view.userInfo = this;
     }
 
     /// <summary>

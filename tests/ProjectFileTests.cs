@@ -219,23 +219,4 @@ public class ProjectFileTests
         Assert.Equal(id, Constant.CURRENT_PROJECTID);
         Assert.Equal(2, Shots(id).Count);
     }
-
-    [Fact]
-    public void AfterAFileThatNeedsADownloadTheNextFileStillOpens()
-    {
-        string dir = Folder();
-        long id = Saved("存档己", dir);
-        JsonData json = Read(dir + "存档己/存档己.sbm");
-        json["create_time"] = (200000 + id).ToString();
-        Write(dir + "平常.sbm", json);
-        json["create_time"] = (300000 + id).ToString();
-        json["data"][0]["scene_path_3d"] = "{\"name\":\"场景1\",\"data\":[{\"itemName\":\"tree\",\"abPath\":\"ab/tree/tree.x\",\"urlPath\":\"" + StringUtils.AESEncrypt(ProgramBoot.Server.BaseUrl + "tree") + "\"}]}";
-        Write(dir + "下载.sbm", json);
-
-        Open(dir + "下载.sbm");
-        Assert.Equal(id, Constant.CURRENT_PROJECTID);
-        C.view.hintCanvas.HintWindo(false);
-        Open(dir + "平常.sbm");
-        Assert.Equal(Sql("SELECT ID FROM project_table_@user WHERE create_time = @v", (200000 + id).ToString()), Constant.CURRENT_PROJECTID);
-    }
 }

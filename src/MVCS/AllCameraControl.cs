@@ -44,7 +44,7 @@ namespace MVCS
             // null and this throws.
             InitDict();
 
-            mainCameraControlInterface = new MainCameraCtrl();
+            mainCameraControlInterface = mMainCameraCtrl = new MainCameraCtrl();
             // Both controllers are created up front so switching dimension needs no re-creation.
             mainCameraControlInterfaceTwoD = new TwoDCameraControl();
         }
@@ -207,8 +207,6 @@ namespace MVCS
         /// <param name="isCanRotate">是否可转.</param>
         public void SetCameraIsCanRotate(bool isCanRotate)
         {
-            // mMainCameraCtrl is never assigned here, so these calls depend on it being set
-            // elsewhere.
             mMainCameraCtrl.SetIsCanRoate(isCanRotate);
         }
 

@@ -47,6 +47,7 @@ namespace MVCS
         public LeftPanelControl()
         {
             controller = ControllerManager.Instance;
+            InitData();
         }
 
         public int Firstspeed => firstspeed;
@@ -295,19 +296,19 @@ namespace MVCS
 
             // Adds the delta and clamps the stored value to 0..100 before it is shown and applied.
             // For example, 95 + 10 is stored and shown as 100.
-            firstspeed += value;
-            if (firstspeed <= 100 && firstspeed >= 0)
-                SetRotateText(firstspeed, txt_Rotate, mSpeedTittleGroup, sliderRotate);
-            if (firstspeed > 100)
+            firstrotate += value;
+            if (firstrotate <= 100 && firstrotate >= 0)
+                SetRotateText(firstrotate, txt_Rotate, mSpeedTittleGroup, sliderRotate);
+            if (firstrotate > 100)
             {
-                firstspeed = 100;
-                SetRotateText(firstspeed, txt_Rotate, mSpeedTittleGroup, sliderRotate);
+                firstrotate = 100;
+                SetRotateText(firstrotate, txt_Rotate, mSpeedTittleGroup, sliderRotate);
             }
 
-            if (firstspeed < 0)
+            if (firstrotate < 0)
             {
-                firstspeed = 0;
-                SetRotateText(firstspeed, txt_Rotate, mSpeedTittleGroup, sliderRotate);
+                firstrotate = 0;
+                SetRotateText(firstrotate, txt_Rotate, mSpeedTittleGroup, sliderRotate);
             }
         }
 
@@ -316,7 +317,7 @@ namespace MVCS
         {
             // If there is no text field, nothing is applied at all, not even the stored value.
             if (txt_Rotate == null) return;
-            firstspeed = value;
+            firstrotate = value;
             Singleton<AllCameraControl>.Instance.SetCameraRotate(value);
             txt_Rotate.text = value.ToString();
             if (mSpeedTittleGroup != null) mSpeedTittleGroup.ShowContent(txt_Rotate.text);

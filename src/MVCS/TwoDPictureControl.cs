@@ -152,9 +152,8 @@ namespace MVCS
 		{
 			// Any exception in this method is caught and discarded.
 			try {
-				// nowpath is stored before the empty check, so an empty path also reaches
-				// LoadShowpicture, which returns only on null.
-				nowpath = picturePath;
+				// nowpath is set only for a new path, so LoadShowpicture skips a cancelled or repeated pick.
+				nowpath = null;
 				if (string.IsNullOrEmpty(picturePath)) {
 					Debug.Log("picture path is empty");
 					return;
@@ -175,6 +174,7 @@ namespace MVCS
 				
 				// 插入数据库数据
 				controller.sqliteHelper.InsertPictureData(picturePath);
+				nowpath = picturePath;
             }
             catch (Exception ) {
 			}
@@ -208,6 +208,7 @@ namespace MVCS
 
 					// Fills the record with the row just inserted for nowpath.
 					controller.sqliteHelper.SelectLastPictureData(ref pictureData);
+					pictureItem.LoadPicture(pictureData);
                     Debug.Log("111"+img_Background.sprite);
 					pictureItem.SetSprite(img_Background.sprite);
 					slider_Size.value = 1;
@@ -479,8 +480,6 @@ namespace MVCS
 						string newFileName = fileName.Split('.')[0];
 						filePath =
 							Constant.CATCHPATH_CAPTURE + newFileName + ".tds";
-						// The folder is created only in the encrypted branch; the plain branch
-						// writes into the folder directly.
 						if (!FileUtils.IsFolderExist(Constant.CATCHPATH_CAPTURE))
 						{
 							FileUtils.CreateFolder(Constant.CATCHPATH_CAPTURE);
@@ -495,7 +494,7 @@ namespace MVCS
 						string newFileName = fileName.Split('.')[0];
 						filePath =
 							Constant.CATCHPATH_CAPTURE + newFileName + ".jpg";
-
+						FileUtils.CreateFolder(Constant.CATCHPATH_CAPTURE);
 						File.WriteAllBytes(filePath, bytes);
 						Debug.Log("写入成功");
 					}
@@ -572,7 +571,7 @@ namespace MVCS
 						string newFileName = fileName.Split('.')[0];
 						filePath =
 							Constant.CATCHPATH_CAPTURE + newFileName + ".jpg";
-
+						FileUtils.CreateFolder(Constant.CATCHPATH_CAPTURE);
 						File.WriteAllBytes(filePath, bytes);
 					}
 

@@ -274,9 +274,9 @@ namespace MVCS
             });
             btn_Save.onClick.AddListener(() =>
             {
-                // A null name aborts before any screenshot is taken.
+                // An empty name (no picture) aborts before any screenshot is taken.
                 string name = controller.twoDPictureControl.OnSavePictureClick(img_Background_0, verimg_Background_0, img_Picture, callback);
-                if(name == null)
+                if(string.IsNullOrEmpty(name))
                 {
                     Debug.Log("获取不到图片名称");
                     return;

@@ -46,12 +46,12 @@ namespace UnityEngine.Networking
             error = message;
         }
 
-        // file:///C:/a → C:/a, file:///home/a and file:////home/a → /home/a; a url without a scheme is a path.
+        // file:///C:/a → C:/a, file:///home/a and file:////home/a → /home/a (a Windows-style \ counts as /); a url without a scheme is a path.
         internal static string LocalPath(string url)
         {
             if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
             {
-                string p = Uri.UnescapeDataString(url.Substring(5)).TrimStart('/');
+                string p = Uri.UnescapeDataString(url.Substring(5)).Replace('\\', '/').TrimStart('/');
                 return p.Length > 1 && p[1] == ':' ? p : "/" + p;
             }
             return url.Contains("://") ? null : url;
