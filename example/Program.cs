@@ -37,6 +37,17 @@ public static class Program
         // and the unpacked asset bundles in Versions/Decompression (read when a project file is opened).
         Directory.CreateDirectory(Constant.CATCHPATH_DB);
         Directory.CreateDirectory(Constant.CATCHPATH_DECOMPRESSION);
+        // The master database (clothing, actions, ...) ships with the installed program: master.sql beside this program.
+        if (!File.Exists(Constant.CATCH_DBMASTER))
+        {
+            using (var db = (System.Data.IDbConnection)Activator.CreateInstance(Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite"), "data source=" + Constant.CATCH_DBMASTER))
+            using (var command = db.CreateCommand())
+            {
+                db.Open();
+                command.CommandText = File.ReadAllText(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Program).Assembly.CodeBase).LocalPath), "master.sql"));
+                command.ExecuteNonQuery();
+            }
+        }
         VersionData versionData = new VersionData();
         versionData.windows32Version = new VersionContent { os = "windows32", versionName = "1.0.0", versionCode = 1 };
         versionData.windows64Version = new VersionContent { os = "windows64", versionName = "1.0.0", versionCode = 1 };

@@ -160,9 +160,7 @@ public class BGObject : MVCS.ItemStatesControl
     /// 载入背景缓存图片
     /// </summary>
     public void LoadPicture(string bgpath) {
-        // This checks the stored bgPath, not the parameter, so it returns early until
-        // setAbsolutePath has been called.
-        if (string.IsNullOrEmpty(bgPath))
+        if (string.IsNullOrEmpty(bgpath))
         {
             return;
         }

@@ -348,7 +348,7 @@ public class BaseClothes : MonoBehaviour {
         // calls go through CloseStream again.
         initStream = Observable.EveryUpdate().Where(_ => isBegin).First().Subscribe(_ =>
         {
-            WonmanClothes wonmanClothes = GetComponent<WonmanClothes>();
+            BaseClothes wonmanClothes = GetComponent<BaseClothes>();
             wonmanClothes.SetValue(ClothesType.Hair, hair, ref wonmanClothes.mHairsList, ref wonmanClothes.currentHair);
             wonmanClothes.SetValue(ClothesType.Cloth, cloth, ref wonmanClothes.mClothesList, ref wonmanClothes.currentCloth);
             wonmanClothes.SetValue(ClothesType.Pant, pant, ref wonmanClothes.mPantList, ref wonmanClothes.currentPant);
@@ -445,7 +445,7 @@ public class BaseClothes : MonoBehaviour {
     {
         JsonData dataJson = new JsonData();
 
-        WonmanClothes wonman = GetComponent<WonmanClothes>();
+        BaseClothes wonman = GetComponent<BaseClothes>();
         dataJson["Hair"] = wonman.GetValue(ClothesType.Hair);
         dataJson["Cloth"] = wonman.GetValue(ClothesType.Cloth);
         dataJson["Pant"] = wonman.GetValue(ClothesType.Pant);
@@ -462,7 +462,7 @@ public class BaseClothes : MonoBehaviour {
     /// </summary>
     public string GetPreClothesJson()
     {
-        WonmanClothes wonman = GetComponent<WonmanClothes>();
+        BaseClothes wonman = GetComponent<BaseClothes>();
         JsonData dataJson = new JsonData();
 
         dataJson["Hair"] = wonman.clothesValue.hair;
@@ -488,6 +488,6 @@ public class BaseClothes : MonoBehaviour {
         int shoes = int.Parse(data["Shoes"].ToString());
         int jewelry = int.Parse(data["Jewelry"].ToString());
 
-        GetComponent<WonmanClothes>().SetClothes(hair, cloth, pant, shoes, jewelry);
+        GetComponent<BaseClothes>().SetClothes(hair, cloth, pant, shoes, jewelry);
     }
 }

@@ -11,8 +11,8 @@ public abstract class BaseFloatRect : MonoBehaviour, IBeginDragHandler, IEndDrag
     protected Vector3 oldPos;
     void Start()
     {
-        // The FloatingWindow must sit on the parent object; without it every drag callback throws.
-        mDimensionCtrl = transform.parent.GetComponent<FloatingWindow>();
+        // The controller's FloatingWindow, which holds the selected item's transform (mTrans).
+        mDimensionCtrl = MVCS.ControllerManager.Instance.floatingWindow;
     }
     public virtual void OnBeginDrag(PointerEventData eventData)
     {

@@ -16,6 +16,11 @@ public abstract class BaseStepRecord : MonoBehaviour, ISaveData
     protected bool condition {
         get { return Input.GetMouseButtonUp(0); }
     }
+    void OnEnable()
+    {
+        syncTransform();
+        openStream();
+    }
     void OnDisable()
     {
         closeStream();

@@ -105,7 +105,8 @@ public class CharacterSettingPanel : MonoBehaviour
         {
             return;
         }
-
+        mBaseClothes.SetClothes(type == ClothesType.Hair ? value : -1, type == ClothesType.Cloth ? value : -1, type == ClothesType.Pant ? value : -1,
+            type == ClothesType.Shoes ? value : -1, type == ClothesType.Jewelry ? value : -1);
     }
 
     /// <summary>

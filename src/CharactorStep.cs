@@ -12,17 +12,17 @@ public class CharactorStep : BaseStepRecord
     void Start()
     {
         mCharactorController = transform.GetComponent<CharactorController>();
+        mCharacterItem = transform.GetComponent<CharacterItem>();
     }
     public override void openStream()
     {
-        // Zip pairs the nth value of each stream, so a save needs all four conditions to have
-        // fired, not just one.
+        // Any one change saves: position, rotation, scale or the action.
         IObservable<Unit> p1 = this.UpdateAsObservable().Where(_ => (transform.position - position).magnitude > 1);
         IObservable<Unit> p2 = this.UpdateAsObservable().Where(_ => transform.eulerAngles != rotation);
         IObservable<Unit> p3 = this.UpdateAsObservable().Where(_ => (transform.localScale - scale).magnitude > 0.1f);
         // Skipped until the controller is found in Start.
         IObservable<Unit> p4 = this.UpdateAsObservable().Where(_ => mCharactorController).Where(_ => actionId != mCharactorController.Status);
-        stream = Observable.Zip(p1, p2, p3, p4).Where(_ => condition).Subscribe(_ =>
+        stream = Observable.Merge(p1, p2, p3, p4).Where(_ => condition).Subscribe(_ =>
         {
             SaveData();
             actionId = mCharactorController.Status;
@@ -36,7 +36,6 @@ public class CharactorStep : BaseStepRecord
         json["rotation"] = ToolUtils.Vec2Str(rotation);
         json["scale"] = ToolUtils.Vec2Str(scale);
         json["status"] = actionId;
-        // mCharacterItem is never assigned in this class.
         json["clothes"] = mCharacterItem.GetClothesJson();
         return json;
     }

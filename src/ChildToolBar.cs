@@ -65,6 +65,7 @@ public class ChildToolBar : UIPanel
 
     private void Awake()
     {
+        ActionPanelFuction = gameObject.AddComponent<ActionPanelFuction>();
     }
 
     /// <summary>

@@ -202,6 +202,7 @@ public class ClothingPanel : MVCS.UIPanel
         {
             controller.peopleDessControl.RecycleSearch();
             ShowLeftButton(btnHead);
+            EnabledClassify(headPanel);
             controller.peopleDessControl.OnPeoPleDressAll(EnumController.ClothesType.Hair);
         });
 
@@ -209,6 +210,7 @@ public class ClothingPanel : MVCS.UIPanel
         {
             controller.peopleDessControl.RecycleSearch();
             ShowLeftButton(btnClothes);
+            EnabledClassify(clothesPanel);
             controller.peopleDessControl.OnPeoPleDressAll(EnumController.ClothesType.Cloth);
         });
 
@@ -216,6 +218,7 @@ public class ClothingPanel : MVCS.UIPanel
         {
             controller.peopleDessControl.RecycleSearch();
             ShowLeftButton(btnPants);
+            EnabledClassify(pantsPanel);
             controller.peopleDessControl.OnPeoPleDressAll(EnumController.ClothesType.Pant);
         });
 
@@ -223,6 +226,7 @@ public class ClothingPanel : MVCS.UIPanel
         {
             controller.peopleDessControl.RecycleSearch();
             ShowLeftButton(btnHand);
+            EnabledClassify(handPanel);
             controller.peopleDessControl.OnPeoPleDressAll(EnumController.ClothesType.Jewelry);
         });
 
@@ -230,6 +234,7 @@ public class ClothingPanel : MVCS.UIPanel
         {
             controller.peopleDessControl.RecycleSearch();
             ShowLeftButton(btnFoot);
+            EnabledClassify(footPanel);
             controller.peopleDessControl.OnPeoPleDressAll(EnumController.ClothesType.Shoes);
         });
 

@@ -42,9 +42,9 @@ public class DivisionLineEvent: MonoBehaviour, IPointerEnterHandler,IPointerExit
 
         // Reset the outline of the previously selected frame first, so only one frame shows the
         // thick outline at a time.
-        if (StoryPageControl.NowSelectGameObj)      //防止重复高亮，取消之前高亮
+        if (StoryBoardPanel.NowSelectGameObj)      //防止重复高亮，取消之前高亮
         {
-            Transform[] mTransform = StoryPageControl.NowSelectGameObj.GetComponentsInChildren<Transform>();
+            Transform[] mTransform = StoryBoardPanel.NowSelectGameObj.GetComponentsInChildren<Transform>();
             foreach (Transform trans in mTransform)
             {
                 if (trans.GetComponent<Outline>())

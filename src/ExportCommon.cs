@@ -87,8 +87,8 @@ public class ExportCommon
     {
         m_BeanTransDic.Clear();
         m_BeanTransList.Clear();
-        // Grid stays null for any board type other than Story or Shooting, and the childCount
-        // reads below then throw.
+        // Story shares StoryBoard's value, so storyboard mode takes the storyboard grid and
+        // shooting mode the shooting grid.
         Transform Grid = null;
         if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.Story)
         {
@@ -236,8 +236,6 @@ public class ExportCommon
                 {
                     childTrans = controller.controllerCommon.GetTransformByTag(trans, "ShootSpriteObj");
                 }
-                // childTrans is null when the board type matches neither branch above, and this
-                // access then throws.
                 if (childTrans.childCount != 0)
                 {
                     List<GameObject> storyObjsList = new List<GameObject>();

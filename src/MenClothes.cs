@@ -53,6 +53,14 @@ public class MenClothes : BaseClothes {
         {
             currentShoes = GetCurrentShowCloth(mLongShoesTrans);
         }
+        if (!currentShoes)
+        {
+            currentShoes = GetCurrentShowCloth(mShoesTrans);
+        }
+        if (!currentPant)
+        {
+            currentPant = GetCurrentShowCloth(mTrousers);
+        }
         // Waistcoat and suit are checked only after both sleeve slots found nothing.
         if (!currentCloth)
         {

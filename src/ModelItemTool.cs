@@ -365,7 +365,7 @@ public class ModelItemTool : MonoBehaviour
 
         Btn_Decorations_OtherDecorations.onClick.AddListener(() =>
         {
-            ItemPanel.ShowItems(AssetType.OutsideView, AssetSmallType.Fiveth);
+            ItemPanel.ShowItems(AssetType.OutsideView, AssetSmallType.Fifteen);
         });
 
         //卫浴

@@ -609,8 +609,8 @@ public class NewFilterPanel : UIPanel
         IsClickSameBtn = nowFilterBtn.name;
 
         controller.newFilterCommon.ClickBtnOutLine(nowFilterBtn);
-        // Button names map to filter types: WhiteBlack to Pencil, Comic to ColorPencil and Ancient
-        // to Cartoon. WaterColorBtn has no case, so filterType keeps its previous value.
+        // Button names map to filter types: WhiteBlack to Pencil, Comic to ColorPencil, Ancient
+        // to Cartoon and WaterColor to WaterColor.
         switch (mNowFiterBtn)
         {
             case "ThreeDBtn":
@@ -630,6 +630,10 @@ public class NewFilterPanel : UIPanel
                 controller.filterTypeCommon.FilterTypeBtnClick(mAncientBtn, controller.view.filterTypePanel
                     .btnTypeList);
 
+                break;
+            case "WaterColorBtn":
+                controller.view.newFilterPanel.filterType = ImageFilterType2.WaterColor;
+                controller.filterTypeCommon.FilterTypeBtnClick(mWaterColorBtn, controller.view.filterTypePanel.btnTypeList);
                 break;
         }
     }
@@ -663,7 +667,7 @@ public class NewFilterPanel : UIPanel
 
     public ImageFilterType2 GetFilterTypeByNowBtn()
     {
-        // Any unmatched or null button name, WaterColorBtn included, falls back to ThreeD.
+        // Any unmatched or null button name falls back to ThreeD.
         ImageFilterType2 imagefiltertype = ImageFilterType2.ThreeD;
         switch (mNowFiterBtn)
         {
@@ -678,6 +682,9 @@ public class NewFilterPanel : UIPanel
                 break;
             case "AncientBtn":
                 imagefiltertype = ImageFilterType2.Cartoon;
+                break;
+            case "WaterColorBtn":
+                imagefiltertype = ImageFilterType2.WaterColor;
                 break;
         }
 

@@ -12,9 +12,7 @@ public class NormalObjStep: BaseStepRecord
 
     public override void openStream()
     {
-        // Zip fires only after each of the three streams has produced a value, pairing them in
-        // order, so a save needs a move over 1 unit, a rotation change and a scale change of over
-        // 0.1, each counted on its own frame queue.
+        // Any one change saves: a move over 1 unit, a rotation change or a scale change over 0.1.
         var trigger1 = this.UpdateAsObservable()
             .Where(_ => (this.transform.position - this.position).magnitude > 1f);
         var trigger2 = this.UpdateAsObservable()
@@ -24,7 +22,7 @@ public class NormalObjStep: BaseStepRecord
 
         // The subscription is tied to this component's lifetime through AddTo, so it is disposed
         // when the object is destroyed.
-        stream = Observable.Zip(trigger1, trigger2, trigger3)
+        stream = Observable.Merge(trigger1, trigger2, trigger3)
             .Where(_ => this.condition)
             .Subscribe(_ =>
             {

@@ -74,7 +74,7 @@ using UnityEngine.UI;
         siteCanvase = canvase.position;
         cameraPosition = canvase;
         this.player = player;
-        wonmanClothes = player.GetComponent<WonmanClothes>();
+        wonmanClothes = player.GetComponent<BaseClothes>();
         rotationValues = player.transform.eulerAngles;
         // These are the outfit values from when the screen opened. SetValue puts them back on
         // cancel, and on confirm by a non-VIP with a non-default outfit.
@@ -612,7 +612,7 @@ using UnityEngine.UI;
         }
     }
     private string jpgName;
-    WonmanClothes wonmanClothes;
+    BaseClothes wonmanClothes;
     int hair = 0;
     int cloth = 0;
     int pant = 0;

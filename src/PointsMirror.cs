@@ -27,10 +27,11 @@ public class PointsMirror
     private ControllerManager controller;
 
     /// <summary>
-    /// The export goods (first of the goods list) and the sn of the last export order.
+    /// The export goods (category 3 of the goods list) and the sn of the last export order.
     /// </summary>
     private long goodsId;
     private string orderSn;
+    private const int ExportGoodsCategory = 3;
 
     public PointsMirror()
     {
@@ -39,7 +40,7 @@ public class PointsMirror
 
     public void GoodsList(Action<string> onPrice)
     {
-        ServerRequest.Post(InterfaceConstant.GetGoodsList(), null, raw =>
+        ServerRequest.Post(InterfaceConstant.GetGoodsList(), ServerRequest.Json("categoryId", ExportGoodsCategory), raw =>
         {
             GoodsBean bean = new GoodsBean(raw);
             if (bean.status == 1 && bean.data.list.Count > 0)

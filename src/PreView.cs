@@ -20,12 +20,12 @@ public class PreView : MonoSingleton<PreView>
     #region 字段
 
     /// <summary>
-    /// These three settings are static, so every instance shares them and they keep their values
-    /// between exports. The export panel sets them before ExportFormat runs.
+    /// These three settings are read from (and the picture type written to) PublicAttribute's export
+    /// settings, which the export panel's toggles set before ExportFormat runs.
     /// </summary>
-    public static ExportStyle mExportStyle = ExportStyle.StoryBoard;
-    public static ExportPictureStyle mExportPicturetype = ExportPictureStyle.JPG;
-    public static ExportAllorRange mExportAllorRange = ExportAllorRange.All;
+    public static ExportStyle mExportStyle { get { return (ExportStyle)Enum.Parse(typeof(ExportStyle), PublicAttribute.mExportStyle.ToString()); } }
+    public static ExportPictureStyle mExportPicturetype { get { return (ExportPictureStyle)PublicAttribute.mExportPicturetype; } set { PublicAttribute.mExportPicturetype = (EnumController.ExportPictureStyle)value; } }
+    public static ExportAllorRange mExportAllorRange { get { return (ExportAllorRange)PublicAttribute.mExportAllorRange; } }
     //分享页数
     //每一项的宽高
     private int PageNumberCount;
@@ -467,10 +467,9 @@ public class PreView : MonoSingleton<PreView>
         {
             m_BeanTransDic[key].SetSiblingIndex(key);
         }
-        // The list is filled from m_BeanTransDic, not from the sorted copy, so page placement
-        // follows that dictionary's enumeration order. Index k in the paging loops refers to this
-        // list.
-        foreach (var item in m_BeanTransDic)
+        // The list is filled from the sorted copy, so pages follow the MirrorText numbers. Index k
+        // in the paging loops refers to this list.
+        foreach (var item in newDict)
         {
             m_BeanTransList.Add(item.Value);
         }
@@ -758,7 +757,7 @@ public class PreView : MonoSingleton<PreView>
                 // The PNG is encoded before Compress, so the file holds the uncompressed pixels.
                 bytes = mTex.EncodeToPNG();
                 mTex.Compress(true);
-                string name = TimeStamp.GetTimeStame();
+                string name = j.ToString("D4");
                 string file = Constant.CATCHPATH_CAPTUREALL + name + ".png";
                 System.IO.File.WriteAllBytes(file, bytes);
             }
@@ -767,9 +766,9 @@ public class PreView : MonoSingleton<PreView>
             {
                 FileUtils.CreateFolder(path);
             }
-            // Every file in the cache is processed. The output index j follows the order
-            // Directory.GetFiles returns, not the page order in m_StoryBoardItemList.
-            string[] catchString = Directory.GetFiles(Constant.CATCHPATH_CAPTUREALL);
+            // Every file in the cache is processed. Cache files are named by page number, so the
+            // sorted list and the output index j follow the page order.
+            string[] catchString = Directory.GetFiles(Constant.CATCHPATH_CAPTUREALL).OrderBy(f => f).ToArray();
             int Count = catchString.Length;
             for (int j = 0; j < Count; j++)
             {

@@ -337,7 +337,7 @@ public class ResourceDownload
                 return;
             }
             // Only one scene download may run at a time for this instance. The flag is cleared
-            // here and never set back to true in this class.
+            // here and set back when the download ends (DownloadProgress).
             if (isDowonLoing)
             {
                 isDowonLoing = false;
@@ -417,6 +417,7 @@ public class ResourceDownload
             image.fillAmount -= http.progress;
             text.text = "下载中" + (http.progress * 100).ToString("0.00") + "%";
         } while (http.progress != 1);
+        isDowonLoing = true;
         text.text = "解压中请稍后";
         if (isSync)
             sceneText.text = "解压中请稍后";
@@ -606,9 +607,9 @@ public class ResourceDownload
         // inserted.
         db_Bean.Status = int.Parse(data["status"].ToString());
         db_Bean.Data = data["data"].ToString();
-        if (data["descriptiion"] != null)
+        if (data["description"] != null)
         {
-            db_Bean.Description = data["descriptiion"].ToString();
+            db_Bean.Description = data["description"].ToString();
         }
         if (data["customName"] != null)
         {
@@ -830,10 +831,10 @@ public class ResourceDownload
             PublicAttribute.btnObject = assetBeanOne.SingleITem;
             PublicAttribute.dbBean = db_bean;
             PublicAttribute.isObjDownload = assetBeanOne.IsDownload;
-            // The finished item is taken out of its category list. This needs the CategoryName
-            // entry that OneResourceDownload adds for OutsideView assets; for other types the
-            // entry may be missing and the lookup throws.
-            controller.rightPanel.OutsideDic1[assetBeanOne.CategoryName].Remove(assetBeanOne.SingleITem);
+            // The finished item is taken out of its category list, which OneResourceDownload
+            // keeps for OutsideView assets only.
+            if (controller.rightPanel.OutsideDic1.ContainsKey(assetBeanOne.CategoryName))
+                controller.rightPanel.OutsideDic1[assetBeanOne.CategoryName].Remove(assetBeanOne.SingleITem);
             
             File.Delete(zipPath);
             

@@ -175,21 +175,18 @@ public class RightClickCommon
                             }
                             else
                             {
-                                // When the ground was not hit, the offset is taken from
-                                // m_CopyGameObj, the last single-copied object, and not from the
-                                // list entry being pasted. This needs m_CopyGameObj and an
-                                // ItemStatesControl under it, or the call chain has nothing to
-                                // read.
-                                MeshFilter filter = m_CopyGameObj.GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>();
+                                // When the ground was not hit, the offset is taken from the list
+                                // entry being pasted.
+                                MeshFilter filter = m_CopyGameList[copyIndex].GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>();
                                 if (filter)
                                 {
-                                    Vector3 size = m_CopyGameObj.GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>().mesh.bounds.size;
+                                    Vector3 size = m_CopyGameList[copyIndex].GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>().mesh.bounds.size;
                                     // The paste lands one scaled mesh width to the right plus a
                                     // 0.1 gap. Example: bounds width 2, lossy scale x 1.5, source
                                     // x 4 gives 2 × 1.5 = 3, so the new x is 4 + 3 + 0.1 = 7.1,
                                     // with the same y and z.
-                                    float colliderSize = (size.x) * m_CopyGameObj.transform.lossyScale.x;
-                                    m_PasteItem.transform.position = new Vector3(m_CopyGameObj.transform.position.x + colliderSize + 0.1f, m_CopyGameObj.transform.position.y, m_CopyGameObj.transform.position.z);
+                                    float colliderSize = (size.x) * m_CopyGameList[copyIndex].transform.lossyScale.x;
+                                    m_PasteItem.transform.position = new Vector3(m_CopyGameList[copyIndex].transform.position.x + colliderSize + 0.1f, m_CopyGameList[copyIndex].transform.position.y, m_CopyGameList[copyIndex].transform.position.z);
                                 }
                                 else
                                 {
@@ -501,14 +498,13 @@ public class RightClickCommon
                             }
                             else
                             {
-                                // As in PasteObjects, the fallback offset measures m_CopyGameObj,
-                                // the last single copy, even while pasting list items.
-                                MeshFilter filter = m_CopyGameObj.GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>();
+                                // As in PasteObjects, the fallback offset measures the list entry.
+                                MeshFilter filter = m_CopyGameList[copyIndex].GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>();
                                 if (filter)
                                 {
-                                    Vector3 size = m_CopyGameObj.GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>().mesh.bounds.size;
-                                    float colliderSize = (size.x) * m_CopyGameObj.transform.lossyScale.x;
-                                    m_PasteItem.transform.position = new Vector3(m_CopyGameObj.transform.position.x + colliderSize + 0.1f, m_CopyGameObj.transform.position.y, m_CopyGameObj.transform.position.z);
+                                    Vector3 size = m_CopyGameList[copyIndex].GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>().mesh.bounds.size;
+                                    float colliderSize = (size.x) * m_CopyGameList[copyIndex].transform.lossyScale.x;
+                                    m_PasteItem.transform.position = new Vector3(m_CopyGameList[copyIndex].transform.position.x + colliderSize + 0.1f, m_CopyGameList[copyIndex].transform.position.y, m_CopyGameList[copyIndex].transform.position.z);
                                 }
                                 else
                                 {
@@ -579,12 +575,12 @@ public class RightClickCommon
                         }
                         else
                         {
-                            MeshFilter filter = m_CopyGameObj.GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>();
+                            MeshFilter filter = m_CopyGameList[i].GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>();
                             if (filter)
                             {
-                                Vector3 size = m_CopyGameObj.GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>().mesh.bounds.size;
-                                float colliderSize = (size.x) * m_CopyGameObj.transform.lossyScale.x;
-                                m_PasteItem.transform.position = new Vector3(m_CopyGameObj.transform.position.x + colliderSize + 0.1f, m_CopyGameObj.transform.position.y, m_CopyGameObj.transform.position.z);
+                                Vector3 size = m_CopyGameList[i].GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>().mesh.bounds.size;
+                                float colliderSize = (size.x) * m_CopyGameList[i].transform.lossyScale.x;
+                                m_PasteItem.transform.position = new Vector3(m_CopyGameList[i].transform.position.x + colliderSize + 0.1f, m_CopyGameList[i].transform.position.y, m_CopyGameList[i].transform.position.z);
                             }
                             else
                             {

@@ -468,7 +468,7 @@ public class RightPanelCommon
                             actionEvent = itemGo.AddComponent<ActionEventFace>();
                         }
                         actionEvent.NaActionStatus = dblist[i].NaActionId;
-                        actionEvent.NvActionStatus = dblist[i].NaActionId;
+                        actionEvent.NvActionStatus = dblist[i].NvActionId;
                         actionEvent.type = EnumController.SmallActionType.Face;
                         actionEvent.Name = dblist[i].ActionName;
                         itemGo.transform.SetParent(mResearchContent, false);

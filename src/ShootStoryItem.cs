@@ -245,9 +245,9 @@ public class ShootStoryItem : MonoBehaviour
     private void DoubleWaitToReture3D()
     {
         string storyId = transform.parent.name;
-        if (StoryBoardPanel.m_rightClickPanel.activeInHierarchy == true)
+        if (StoryBoardPanel.mrightShootClickPanel.activeInHierarchy == true)
         {
-            StoryBoardPanel.m_rightClickPanel.Hide();
+            StoryBoardPanel.mrightShootClickPanel.Hide();
         }
         DB_SigPictrureBean selectObjBean = controller.mode.SelectSigPictureFromID(long.Parse(storyId));
         string path = selectObjBean.scene_path_3d;

@@ -189,20 +189,11 @@ public class StoryBoardCommon
     /// </summary>
     public void IsCloseRightPanel(GameObject go)
     {
-        if (go == null)
+        if (go == null || go.name != "Add" && go.name != "Copy" && go.name != "Shear" && go.name != "Paste" && go.name != "Delete")
         {
-            if (StoryBoardPanel.m_rightClickPanel.activeSelf)
-            {
-                StoryBoardPanel.m_rightClickPanel.Hide();
-            }
-            return;
-        }
-        if (go.name != "Add" && go.name != "Copy" && go.name != "Shear" && go.name != "Paste" && go.name != "Delete")
-        {
-            if (StoryBoardPanel.m_rightClickPanel.activeSelf)
-            {
-                StoryBoardPanel.m_rightClickPanel.Hide();
-            }
+            // both menus: the storyboard's and the shooting grid's
+            StoryBoardPanel.m_rightClickPanel.Hide();
+            StoryBoardPanel.mrightShootClickPanel.Hide();
         }
     }
     #endregion
@@ -349,7 +340,7 @@ public class StoryBoardCommon
             controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.Find("ClickState").gameObject.Show();
             long boardId = long.Parse(controller.view.storyBoardPanel.mShootSelectItemGo.transform.parent.name);
             DB_SigPictrureBean bean = controller.mode.SelectSigPictureFromID(boardId);
-            controller.view.storyBoardPanel.mShootMirrorText.text = (bean.weight + 1).ToString();
+            controller.view.storyBoardPanel.mShootMirrorText.text = string.IsNullOrEmpty(bean.mirrorText) ? (bean.weight + 1).ToString() : bean.mirrorText;
             controller.view.storyBoardPanel.mShootActionInput.text = bean.movement;
             controller.view.storyBoardPanel.mShootDialogue.text = bean.dialogue;
             controller.view.storyBoardPanel.mShootTime.text = bean.time;

@@ -1109,10 +1109,8 @@ public class StoryBoardPanel : UIPanel
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             //右击的界面显示
-            if (m_rightClickPanel.activeSelf)
-            {
-                m_rightClickPanel.Hide();
-            }
+            m_rightClickPanel.Hide();
+            mrightShootClickPanel.Hide();
         }
 
         #region  边框选中状态下的自动偏失检测

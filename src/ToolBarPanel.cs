@@ -716,25 +716,25 @@ public class ToolBarPanel : UIPanel
             {
                 if (controller.allItemControl.CharacterType.mCharacterType.Equals(EnumController.CharacterType.Erwachsener))
                 {
-                    controller.rightPanel.ActionAllocate("男躺姿");
+                    controller.rightPanel.ActionAllocate("男常用");
                 }
                 else if (controller.allItemControl.CharacterType.mCharacterType.Equals(EnumController.CharacterType.Woman))
                 {
-                    controller.rightPanel.ActionAllocate("女躺姿");
+                    controller.rightPanel.ActionAllocate("女常用");
                 }
 
                 else if (controller.allItemControl.CharacterType.mCharacterType.Equals(EnumController.CharacterType.Boy))
                 {
-                    controller.rightPanel.ActionAllocate("少年躺姿");
+                    controller.rightPanel.ActionAllocate("少年常用");
                 }
                 else if (controller.allItemControl.CharacterType.mCharacterType.Equals(EnumController.CharacterType.Girl))
                 {
-                    controller.rightPanel.ActionAllocate("少女躺姿");
+                    controller.rightPanel.ActionAllocate("少女常用");
                 }
             }
             else
             {
-                controller.rightPanel.ActionAllocate("男躺姿");
+                controller.rightPanel.ActionAllocate("男常用");
             }
         });
         // Selects tab 2 and swaps the action list for the face list. With no character type, the

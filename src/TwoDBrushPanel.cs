@@ -162,7 +162,7 @@ public class TwoDBrushPanel : UIPanel
     {
         Debug.Log("加载画板数据: 被改背景路径："+changedbrushpath + "旧背景路径：" + oldbrushpath+"画刷大小："+ TextValue+PublicAttribute.isOpenErasureTriggle);
         twoDTopRawImage.GetComponent<RawImage>().texture = null;
-        if (oldbrushpath!=null)
+        if (oldbrushpath!=null && changedbrushpath==null)
         {
             LoadPicture(Constant.BrushCACHE + oldbrushpath);
         }
@@ -241,7 +241,7 @@ public class TwoDBrushPanel : UIPanel
         }
      
         nowColor = eraseMask.colorList[eraseMask.colorList.Count - 1];
-        TwoDBrushControl.changedbrushpath = "nowBrushTexture_" + TimeStamp.GetTimeStame() + ".jpg";
+        TwoDBrushControl.changedbrushpath = "nowBrushTexture_" + TimeStamp.GetTimeStame() + ".png";
         Texture2D mask = new Texture2D(twoDTopRawImage.GetComponent<RawImage>().mainTexture.width, twoDTopRawImage.GetComponent<RawImage>().mainTexture.height, TextureFormat.RGBA32, false);
         mask.SetPixels(eraseMask.colorList[eraseMask.colorList.Count - 1], 0);
         mask.GetPixels();

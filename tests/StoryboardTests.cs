@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 [Collection("program")]
-public class StoryboardTests
+public class StoryboardTests : IDisposable
 {
     static bool built;
     static ControllerManager C { get { return ControllerManager.Instance; } }
@@ -78,6 +78,8 @@ public class StoryboardTests
         Ui(p, "StoryPanelBG/StoryPanel/StoryScrollbar Vertical", typeof(Scrollbar));
         foreach (string b in new[] { "StoryUp", "StoryDown" })
             Ui(p, "StoryPanelBG/StoryUpDownPage/" + b, typeof(Button), typeof(EnterToLongPress));
+        // The editor image's material (InitViews sets its filter values) and the left panel's frame
+        // preset group that InitScenceView resets on every page switch.
         C.view.mStoryEdior.material = new Material((Shader)null);
         C.view.leftPanel.presetPanelGo = Ui(C.view.transform, "mainCanvas/LeftPanel/LeftToolPanel/CameraTool/focus", typeof(ButtonGroup)).gameObject;
         // The filter type buttons carry their presets and outline parts, which saving and loading a
@@ -107,7 +109,7 @@ public class StoryboardTests
         Transform row = Ui(prefabs.transform, "StoryAltasItem", typeof(StoryAltasItemFlag));
         row.tag = "StoryAltasLine";
         Ui(row, "MirrorNumber/GameObject/IsVip");
-        Ui(row, "MirrorNumber/GameObject/Picture", typeof(Image), typeof(DoubleClikeButton)).tag = "SpriteObj";
+        Ui(row, "MirrorNumber/GameObject/Picture", typeof(Image), typeof(DoubleClikeButton), typeof(elementStorySelcted)).tag = "SpriteObj";
         Ui(row, "MirrorNumber/MirrorText", typeof(Image), typeof(InputField));
         Ui(row, "MirrorNumber/Amplitude/AmplitudeChoose", typeof(Button));
         Ui(row, "MirrorNumber/Amplitude/AmplitudeContent", typeof(Text));
@@ -237,6 +239,19 @@ public class StoryboardTests
     static int[] Weights(IEnumerable<Transform> items)
     {
         return items.Select(t => Row(long.Parse(t.name)).weight).ToArray();
+    }
+
+    // Each test leaves the 3D page, on the storyboard mode, however it ended: a page left in the
+    // shooting grid opens on it again, so it is switched back first.
+    public void Dispose()
+    {
+        if (!Panel.gameObject.activeSelf && PublicAttribute.storyBoardType == EnumController.StoryBoardType.Shooting)
+            C.view.projectPanel.transform.Find("EnterStoryBG").GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Run(2);
+        if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.Shooting)
+            Click("TopPanel/Mode/StoryMode");
+        if (Panel.gameObject.activeSelf)
+            Back();
     }
 
     [Fact]
@@ -598,5 +613,25 @@ public class StoryboardTests
         Click("TopPanel/Mode/StoryMode");
         Assert.Equal(order(new[] { 3, 1, 0, 2 }), Names(Grid()));
         Back();
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void DoubleClickOnAShotOpensItsSceneOn3DPage(bool shooting)
+    {
+        long[] ids = OpenProject(2);
+        OpenStoryboard(ids);
+        if (shooting)
+            Click("TopPanel/Mode/ShootMode");
+        Transform item = shooting ? Shots()[1] : Grid()[1];
+        GameObject picture = C.controllerCommon.GetTransformByTag(item, shooting ? "ShootSpriteObj" : "SpriteObj").gameObject;
+        EventSystem.current.SetSelectedGameObject(picture);
+        foreach (int n in new[] { 1, 2 })
+            picture.GetComponent<DoubleClikeButton>().OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = n });
+        ProgramBoot.RunUntil(() => !Panel.gameObject.activeSelf);
+        Assert.Equal(EnumController.PageType.ThreeD, PublicAttribute.mPageType);
+        // the shot's scene is loaded with its pictures in the strip
+        ProgramBoot.RunUntil(() => C.view.mRecyleContentTrans.Find(Row(ids[1]).project_id + "_1_" + ids[1]) != null);
     }
 }

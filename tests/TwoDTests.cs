@@ -8,8 +8,14 @@ using UnityEngine.UI;
 using Xunit;
 
 [Collection("program")]
-public class TwoDTests
+public class TwoDTests : IDisposable
 {
+    // each test leaves the 3D page the other tests start from
+    public void Dispose()
+    {
+        C.controllerCommon.enterThreeEdit();
+    }
+
     static bool built;
     static ControllerManager C { get { return ControllerManager.Instance; } }
     static TwoDPicturePanel Panel { get { return C.view.twoDPicturePanel; } }
@@ -22,7 +28,8 @@ public class TwoDTests
             return;
         built = true;
         Transform v = C.view.transform;
-        typeof(LeftPanel).GetField("panel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(C.view.leftPanel, Ui(v, "mainCanvas/LeftPanel/Panel").gameObject);
+        Ui(v, "mainCanvas/LeftPanel/Panel");   // the left panel's mask
+        C.view.leftPanel.toggle_FocusDepth = C.view.leftPanel.toggle_FocusDepth ?? Ui(v, "mainCanvas/LeftPanel/Depth", typeof(Toggle)).GetComponent<Toggle>();
         Transform p = Panel.transform;
         Ui(p, "BG/Scroll View_Asset/FuncPanel/Btn_Delete", typeof(Button));
         Ui(p, "BG/Scroll View_Asset/FuncPanel", typeof(PictureListFuncPanel));
@@ -44,9 +51,50 @@ public class TwoDTests
         Ui(p, "BG/Holder/BoxHolder/Img_Picture/LeftBottom");
         Panel.Img1 = Panel.Img2 = Panel.Img3 = Panel.Img4 = Ui(p, "Corner", typeof(Image)).GetComponent<Image>();
         Panel.line1 = Panel.line2 = Panel.line3 = Panel.line4 = Ui(p, "Line", typeof(Image)).gameObject;
-        // the brush panel sits in the left panel, which this test does not start: its toggle (off) only
-        C.view.twoDBrushPanel.StartbrushToggle = Ui(v, "mainCanvas/LeftPanel/LeftToolTwoPanel/Controller/OpenBrush/IsErasure", typeof(Toggle)).GetComponent<Toggle>();
         C.objectPool.mParent.ToString();   // the pool root that a project's scene holds
+        // The 2D tool panel (TwoDUIPanel) and its brush panel (TwoDBrushPanel) in the left panel, the brush
+        // canvas's image with its eraser, cursor and save button, the editing area's size.
+        Transform two = Ui(v, "mainCanvas/LeftPanel/LeftToolTwoPanel"), brush = Ui(two, "Controller/OpenBrush");
+        Ui(two, "TwoDDirectionalLight", typeof(Light));
+        foreach (string b in new[] { "Btn_Save", "Btn_Top", "Btn_Bottom", "Btn_Up", "Btn_Down", "Btn_Import", "Btn_Reset" })
+            Ui(Ui(two, "Controller/" + b, typeof(Button)), "Text", typeof(Text));
+        Ui(two, "Controller/Btn_Save/Image", typeof(Image));
+        Ui(two, "Controller/Btn_Save", typeof(Image), typeof(ClickEffect));
+        Ui(brush, "IsErasure", typeof(Toggle));
+        Ui(brush, "BrushSet/IsBrush", typeof(Toggle));
+        foreach (string b in new[] { "IsErasure/OpenSuoBg", "BrushSet/SetShowNum/ButtonUp", "BrushSet/SetShowNum/ButtonDown" })
+            Ui(brush, b, typeof(Button));
+        Ui(brush, "BrushSet/ChangeSlider", typeof(Slider)).GetComponent<Slider>().maxValue = 100;
+        Ui(brush, "BrushSet/SetShowNum/InputField", typeof(InputField));
+        C.view.BrushCanvas.AddComponent<Canvas>();
+        EraseMask mask = Ui(v, "BrushCanvas/TwoDTopRawImage", typeof(RawImage), typeof(EraseMask)).GetComponent<EraseMask>();
+        mask.cursorTexture = Ui(v, "BrushCanvas/Cursor").gameObject;
+        C.view.twoDBrushPanel.saveBursh = Ui(v, "BrushCanvas/SaveBrush", typeof(Button)).GetComponent<Button>();
+        C.view.twoDBrushPanel.saveBursh.gameObject.SetActive(false);
+        // the background-setting panel: its mask, both layouts' holders, images and capture corners, its buttons
+        TwoDBackGroundSetPanle set = C.view.twoDBackGroundSetPanel;
+        Transform sp = set.transform;
+        Ui(sp, "mask");
+        set.boxholder = Ui(sp, "BoxHolder", typeof(Image)).gameObject;
+        set.verticalboxholider = Ui(sp, "VerticalBoxHolder", typeof(Image)).gameObject;
+        foreach (string i in new[] { "BoxHolder/Img_Background", "BoxHolder/Img_Picture", "VerticalBoxHolder/Img_Background_0", "VerticalBoxHolder/Img_Background_1", "VerticalBoxHolder/Img_Picture" })
+            Ui(sp, i, typeof(Image));
+        Ui(sp, "BoxHolder/LimitHolder");
+        Ui(sp, "BoxHolder/Img_Picture/LeftBottom").localPosition = new Vector3(-80, -45, 0);
+        Ui(sp, "BoxHolder/Img_Picture/RightTop").localPosition = new Vector3(80, 45, 0);
+        foreach (string b in new[] { "Panel/Btn_Refresh", "Btn_Cancel", "Btn_Sure" })
+            Ui(sp, b, typeof(Button));
+        ((RectTransform)C.view.areaTrans.transform).sizeDelta = new Vector2(32, 18);
+        SkyBoxManager box = C.view.skyBox;
+        box.CurrentObjects = box.CurrentObjects ?? new System.Collections.Generic.List<GameObject>();
+        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new System.Collections.Generic.List<SkyBoxItem>();
+        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new System.Collections.Generic.List<SkyBoxItem>();
+        // another test may have shown the left panel before these parts existed: they load again
+        two.gameObject.SetActive(false);
+        foreach (MonoBehaviour b in new MonoBehaviour[] { C.view.twoDUIPanel, C.view.twoDBrushPanel })
+            foreach (string f in new[] { "awoken", "started" })
+                typeof(MonoBehaviour).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(b, false);
+        two.gameObject.SetActive(true);
 
         GameObject prefabs = new GameObject("prefabs");
         prefabs.SetActive(false);
@@ -70,7 +118,8 @@ public class TwoDTests
             node = child;
         }
         foreach (Type t in components)
-            node.gameObject.AddComponent(t);
+            if (!node.gameObject.GetComponent(t))
+                node.gameObject.AddComponent(t);
         return node;
     }
 
@@ -108,8 +157,10 @@ public class TwoDTests
         PanelButton("Btn_Import").onClick.Invoke();
         ProgramBoot.RunUntil(() => Items().Length == count + 1);
         PictureItem item = Items().First(i => i.GetSourcePath() == path);
-        // the item then loads its own sprite from the stored record (named after the file)
-        ProgramBoot.RunUntil(() => item.GetComponent<Image>().sprite.name == Path.GetFileNameWithoutExtension(path));
+        // the item then loads its own sprite from the stored record: a second request for the file ends with that load
+        bool loaded = false;
+        AsyncImageLoader.shareInstance().loadImageCached(Panel, path, null, () => loaded = true);
+        ProgramBoot.RunUntil(() => loaded && item.GetComponent<Image>().sprite != null);
         return item;
     }
 
@@ -119,7 +170,12 @@ public class TwoDTests
         Build();
         C.view.transform.Find("mainCanvas").gameObject.SetActive(true);
         PublicAttribute.changeScope = false;
+        C.view.ShowUIPanel(EnumController.UIPanelType.LeftPanel);
+        EngineLoop.Step();
+        C.controllerCommon.enterTwoDEdit();   // a 2D project's page
+        EngineLoop.Step();
         C.twoDUIControl.ShowImportPanel();   // TwoDUIPanel's Btn_Import
+        EngineLoop.Run(2);
         EngineLoop.Run(2);
     }
 
@@ -185,5 +241,109 @@ public class TwoDTests
         Assert.True(Panel.gameObject.activeSelf);
         Assert.Equal(backgrounds, C.objectPool.mParent.Cast<Transform>().Count(t => t.name == "Background" && t.gameObject.activeSelf));
         PanelButton("BG/Btn_Cancel").onClick.Invoke();
+    }
+
+    static Transform Background()
+    {
+        return C.objectPool.mParent.Cast<Transform>().Single(t => t.name == "Background" && t.gameObject.activeSelf);
+    }
+
+    // A background from the picture list (J54), as the 2D page holds it before the next job.
+    static void WithBackground(Color color)
+    {
+        OpenPicturePanel();
+        Import(Png(color));
+        PanelButton("BG/Btn_Sure").onClick.Invoke();
+        ProgramBoot.RunUntil(() => !Panel.gameObject.activeSelf);
+    }
+
+    static void Erase(EraseMask mask)
+    {
+        var down = new UnityEngine.EventSystems.PointerEventData(null) { position = mask.transform.position };
+        mask.OnPointerDown(down);
+        mask.OnPointerUp(down);
+    }
+
+    // J57: the eraser is a VIP feature (the unpaid account's toggle is locked): the job runs on behind the
+    // lock from its toggle. Brushing clears pixels of the background's copy; save writes the mask; the scene's
+    // data names it and a load puts the same pixels back on the brush canvas.
+    [Fact]
+    public void ErasedBackgroundIsSavedWithTheSceneAndLoadsBack()
+    {
+        WithBackground(new Color(0, 0, 1));
+        TwoDBrushPanel brush = C.view.twoDBrushPanel;
+        RawImage image = brush.twoDTopRawImage.GetComponent<RawImage>();
+        brush.StartbrushToggle.isOn = true;
+        ProgramBoot.RunUntil(() => image.texture != null);
+        brush.brushToggle.isOn = true;
+        Erase(brush.eraseMask);
+        Texture2D copy = (Texture2D)image.texture;
+        Color[] erased = copy.GetPixels();
+        Assert.Equal(0f, erased[copy.height / 2 * copy.width + copy.width / 2].a);
+        Assert.Equal(1f, erased[0].a);
+        brush.saveBursh.onClick.Invoke();
+        string file = Constant.BrushChANGECACHE + TwoDBrushControl.changedbrushpath;
+        ProgramBoot.RunUntil(() => File.Exists(file));
+
+        // the scene's data names the mask; a scene load (SceneData.GetBrushData, whose camera and depth-of-field
+        // part needs the whole left panel) hands the names to the brush panel: that step is replayed from the data
+        LeftPanel left = C.view.leftPanel;
+        left.sliderFocus = left.sliderFocus ?? Ui(C.view.transform, "mainCanvas/LeftPanel/Focus", typeof(Slider)).GetComponent<Slider>();
+        left.Slider_Foreground = left.Slider_Foreground ?? Ui(C.view.transform, "mainCanvas/LeftPanel/Fore", typeof(Slider)).GetComponent<Slider>();
+        LitJson.JsonData state = LitJson.JsonMapper.ToObject(SceneData.SaveSceneData())["BrushState"][0];
+        Assert.Equal(TwoDBrushControl.changedbrushpath, state["NowBrushPath"].ToString());
+        image.texture = null;
+        brush.GetRawImageForSceneData(state["NowBrushPath"].ToString(), state["BgBrushPath"].ToString(), (int)state["BrushTextValue"]);
+        ProgramBoot.RunUntil(() => image.texture != null);
+        EngineLoop.Run(5);
+        Assert.EndsWith(".png", file);
+        Assert.Equal(erased, ((Texture2D)image.texture).GetPixels());
+        brush.StartbrushToggle.isOn = false;
+       
+    }
+
+    static Image SetImage { get { return C.view.twoDBackGroundSetPanel.transform.Find("BoxHolder/Img_Background").GetComponent<Image>(); } }
+
+    // No button in the code opens the background-setting panel: the test calls the 2D control's entry for it.
+    static void OpenSetPanel()
+    {
+        C.twoDUIControl.ShowBackGroundSetPanel();
+        EngineLoop.Run(2);
+    }
+
+    // J55: the panel opens on the background's cached picture; Sure captures the frame into a new picture that
+    // becomes the background, is stored in the capture and panel caches and copied for the brush.
+    [Fact]
+    public void FramedBackgroundIsCapturedAndBecomesTheBackground()
+    {
+        WithBackground(Color.green);
+        OpenSetPanel();
+        ProgramBoot.RunUntil(() => SetImage.sprite != null);
+        string before = TwoDBGControl.spritePath;
+        C.view.twoDBackGroundSetPanel.transform.Find("Btn_Sure").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => !C.view.twoDBackGroundSetPanel.gameObject.activeSelf);
+        string shot = TwoDBGControl.spritePath;
+        Assert.NotEqual(before, shot);
+        Assert.Equal(shot, Background().GetComponent<BGObject>().getAbsolutePath());
+        Assert.Equal(160, Background().GetComponent<SpriteRenderer>().sprite.texture.width);
+        Assert.True(File.Exists(Constant.CATCHPATH_CAPTURE + shot) && File.Exists(Constant.BGPANELCACHE + shot));
+        ProgramBoot.RunUntil(() => File.Exists(Constant.BrushCACHE + TwoDBrushControl.brushpath));
+       
+    }
+
+    // With no cached picture named, opening the panel keeps the picture it shows.
+    [Fact]
+    public void SetPanelWithoutCachedPictureKeepsItsPicture()
+    {
+        WithBackground(Color.white);
+        OpenSetPanel();
+        ProgramBoot.RunUntil(() => SetImage.sprite != null);
+        C.view.twoDBackGroundSetPanel.transform.Find("Btn_Cancel").GetComponent<Button>().onClick.Invoke();
+        TwoDBGControl.spritePath = null;
+        OpenSetPanel();
+        EngineLoop.Run(5);
+        Assert.NotNull(SetImage.sprite);
+        C.view.twoDBackGroundSetPanel.transform.Find("Btn_Cancel").GetComponent<Button>().onClick.Invoke();
+       
     }
 }

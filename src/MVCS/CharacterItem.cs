@@ -219,8 +219,8 @@ namespace MVCS
         /// <returns></returns>
         public string GetClothesJson()
         {
-            // Requires a WonmanClothes component; without one this throws.
-            return gameObject.GetComponent<WonmanClothes>().GetClothesJson();
+            // Requires a BaseClothes (WonmanClothes or MenClothes) component; without one this throws.
+            return gameObject.GetComponent<BaseClothes>().GetClothesJson();
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace MVCS
         /// <param name="clothesJson"></param>
         public void SetClothesJson(string clothesJson)
         {
-            gameObject.GetComponent<WonmanClothes>().SetClothesJson(clothesJson);
+            gameObject.GetComponent<BaseClothes>().SetClothesJson(clothesJson);
         }
 
 

@@ -104,8 +104,6 @@ namespace MVCS
                         }
 
                         baseCommandaAfter.ExecuteDelAllItemCommand(tempList);
-
-                        commandStack.Pop();
                     }
                     return;
                 }
@@ -120,8 +118,10 @@ namespace MVCS
                     }
                     else
                     {
-                        // Recycles the object, then drops any binding that lists it, so no bindDic
-                        // entry keeps pointing at the pooled object.
+                        // Recycles the object (deselected first, while it is still active), then drops
+                        // any binding that lists it, so no bindDic entry keeps pointing at the pooled object.
+                        if (controller.allItemControl.SelectItemGo == baseCommandaAfter.GameObjectthis)
+                            controller.allItemControl.ResetSelectItems();
                         controller.objectPool.Recycle(baseCommandaAfter.GameObjectthis.gameObject);
                         IsBangDing(baseCommandaAfter.GameObjectthis.gameObject);//如果出栈的绑定的在栈里面
                         Debug.Log("垫子出栈，回收物体");

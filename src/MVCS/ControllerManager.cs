@@ -14,7 +14,7 @@ namespace MVCS
     /// are found in the scene, or added when missing (ModeManager to this object, StoresManager on a
     /// new "Stores" object, AllCameraControl to this object). Each frame it reads the input snapshot
     /// and pumps the work nothing else calls: the deferred action, CommandManager.Update (with a
-    /// view) and the legacy GameManager.MouseController (when a GameManager is in the scene).
+    /// view), AllItemControl.Update (once the view has its action tree) and the legacy GameManager.MouseController (when a GameManager is in the scene).
     /// </summary>
     public class ControllerManager : Singleton<ControllerManager>
     {
@@ -222,6 +222,11 @@ namespace MVCS
             if (view)
             {
                 commandManager.Update();
+                // AllItemControl (click/Ctrl selection, Delete) reads the right panel's action tree each frame.
+                if (view.actionTreeView)
+                {
+                    allItemControl.Update();
+                }
             }
             if (!mGameManager)
             {

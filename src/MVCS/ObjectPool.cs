@@ -78,11 +78,11 @@ namespace MVCS
                 }
                 else
                 {
-                    // A missing prefab makes Create return null. RecordData skips null, but Show
-                    // is still called on it.
+                    // A missing prefab makes Create return null, which the callers check.
                     item = Create(itemName);
                     RecordData(item);
-                    item.Show();
+                    if (item)
+                        item.Show();
                 }
             }
             return item;
@@ -225,15 +225,15 @@ namespace MVCS
             if (StringUtils.CheckContains(json, "childData"))
             {
                 // Child data is applied only when more than one ItemStatesControl exists, which
-                // counts the root if it has one. Child transforms are matched to childData entries
-                // by order. There must be at least as many of them as entries.
+                // counts the root if it has one. Child transforms below the root are matched to
+                // childData entries by order, as SceneData.SaveSceneData wrote them.
                 if (itemGo.GetComponentsInChildren<ItemStatesControl>().Length > 1)
                 {
                     Transform[] allTransform = itemGo.GetComponentsInChildren<Transform>();
                     List<Transform> childTransform = new List<Transform>();
                     for (int i = 0; i < allTransform.Length; i++)
                     {
-                        if (allTransform[i].GetComponent<ItemStatesControl>())
+                        if (allTransform[i] != itemGo && allTransform[i].GetComponent<ItemStatesControl>())
                         {
                             childTransform.Add(allTransform[i]);
                         }

@@ -190,7 +190,7 @@ namespace MVCS
                         Debug.Log(Constant.BGPANELCACHE + spritePath);
                         // An active background also triggers a reload of the cached picture, so
                         // this check has a side effect.
-                        controller.view.twoDBackGroundSetPanel.LoadPicture(Constant.BGPANELCACHE + spritePath);
+                        controller.view.twoDBackGroundSetPanel.LoadPicture(string.IsNullOrEmpty(spritePath) ? null : Constant.BGPANELCACHE + spritePath);
                         return EnumController.BGState.BGExistAndActive;
                     }
                 }

@@ -617,7 +617,7 @@ namespace SuperTreeView
                     // This label passes true, unlike the other bed entries.
                     this.controller.rightPanel.OutSideAllocate(text,true);
                 }
-                else if(text == "家居床")
+                else if(text == "床")
                 {
                     this.controller.rightPanel.OutSideAllocate(text,false);
                 }

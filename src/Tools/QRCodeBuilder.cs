@@ -12,16 +12,17 @@ using UnityEngine.UI;
 namespace Tools
 {
     /// <summary>
-    /// Fills the RawImage on the same object with a QR code on Start. That component must be
-    /// present.
+    /// Fills the RawImage on the same object with a QR code of payUrl (the payment address it is
+    /// given) on Start. That component must be present.
     /// </summary>
     public class QRCodeBuilder : MonoBehaviour
     {
+        public string payUrl;
         private RawImage payRawImg;
         void Start()
         {
             payRawImg = GetComponent<RawImage>();
-            GenerateQRCode("payRawImg", 256, 256);
+            GenerateQRCode(payUrl, 256, 256);
         }
         //生成二维码并显示到图片上
         void GenerateQRCode(string content, int width, int height)

@@ -47,7 +47,7 @@ namespace StoryboardServer
             {
                 if (!state.ContainsKey(key)) state[key] = Obj();
             }
-            foreach (string key in new[] { "codes", "orders", "store", "messages", "feedback", "bugs", "logActions", "runLogs", "imageAI", "versions" })
+            foreach (string key in new[] { "codes", "orders", "store", "messages", "feedback", "bugs", "logActions", "runLogs", "imageAI", "versions", "clientAuth" })
             {
                 if (!state.ContainsKey(key)) state[key] = List(new JsonData[0]);
             }
@@ -255,6 +255,7 @@ namespace StoryboardServer
                 case "account/userTryVipSet":
                 case "clientAuth/start":
                 case "clientAuth/end":
+                    if (name.StartsWith("clientAuth/")) Record("clientAuth", call);
                     return Obj("status", 0, "result", 0, "time", 0, "info", "未授权");
                 case "appVersion/checkUpate":
                     int code = call.Int("versionCode");

@@ -7,6 +7,7 @@ namespace SynlitecImageFilter
         ThreeD,
         Pencil,
         ColorPencil,
-        Cartoon
+        Cartoon,
+        WaterColor
     }
 }

@@ -1,0 +1,181 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
+using MVCS;
+using SuperTreeView;
+using Tree = SuperTreeView.TreeView;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("program")]
+public class AssetTests
+{
+    static ControllerManager C { get { return ControllerManager.Instance; } }
+    static Transform Panel { get { return C.view.rightPanelCanvas.transform; } }
+
+    // Scenes and prefabs are not written: the right panel gets the buttons, toggles, scroll views and trees its
+    // InitViews/InitListener and the tree views' Start look up, "DemoSceneScript" holds the tree views, and the
+    // asset tile prefab "Prefabs/Img_Item" has the children RightPanelCommon and ResourceDownload find.
+    static void Build()
+    {
+        if (C.rightPanel.mAssetDict.ContainsKey(EnumController.AssetType.OutsideView))
+            return;
+        Transform p = Panel;
+        Ui(p, "Img_CustomAction", typeof(Button));
+        Ui(p, "CustomActionsPanel/SwitchHodler/Btn_Quit", typeof(Button));
+        Ui(p, "CustomActionsPanel/SwitchHodler/Btn_CollectAct", typeof(Button));
+        foreach (string b in new[] { "Charactor", "Inside", "Outside", "Wall", "Action", "Face", "Item", "Effect", "Collect", "EditObj" })
+            Ui(p, "MaterialBackground/Viewport/Content/Btn_" + b, typeof(SigleClickButton));
+        foreach (string t in new[] { "Loaded", "UnLoaded", "All" })
+            Ui(p, "MaterialBackground/TypeViewport/Content/" + t, typeof(Toggle));
+        Ui(p, "ModelItem/InputField", typeof(InputField));
+        Ui(p, "ModelItem/SearchBG", typeof(Button));
+        foreach (string s in new[] { "Charactor", "InsideView", "OutsideView", "Effect", "Collect", "EditObj" })
+        {
+            Ui(p, "ModelItem/Background/Scroll View_" + s + "/Viewport/Content");
+            Ui(p, "ModelItem/Background/Scroll View_" + s + "/Scroll View_Search/Viewport/Content/TreeScrollView/Viewport/TreeView", typeof(Tree));
+        }
+        Ui(p, "ModelItem/Background/Scroll View_Wall/Scroll View_Search/Viewport/Content");
+        Ui(p, "ActionItem/Background/Scroll View_Action/Viewport/Content");
+        Ui(p, "ActionItem/Background/Scroll View_Search/Viewport/Content/TreeScrollView/Viewport/TreeView", typeof(Tree));
+        Ui(p, "FaceItem/Background/Scroll View_Action/Viewport/Content");
+        GameObject views = new GameObject("DemoSceneScript");
+        foreach (Type t in new[] { typeof(InsideView), typeof(outsideView), typeof(CharactorTreeView), typeof(ActionTreeView), typeof(EffectView), typeof(CollectView), typeof(EditObjView) })
+            views.AddComponent(t);
+        foreach (Type t in new[] { typeof(CollectView), typeof(EditObjView) })
+            typeof(DemoScene2Script).GetField("mTreeView", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(views.GetComponent(t), Ui(p, "ModelItem/Background/Scroll View_" + t.Name.Replace("View", "") + "/Scroll View_Search/Viewport/Content/TreeScrollView/Viewport/TreeView").GetComponent<Tree>());
+
+        GameObject prefabs = new GameObject("prefabs");
+        prefabs.SetActive(false);
+        GameObject tile = new GameObject("Img_Item", typeof(RectTransform), typeof(Image), typeof(Button));
+        tile.transform.SetParent(prefabs.transform, false);
+        Ui(tile.transform, "Select");
+        tile.AddComponent<RightPanelItemClick>();
+        Ui(tile.transform, "Text", typeof(Text));
+        Ui(tile.transform, "Tip");
+        Ui(tile.transform, "UILock", typeof(Button));
+        Ui(tile.transform, "schedule", typeof(Image), typeof(Button));
+        Ui(tile.transform, "schedule/Text", typeof(Text));
+        Resources.Register("Prefabs/Img_Item", tile);
+
+        C.view.ShowUIPanel(EnumController.UIPanelType.RightPanel);
+        EngineLoop.Step();
+        // Another test may have shown the panel before its parts were here, so its Start already ran and failed at
+        // the first lookup: run it once more, as the scene load would with the parts in place.
+        if (!C.rightPanel.mAssetDict.ContainsKey(EnumController.AssetType.OutsideView))
+            typeof(MVCS.UIPanel).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(C.view.rightPanelCanvas, null);
+        EngineLoop.Step();
+    }
+
+    static Transform Ui(Transform root, string path, params Type[] components)
+    {
+        Transform node = root;
+        foreach (string name in path.Split('/'))
+        {
+            Transform child = node.Find(name);
+            if (child == null)
+            {
+                child = new GameObject(name, typeof(RectTransform)).transform;
+                child.SetParent(node, false);
+            }
+            node = child;
+        }
+        foreach (Type t in components.Where(t => !node.GetComponents<Component>().Any(c => t.IsInstanceOfType(c))))
+            node.gameObject.AddComponent(t);
+        return node;
+    }
+
+    static Transform Content(EnumController.AssetType type)
+    {
+        return C.rightPanel.mAssetDict[type].transform.Find("Viewport/Content");
+    }
+
+    // A package as the resource server ships it: a zip of td.json and the bundle, AES-encrypted with the download key.
+    static void Package(string file, string name, string status = "1", bool broken = false)
+    {
+        MemoryStream zip = new MemoryStream();
+        using (ZipOutputStream z = new ZipOutputStream(zip))
+        {
+            string td = "{\"name\":\"" + name + "\",\"platform\":\"StandaloneWindows\",\"resourcePath\":\"" + name + "\",\"resourceName\":\"" + name
+                + "\",\"resourceType\":\"2\",\"smallClass\":\"1\",\"status\":" + status + ",\"data\":\"\",\"description\":\"一栋楼\",\"customName\":\"" + name
+                + "\",\"sceneType\":\"0\",\"smallSceneType\":\"0\",\"weight\":1,\"assetTheme\":\"0\",\"sceneIntroducePicturePathOne\":\"a.png\","
+                + "\"sceneIntroducePicturePathTwo\":\"b.png\",\"sceneIntroducePicturePathThree\":\"c.png\",\"sceneIntroduceText\":\"楼\"}";
+            foreach (var entry in new[] { Tuple.Create("td.json", td), Tuple.Create(name + ".standalonewindows", "bundle") })
+            {
+                z.PutNextEntry(new ZipEntry(entry.Item1));
+                byte[] bytes = Encoding.UTF8.GetBytes(entry.Item2);
+                z.Write(bytes, 0, bytes.Length);
+            }
+        }
+        byte[] plain = zip.ToArray();
+        Aes aes = Aes.Create();
+        aes.Key = Encoding.UTF8.GetBytes("dataSecretKey".PadRight(32, '\0'));
+        aes.IV = new byte[16];
+        byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
+        string dir = Path.Combine(ProgramBoot.DataRoot, "server", "packages");
+        Directory.CreateDirectory(dir);
+        File.WriteAllBytes(Path.Combine(dir, file), broken ? plain : cipher);
+    }
+
+    static DB_ResourceBean Row(string url)
+    {
+        DB_ResourceBean row = null;
+        C.mode.GetHttpDownload(StringUtils.AESEncrypt(url), r => row = r);
+        return row;
+    }
+
+    // Opening "建筑" and choosing a building kind in the props tree: the tree hands the names to the right panel, which lists
+    // the built-in assets and asks the server for the packages not downloaded yet; each gets a tile with its download button.
+    static Transform[] ListBuildingPackages(string kind, int count)
+    {
+        Build();
+        C.rightPanel.SetTwonName("建筑");
+        C.rightPanel.OutSideAllocate(kind, false);
+        Func<Transform[]> tiles = () => Content(EnumController.AssetType.OutsideView).Cast<Transform>().Where(t => t.gameObject.activeSelf && t.GetComponent<RightPanelItemClick>().loadType == EnumController.AssetDownLoadType.Not).ToArray();
+        ProgramBoot.RunUntil(() => tiles().Length >= count);
+        return tiles();
+    }
+
+    // J62: a package listed by the server is downloaded, decrypted, unpacked into its folder and recorded as
+    // downloaded; a second one goes the same way in the same run.
+    [Fact]
+    public void J62_DownloadPackagesFromTheServerList()
+    {
+        string host = ProgramBoot.Server.BaseUrl;
+        Package("Flat_2101.zip", "Flat");
+        Package("Tower_2102.zip", "Tower");
+        Transform[] tiles = ListBuildingPackages("居民楼", 2);
+        foreach (Transform tile in tiles)
+            tile.Find("schedule").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => Row(host + "packages/Flat_2101.zip") != null && Row(host + "packages/Tower_2102.zip") != null);
+
+        DB_ResourceBean flat = Row(host + "packages/Flat_2101.zip");
+        Assert.Equal("Flat", flat.ResourceName);
+        Assert.Equal("一栋楼", flat.Description);
+        Assert.Equal(Constant.CATCHPATH_DECOMPRESSION + "Flat_2101/Flat.standalonewindows", flat.ResourcePath);
+        Assert.True(File.Exists(flat.ResourcePath));
+        Assert.False(File.Exists(Constant.CATCHPATH_RESOURCES + "Flat_2101.zip"));
+        Assert.True(File.Exists(Constant.CATCHPATH_DECOMPRESSION + "Tower_2102/td.json"));
+        Assert.DoesNotContain(tiles[0].gameObject, C.rightPanel.OutsideDic1["居民楼"]);
+    }
+
+    // A package that does not decrypt is refused: it is neither unpacked nor recorded, and its tile stays undownloaded.
+    [Fact]
+    public void BrokenPackageIsRefused()
+    {
+        Package("Office_2103.zip", "Office", broken: true);
+        Transform tile = ListBuildingPackages("办公楼", 1)[0];
+        tile.Find("schedule").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => tile.Find("schedule/Text").GetComponent<Text>().text == "解压中请稍后");
+        EngineLoop.Run(5);
+        Assert.Null(Row(ProgramBoot.Server.BaseUrl + "packages/Office_2103.zip"));
+        Assert.False(Directory.Exists(Constant.CATCHPATH_DECOMPRESSION + "Office_2103"));
+        Assert.Equal(EnumController.AssetDownLoadType.Not, tile.GetComponent<RightPanelItemClick>().loadType);
+    }
+}
