@@ -40,7 +40,7 @@ public static class Program
         // The master database (clothing, actions, ...) ships with the installed program: master.sql beside this program.
         if (!File.Exists(Constant.CATCH_DBMASTER))
         {
-            using (var db = (System.Data.IDbConnection)Activator.CreateInstance(Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite"), "data source=" + Constant.CATCH_DBMASTER))
+            using (var db = new Mono.Data.Sqlite.SqliteConnection("data source=" + Constant.CATCH_DBMASTER))
             using (var command = db.CreateCommand())
             {
                 db.Open();
