@@ -6,7 +6,6 @@ using UnityEngine;
 public class BGObject : MVCS.ItemStatesControl
 {
     public float a = 1.0f;
-    private MVCS.ControllerManager controller;
     private string bgPath;
     private Outline[] mOutlineAeeay;
     static System.Action<Sprite> aox;
@@ -176,7 +175,7 @@ public class BGObject : MVCS.ItemStatesControl
     /// 调整BG层次
     /// </summary>
     /// <param name="offset"></param>
-    public void setfloor(int offset)
+    public override void Setfloor(int offset)
     {
         Vector3 pos = transform.position;
         if (offset == -1)

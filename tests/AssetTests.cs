@@ -178,4 +178,180 @@ public class AssetTests
         Assert.False(Directory.Exists(Constant.CATCHPATH_DECOMPRESSION + "Office_2103"));
         Assert.Equal(EnumController.AssetDownLoadType.Not, tile.GetComponent<RightPanelItemClick>().loadType);
     }
+
+    // The favourites: the scene holds a CollectViewController wired to the five collect trees, each with its right-click
+    // menu (new/rename/delete buttons) and a VisibleEvent, and the add/move dialog's name field and OK/Cancel buttons.
+    static CollectView BuildCollect()
+    {
+        Build();
+        GameObject views = GameObject.Find("DemoSceneScript");
+        if (CollectViewController.shareInstance != null)
+            return views.GetComponent<CollectView>();
+        BindingFlags f = BindingFlags.NonPublic | BindingFlags.Instance;
+        SuperTreeView.CollectOptiontView option = C.view.collectOptiontView;
+        typeof(DemoScene2Script).GetField("mTreeView", f).SetValue(option, Ui(option.transform, "TreeView", typeof(Tree)).GetComponent<Tree>());
+        typeof(SuperTreeView.CollectOptiontView).GetField("inputFiledName", f).SetValue(option, Ui(option.transform, "InputField", typeof(InputField)).GetComponent<InputField>());
+        typeof(SuperTreeView.CollectOptiontView).GetField("btnOk", f).SetValue(option, Ui(option.transform, "BtnOk", typeof(Button)).GetComponent<Button>());
+        typeof(SuperTreeView.CollectOptiontView).GetField("btnCancel", f).SetValue(option, Ui(option.transform, "BtnCancel", typeof(Button)).GetComponent<Button>());
+        GameObject holder = new GameObject("CollectViewController");
+        holder.SetActive(false);
+        CollectViewController cvc = holder.AddComponent<CollectViewController>();
+        foreach (BaseCollectTreeView v in new BaseCollectTreeView[] { option, views.GetComponent<CharactorTreeView>(), views.GetComponent<ActionTreeView>(), views.GetComponent<CollectView>(), views.GetComponent<EditObjView>() })
+        {
+            Transform menu = Ui(Panel, "CollectMenu" + v.GetType().Name, typeof(CollectRightClickView));
+            foreach (string b in new[] { "New", "Rename", "Delete" })
+            {
+                typeof(CollectRightClickView).GetField("btn" + b, f).SetValue(menu.GetComponent<CollectRightClickView>(), Ui(menu, b, typeof(Button)).GetComponent<Button>());
+                typeof(CollectRightClickView).GetField("txt" + b, f).SetValue(menu.GetComponent<CollectRightClickView>(), Ui(menu, b + "/Text", typeof(Text)).GetComponent<Text>());
+            }
+            typeof(BaseCollectTreeView).GetField("rightClickView", f).SetValue(v, menu.GetComponent<CollectRightClickView>());
+            typeof(BaseCollectTreeView).GetField("visibleEvent", f).SetValue(v, (v == option ? option.transform : Ui(v.transform, "Visible" + v.GetType().Name)).gameObject.AddComponent<VisibleEvent>());
+            string field = v is SuperTreeView.CollectOptiontView ? "collecOptiontTreeView" : v is CharactorTreeView ? "charactorView" : v is ActionTreeView ? "actionView" : v is CollectView ? "collectTreeView" : "editObjView";
+            typeof(CollectViewController).GetField(field, f).SetValue(cvc, v);
+        }
+        Transform tileMenu = Ui(Panel, "CollectItemMenu", typeof(CollectItemRightClickPanel));
+        foreach (string b in new[] { "Move", "Rename", "Deleted" })
+            typeof(CollectItemRightClickPanel).GetField("btn" + b, f).SetValue(tileMenu.GetComponent<CollectItemRightClickPanel>(), Ui(tileMenu, b, typeof(Button)).GetComponent<Button>());
+        typeof(RightPanelCanvas).GetField("_collectItemRightClickPanel", f).SetValue(C.view.rightPanelCanvas, tileMenu.GetComponent<CollectItemRightClickPanel>());
+        holder.SetActive(true);
+        EngineLoop.Step();
+        return views.GetComponent<CollectView>();
+    }
+
+    static string SignIn()
+    {
+        string phone = "17" + new System.Random().Next(100000000, 999999999);
+        foreach (var call in new[] { Tuple.Create("sendMsgCode", "{\"phone\":\"" + phone + "\",\"type\":800}"), Tuple.Create("reg", "") })
+        {
+            string json = call.Item2 != "" ? call.Item2 : "{\"phone\":\"" + phone + "\",\"password\":\"secret1\",\"code\":\"" + ProgramBoot.Server.Code(phone, 800) + "\"}";
+            using (System.Net.WebClient web = new System.Net.WebClient { Encoding = Encoding.UTF8 })
+            {
+                web.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+                web.UploadString(ProgramBoot.Server.BaseUrl + "rest/api/account/" + call.Item1, json);
+            }
+        }
+        C.login.OnLoginClick(false, phone, "secret1");
+        ProgramBoot.RunUntil(() => Constant.USER_NAME == phone && Constant.USER_BEAN != null);
+        return phone;
+    }
+
+    // The user's stored records of one type, as the server answers dataStore/list.
+    static LitJson.JsonData Store(int type)
+    {
+        string reply = null;
+        C.stores.DataStoreList(type, r => reply = r);
+        ProgramBoot.RunUntil(() => reply != null);
+        return LitJson.JsonMapper.ToObject(reply)["list"];
+    }
+
+    static void Click(TreeViewItem row, UnityEngine.EventSystems.PointerEventData.InputButton button)
+    {
+        row.GetComponent<ItemScript2>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = button });
+    }
+
+    static string PeopleTree()
+    {
+        string data = Store(0).Cast<LitJson.JsonData>().First(t => t["name"].ToString() == "2")["data"].ToString();
+        return data == "" ? "" : string.Join(",", MenuBeanTools.ParseFromJson(data).Select(m => m.Name));
+    }
+
+    // J65: in the favourites tree a signed-in user makes a folder under "人物", names it, renames it and deletes it;
+    // every change is saved on the server and a reload shows the saved tree.
+    [Fact]
+    public void J65_FavouriteFoldersSavedOnTheServer()
+    {
+        string token = Constant.NETWORK_TOKEN;
+        SignIn();
+        try
+        {
+            Folders();
+        }
+        finally
+        {
+            // Signed out again, as the user-centre tests leave the program.
+            Constant.USER_ID = 0;
+            Constant.USER_BEAN = null;
+            Constant.USER_NAME = "default";
+            Constant.NETWORK_TOKEN = token;
+        }
+    }
+
+    static void Folders()
+    {
+        CollectView view = BuildCollect();
+        Tree tree = (Tree)typeof(DemoScene2Script).GetField("mTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        ProgramBoot.RunUntil(() => tree.ItemCount >= 3);
+        TreeViewItem people = tree.ChildTreeViewList.Last(r => r.Id == "2");
+        Transform menu = Panel.Find("CollectMenuCollectView");
+
+        Click(people, UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        Click(people, UnityEngine.EventSystems.PointerEventData.InputButton.Right);
+        Assert.True(menu.gameObject.activeSelf);
+        menu.Find("New").GetComponent<Button>().onClick.Invoke();
+        TreeViewItem folder = people.ChildTree.ChildTreeViewList.Single();
+        folder.transform.Find("InputField").GetComponent<InputField>().onEndEdit.Invoke("服装");
+        ProgramBoot.RunUntil(() => PeopleTree() == "服装");
+        Assert.StartsWith("2-", folder.Id);
+
+        Click(folder, UnityEngine.EventSystems.PointerEventData.InputButton.Right);
+        menu.Find("Rename").GetComponent<Button>().onClick.Invoke();
+        folder.transform.Find("InputField").GetComponent<InputField>().onEndEdit.Invoke("戏服");
+        ProgramBoot.RunUntil(() => PeopleTree() == "戏服");
+
+        view.ReloadTreeData();
+        ProgramBoot.RunUntil(() => people.ChildTree.ItemCount == 1 && people.ChildTree.GetItemByIndex(0) != folder);
+        Assert.Equal("戏服", people.ChildTree.GetItemByIndex(0).Name);
+
+        Click(people.ChildTree.GetItemByIndex(0), UnityEngine.EventSystems.PointerEventData.InputButton.Right);
+        menu.Find("Delete").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => PeopleTree() == "");
+        Assert.True(people.ChildTree.IsEmpty);
+    }
+
+    // A favourite character listed under "人物" is renamed on its tile, moved into the "人物" folder through the
+    // folder dialog, and deleted from the tile's menu; the server holds each change. (It is stored through the
+    // program's own dataStore/add call: the capture path of CollectData needs a posed character on the stage.)
+    [Fact]
+    public void FavouriteRenamedMovedAndDeleted()
+    {
+        string token = Constant.NETWORK_TOKEN;
+        SignIn();
+        try
+        {
+            BuildCollect();
+            string added = null;
+            C.stores.DataStoreAdd((int)CollectType.People, "战士", "{}", "", new System.Collections.Generic.Dictionary<string, byte[]> { { "cover.jpg", new byte[] { 1 } } }, r => added = r);
+            ProgramBoot.RunUntil(() => added != null);
+            string id = LitJson.JsonMapper.ToObject(added)["result"].ToString();
+            CollectViewController.shareInstance.LoadCollectDataWithType(CollectType.People, r => C.rightPanel.LoadCollectView(CollectType.People, CollectBeanTools.ParseCollectBean(r)));
+            ProgramBoot.RunUntil(() => Content(EnumController.AssetType.Collect).Find(id) != null);
+            UserDataStoreViewItem tile = Content(EnumController.AssetType.Collect).Find(id).GetComponent<UserDataStoreViewItem>();
+            Func<LitJson.JsonData> stored = () => Store((int)CollectType.People).Cast<LitJson.JsonData>().Single();
+
+            tile.endEditCallback("勇士", int.Parse(id));
+            ProgramBoot.RunUntil(() => stored()["name"].ToString() == "勇士");
+
+            Transform menu = Panel.Find("CollectItemMenu");
+            tile.mouseRightClickCallback();
+            menu.Find("Move").GetComponent<Button>().onClick.Invoke();
+            Tree tree = (Tree)typeof(DemoScene2Script).GetField("mTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(C.view.collectOptiontView);
+            ProgramBoot.RunUntil(() => tree.ItemCount == 1 && tree.GetItemByIndex(0).Id == "2");
+            Click(tree.GetItemByIndex(0), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+            C.view.collectOptiontView.transform.Find("BtnOk").GetComponent<Button>().onClick.Invoke();
+            ProgramBoot.RunUntil(() => stored()["tag"].ToString() == "2");
+            Assert.Equal("勇士", stored()["name"].ToString());
+
+            tile.mouseRightClickCallback();
+            menu.Find("Deleted").GetComponent<Button>().onClick.Invoke();
+            ProgramBoot.RunUntil(() => !tile.gameObject.activeSelf);
+            Assert.Equal(0, Store((int)CollectType.People).Count);
+        }
+        finally
+        {
+            Constant.USER_ID = 0;
+            Constant.USER_BEAN = null;
+            Constant.USER_NAME = "default";
+            Constant.NETWORK_TOKEN = token;
+        }
+    }
 }

@@ -189,6 +189,54 @@ public class CharacterTests
         Assert.False(Shown(woman, "tuibu"));
     }
 
+    // The right panel's parts come from AssetTests' builder (its action and face lists); the action tile prefab
+    // "Prefabs/Img_Content" gets the Text and UILock its fill code looks up. The character is selected as its drop
+    // into the scene (ItemDragEvent) would select it.
+    static Transform ActionTiles(CharacterItem character, string toolButton)
+    {
+        typeof(AssetTests).GetMethod("Build", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        if (Resources.Load<GameObject>("Prefabs/Img_Content") == null)
+        {
+            GameObject tile = new GameObject("Img_Content", typeof(RectTransform), typeof(Image), typeof(Button));
+            Ui(tile.transform, "Text", typeof(Text));
+            Ui(tile.transform, "UILock", typeof(Image), typeof(Button));
+            Resources.Register("Prefabs/Img_Content", tile);
+        }
+        C.allItemControl.CharacterType = character;
+        C.view.toolBarPanel.transform.Find("Btn_Character/Img_CharacterBG/Btn_Action/Content/" + toolButton).GetComponent<Button>().onClick.Invoke();
+        Transform content = C.view.rightPanelCanvas.actionItem.transform.Find("Background/Scroll View_Action/Viewport/Content");
+        ProgramBoot.RunUntil(() => content.Cast<Transform>().Any(t => t.gameObject.activeSelf));
+        return content;
+    }
+
+    static string[] Shown(Transform content)
+    {
+        return content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
+    }
+
+    [Fact]
+    public void AnActionPresetFromTheToolbarIsAppliedToTheSelectedCharacter()
+    {
+        CharacterItem woman = Character(MenType.Women, EnumController.CharacterType.Woman);
+        Transform content = ActionTiles(woman, "Btn_Walk");
+        Assert.Equal(new[] { "散步" }, Shown(content));
+        // a non-VIP's preset is locked (the trial check refuses): the step behind the lock is the tile's click
+        content.Find("101").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(201, woman.status);
+    }
+
+    [Fact]
+    public void EachCharacterTypeTakesItsOwnActionSet()
+    {
+        CharacterItem man = Character(MenType.Men, EnumController.CharacterType.Man);
+        Transform content = ActionTiles(man, "Btn_Run");
+        Assert.Equal(new[] { "慢跑" }, Shown(content));
+        content.Find("102").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(102, man.status);
+        CharacterItem boy = Character(MenType.Men, EnumController.CharacterType.Boy);
+        Assert.Equal(new[] { "少年散步" }, Shown(ActionTiles(boy, "Btn_Walk")));
+    }
+
     static Transform Ui(Transform root, string path, params Type[] components)
     {
         Transform node = root;

@@ -346,4 +346,35 @@ public class TwoDTests : IDisposable
         C.view.twoDBackGroundSetPanel.transform.Find("Btn_Cancel").GetComponent<Button>().onClick.Invoke();
        
     }
+
+    static Button TwoDButton(string name)
+    {
+        return C.view.twoDUIPanel.transform.Find("Controller/" + name).GetComponent<Button>();
+    }
+
+    // J56: a click on the background selects it (the test calls the selection the click ends in). Up/Down step
+    // its depth by the background interval, Top/Bottom go one step past FloorManager's bounds and stay once
+    // there, Reset clears the scene.
+    [Fact]
+    public void LayerButtonsMoveTheBackgroundWithinTheBoundsAndResetClearsTheScene()
+    {
+        WithBackground(Color.yellow);
+        Transform bg = Background();
+        EngineLoop.Run(2);
+        C.twoDUIControl.SetSelectItem(bg.GetComponent<ItemStatesControl>());
+        float z = bg.position.z;
+        TwoDButton("Btn_Up").onClick.Invoke();
+        Assert.Equal(z - 2, bg.position.z);
+        TwoDButton("Btn_Down").onClick.Invoke();
+        TwoDButton("Btn_Down").onClick.Invoke();
+        Assert.Equal(z + 2, bg.position.z);
+        TwoDButton("Btn_Top").onClick.Invoke();
+        TwoDButton("Btn_Top").onClick.Invoke();
+        Assert.Equal(z - 2, bg.position.z);
+        TwoDButton("Btn_Bottom").onClick.Invoke();
+        Assert.Equal(z + 2, bg.position.z);
+        TwoDButton("Btn_Reset").onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.DoesNotContain(C.objectPool.mParent.Cast<Transform>(), t => t.name == "Background" && t.gameObject.activeSelf);
+    }
 }

@@ -128,7 +128,7 @@ namespace MVCS {
 		Vector3 _mousePos;//记录鼠标的坐标
 		float distance;//记录摄像头移动距离
 		Transform mParentTrans;//物件父物体
-		ControllerManager controller;//引用ControllerManager.cs
+		protected ControllerManager controller;//引用ControllerManager.cs
 		Vector3 _vec3TargetScreenSpace;
 		Transform tran;//引用挂载该脚本的Transform组件
 		Vector3 _vec3Offset;

@@ -300,6 +300,10 @@ namespace StoryboardServer
                     if (message != null) message["isRead"] = 1;
                     return Obj("status", message == null ? 0 : 1, "info", message == null ? "消息不存在" : "");
                 case "dataStore/list":
+                    // A user's favourite folder trees (type 0, named by the collection type 1..3) are made on first asking.
+                    if (call["type"] == "0" && !Items(state["store"]).Any(s => S(s["owner"]) == S(user["phone"]) && N(s["type"]) == 0))
+                        foreach (string tree in new[] { "1", "2", "3" })
+                            state["store"].Add(Obj("id", NextId(), "owner", user["phone"], "type", 0, "name", tree, "tag", "", "data", "", "cdt", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), "cover", ""));
                     return Obj("status", 1, "list", List(Items(state["store"]).Where(s => S(s["owner"]) == S(user["phone"]) && S(s["type"]) == call["type"]
                         && (string.IsNullOrEmpty(call["name"]) || S(s["name"]) == call["name"]) && (string.IsNullOrEmpty(call["tag"]) || S(s["tag"]) == call["tag"]))
                         .Select(s => Copy(s, "owner"))));
