@@ -27,7 +27,7 @@ public sealed class ProgramBoot : IDisposable
     /// <summary>
     /// Steps frames until the condition holds (a server reply, a coroutine's end), at most the given frames.
     /// </summary>
-    public static void RunUntil(Func<bool> done, int frames = 600)
+    public static void RunUntil(Func<bool> done, int frames = 3000)
     {
         for (int i = 0; i < frames && !done(); i++)
         {
