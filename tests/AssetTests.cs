@@ -11,6 +11,7 @@ using Tree = SuperTreeView.TreeView;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class AssetTests
@@ -71,24 +72,6 @@ public class AssetTests
         if (!C.rightPanel.mAssetDict.ContainsKey(EnumController.AssetType.OutsideView))
             typeof(MVCS.UIPanel).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(C.view.rightPanelCanvas, null);
         EngineLoop.Step();
-    }
-
-    static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        Transform node = root;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(node, false);
-            }
-            node = child;
-        }
-        foreach (Type t in components.Where(t => !node.GetComponents<Component>().Any(c => t.IsInstanceOfType(c))))
-            node.gameObject.AddComponent(t);
-        return node;
     }
 
     static Transform Content(EnumController.AssetType type)

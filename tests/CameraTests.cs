@@ -9,6 +9,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandardAssets.CinematicEffects;
 using Xunit;
+using static ProgramBoot;
 
 /// <summary>
 /// J46–J49: the camera, lens and depth of field, lights and sky, graphics options.
@@ -28,20 +29,7 @@ public class CameraTests
 
     static Transform Ui(Transform node, string path, params Type[] components)
     {
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(node, false);
-            }
-            node = child;
-        }
-        foreach (Type t in components)
-            if (!Array.Exists(node.GetComponents<Component>(), c => t.IsInstanceOfType(c)))
-                node.gameObject.AddComponent(t);
-        return node;
+        return ProgramBoot.Ui(node, path, components);
     }
 
     static T Get<T>(string path) where T : Component

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class CharacterTests
@@ -237,21 +238,4 @@ public class CharacterTests
         Assert.Equal(new[] { "少年散步" }, Shown(ActionTiles(boy, "Btn_Walk")));
     }
 
-    static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        Transform node = root;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(node, false);
-            }
-            node = child;
-        }
-        foreach (Type t in components)
-            node.gameObject.AddComponent(t);
-        return node;
-    }
 }

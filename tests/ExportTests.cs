@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class ExportTests
@@ -79,25 +80,6 @@ public class ExportTests
         }
         foreach (string n in new[] { "PreViewItem", "PreViewItemSingle", "PreViewItemMuchShot" })
             Resources.Register("_sw/" + n, Ui(prefabs.transform, n).gameObject);
-    }
-
-    static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        Transform node = root;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(node, false);
-            }
-            node = child;
-        }
-        foreach (Type t in components)
-            if (!node.GetComponents<Component>().Any(c => c.GetType() == t))
-                node.gameObject.AddComponent(t);
-        return node;
     }
 
     /// <summary>

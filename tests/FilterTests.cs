@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class FilterTests
@@ -29,20 +30,6 @@ public class FilterTests
     static void Click(Button b)
     {
         Click(b.transform);
-    }
-
-    static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        Transform node = root;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name) ?? new GameObject(name, typeof(RectTransform)).transform;
-            child.SetParent(node, false);
-            node = child;
-        }
-        foreach (Type t in components.Where(t => !node.GetComponents<Component>().Any(c => c.GetType() == t)))
-            node.gameObject.AddComponent(t);
-        return node;
     }
 
     // Scenes are not written: the storyboard page gets its parts from the storyboard tests' builder

@@ -8,6 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class HelpTests
@@ -17,23 +18,6 @@ public class HelpTests
     // In VideoPanel's clip order: "1".."8" for the first eight, "9".."16" for the other eight.
     static readonly string[] Topics = { "Camera", "CameraOn", "Focus", "Charactor", "Action", "CharactorHome", "ProjectManager", "StoryPanel",
         "Asset", "CharactorAsset", "Scene", "Custom", "Recycle", "ProjectWind", "Export", "ShortcutKey" };
-
-    static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = root.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(root, false);
-            }
-            root = child;
-        }
-        foreach (Type t in components)
-            root.gameObject.AddComponent(t);
-        return root;
-    }
 
     // A Help menu entry, with the drop-down shown as hovering the Help button shows it.
     static void HelpEntry(string name)

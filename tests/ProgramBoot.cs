@@ -37,6 +37,32 @@ public sealed class ProgramBoot : IDisposable
         Assert.True(done(), "the program did not get there in " + frames + " frames");
     }
 
+    /// <summary>
+    /// Gives a panel a named child (made on the way, as RectTransforms) with the components its code
+    /// looks up, where the scene would hold them; a component already there is not added twice.
+    /// </summary>
+    public static Transform Ui(Transform node, string path, params Type[] components)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            Transform child = node.Find(name);
+            if (child == null)
+            {
+                child = new GameObject(name, typeof(RectTransform)).transform;
+                child.SetParent(node, false);
+            }
+            node = child;
+        }
+        foreach (Type t in components)
+        {
+            if (!Array.Exists(node.GetComponents<Component>(), c => t.IsInstanceOfType(c)))
+            {
+                node.gameObject.AddComponent(t);
+            }
+        }
+        return node;
+    }
+
     public void Dispose()
     {
         Server.Stop();

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 /// <summary>
 /// J10–J16, J19–J21: projects and scenes from the ReadyPanel and the workspace, on the local database.
@@ -92,25 +93,6 @@ public class ProjectTests : IDisposable
         Ui(item.transform, "InputField", typeof(InputField));
         Ui(item.transform, "Btn_Content/Text", typeof(Text)).parent.gameObject.AddComponent<DoubleClikeButton>();
         Resources.Register("Prefabs/Img_Context", item);
-    }
-
-    private static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        Transform node = root;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(node, false);
-            }
-            node = child;
-        }
-        foreach (Type t in components)
-            if (!Array.Exists(node.GetComponents<Component>(), c => t.IsInstanceOfType(c)))
-                node.gameObject.AddComponent(t);
-        return node;
     }
 
     private static void Click(Transform root, string path, int clicks = 1)
@@ -382,7 +364,6 @@ public class ProjectTests : IDisposable
         Assert.Equal("新项目名", C.mode.GetDataToProject(id).project_name);
         Assert.Equal(second, Constant.CURRENT_SCENEID);
     }
-
 
     // J20: on quit the engine calls QuitGame.QuitSaveData (GameManager.OnApplicationQuit's first step):
     // bound groups give their items back to the scene's item root, so the saved scene holds them;

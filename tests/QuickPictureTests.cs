@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class QuickPictureTests
@@ -84,24 +85,6 @@ public class QuickPictureTests
         r.SetParent(prefabs.transform, false);
         Ui(r, "Btn_QuickPic", typeof(Button));
         Resources.Register("Prefabs/Img_RecycleViewItem", r.gameObject);
-    }
-
-    static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        Transform node = root;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(node, false);
-            }
-            node = child;
-        }
-        foreach (Type t in components)
-            node.gameObject.AddComponent(t);
-        return node;
     }
 
     /// <summary>

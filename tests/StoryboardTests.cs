@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class StoryboardTests : IDisposable
@@ -141,25 +142,6 @@ public class StoryboardTests : IDisposable
             Ui(shot, "Picture", typeof(Image), typeof(DoubleClikeButton), typeof(ShootStoryItem), typeof(ShootDragPicture)).tag = "ShootSpriteObj";
             Resources.Register("_sw/StoryShotItem/" + n, shot.gameObject);
         }
-    }
-
-    static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        Transform node = root;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(node, false);
-            }
-            node = child;
-        }
-        foreach (Type t in components)
-            if (!node.GetComponents<Component>().Any(c => c.GetType() == t))
-                node.gameObject.AddComponent(t);
-        return node;
     }
 
     /// <summary>

@@ -6,6 +6,7 @@ using MVCS;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class TwoDTests : IDisposable
@@ -102,25 +103,6 @@ public class TwoDTests : IDisposable
         bg.SetParent(prefabs.transform, false);
         new GameObject("ForwardBackGround", typeof(SpriteRenderer)).transform.SetParent(bg, false);
         Resources.Register("Prefabs/Item/Background", bg.gameObject);
-    }
-
-    static Transform Ui(Transform root, string path, params Type[] components)
-    {
-        Transform node = root;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name, typeof(RectTransform)).transform;
-                child.SetParent(node, false);
-            }
-            node = child;
-        }
-        foreach (Type t in components)
-            if (!node.gameObject.GetComponent(t))
-                node.gameObject.AddComponent(t);
-        return node;
     }
 
     static string Png(Color color)
