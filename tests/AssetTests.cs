@@ -22,7 +22,7 @@ public class AssetTests
     // Scenes and prefabs are not written: the right panel gets the buttons, toggles, scroll views and trees its
     // InitViews/InitListener and the tree views' Start look up, "DemoSceneScript" holds the tree views, and the
     // asset tile prefab "Prefabs/Img_Item" has the children RightPanelCommon and ResourceDownload find.
-    static void Build()
+    internal static void Build()
     {
         if (C.rightPanel.mAssetDict.ContainsKey(EnumController.AssetType.OutsideView))
             return;

@@ -52,7 +52,7 @@ public class CameraTests
 
     // Another test may have shown these panels before their parts existed (their Awake/Start then
     // failed); they are loaded again as on the scene's first load.
-    static void Reload(GameObject go, params MonoBehaviour[] parts)
+    internal static void Reload(GameObject go, params MonoBehaviour[] parts)
     {
         go.SetActive(false);
         foreach (MonoBehaviour b in parts)
@@ -66,7 +66,7 @@ public class CameraTests
     // controls, the frame overlays and the joystick layouts get the named children, components and
     // inspector values (key hints, depth-of-field list, slider ranges) their Find/GetComponent calls ask for. Then the
     // workspace state a closed ready panel leaves: a 3D page, no mask, no mode.
-    static void Workspace()
+    internal static void Workspace()
     {
         if (typeof(LeftPanel).GetField("btn_CameraOn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Left) == null)
         {

@@ -195,7 +195,7 @@ public class CharacterTests
     // into the scene (ItemDragEvent) would select it.
     static Transform ActionTiles(CharacterItem character, string toolButton)
     {
-        typeof(AssetTests).GetMethod("Build", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        AssetTests.Build();
         if (Resources.Load<GameObject>("Prefabs/Img_Content") == null)
         {
             GameObject tile = new GameObject("Img_Content", typeof(RectTransform), typeof(Image), typeof(Button));

@@ -31,7 +31,7 @@ public class ExportTests
         if (built)
             return;
         built = true;
-        typeof(StoryboardTests).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        StoryboardTests.Build();
         Transform v = C.view.transform;
         Ui(v, "CaptureCanvas", typeof(CanvasScaler));
         ((RectTransform)Ui(v, "CaptureCanvas/PreView/BG/PreGridPanel").parent.parent).sizeDelta = new Vector2(124, 175);

@@ -33,7 +33,7 @@ public class FilterTests
     }
 
     // Scenes are not written: the storyboard page gets its parts from the storyboard tests' builder
-    // (reached by reflection, so it is built once), the filter panel the named children its Awake and
+    // (built once), the filter panel the named children its Awake and
     // draw handlers find (sliders with their inspector range), and each style and type button the
     // outline parts and the preset (FilterParameterInit: the style's type, its slider values) that
     // the scene serializes. If another test opened the page before, the panel is loaded again.
@@ -42,7 +42,7 @@ public class FilterTests
         if (built)
             return;
         built = true;
-        typeof(StoryboardTests).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        StoryboardTests.Build();
         Transform p = P.transform;
         foreach (string s in new[] { "ColorContrast", "ColorSaturation", "ColorBrightness", "LineContrast", "LineSaturation", "LineBrightness", "LineStrength" })
         {
@@ -78,7 +78,7 @@ public class FilterTests
         foreach (string t in new[] { "Comic", "Ancient", "WaterColor", "WhiteBlack" })
             Ui(C.view.filterTypePanel.transform, t + "TypePanel/Close", typeof(Button));
         if (typeof(NewFilterPanel).GetField("mResetBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(P) == null)
-            typeof(CameraTests).GetMethod("Reload", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { p.gameObject, new MonoBehaviour[] { P } });
+            CameraTests.Reload(p.gameObject, P);
     }
 
     /// <summary>
@@ -162,11 +162,11 @@ public class FilterTests
 
     // J39: the left panel's filter arrows step through 3D (none), sketch (aberration) and outline
     // (blueprint); each switches the main camera's effect components. The left panel's parts are
-    // the camera tests' (their builder, reached by reflection, so the panel is built once).
+    // the camera tests' (their builder, so the panel is built once).
     [Fact]
     public void J39_FilterArrowsSwitchTheCameraEffects()
     {
-        typeof(CameraTests).GetMethod("Workspace", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        CameraTests.Workspace();
         Transform filter = C.view.leftPanel.transform.Find("Filter/Focus");
         GameObject cam = GameObject.Find("MainCamera");
         Func<bool[]> on = () => new[] { cam.GetComponent<NprEffects>().enabled, cam.GetComponent<RENMEREN.Outline>().enabled };

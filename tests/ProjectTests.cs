@@ -159,7 +159,7 @@ public class ProjectTests : IDisposable
     // button's image and lists, and the scene's item prefabs (Resources/Prefabs/Item).
     private static void Props()
     {
-        typeof(CameraTests).GetMethod("Workspace", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        CameraTests.Workspace();
         Ui(C.view.leftPanel.Slider_Foreground.transform, "Text", typeof(Text));
         GameObject preset = C.view.leftPanel.presetPanelGo;
         if (!preset.GetComponent<ButtonGroup>())

@@ -21,7 +21,7 @@ public class QuickPictureTests
     // holder and recycle item prefabs get here just the named children and components their Find and
     // GetComponent calls ask for; the left panel gets the frame and focus parts SaveQuickPicture and
     // SaveSceneData read (its own InitViews looks up ~80 camera-tool children that these jobs never touch).
-    static void Build()
+    internal static void Build()
     {
         if (built)
             return;

@@ -22,12 +22,12 @@ public class StoryboardTests : IDisposable
     // prefabs get the children that StoryBoardCommon, EleStroyItemDrag and ShootStoryItem ask for.
     // The strip (ProjectPanel) is given its parts by the quick-picture tests' own builder, so the
     // one panel is built once however the tests are ordered.
-    static void Build()
+    internal static void Build()
     {
         if (built)
             return;
         built = true;
-        typeof(QuickPictureTests).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        QuickPictureTests.Build();
         Transform p = Panel;
         GameObject prefabs = new GameObject("storyPrefabs");
         prefabs.SetActive(false);
