@@ -91,7 +91,7 @@ public class QuickPictureTests
     /// Opens a new 3D project the way the program sets one up (a project row, the ids, the 3D page
     /// with the strip shown) and empties the strip.
     /// </summary>
-    static long OpenProject()
+    internal static long OpenProject()
     {
         Build();
         long id = C.mode.GetMaxProjectId() + 1;

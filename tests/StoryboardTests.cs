@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using MVCS;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -154,16 +153,7 @@ public class StoryboardTests : IDisposable
         Build();
         if (Panel.gameObject.activeSelf)
             Back();
-        long id = C.mode.GetMaxProjectId() + 1;
-        Constant.CURRENT_PROJECTID = id;
-        Constant.CURRENT_SCENEID = 1;
-        Constant.CURRENT_PICSCENE = 1;
-        C.mode.SaveDataToProject("story" + id);
-        Transform pool = C.objectPool.mParent;   // the item pool that the scene load of an opened project makes
-        PublicAttribute.mPageType = EnumController.PageType.ThreeD;
-        PublicAttribute.mOperatingType = EnumController.OperatingType.Item;
-        C.view.ShowUIPanel(EnumController.UIPanelType.ProjectPanel);
-        EngineLoop.Run(2);
+        long id = QuickPictureTests.OpenProject();
         var ids = new List<long>();
         for (int i = 0; i < pictures; i++)
             C.mode.SaveSigPictureDB(bean =>
