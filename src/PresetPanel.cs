@@ -60,9 +60,8 @@ public class PresetPanel : MonoBehaviour
             ClosePanel();
         });
 
-        // Escape behaves like Cancel. The subscription has no AddTo, so it keeps firing after this
-        // panel is hidden or destroyed.
-        Observable.EveryUpdate().Where(_ => Input.GetKeyDown(KeyCode.Escape)).Subscribe(_ =>
+        // Escape behaves like Cancel while the panel is shown.
+        Observable.EveryUpdate().Where(_ => gameObject.activeSelf && Input.GetKeyDown(KeyCode.Escape)).Subscribe(_ =>
         {
             controller.leftPanelControl.foucsConversion(controller.leftPanelControl.currentFoucsIndex, slider, textRotate, sliderRotate, textSpeed, sliderSpeed);
             ClosePanel();

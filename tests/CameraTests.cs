@@ -183,6 +183,26 @@ public class CameraTests
         Assert.True(Cursor.visible);
     }
 
+    // In camera mode the mouse turns the camera, but not while a UI drag (ShieldMouseEvent) is on.
+    [Fact]
+    public void AUiDragStopsTheMouseTurningTheCamera()
+    {
+        Workspace();
+        Tap(KeyCode.Space);
+        Transform cam = Camera.main.transform;
+        var shield = new GameObject("Slider", typeof(ShieldMouseEvent)).GetComponent<ShieldMouseEvent>();
+        Input.SetAxis("Mouse X", 10);
+        shield.OnBeginDrag(null);
+        float yaw = cam.eulerAngles.y;
+        EngineLoop.Step();
+        Assert.Equal(yaw, cam.eulerAngles.y, 3);
+        shield.OnEndDrag(null);
+        EngineLoop.Step();
+        Input.SetAxis("Mouse X", 0);
+        Assert.NotEqual(yaw, cam.eulerAngles.y, 3);
+        Tap(KeyCode.Escape);
+    }
+
     // The rotate buttons and slider change the rotate value only; the move speed keeps its own.
     [Fact]
     public void RotateAndMoveSpeedsAreKeptApart()

@@ -122,7 +122,7 @@ namespace MVCS
             var degresPerSecond = sensitivityRotate * Time.deltaTime; //angle
 
             // Mouse Y is negated so that moving the mouse up tilts the view up.
-            RotateCamera(transform, -Input.GetAxis("Mouse Y") * degresPerSecond,
+            if (isCanRotate) RotateCamera(transform, -Input.GetAxis("Mouse Y") * degresPerSecond,
                 Input.GetAxis("Mouse X") * degresPerSecond);
 
             // At the minimum clamp of 0.01, the panel's speed readout is set to 0.

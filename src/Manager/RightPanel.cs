@@ -87,6 +87,8 @@ namespace Manager
             mItemDict.Add(OtherUIType.CustomAction, customActionItemPanel);
             mItemDict.Add(OtherUIType.Face, facePanel);
             mItemDict.Add(OtherUIType.Action, actionPanel);
+            mItemDict.Add(OtherUIType.Frame, transform.Find("FrameItem").GetComponent<FrameItemPanel>());
+            mItemDict.Add(OtherUIType.Filter, transform.Find("FilterItem").GetComponent<FilterItemPanel>());
 
             // The model panel is the one shown by default.
             showGo = modelPanel.gameObject;

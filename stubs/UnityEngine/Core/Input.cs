@@ -37,6 +37,9 @@ namespace UnityEngine
         // The key is down on the next frame (GetKeyDown true for that one frame) and held until ReleaseKey.
         public static void PressKey(KeyCode key) { pendingDown.Add(key); }
 
+        // The axis keeps the value until it is set again ("Mouse X": the mouse's move this frame).
+        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+
         // The key is up on the next frame (GetKeyUp true for that one frame). Press then release = a tap.
         public static void ReleaseKey(KeyCode key) { pendingUp.Add(key); }
 
