@@ -98,7 +98,7 @@ public class ControllerCommon
     /// </summary>
     public Transform GetTransformByTag(Transform trans, string Tag)
     {
-        Transform[] ts = trans.GetComponentsInChildren<Transform>();
+        Transform[] ts = trans.GetComponentsInChildren<Transform>(true);
         Transform tran = null;
         // The loop does not break, so the last matching tag in hierarchy order wins.
         foreach (Transform t in ts)
@@ -117,7 +117,7 @@ public class ControllerCommon
     /// </summary>
     public Transform GetTransForm(Transform trans, string name)
     {
-        Transform[] ts = trans.GetComponentsInChildren<Transform>();
+        Transform[] ts = trans.GetComponentsInChildren<Transform>(true);
         Transform tran = null;
         foreach (Transform t in ts)
         {

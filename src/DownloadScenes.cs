@@ -23,6 +23,7 @@ public class DownloadScenes : MonoBehaviour {
         mHttp = new HttpDownLoad();
         mNetwork = this.GetComponent<NetworkManager>();
         resource = Resources.Load<GameObject>("Prefabs/Btn_SampleSceneItem");
+        RequestResourceType();
 	}
 	
 	// Update is called once per frame
@@ -145,7 +146,7 @@ public class DownloadScenes : MonoBehaviour {
         LitJson.JsonData mData = LitJson.JsonMapper.ToObject(mLineString);
         Debug.Log(dataPath + "td.json");
 
-        GetJsonData(mData, dataPath + fileName, delegate ()
+        GetJsonData(mData, dataPath, delegate ()
         {
             mreader.Dispose();
             mreader.Close();

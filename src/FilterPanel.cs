@@ -12,8 +12,21 @@ using SynlitecImageFilter;
 /// </summary>
 public class FilterPanel : UIPanel
 {
-    [HideInInspector]
-    public string targetName;
+    private string mTargetName;
+
+    /// <summary>
+    /// The shot picture to filter: setting it hands the picture to the SDK, which writes the filtered
+    /// file (a preview's to the editor folder) and reports its progress to CallBack.
+    /// </summary>
+    public string targetName
+    {
+        get { return mTargetName; }
+        set
+        {
+            mTargetName = value;
+            com.Synlitec.ImageFilter.ApplyFilter(new com.Synlitec.FilterParameter { fileName = value, saveFolder = singleOrAlldraw == EnumController.SingleOrAllDraw.None ? mStoryEditorFile : saveName, type = (com.Synlitec.ImageFilterType)imageType, callback = (p, e) => CallBack(p) });
+        }
+    }
 
     [HideInInspector]
     public string saveName;

@@ -254,14 +254,14 @@ public class IKController
             // signs as they are. Otherwise joints 0 and 4 are negated. The list needs at least 5
             // entries, and index 1 is never written.
             list[0].localEulerAngles = new Vector3(list[0].localEulerAngles.x, value * 8f, list[0].localEulerAngles.z);
-            list[2].localEulerAngles = new Vector3(list[1].localEulerAngles.x, value * 8f * plus, list[2].localEulerAngles.z);
+            list[2].localEulerAngles = new Vector3(list[2].localEulerAngles.x, value * 8f * plus, list[2].localEulerAngles.z);
             list[3].localEulerAngles = new Vector3(list[3].localEulerAngles.x, value * 12f * plus, list[3].localEulerAngles.z);
             list[4].localEulerAngles = new Vector3(list[4].localEulerAngles.x, value * 30f, list[4].localEulerAngles.z);
         }
         else
         {
             list[0].localEulerAngles = new Vector3(list[0].localEulerAngles.x, (value * 8f) * -1, list[0].localEulerAngles.z);
-            list[2].localEulerAngles = new Vector3(list[1].localEulerAngles.x, value * 8f * plus, list[2].localEulerAngles.z);
+            list[2].localEulerAngles = new Vector3(list[2].localEulerAngles.x, value * 8f * plus, list[2].localEulerAngles.z);
             list[3].localEulerAngles = new Vector3(list[3].localEulerAngles.x, value * 12f, list[3].localEulerAngles.z);
             list[4].localEulerAngles = new Vector3(list[4].localEulerAngles.x, (value * 30f) * -1, list[4].localEulerAngles.z);
         }

@@ -407,14 +407,14 @@ public class IKNOdeControl : MonoBehaviour
         if (plus < 1)
         {
             list[0].localEulerAngles = new Vector3(list[0].localEulerAngles.x, value * 8, list[0].localEulerAngles.z);
-            list[2].localEulerAngles = new Vector3(list[1].localEulerAngles.x, value * 8 * plus, list[2].localEulerAngles.z);
+            list[2].localEulerAngles = new Vector3(list[2].localEulerAngles.x, value * 8 * plus, list[2].localEulerAngles.z);
             list[3].localEulerAngles = new Vector3(list[3].localEulerAngles.x, value * 12 * plus, list[3].localEulerAngles.z);
             list[4].localEulerAngles = new Vector3(list[4].localEulerAngles.x, value * 30, list[4].localEulerAngles.z);
         }
         else
         {
             list[0].localEulerAngles = new Vector3(list[0].localEulerAngles.x, value * 8 * -1, list[0].localEulerAngles.z);
-            list[2].localEulerAngles = new Vector3(list[1].localEulerAngles.x, value * 8 * plus, list[2].localEulerAngles.z);
+            list[2].localEulerAngles = new Vector3(list[2].localEulerAngles.x, value * 8 * plus, list[2].localEulerAngles.z);
             list[3].localEulerAngles = new Vector3(list[3].localEulerAngles.x, value * 12, list[3].localEulerAngles.z);
             list[4].localEulerAngles = new Vector3(list[4].localEulerAngles.x, value * 30 * -1, list[4].localEulerAngles.z);
         }

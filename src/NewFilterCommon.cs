@@ -96,7 +96,7 @@ public class NewFilterCommon
     }
 
     /// <summary>
-    /// Shows the rendered picture of the selected shot in the story editor.
+    /// Shows the rendered picture of the selected shot in the story editor and keeps it as its filter picture (none after the original button).
     /// </summary>
     public IEnumerator SingleFilterDraw()
     {
@@ -107,6 +107,7 @@ public class NewFilterCommon
             Texture2D texture = new Texture2D(2, 2);
             texture.LoadImage(File.ReadAllBytes(FilterFile(id)));
             controller.view.mStoryEdior.sprite = ToolUtils.CreateSprite(texture);
+            controller.mode.UpdateSigPictureFilterShotPath(id, PublicAttribute.isOriginal ? null : Path.GetFileName(FilterFile(id)));
         }
     }
 

@@ -45,6 +45,7 @@ public class PictureEditCapture : MonoBehaviour
         // The folder is joined by plain concatenation, so it must end with a path separator. All
         // three files share one timestamp.
         var folder = Constant.CATCHPATH_CAPTURE;
+        Directory.CreateDirectory(folder);
         var time = TimeStamp.GetTimeStame();
         var bgName = "bg_" + time + ".png";
         var graffitiName = "gra_" + time + ".png";

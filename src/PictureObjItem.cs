@@ -221,10 +221,9 @@ public class PictureObjItem : ItemStatesControl
             jsonItemData["textData"] = pictureDataNotNull ? pictureData.TextData: string.Empty;
             jsonItemData["width"] = rectTransform.rect.width;
             jsonItemData["height"] = rectTransform.rect.height;
-            // posX and posY come from rect.x and rect.y, the rect's lower-left corner relative to
-            // the pivot, yet ParseItemJson writes them back as anchoredPosition.
-            jsonItemData["posX"] = rectTransform.rect.x;
-            jsonItemData["posY"] = rectTransform.rect.y;
+            // ParseItemJson writes posX and posY back as anchoredPosition.
+            jsonItemData["posX"] = rectTransform.anchoredPosition.x;
+            jsonItemData["posY"] = rectTransform.anchoredPosition.y;
             jsonItemData["scale"] = ToolUtils.Vec2Str(rectTransform.localScale);
             jsonData = jsonItemData.ToJson();
         }

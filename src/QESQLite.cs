@@ -1872,10 +1872,10 @@ public class QESQLite : MonoBehaviour
 			while (dataReader.Read())
 			{
 				DB_ResourceBean dB_ResourceBean = new DB_ResourceBean(dataReader);
-				// ResourcePath is stored encrypted and is decrypted before the file check. A row
+				// ResourcePath comes back decrypted from the reader. A row
 				// whose file is gone is deleted on the spot, while the reader is still open. Type
 				// "6" rows are kept as long as the first intro picture still exists.
-				if (!File.Exists(StringUtils.AESDncrypt(dB_ResourceBean.ResourcePath)))
+				if (!File.Exists(dB_ResourceBean.ResourcePath))
 				{
 					if (dB_ResourceBean.ResourceType.Equals("6"))
 					{

@@ -52,7 +52,7 @@ public class RightPanelCanvas : UIPanel
     private Button btnEditObj;
     private SuperTreeView.EditObjView editObjView;
 
-    public string ButStr = "家居";
+    public string ButStr = "建筑";
     [HideInInspector]
     public GameObject showGo; // used for  ModelItem 
     [HideInInspector]

@@ -3333,11 +3333,25 @@ public class RightPanelCommon
     }
 
     /// <summary>
-    /// This has an empty body, so neither the favourites refresh nor the favourites search builds
-    /// tiles.
+    /// One favourite tile, named by its id and captioned with its name, with its cover, as the
+    /// LoadCollectItemWith* builders make them.
     /// </summary>
     public void CollectViewLoadItem(GameObject mItemAssetGo, UserDataStoreModel userDataStoreModel, Transform parentTrans)
     {
+        if (!mItemAssetGo)
+        {
+            mItemAssetGo = Resources.Load<GameObject>("Prefabs/Img_Item");
+        }
+        GameObject itemGo = controller.NewInstantiate(mItemAssetGo);
+        itemGo.name = userDataStoreModel.id.ToString();
+        UserDataStoreViewItem viewItem = itemGo.GetComponent<UserDataStoreViewItem>();
+        if (null == viewItem)
+        {
+            viewItem = itemGo.AddComponent<UserDataStoreViewItem>();
+        }
+        viewItem.Name = userDataStoreModel.name;
+        itemGo.transform.SetParent(parentTrans, false);
+        AsyncImageLoader.shareInstance().LoadImageCached(userDataStoreModel.cover, itemGo);
     }
 
 

@@ -1470,10 +1470,11 @@ public class StoryBoardPanel : UIPanel
         long id = item.id;
         int index = -1;
         Debug.LogError("定格 id " + id);
-        int childCountHalf = controller.view.storyGridPanel.childCount / 3;
+        Transform grid = PublicAttribute.storyBoardType == EnumController.StoryBoardType.Shooting ? controller.view.mStoryShootContent : controller.view.storyGridPanel;
+        int childCountHalf = grid.childCount;
         for (int i = 0; i < childCountHalf; i++)
         {
-            Transform mItem = controller.view.storyGridPanel.GetChild(i);
+            Transform mItem = grid.GetChild(i);
             long childId = long.Parse(mItem.gameObject.name);
             if (childId == id)
             {
@@ -1518,7 +1519,7 @@ public class StoryBoardPanel : UIPanel
             mGridPanelPos.y = deltaY;
             controller.view.mStoryShootContent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, mGridPanelPos.y);
 
-            GameObject mPostGameOnBj = controller.view.mStoryShootContent.GetChild(index).Find("MirrorNumber/GameObject/Picture").gameObject;
+            GameObject mPostGameOnBj = controller.view.mStoryShootContent.GetChild(index).Find("Picture").gameObject;
             controller.storyBoardCommon.UpOrDownArrowShow(mPostGameOnBj);
             controller.view.storyBoardPanel.m_SelectGameObj = mPostGameOnBj;
             NowSelectGameObj = controller.view.mStoryShootContent.GetChild(index).gameObject;

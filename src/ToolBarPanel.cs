@@ -1364,7 +1364,7 @@ public class ToolBarPanel : UIPanel
                                                 controller.view.rightPanelCanvas.faceItem,
                                                 controller.view.rightPanelCanvas.showGo,
                    ref controller.view.rightPanelCanvas.currentShowGo);
-            controller.rightPanel.OutSideAllocate("耳机", false);
+            controller.rightPanel.OutSideAllocate("其他数码", false);
         });
         btn_Electronic_Other.onClick.AddListener(delegate
         {

@@ -162,6 +162,99 @@ public class AssetTests
         Assert.Equal(EnumController.AssetDownLoadType.Not, tile.GetComponent<RightPanelItemClick>().loadType);
     }
 
+    // A built-in asset of the props list: a res_tab row, its path fields stored encrypted as the catalogue ships them.
+    static void BuiltIn(string name, string smallClass)
+    {
+        string x = StringUtils.AESEncrypt("x");
+        C.mode.SelectSetDataFromType(new DB_ResourceBean(0, name, "2", smallClass, StringUtils.AESEncrypt(name), x, 1, "", x, name, "0", "0", "0", "", "", "", ""));
+    }
+
+    static string[] Shown(Transform content)
+    {
+        return content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
+    }
+
+    // J60: choosing "植物" in the props tree lists the built-in assets of that category as tiles.
+    [Fact]
+    public void J60_CategoryClickListsItsAssets()
+    {
+        Build();
+        BuiltIn("盆栽J60", "7");
+        Tree tree = (Tree)typeof(DemoScene2Script).GetField("mTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameObject.Find("DemoSceneScript").GetComponent<outsideView>());
+        Click(tree.ChildTreeViewList.Single(r => r.GetComponent<ItemScript2>().mLabelText.text == "植物"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        ProgramBoot.RunUntil(() => Shown(Content(EnumController.AssetType.OutsideView)).Contains("盆栽J60"));
+        Assert.Equal("植物", C.view.rightPanelCanvas.ButStr);
+    }
+
+    // J61: the download-state toggles filter the listed chairs (a built-in one and the server's undownloaded one),
+    // and the search field finds the built-in one by part of its name.
+    [Fact]
+    public void J61_FilterByDownloadStateAndSearch()
+    {
+        Build();
+        BuiltIn("藤椅J61", "11");
+        C.rightPanel.SetTwonName("家具");
+        C.rightPanel.OutSideAllocate("椅子", false);
+        Transform content = Content(EnumController.AssetType.OutsideView);
+        Func<EnumController.AssetDownLoadType[]> kinds = () => content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<RightPanelItemClick>().loadType).ToArray();
+        ProgramBoot.RunUntil(() => Shown(content).Contains("藤椅J61") && kinds().Contains(EnumController.AssetDownLoadType.Not));
+        Func<string, Toggle> toggle = n => Panel.Find("MaterialBackground/TypeViewport/Content/" + n).GetComponent<Toggle>();
+        toggle("Loaded").isOn = true;
+        Assert.Contains("藤椅J61", Shown(content));
+        Assert.All(kinds(), k => Assert.Equal(EnumController.AssetDownLoadType.Have, k));
+        toggle("UnLoaded").isOn = true;
+        Assert.NotEmpty(kinds());
+        Assert.All(kinds(), k => Assert.Equal(EnumController.AssetDownLoadType.Not, k));
+        toggle("All").isOn = false;
+        toggle("All").isOn = true;
+
+        Panel.Find("ModelItem/InputField").GetComponent<InputField>().text = "藤椅";
+        Panel.Find("ModelItem/SearchBG").GetComponent<Button>().onClick.Invoke();
+        Transform found = Panel.Find("ModelItem/Background/Scroll View_SearchContent/Viewport/Content");
+        ProgramBoot.RunUntil(() => Shown(found).Contains("藤椅J61"));
+        Assert.Equal(EnumController.AssetType.Research, found.GetComponentInChildren<ItemDragEvent>().type);
+    }
+
+    // J63: a saved scene names a bundle that is not on this machine; opening it asks to download, and on "yes" the
+    // package is fetched, unpacked into the folder the scene expects and recorded.
+    [Fact]
+    public void J63_MissingBundleDownloadedWhenASceneOpens()
+    {
+        string url = ProgramBoot.Server.BaseUrl + "packages/Lamp_2201.zip";
+        string bundle = Constant.CATCHPATH_DECOMPRESSION + "Lamp/Lamp.standalonewindows";
+        Package("Lamp_2201.zip", "Lamp");
+        Directory.CreateDirectory(Constant.CATCHPATH_DECOMPRESSION);
+        SceneData.ABLoadSceneData("{\"name\":\"LampScene\",\"data\":[{\"itemName\":\"Lamp\",\"abPath\":\"" + bundle + "\",\"urlPath\":\"" + StringUtils.AESEncrypt(url) + "\"}]}");
+        Transform hint = C.view.hintCanvas.transform.Find("hintPanel/newWindo");
+        Assert.True(hint.gameObject.activeInHierarchy);
+        hint.Find("btnConserve").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => Row(url) != null && File.Exists(bundle));
+        Assert.Equal("Lamp", Row(url).ResourceName);
+    }
+
+    // J64: with "delete the user's downloaded resources" set (ConfigurationTable.isDeleteFiles) and a fresh master
+    // database moved in (ResourceUpdate sets isClearTypeData, then calls this step; moving a database under the
+    // running tests is not done here), the downloaded packages and their rows are removed.
+    [Fact]
+    public void J64_DownloadedResourcesRemoved()
+    {
+        string url = ProgramBoot.Server.BaseUrl + "packages/Vase_2202.zip";
+        Package("Vase_2202.zip", "Vase");
+        C.resourceDownload.HttpAssets(url, "Vase", null);
+        ProgramBoot.RunUntil(() => Row(url) != null && File.Exists(Constant.CATCHPATH_DECOMPRESSION + "Vase/Vase.standalonewindows"));
+        PublicAttribute.isDeleteFiles = PublicAttribute.isClearTypeData = true;
+        try
+        {
+            C.controllerCommon.UserDeleteFiles();
+        }
+        finally
+        {
+            PublicAttribute.isDeleteFiles = PublicAttribute.isClearTypeData = false;
+        }
+        Assert.False(Directory.Exists(Constant.CATCHPATH_DECOMPRESSION));
+        Assert.Null(Row(url));
+    }
+
     // The favourites: the scene holds a CollectViewController wired to the five collect trees, each with its right-click
     // menu (new/rename/delete buttons) and a VisibleEvent, and the add/move dialog's name field and OK/Cancel buttons.
     static CollectView BuildCollect()

@@ -83,11 +83,31 @@ public class CharacterTests
         go.AddComponent<Animator>();
         (men == MenType.Women ? (BaseClothes)go.AddComponent<WonmanClothes>() : go.AddComponent<MenClothes>()).menType = men;
         go.AddComponent<CharacterItem>().mCharacterType = type;
-        go.AddComponent<IKSolverFullBodyControl>();
+        Rig(go.transform, go.AddComponent<IKSolverFullBodyControl>());
         go.AddComponent<MouseDragItem>().Listener = new UnityEvent();
         go.SetActive(true);
         ProgramBoot.RunUntil(() => go.GetComponent<BaseClothes>().currentCloth != null);
         return go.GetComponent<CharacterItem>();
+    }
+
+    // The IK rig: the fifteen joints the pose panel's buttons pick, the eyes, two hands of five three-joint fingers
+    // (thumb last, finger i bent i*10 degrees about x at rest), the Animator as the skeleton, the FinalIK component.
+    static void Rig(Transform go, IKSolverFullBodyControl ik)
+    {
+        for (int i = 0; i < 15; i++)
+            ik.ikNodeList.Add(Ui(go, "rig/joint" + i));
+        ik.lEye = Ui(go, "rig/lEye");
+        ik.rEye = Ui(go, "rig/rEye");
+        ik.leftHand = Ui(go, "rig/handL");
+        ik.rightHand = Ui(go, "rig/handR");
+        for (int i = 0; i < 10; i++)
+        {
+            Transform finger = Ui(i < 5 ? ik.leftHand : ik.rightHand, "finger" + i % 5 + "/mid/tip").parent.parent;
+            finger.localEulerAngles = new Vector3(i % 5 * 10, 0, 0);
+            (i < 5 ? ik.fingerL : ik.fingerR).Add(finger);
+        }
+        ik.Skeleton = go.GetComponent<Animator>();
+        go.gameObject.AddComponent<RootMotion.FinalIK.FullBodyBipedIK>();
     }
 
     static void OpenWardrobe(CharacterItem character)
@@ -193,7 +213,7 @@ public class CharacterTests
     // The right panel's parts come from AssetTests' builder (its action and face lists); the action tile prefab
     // "Prefabs/Img_Content" gets the Text and UILock its fill code looks up. The character is selected as its drop
     // into the scene (ItemDragEvent) would select it.
-    static Transform ActionTiles(CharacterItem character, string toolButton)
+    static Transform ActionTiles(CharacterItem character, string toolButton, bool face = false)
     {
         AssetTests.Build();
         if (Resources.Load<GameObject>("Prefabs/Img_Content") == null)
@@ -204,8 +224,8 @@ public class CharacterTests
             Resources.Register("Prefabs/Img_Content", tile);
         }
         C.allItemControl.CharacterType = character;
-        C.view.toolBarPanel.transform.Find("Btn_Character/Img_CharacterBG/Btn_Action/Content/" + toolButton).GetComponent<Button>().onClick.Invoke();
-        Transform content = C.view.rightPanelCanvas.actionItem.transform.Find("Background/Scroll View_Action/Viewport/Content");
+        C.view.toolBarPanel.transform.Find("Btn_Character/Img_CharacterBG/" + (face ? "" : "Btn_Action/Content/") + toolButton).GetComponent<Button>().onClick.Invoke();
+        Transform content = (face ? C.view.rightPanelCanvas.faceItem : C.view.rightPanelCanvas.actionItem).transform.Find("Background/Scroll View_Action/Viewport/Content");
         ProgramBoot.RunUntil(() => content.Cast<Transform>().Any(t => t.gameObject.activeSelf));
         return content;
     }
@@ -238,4 +258,81 @@ public class CharacterTests
         Assert.Equal(new[] { "少年散步" }, Shown(ActionTiles(boy, "Btn_Walk")));
     }
 
+    [Fact]
+    public void AFacePresetFromTheToolbarGivesAWomanTheFemaleFace()
+    {
+        CharacterItem woman = Character(MenType.Women, EnumController.CharacterType.Woman);
+        Transform content = ActionTiles(woman, "Btn_Face", true);
+        Assert.Equal(new[] { "微笑" }, Shown(content));
+        content.Find("11").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(21, woman.face);
+    }
+
+    // The pose panel (a scene part) gets the joint buttons with their highlight, the hand frames' reset buttons and
+    // sliders, TouchImage and the switch holder's Dropdown that its Awake looks up; the right panel holds it.
+    // Paste takes the character's prefab from "Prefabs/Item/nv" (an unposed woman); the copy hides the right-click
+    // menu, which the main canvas's RightClickPanelCtrl names.
+    static Transform Poser(CharacterItem character)
+    {
+        Transform p = C.view.customActionsPanel.transform;
+        foreach (string b in new[] { "head", "waist", "waist1", "shoulderL", "shoulderR", "elbowL", "elbowR", "handL", "handR", "legL", "legR", "kneeL", "kneeR", "footL", "footR", "reset" })
+            Ui(p, "IK/personImage/" + b + "Button/Image", typeof(Image)).parent.gameObject.AddComponent<Button>();
+        Ui(p, "IK/TouchCtrl/Image");
+        Ui(p, "TouchImage", typeof(Button));
+        Ui(p, "UILock", typeof(Button));
+        Ui(p, "SwitchHodler/Dropdown", typeof(Button));
+        foreach (string hand in new[] { "IK/handL/", "IK/handR/" })
+        {
+            Ui(p, hand + "resetButton", typeof(Button));
+            foreach (string s in new[] { "SliderR", "SliderZ", "SliderL1", "SliderL2", "SliderL3", "SliderL4", "SliderL5" })
+                Ui(p, hand + s, typeof(Slider));
+        }
+        AssetTests.Build();
+        if (C.view.customActionsPanel.TouchButton == null)
+            foreach (string m in new[] { "Awake", "Start" })
+                typeof(CustomActionsPanel).GetMethod(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(C.view.customActionsPanel, null);
+        if (RightClickPanelCtrl.mRightClickPanel == null)
+            RightClickPanelCtrl.mRightClickPanel = C.view.transform.Find("mainCanvas/RightClickActionPanel").gameObject;
+        character.gameObject.AddComponent<MVCS.ItemStatesControl>();
+        C.allItemControl.SelectItemGo = character.gameObject;
+        C.view.toolBarPanel.transform.Find("Btn_Character/Img_CharacterBG/Btn_CharacterCustom").GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Step();
+        return p;
+    }
+
+    static bool Alike(Transform a, Transform b)
+    {
+        return Mathf.Abs(Quaternion.Dot(a.rotation, b.rotation)) > 0.9999f;
+    }
+
+    [Fact]
+    public void APoseIsCopiedWithItsCharacterToAnotherAndAHandResetPutsTheFingersBack()
+    {
+        CharacterItem woman = Character(MenType.Women, EnumController.CharacterType.Woman);
+        Resources.Register("Prefabs/Item/nv", Character(MenType.Women, EnumController.CharacterType.Woman).gameObject);
+        Transform p = Poser(woman);
+        IKSolverFullBodyControl ik = woman.GetComponent<IKSolverFullBodyControl>();
+        Assert.Equal(EnumController.OperatingType.CustomAction, PublicAttribute.mOperatingType);
+        p.Find("IK/personImage/elbowLButton").GetComponent<Button>().onClick.Invoke();
+        Assert.Same(ik.ikNodeList[4], ik.selectObj);
+        ik.selectObj.localEulerAngles = new Vector3(0, 0, 60);   // the gizmo's drag turns the picked joint
+        p.Find("IK/handL/SliderL2").GetComponent<Slider>().value = 0.5f;
+        Assert.Equal(315, ik.fingerL[0].localEulerAngles.z, 1);
+        p.Find("IK/handL/SliderR").GetComponent<Slider>().value = 1;
+        Assert.Equal(352, ik.fingerL[2].localEulerAngles.y, 1);
+        Assert.Equal(20, ik.fingerL[2].localEulerAngles.x, 1);   // its own bend kept, not the finger before it
+
+        Transform tools = C.view.toolBarPanel.transform.Find("Btn_Editor/Img_EditorBG");
+        tools.Find("Btn_Copy").GetComponent<Button>().onClick.Invoke();
+        tools.Find("Btn_Paste").GetComponent<Button>().onClick.Invoke();
+        IKSolverFullBodyControl copy = C.mode.m_ObjectPool.GetComponentsInChildren<IKSolverFullBodyControl>().Last();
+        Assert.NotSame(ik, copy);
+        ProgramBoot.RunUntil(() => Alike(copy.ikNodeList[4], ik.ikNodeList[4]));
+        Assert.True(Alike(copy.fingerL[0], ik.fingerL[0]) && !Alike(copy.fingerL[0], copy.leftHand));
+
+        p.Find("IK/handL/resetButton").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(0, ik.fingerL[0].localEulerAngles.z, 1);
+        Assert.Equal(20, ik.fingerL[2].localEulerAngles.x, 1);
+        Assert.Equal(0f, p.Find("IK/handL/SliderR").GetComponent<Slider>().value);
+    }
 }

@@ -203,9 +203,9 @@ public class FilterTests
         return phone;
     }
 
-    // J37: a new account has no AI renders, so a draw opens the recharge tip; with two renders set on
-    // the server, "all shots" sends each shot's picture to imageAI/add and keeps the styled file as
-    // the shot's filter path; the server's quota is then spent.
+    // J37: a new account has no AI renders, so a draw opens the recharge tip; with three renders set on
+    // the server, the selected shot and then "all shots" send each shot's picture to imageAI/add and
+    // keep the styled file as the shot's filter path; the server's quota is then spent.
     [Fact]
     public void J37_AllShotsAreStyledWithinTheServerQuotaAndRefusedPastIt()
     {
@@ -222,7 +222,10 @@ public class FilterTests
             ProgramBoot.RunUntil(() => charge.gameObject.activeSelf);
             charge.gameObject.SetActive(false);
 
-            Call("test/imageai", ServerRequest.Json("account", phone, "count", 2));
+            Call("test/imageai", ServerRequest.Json("account", phone, "count", 3));
+            Click(P.transform.Find("BtnPanel/SingleDrawBtn"));
+            ProgramBoot.RunUntil(() => C.mode.SelectSigPictureFromID(ids[0]).filter_path_3d == "filter_" + C.mode.SelectSigPictureFromID(ids[0]).shot_path_3d);
+            Assert.True(string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(ids[1]).filter_path_3d));
             Click(P.transform.Find("BtnPanel/AllDrawBtn"));
             Click(C.view.hintCanvas.transform.Find("filterAllConfirmPanel/filterAllConfirm/BtnYes"));
             ProgramBoot.RunUntil(() => ids.All(i => !string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(i).filter_path_3d)));
@@ -243,6 +246,41 @@ public class FilterTests
             Constant.USER_BEAN = null;
             Constant.USER_NAME = "default";
             Constant.NETWORK_TOKEN = token;
+        }
+    }
+
+    // J38: the older filter panel (the storyboard page's OtherPanel): with black-and-white chosen, "all
+    // shots" hands each shot's picture to the SDK stand-in (no licence check on this path), and each
+    // shot's row takes the filtered file the SDK wrote. Scenes are not written: the panel gets the
+    // named children its InitViews finds, and is started again.
+    [Fact]
+    public void J38_OlderPanelFiltersAllShotsIntoTheirRows()
+    {
+        long[] ids = OpenStoryboard(2);
+        FilterPanel old = C.view.filterPanel;
+        if (old.filterSlider == null)
+        {
+            Ui(C.view.transform, "mainCanvas/Windows/filterMask/LoadSlider", typeof(Image));
+            foreach (string b in new[] { "Original", "BlackWhite", "Color" })
+            {
+                Transform t = Ui(old.transform, "FilterPanel/FiltetType/FilterContent/" + b, typeof(Button), typeof(FilterOutLine));
+                Ui(t, "Image");
+                Ui(t, "Text", typeof(Text));
+            }
+            foreach (string b in new[] { "BtnPanel/SingleDrawBtn", "BtnPanel/AllDrawBtn", "FilterPanel/PreviewBtn" })
+                Ui(old.transform, b, typeof(Button));
+            Ui(old.transform, "FilterPanel/FilterSlider", typeof(Slider));
+            Ui(old.transform, "FilterPanel/FilterStrengthText", typeof(Text));
+            CameraTests.Reload(old.gameObject, old);
+        }
+        Click(old.transform.Find("FilterPanel/FiltetType/FilterContent/BlackWhite"));
+        Click(old.transform.Find("BtnPanel/AllDrawBtn"));
+        ProgramBoot.RunUntil(() => !C.view.filterMask.activeSelf && ids.All(i => !string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(i).filter_path_3d)));
+        foreach (long i in ids)
+        {
+            DB_SigPictrureBean row = C.mode.SelectSigPictureFromID(i);
+            Assert.Equal(row.shot_path_3d.Split('.')[0] + "_Filtered.jpg", row.filter_path_3d);
+            Assert.True(File.Exists(Constant.CATCHPATH_CAPTURE + row.filter_path_3d));
         }
     }
 

@@ -32,7 +32,7 @@ public class ProjectFileTests
             File.WriteAllText(Constant.CATCHPATH_CAPTURE + shot, "image " + shot);
             C.mode.InsertToSigPicture(new DB_SigPictrureBean
             {
-                project_id = id, scene_ID = i, scene_name = "场景" + i, weight = 0, status = 1, dimension = 1,
+                project_id = id, scene_ID = i, update_time = TimeStamp.GetTimeStame(), scene_name = "场景" + i, weight = i - 1, status = 1, dimension = 1,
                 shot_path_3d = shot, scene_path_3d = "{\"name\":\"场景" + i + "\",\"data\":[]}", dialogue = "台词" + i
             });
         }
@@ -41,20 +41,15 @@ public class ProjectFileTests
         return id;
     }
 
-    // The 3D workspace is scene-held (example/scene.txt lacks it): the test gives the scene's item root
-    // "ObjectPool" and the LeftPanel's four depth-of-field controls that saving the scene state reads
-    // (SceneData.SaveSceneData, run before every save).
+    // The workspace is scene-held: the project tests' builder gives the tree, scene list and depth-of-field
+    // controls, the storyboard tests' builder the strip and the storyboard grid. The project panel has been
+    // shown once (its tree's Awake ran), as after any project was open in the session.
     private static void Workspace()
     {
-        if (GameObject.Find("ObjectPool") == null)
-        {
-            new GameObject("ObjectPool");
-        }
-        LeftPanel left = C.view.leftPanel;
-        left.sliderFocus = left.sliderFocus ?? new GameObject("Slider_Speed").AddComponent<Slider>();
-        left.Slider_Foreground = left.Slider_Foreground ?? new GameObject("Slider_Foreground").AddComponent<Slider>();
-        left.toggle_FocusDepth = left.toggle_FocusDepth ?? new GameObject("focusDepth").AddComponent<Toggle>();
-        left.beautify = left.beautify ?? new GameObject("Beautify").AddComponent<BeautifyEffect.Beautify>();
+        typeof(ProjectTests).GetMethod("Workspace", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        StoryboardTests.Build();
+        C.view.ShowUIPanel(EnumController.UIPanelType.ProjectPanel);
+        C.view.HideUIPanel(EnumController.UIPanelType.ProjectPanel);
     }
 
     private static string Folder()
@@ -81,6 +76,7 @@ public class ProjectFileTests
         ProgramBoot.RunUntil(() => TimeStamp.GetTimeStame() != now, 1000);
         Menu("preserve", dir + name + ".sbm");
         ProgramBoot.RunUntil(() => File.Exists(dir + name + "/" + name + ".sbm") && Constant.CURRENT_PROJECTID != id);
+        EngineLoop.Run(70);   // the reopened project's workspace steps run a second later
         return Constant.CURRENT_PROJECTID;
     }
 
@@ -95,6 +91,19 @@ public class ProjectFileTests
         List<DB_SigPictrureBean> list = null;
         C.mode.GetPictrureBean(projectId, l => list = l);
         return list.FindAll(p => p.status == 1);
+    }
+
+    private static List<string> Names(Transform parent)
+    {
+        List<string> names = new List<string>();
+        foreach (Transform t in parent)
+        {
+            if (t.gameObject.activeSelf)
+            {
+                names.Add(t.name);
+            }
+        }
+        return names;
     }
 
     private static long Sql(string sql, string value)
@@ -172,6 +181,14 @@ public class ProjectFileTests
         Assert.Equal("存档丙", C.mode.GetDataToProject(opened).project_name);
         Assert.Equal(new[] { "存档丙_1.jpg", "存档丙_2.jpg" }, Shots(opened).ConvertAll(p => p.shot_path_3d));
         Assert.Equal("image 存档丙_1.jpg", File.ReadAllText(Constant.CATCHPATH_CAPTURE + "存档丙_1.jpg"));
+        // The workspace opens on it: the game panels (ShowGamePanel), its shots in the strip (LoadRecentSave),
+        // its row and scenes in the tree, the scene list and the storyboard rows.
+        ProgramBoot.RunUntil(() => !C.view.readyPanel.gameObject.activeSelf);
+        Assert.True(C.view.projectPanel.gameObject.activeSelf && C.view.leftPanel.gameObject.activeSelf);
+        Assert.Equal(Shots(opened).ConvertAll(p => opened + "_" + p.scene_ID + "_" + p.id), Names(C.view.mRecyleContentTrans));
+        Assert.Equal(new[] { opened + "_1", opened + "_2", "newServer" }, Names(C.view.sceneTreePanel.transform.Find("Viewport/TreeView").GetChild(0).Find("ChildTree")));
+        Assert.Equal(new[] { "1", "2" }, Names(C.view.sceneItemList.transform.Find("Viewport/GroupLayout")).FindAll(n => n != "Btn_AddScene"));
+        Assert.Equal(Shots(opened).ConvertAll(p => p.id.ToString()), Names(C.view.storyGridPanel));
 
         // Opened again: the project is in the database (same create_time and update_time), nothing is added.
         Open(dir + "存档丙/存档丙.sbm");
@@ -218,5 +235,34 @@ public class ProjectFileTests
         Assert.Equal(projects, C.mode.GetMaxProjectId());
         Assert.Equal(id, Constant.CURRENT_PROJECTID);
         Assert.Equal(2, Shots(id).Count);
+    }
+
+    // A file whose scene needs asset downloads asks first and does not open while the user declines;
+    // the next file opens (SaveOpenProject.isOpenProject is set again for each file).
+    [Fact]
+    public void AFileNeedingDownloadsWaitsAndTheNextFileStillOpens()
+    {
+        string dir = Folder();
+        long id = Saved("存档己", dir);
+        JsonData json = Read(dir + "存档己/存档己.sbm");
+        json["create_time"] = (200000 + id).ToString();
+        Write(dir + "他项.sbm", json);
+        string item = "{\"itemName\":\"远山\",\"abPath\":\"无/远山.windows\",\"urlPath\":\"" + StringUtils.AESEncrypt("远山") + "\"}";
+        for (int i = 0; i < json["data"].Count; i++)
+        {
+            json["data"][i]["scene_path_3d"] = "{\"name\":\"场景1\",\"data\":[" + item + "]}";
+        }
+        json["create_time"] = (300000 + id).ToString();
+        Write(dir + "下载.sbm", json);
+        Directory.CreateDirectory(Constant.CATCHPATH_DECOMPRESSION);
+
+        Open(dir + "下载.sbm");
+        Transform window = C.view.hintCanvas.transform.Find("hintPanel/newWindo");
+        Assert.Equal("当前存档需要下载素材才能打开，是否下载？", window.Find("WarningText").GetComponent<Text>().text);
+        Assert.Equal(id, Constant.CURRENT_PROJECTID);
+        window.Find("btnCancel").GetComponent<Button>().onClick.Invoke();
+
+        Open(dir + "他项.sbm");
+        Assert.Equal(Sql("SELECT ID FROM project_table_@user WHERE create_time = @v", (200000 + id).ToString()), Constant.CURRENT_PROJECTID);
     }
 }

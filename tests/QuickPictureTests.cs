@@ -65,6 +65,10 @@ public class QuickPictureTests
         left.Slider_Foreground = Ui(v, "mainCanvas/LeftPanel/Fore", typeof(Slider)).GetComponent<Slider>();
         left.toggle_FocusDepth = Ui(v, "mainCanvas/LeftPanel/Depth", typeof(Toggle)).GetComponent<Toggle>();
         left.beautify = GameObject.Find("MainCamera").GetComponent<BeautifyEffect.Beautify>();
+        SkyBoxManager box = C.view.skyBox;   // its serialized lists, which a scene load clears (J23 double-click)
+        box.CurrentObjects = box.CurrentObjects ?? new List<GameObject>();
+        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new List<SkyBoxItem>();
+        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new List<SkyBoxItem>();
 
         // The quick-picture holder prefab (under an inactive root, as a prefab is not in the scene).
         GameObject prefabs = new GameObject("prefabs");
@@ -225,6 +229,29 @@ public class QuickPictureTests
         C.view.projectPanel.transform.Find("Background/Btn_Left").GetComponent<EnterToLongPress>().OnPointerDown(Pointer(PointerEventData.InputButton.Left));
         C.view.projectPanel.transform.Find("Background/Btn_Left").GetComponent<EnterToLongPress>().OnPointerUp(Pointer(PointerEventData.InputButton.Left));
         ProgramBoot.RunUntil(() => content.localPosition.x == x);
+    }
+
+    [Fact]
+    public void DoubleClickOnStripPictureOpensItsScene()
+    {
+        OpenProject();
+        // The left panel's depth-of-field parts that a scene load sets (as ProjectTests gives them).
+        CameraTests.Workspace();
+        Ui(C.view.leftPanel.Slider_Foreground.transform, "Text", typeof(Text));
+        if (!C.view.leftPanel.presetPanelGo.GetComponent<ButtonGroup>())
+            C.view.leftPanel.presetPanelGo.AddComponent<ButtonGroup>();
+        Transform cam = Camera.main.transform;
+        cam.position = new Vector3(1, 2, 3);
+        QuickPictureItem a = Shoot();
+        cam.position = new Vector3(7, 8, 9);
+        Shoot();
+        DoubleClikeButton button = Icon(a).GetComponent<DoubleClikeButton>();
+        button.OnPointerClick(Pointer(PointerEventData.InputButton.Left));
+        button.OnPointerClick(Pointer(PointerEventData.InputButton.Left));
+        Assert.Equal(new Vector3(1, 2, 3), cam.position);
+        Assert.Equal(0, Constant.SELECT_QUICKPIC_CHILDINDEX);
+        Assert.Same(a, C.view.projectPanel.mSigSelectQItem);
+        Assert.Null(C.view.projectPanel.mDobSelectQItem);   // the handler ran to its end
     }
 
     [Fact]

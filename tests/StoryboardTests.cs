@@ -97,11 +97,17 @@ public class StoryboardTests : IDisposable
         rows.cellSize = new Vector2(800, 100);
         rows.spacing = new Vector2(0, 10);
         C.view.mStoryEdior.tag = "StoryEditor";
-        // A mark of the palette (dragged onto the editor) and the mark prefab both copies are made from.
+        // A mark of the palette (dragged onto the editor, 100x60) and the mark prefab both copies are made from.
         Ui(p, "MarkPanel/Item_1", typeof(Image), typeof(ElementMarkInit)).GetComponent<Image>().sprite = Resources.Load<Sprite>("_sw/white/white_1");
-        p.Find("MarkPanel/Item_1").GetComponent<ElementMarkInit>().mImgLoadPath = "_sw/white/white_1";
+        ElementMarkInit palette = p.Find("MarkPanel/Item_1").GetComponent<ElementMarkInit>();
+        palette.mImgLoadPath = "_sw/white/white_1";
+        palette.Width = 100;
+        palette.Height = 60;
+        // Its frame carries the handles: a corner that resizes and one that turns the mark.
         Transform mark = Ui(prefabs.transform, "DragMarkItem", typeof(Image), typeof(MarkInitEnum));
         Ui(mark, "Frame", typeof(Image));
+        Ui(mark, "Frame/Right", typeof(Image), typeof(eleScale)).GetComponent<eleScale>().m_ScaleMarkDelta = EnumController.ScaleMarkDelta.Right;
+        Ui(mark, "Frame/Rotate", typeof(Image), typeof(eleRotate));
         Resources.Register("_sw/DragMarkItem", mark.gameObject);
         C.view.mStoryShootContent.gameObject.AddComponent<GridLayoutGroup>();
 
@@ -244,6 +250,37 @@ public class StoryboardTests : IDisposable
         Assert.Equal("a car comes", Row(ids[1]).movement);
     }
 
+    // The tree and the strip come from the project's own open step (LoadProjectData, SigPictureLoad)
+    // for a project of one scene; the project tests' builder gives the tree its scene-held parts.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void APictureSelectedInTheStripIsFocusedWhenTheStoryboardOpens(bool shooting)
+    {
+        typeof(ProjectTests).GetMethod("Workspace", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        long[] ids = OpenProject(3);
+        DB_ProjectBean project = C.mode.GetDataToProject(Constant.CURRENT_PROJECTID);
+        project.scene_name = JsonUtils.GetSceneJson(new List<SceneBean> { new SceneBean("场景1", 1) });
+        C.mode.UpdateDataToProjectTable(project);
+        C.mode.LoadProjectData(project.id);
+        C.mode.SigPictureLoad(project.id, 1);
+        ProgramBoot.RunUntil(() => C.view.mRecyleContentTrans.childCount == 3);
+        if (shooting)   // the page opens again on the grid it was left on
+        {
+            OpenStoryboard(ids);
+            Click("TopPanel/Mode/ShootMode");
+            Back();
+        }
+        QuickPictureItem third = C.view.mRecyleContentTrans.Cast<Transform>().Select(t => t.GetComponent<QuickPictureItem>()).Single(q => q.GetId() == ids[2]);
+        third.mDoubleButton.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1 });
+        C.view.projectPanel.transform.Find("EnterStoryBG").GetComponent<Button>().onClick.Invoke();
+        Transform item = (shooting ? Shots() : Grid()).First(t => t.name == ids[2].ToString());
+        Assert.Equal(item.gameObject, StoryBoardPanel.NowSelectGameObj);
+        Assert.Equal(C.controllerCommon.GetTransformByTag(item, shooting ? "ShootSpriteObj" : "SpriteObj").gameObject, C.view.storyBoardPanel.m_SelectGameObj);
+        Assert.Null(C.view.projectPanel.mSigSelectQItem);
+        EngineLoop.Run(15);
+    }
+
     static void Back()
     {
         Panel.Find("StoryPanelBG/BackTo3D").GetComponent<Button>().onClick.Invoke();
@@ -253,6 +290,11 @@ public class StoryboardTests : IDisposable
     static PointerEventData Pointer(PointerEventData.InputButton button)
     {
         return new PointerEventData(EventSystem.current) { button = button };
+    }
+
+    static PointerEventData At(Vector2 position)
+    {
+        return new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = position };
     }
 
     // A right click on a row's number column (or a text field), then a button of the menu it opens.
@@ -482,37 +524,90 @@ public class StoryboardTests : IDisposable
     }
 
     [Fact]
-    public void AMarkDroppedOnTheEditorIsSavedWithTheShotAndRestoredEqual()
+    public void AMarkDroppedMovedResizedTurnedAndRecolouredIsSavedWithTheShotAndRestoredEqual()
     {
         long[] ids = OpenProject(2);
         OpenStoryboard(ids);
+        ((RectTransform)C.view.mStoryEdior.transform).sizeDelta = new Vector2(800, 450);   // the engine's layout
         ElementMarkInit palette = Panel.Find("MarkPanel/Item_1").GetComponent<ElementMarkInit>();
         EventSystem.pointerOverGameObject = true;
         palette.OnPointerDown(Pointer(PointerEventData.InputButton.Left));
         palette.OnBeginDrag(Pointer(PointerEventData.InputButton.Left));
-        PointerEventData drop = Pointer(PointerEventData.InputButton.Left);
+        // dropped 200 right of and 150 above the editor's lower left corner
+        PointerEventData drop = At((Vector2)C.view.ItemInitPartent.position + new Vector2(200, 150));
+        palette.OnDrag(drop);
         drop.pointerCurrentRaycast = new RaycastResult { gameObject = C.view.mStoryEdior.gameObject };
         palette.OnEndDrag(drop);
         EventSystem.pointerOverGameObject = false;
         RectTransform placed = (RectTransform)C.view.ItemInitPartent.Cast<Transform>().Single();
         Transform picture = C.controllerCommon.GetTransformByTag(Grid()[0], "SpriteObj");
         Assert.Equal("white_1", picture.Cast<Transform>().Single().name);
-        // where the mark's handles leave it after a move, resize and turn
-        placed.anchoredPosition = new Vector2(30.5f, -12f);
-        placed.sizeDelta = new Vector2(64f, 48f);
-        placed.eulerAngles = new Vector3(0, 0, 45f);
+        // A click selects the mark and shows its frame with the handles; then the user drags the
+        // mark itself, its corner (100x60 grows by 20 in width, keeping the ratio) and its turn handle.
+        placed.GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Step();
+        Vector2 screen = placed.position;
+        placed.GetComponent<elementControl>().OnBeginDrag(At(screen));
+        placed.GetComponent<elementControl>().OnDrag(At(screen + new Vector2(30, -12)));
+        Assert.Equal(new Vector2(230, 138), placed.anchoredPosition);
+        Assert.Equal(new Vector2(100, 60), placed.sizeDelta);
+        eleScale corner = placed.Find("Frame/Right").GetComponent<eleScale>();
+        corner.OnBeginDrag(At(screen));
+        corner.OnDrag(At(screen + new Vector2(20, 0)));
+        Assert.Equal(new Vector2(120, 72), placed.sizeDelta);
+        Assert.Equal(new Vector2(120, 72), placed.Find("Frame").GetComponent<RectTransform>().sizeDelta);
+        // the pointer 100 to the right of the centre sweeps 45 degrees round it
+        PointerEventData turn = At((Vector2)placed.position + new Vector2(100, 0));
+        turn.delta = new Vector2(-100, 0) - new Vector2(-70.710678f, -70.710678f);
+        placed.Find("Frame/Rotate").GetComponent<eleRotate>().OnDrag(turn);
+        Assert.Equal(45f, placed.eulerAngles.z, 3);
+        Panel.Find("NewMarkPanel/MarkColor/red").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("red_1", placed.name);
+        Assert.Equal("red_1", picture.Cast<Transform>().Single().name);
         Back();
-        Assert.Contains("white_1", Row(ids[0]).dispatch);
-        Assert.DoesNotContain("white_1", Row(ids[1]).dispatch ?? "");
+        Assert.Contains("red_1", Row(ids[0]).dispatch);
+        Assert.DoesNotContain("_1", Row(ids[1]).dispatch ?? "");
 
         OpenStoryboard(ids);
         RectTransform restored = (RectTransform)C.view.ItemInitPartent.Cast<Transform>().Single(t => !t.name.Contains("Clone") && t.gameObject != placed.gameObject);
-        Assert.Equal("white_1", restored.name);
-        Assert.Equal(new Vector2(30.5f, -12f), restored.anchoredPosition);
-        Assert.Equal(new Vector2(64f, 48f), restored.sizeDelta);
+        Assert.Equal("red_1", restored.name);
+        Assert.Equal(new Vector2(230, 138), restored.anchoredPosition);
+        Assert.Equal(new Vector2(120, 72), restored.sizeDelta);
         Assert.Equal(45f, restored.eulerAngles.z, 3);
-        Assert.Equal("white_1", C.controllerCommon.GetTransformByTag(Grid()[0], "SpriteObj").Cast<Transform>().Single().name);
+        Assert.Equal("red_1", C.controllerCommon.GetTransformByTag(Grid()[0], "SpriteObj").Cast<Transform>().Single().name);
         Back();
+    }
+
+    // Opens an item's amplitude menu (its number column in the storyboard, the item in the shooting grid) and picks one.
+    static void Amplitude(Transform item, string choice)
+    {
+        item.Find("Amplitude/AmplitudeChoose").GetComponent<Button>().onClick.Invoke();
+        Assert.True(item.Find("AmplitudePanel").gameObject.activeSelf);
+        item.Find("AmplitudePanel/" + choice).GetComponent<Button>().onClick.Invoke();
+        Assert.False(item.Find("AmplitudePanel").gameObject.activeSelf);
+    }
+
+    static string[] AmplitudeTexts(IEnumerable<Transform> items)
+    {
+        return items.Select(t => C.controllerCommon.GetTransForm(t, "AmplitudeContent").GetComponent<Text>().text ?? "").ToArray();
+    }
+
+    [Fact]
+    public void AmplitudeMarksPickedInBothGridsAreSavedWithTheShotAndRestored()
+    {
+        long[] ids = OpenProject(2);
+        OpenStoryboard(ids);
+        Amplitude(Grid()[0].Find("MirrorNumber"), "GetAmplitude");
+        Assert.Equal("起幅", Row(ids[0]).amplitude);
+        Click("TopPanel/Mode/ShootMode");
+        Assert.Equal(new[] { "起幅", "" }, AmplitudeTexts(Shots()));
+        Amplitude(Shots()[1], "DownAmplitude");
+        Amplitude(Shots()[0], "NullAmplitude");
+        Assert.Equal(new[] { "", "落幅" }, ids.Select(i => Row(i).amplitude ?? ""));
+        Click("TopPanel/Mode/StoryMode");
+        Assert.Equal(new[] { "", "落幅" }, AmplitudeTexts(Grid()));
+        Back();
+        Assert.Equal(new[] { "", "落幅" }, ids.Select(i => Row(i).amplitude ?? ""));
     }
 
     // Drags a row by its number column and drops it with the pointer at a height of the grid.

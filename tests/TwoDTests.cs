@@ -359,4 +359,192 @@ public class TwoDTests : IDisposable
         EngineLoop.Run(2);
         Assert.DoesNotContain(C.objectPool.mParent.Cast<Transform>(), t => t.name == "Background" && t.gameObject.activeSelf);
     }
+    // J56: Btn_Save takes a quick picture of the 2D scene with its background; nothing in this UI calls
+    // "edit the next" (the older TwoDUIManager's button did): the test calls TwoDUIControl.editNext.
+    [Fact]
+    public void SaveTakesATwoDQuickPictureAndEditNextClearsTheScene()
+    {
+        long project = QuickPictureTests.OpenProject();
+        WithBackground(new Color(1, 0, 1));
+        string shot = Background().GetComponent<BGObject>().getAbsolutePath();
+        TwoDButton("Btn_Save").onClick.Invoke();
+        System.Collections.Generic.List<DB_SigPictrureBean> rows = null;
+        ProgramBoot.RunUntil(() => { C.mode.GetPictrureBean(project, l => rows = l); return rows.Count == 1; });
+        Assert.Equal((int)EnumController.Dimension.TWO, rows[0].dimension);
+        Assert.Contains(shot, rows[0].scene_path_3d);
+        ProgramBoot.RunUntil(() => File.Exists(Constant.CATCHPATH_CAPTURE + rows[0].shot_path_3d));
+        C.twoDUIControl.editNext();
+        EngineLoop.Run(2);
+        Assert.DoesNotContain(C.objectPool.mParent.Cast<Transform>(), t => t.name == "Background" && t.gameObject.activeSelf);
+    }
+    // J59: the wall tiles of the older asset panel (ModelItemPanel.LoadItemAsset) carry "Item_Wall" and the
+    // picture's path; the test gives such a tile its UILock child, and the wall prefab what Wall and its
+    // handles look up: the "rotation" rect with its image and collider, plus/minus/reset, a drag handle.
+    [Fact]
+    public void WallTileDropsAWallWithItsPictureResizedByItsHandlesSavedAndLoadedBack()
+    {
+        Build();
+        QuickPictureTests.OpenProject();
+        C.controllerCommon.enterThreeEdit();
+        if (!C.lights.currentLight)   // the light an opened scene holds
+        {
+            C.lights.currentLight = new GameObject("default_cj_DirectionalLight", typeof(ItemLight));
+            foreach (string n in new[] { "Main", "Vice", "Fill" })
+                new GameObject(n, typeof(Light)).transform.SetParent(C.lights.currentLight.transform, false);
+        }
+        if (!Resources.Load<GameObject>("Prefabs/Item/Item_Wall"))
+        {
+            GameObject prefabs = new GameObject("prefabs");
+            prefabs.SetActive(false);
+            Transform w = new GameObject("Item_Wall", typeof(RectTransform), typeof(BoxCollider), typeof(Wall)).transform;
+            w.SetParent(prefabs.transform, false);
+            Ui(w, "rotation", typeof(Image), typeof(BoxCollider));
+            Ui(w, "rotation/right", typeof(WallOnDrag));
+            foreach (string b in new[] { "plus", "minus", "reset" })
+                Ui(w, "rotation/" + b, typeof(Button));
+            Resources.Register("Prefabs/Item/Item_Wall", w.gameObject);
+        }
+        string pic = Png(Color.red);
+        ItemDragEvent tile = new GameObject("Img_Item", typeof(RectTransform), typeof(ItemDragEvent)).GetComponent<ItemDragEvent>();
+        Ui(tile.transform, "UILock").gameObject.SetActive(false);
+        tile.mItemAssetName = "Item_Wall";
+        tile.loadPath = pic;
+        var drag = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+        tile.OnBeginDrag(drag);
+        tile.OnDrag(drag);
+        tile.OnEndDrag(drag);
+        Func<Wall> wall = () => C.objectPool.mParent.Cast<Transform>().Single(t => t.name == "Item_Wall" && t.gameObject.activeSelf).GetComponent<Wall>();
+        Func<Image> image = () => wall().transform.Find("rotation").GetComponent<Image>();
+        ProgramBoot.RunUntil(() => image().sprite != null);
+        Assert.Equal(32, image().sprite.texture.width);
+
+        RectTransform rect = (RectTransform)wall().transform.Find("rotation");
+        Assert.False(rect.Find("plus").gameObject.activeSelf);   // the handles start hidden
+        // only the older GameManager's selection shows them (nothing here calls SetDragDrop): the test does
+        wall().SetDragDrop(true);
+        EngineLoop.Step();
+        rect.sizeDelta = new Vector2(5, 5);
+        rect.Find("plus").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(new Vector2(6, 6), rect.sizeDelta);
+        rect.Find("right").GetComponent<WallOnDrag>().OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { delta = new Vector2(100, 0) });
+        Assert.Equal(new Vector2(8, 6), rect.sizeDelta);
+        Assert.Equal(1f, rect.localPosition.x);
+        rect.Find("minus").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(new Vector2(7, 5), rect.sizeDelta);
+        rect.Find("reset").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(new Vector2(5, 5), rect.sizeDelta);
+
+        // the saved scene names the picture; a load of that item (the scene's other parts need the whole
+        // left panel) puts it back on a new wall
+        LitJson.JsonData data = LitJson.JsonMapper.ToObject(SceneData.SaveSceneData())["data"];
+        LitJson.JsonData item = Enumerable.Range(0, data.Count).Select(i => data[i]).Single(d => d["itemName"].ToString() == "Item_Wall");
+        Assert.Equal(pic, item["wallPath"].ToString());
+        Wall old = wall();
+        old.wallPaht = null;   // the pool hands the same wall back: it comes back blank
+        image().sprite = null;
+        C.objectPool.Recycle(old.gameObject);
+        SceneData.ABLoadSceneData("{\"name\":\"WallScene\",\"data\":[" + item.ToJson() + "]}");
+        ProgramBoot.RunUntil(() => image().sprite != null);
+        Assert.Equal(pic, wall().wallPaht);
+    }
+    static T Set<T>(object o, string field, T value)
+    {
+        o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, value);
+        return value;
+    }
+
+    // J58: the background panel (Item_BGPanel) is selected and its whiteboard opened (nothing in the code
+    // calls DrawMgr.ShowView: the panel's EditPic button has no listener; the test calls it). The prefabs
+    // are not written: the panel item gets its layers and outline, the whiteboard what DrawView.initView,
+    // DrawText, PictureEditCapture and their serialized fields name. Import, graffiti and a text are saved
+    // as three PNG layers on the item; its saved position comes back on a reload.
+    [Fact]
+    public void WhiteboardSavesImportGraffitiAndTextAsThreeLayersOnTheBackgroundPanel()
+    {
+        Build();
+        QuickPictureTests.OpenProject();
+        C.controllerCommon.enterThreeEdit();
+        if (!Resources.Load<GameObject>("Prefabs/Item/Item_BGPanel"))
+        {
+            GameObject prefabs = new GameObject("prefabs");
+            prefabs.SetActive(false);
+            Transform i = new GameObject("Item_BGPanel", typeof(RectTransform), typeof(RawImage), typeof(PictureObjItem)).transform;
+            i.gameObject.tag = "uiselect";
+            i.SetParent(prefabs.transform, false);
+            Ui(i, "ImgGraffiti", typeof(RawImage));
+            Ui(i, "ImgText", typeof(RawImage));
+            Ui(i, "OutlineWrapper");
+            Resources.Register("Prefabs/Item/Item_BGPanel", i.gameObject);
+        }
+        GameObject item = C.objectPool.Allocate("Item_BGPanel");
+        C.allItemControl.SelectItemGo = item;
+
+        GameObject board = new GameObject("DrawPanel", typeof(RectTransform));
+        board.SetActive(false);
+        Transform d = board.transform;
+        foreach (string b in new[] { "EditorPic/BtnTranslateScale", "EditorPic/BtnImportPic", "EditorPic/BtnFont", "EditorPic/BtnGraffiti", "EditorPic/BtnBGEdit", "UIWidget/BtnUp", "UIWidget/BtnDown", "UIWidget/BtnSure", "UIWidget/BtnCancel", "UIWidget/BtnRefresh" })
+            Ui(d, b, typeof(Image), typeof(Button));
+        foreach (string h in new[] { "FuncWrapper/TextHolder", "FuncWrapper/Painter", "FuncWrapper/BGEditHolder", "Holder/Limit/LeftTopPoint", "Holder/Limit/RightBottomPoint" })
+            Ui(d, h);
+        Ui(d, "UIWidget/Slider", typeof(Slider)).GetComponent<Slider>().maxValue = 5;
+        string img = "Holder/BoxHolder/ImgWrapper/Img_Background_0";
+        Ui(d, img, typeof(RawImage), typeof(ChangeTexturePixel), typeof(PictureDrag2Size), typeof(UITriggerEvent)).GetComponent<PictureDrag2Size>().limitHolderTrans = (RectTransform)d.Find("Holder/Limit");
+        Ui(d, img + "/PaintView", typeof(GraffitiSettingView));
+        DrawText text = Ui(d, img + "/DrawText", typeof(Image), typeof(UIClickEvent), typeof(DrawText)).GetComponent<DrawText>();
+        Ui(text.transform, "Text", typeof(Text), typeof(Button));
+        InputFieldEX input = Ui(Ui(text.transform, "InputFieldWrapper", typeof(Text)), "InputField", typeof(InputFieldEX)).GetComponent<InputFieldEX>();
+        input.textComponent = Ui(input.transform, "Text", typeof(Text)).GetComponent<Text>();
+        Set(text, "btnColorList", new System.Collections.Generic.List<Button>());
+        text.triggerEvent = Ui(d, "FuncWrapper/TextHolder/Colors", typeof(UITriggerEvent)).GetComponent<UITriggerEvent>();
+        Ui(d, "Scroll View_Asset/Viewport/Content/Btn_PictureItem", typeof(Image), typeof(Button));
+        DrawView view = board.AddComponent<DrawView>();
+        Set(view, "visibleEvent", Ui(d, "FuncWrapper/BGEditHolder/Tip", typeof(VisibleEvent)).GetComponent<VisibleEvent>());
+        Set(view, "painterTriggerEvent", Ui(d, "FuncWrapper/Painter", typeof(UITriggerEvent)).GetComponent<UITriggerEvent>());
+        Set(view, "bgEditTriggerEvent", Ui(d, "FuncWrapper/BGEditHolder", typeof(UITriggerEvent)).GetComponent<UITriggerEvent>());
+        Set(view, "sliderBGEditSize", Ui(d, "FuncWrapper/BGEditHolder/Size", typeof(Slider)).GetComponent<Slider>());
+        Set(view, "imgCursor", Ui(d, "Cursor", typeof(Image)).GetComponent<Image>());
+        PictureEditCapture capture = board.AddComponent<PictureEditCapture>();
+        RectTransform area = Set(capture, "rectTransParent", (RectTransform)Ui(d, "Capture"));
+        area.sizeDelta = new Vector2(32, 18);
+        Set(capture, "rectTransTextWrapper", (RectTransform)Ui(area, "Texts"));
+        Set(capture, "rawImageBG", Ui(area, "BG", typeof(RawImage)).GetComponent<RawImage>());
+        Set(capture, "rawImageGraffiti", Ui(area, "Graffiti", typeof(RawImage)).GetComponent<RawImage>());
+        Set(capture, "captureCamera", Ui(d, "CaptureCamera", typeof(Camera)).GetComponent<Camera>());
+        DrawMgr mgr = board.AddComponent<DrawMgr>();
+        Set(mgr, "_drawView", view);
+        Set(mgr, "_pictureEditCapture", capture);
+        RectTransform paint = (RectTransform)Ui(C.view.transform, "DrawCanvas/Painter", typeof(RawImage), typeof(ScreenShotPainter));
+        paint.sizeDelta = new Vector2(32, 18);
+
+        mgr.ShowView();
+        EngineLoop.Step();
+        string pic = Png(Color.green);
+        SFB.StandaloneFileBrowser.NextAnswer = new[] { pic };
+        d.Find("EditorPic/BtnImportPic").GetComponent<Button>().onClick.Invoke();
+        RawImage bg = d.Find(img).GetComponent<RawImage>();
+        ProgramBoot.RunUntil(() => bg.enabled && bg.texture != null);
+        Assert.Contains(Rows(), r => r.source_path == pic);
+        d.Find("EditorPic/BtnGraffiti").GetComponent<Button>().onClick.Invoke();
+        ScreenShotPainter.instance.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = paint.position });
+        Assert.Contains(ScreenShotPainter.instance.GetGraffitiTexture().GetPixels(), c => c.a > 0);
+        d.Find("EditorPic/BtnFont").GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Step();
+        input.onEndEdit.Invoke("hello");
+        Assert.Single(text.GetTextGoList());
+        d.Find("UIWidget/BtnSure").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => !board.activeSelf);
+
+        PictureObjItem picture = item.GetComponent<PictureObjItem>();
+        foreach (string layer in new[] { picture.pictureData.BgPath, picture.pictureData.GraffitiPath, picture.pictureData.TextPath })
+            Assert.True(File.Exists(layer));
+        Assert.Contains("hello", picture.pictureData.TextData);
+        ProgramBoot.RunUntil(() => item.transform.Find("ImgGraffiti").GetComponent<RawImage>().texture != null);
+
+        // the scene's data of the item is read back into an item at the same place
+        ((RectTransform)item.transform).anchoredPosition = new Vector2(3, 4);
+        string json = picture.GetItemJson();
+        ((RectTransform)item.transform).anchoredPosition = Vector2.zero;
+        Assert.Equal(picture.pictureData.GraffitiPath, picture.ParseItemJson(json).GraffitiPath);
+        Assert.Equal(new Vector2(3, 4), ((RectTransform)item.transform).anchoredPosition);
+    }
 }

@@ -378,7 +378,7 @@ namespace MVCS
         /// </summary>
         public void editNext()
         {
-            mConstructionManager.pRecycleAll();
+            ClearObject();
 
 
         }

@@ -194,6 +194,7 @@ namespace Manager
             GameObject mainCamera = Camera.main.gameObject;
             mInputCtrl = this.GetComponent<InputCtrl>();
             modelDrage = Camera.main.GetComponent<ModelDrage>();
+            ikNode = FindObjectOfType<IKNOdeControl>();
             if (GameObject.Find("NetworkManager"))
             {
                 mNetworkManager = GameObject.Find("NetworkManager").GetComponent<NetworkManager>();
@@ -208,6 +209,7 @@ namespace Manager
             mCharactorView = GameObject.Find("DemoSceneScript").GetComponent<CharactorView>();
             mActionView = GameObject.Find("DemoSceneScript").GetComponent<ActionView>();
             mBtnCamra = GameObject.Find("UIRoot").transform.Find("LeftPanel/LeftToolPanel/CameraTool/Btn_Camera").GetComponent<BtnCamera>();
+            mUIRootManager = GameObject.Find("UIRoot").GetComponent<UIRootManager>();
 
             mFoucsPanelMask = GameObject.Find("UIRoot").transform.Find("FocusPanelMask").gameObject;
 
@@ -919,8 +921,6 @@ namespace Manager
                             break;
                         case CustomActionItemPanel.ModuleType.ROUND:
 
-                            // ikNode is never assigned in the code shown, so this line throws if
-                            // ROUND mode is reached while it is null.
                             if (!ikNode.Gizmo.isHit)
                             {
 

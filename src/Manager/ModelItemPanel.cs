@@ -191,9 +191,9 @@ namespace Manager
             GameObject OutsideViewGo = transform.Find("Background/Scroll View_OutsideView").gameObject;
             Transform OutsideViewRoot = OutsideViewGo.transform.Find("Scroll View_Search/Viewport/Content");
             GameObject ItemGo = transform.Find("Background/Scroll View_Item").gameObject;
-            // Unlike the other entries, the wall entry is the Content object inside its scroll
-            // view. The "toLead" import button below is looked up under it.
-            GameObject FloorGo = transform.Find("Background/Scroll View_Wall/Scroll View_Search/Viewport/Content").gameObject;
+            // The wall entry is the scroll view holding Viewport/Content, like the others; the
+            // "toLead" import button is looked up under its Content.
+            GameObject FloorGo = transform.Find("Background/Scroll View_Wall/Scroll View_Search").gameObject;
             Transform FloorRoot = transform.Find("Scroll View_Search/Scroll View_Wall/Viewport/Content");
             GameObject SearchGo = transform.Find("Background/Scroll View_SearchContent").gameObject;
             m_ResearchPutField = transform.Find("InputField").GetComponent<InputField>();
@@ -218,7 +218,7 @@ namespace Manager
 
             // Imports a picture chosen by the user. The wall is saved to the database first and
             // its tile is added right away, without reloading the whole list.
-            FloorGo.transform.Find("toLead").GetComponent<Button>().onClick.AddListener(delegate ()
+            FloorGo.transform.Find("Viewport/Content/toLead").GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 var path = ImportPicture.OpenDirectory();
                 if (path != null)

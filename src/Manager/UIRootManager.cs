@@ -14,7 +14,7 @@ namespace Manager
         /// Dictionary.Add throws on a duplicate key, so each panel type can be registered only
         /// once.
         /// </summary>
-        public Dictionary<UIPanelType, UIPanel> mPanelDict = new Dictionary<UIPanelType, UIPanel>();
+        public Dictionary<UIPanelType, MonoBehaviour> mPanelDict = new Dictionary<UIPanelType, MonoBehaviour>();
         private RectTransform mCameraPreviewRect;
         private RectTransform mCameraParent;
         private CanvasGroup mCanvasGroup;
@@ -73,6 +73,9 @@ namespace Manager
             mPanelDict.Add(UIPanelType.WarnningPanel, mWarnningPanel);
             mPanelDict.Add(UIPanelType.IsSavePanel, mIsSavePanel);
             mPanelDict.Add(UIPanelType.DeleteScenePanel, mDeleteScenePanel);
+            mPanelDict.Add(UIPanelType.LeftPanel, mLeftPanel);
+            mPanelDict.Add(UIPanelType.RecycleBinPanel, mRecycleBinPanel);
+            mPanelDict.Add(UIPanelType.UserInfoPanel, mUserInfoPanel);
 
 
             mStoryboardPanel = transform.Find("StoryboardPanel").gameObject;

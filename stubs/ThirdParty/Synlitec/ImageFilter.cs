@@ -54,13 +54,14 @@ namespace com.Synlitec
             return colorLayer != null ? ImageFilterError.OK : ImageFilterError.FileError;
         }
 
-        // Writes the picture unchanged as saveFolder/<its file name> and reports progress 1.
+        // Writes the picture unchanged as saveFolder/<its name up to the first dot>_Filtered.jpg (the name the
+        // program looks for) and reports progress 1.
         public static ImageFilterError ApplyFilter(FilterParameter parameter)
         {
             if (!File.Exists(parameter.fileName))
                 return ImageFilterError.FileError;
             Directory.CreateDirectory(parameter.saveFolder);
-            File.Copy(parameter.fileName, Path.Combine(parameter.saveFolder, Path.GetFileName(parameter.fileName)), true);
+            File.Copy(parameter.fileName, Path.Combine(parameter.saveFolder, Path.GetFileName(parameter.fileName).Split('.')[0] + "_Filtered.jpg"), true);
             if (parameter.callback != null)
                 parameter.callback(1f, ImageFilterError.OK);
             return ImageFilterError.OK;
