@@ -80,13 +80,13 @@ public class AssetTests
     }
 
     // A package as the resource server ships it: a zip of td.json and the bundle, AES-encrypted with the download key.
-    static void Package(string file, string name, string status = "1", bool broken = false)
+    static void Package(string file, string name, string status = "1", bool broken = false, string type = "2")
     {
         MemoryStream zip = new MemoryStream();
         using (ZipOutputStream z = new ZipOutputStream(zip))
         {
             string td = "{\"name\":\"" + name + "\",\"platform\":\"StandaloneWindows\",\"resourcePath\":\"" + name + "\",\"resourceName\":\"" + name
-                + "\",\"resourceType\":\"2\",\"smallClass\":\"1\",\"status\":" + status + ",\"data\":\"\",\"description\":\"一栋楼\",\"customName\":\"" + name
+                + "\",\"resourceType\":\"" + type + "\",\"smallClass\":\"1\",\"status\":" + status + ",\"data\":\"\",\"description\":\"一栋楼\",\"customName\":\"" + name
                 + "\",\"sceneType\":\"0\",\"smallSceneType\":\"0\",\"weight\":1,\"assetTheme\":\"0\",\"sceneIntroducePicturePathOne\":\"a.png\","
                 + "\"sceneIntroducePicturePathTwo\":\"b.png\",\"sceneIntroducePicturePathThree\":\"c.png\",\"sceneIntroduceText\":\"楼\"}";
             foreach (var entry in new[] { Tuple.Create("td.json", td), Tuple.Create(name + ".standalonewindows", "bundle") })
@@ -230,6 +230,49 @@ public class AssetTests
         hint.Find("btnConserve").GetComponent<Button>().onClick.Invoke();
         ProgramBoot.RunUntil(() => Row(url) != null && File.Exists(bundle));
         Assert.Equal("Lamp", Row(url).ResourceName);
+    }
+
+    // J63: "new" in the file menu lists the server's outdoor sample scenes not yet downloaded; double-clicking one
+    // downloads it, unpacks it into its folder and records it as a scene.
+    [Fact]
+    public void J63_SampleSceneDownloadedForANewProject()
+    {
+        string url = ProgramBoot.Server.BaseUrl + "packages/Street_1101.zip";
+        Package("Street_1101.zip", "Street", type: "6");
+        // Scenes and prefabs are not written: the new-project chooser's type and category buttons, empty-scene item and
+        // scene introduction get the named children and components the "new" click looks up, the new panel its create
+        // button and text (inspector references), and the prefab "Prefabs/Btn_SampleSceneItem" what ResourceDownload finds.
+        Transform ready = C.view.readyPanel.transform;
+        string chooser = "NewProjectPanel/ProjectScenePanel/Scroll View_ProjectList/ChooseScenePanel/", intro = "NewProjectPanel/ProjectScenePanel/ProjectSceneIntroducePanel/Content/";
+        foreach (string b in new[] { "3DScene", "PlanarScene" })
+            Ui(ready, "NewProjectPanel/SceneTypeChoose/" + b, typeof(ProjectBtnEnterShow));
+        foreach (string b in new[] { "SceneBtnPanel/OutSideButton", "SceneBtnPanel/InSideButton", "Viewport/Content/Btn_NewScene" })
+        {
+            Ui(Ui(ready, chooser + b, b.EndsWith("Scene") ? typeof(SceneItemEnterShow) : typeof(SceneBtnEnter)), "Image");
+            Ui(ready, chooser + b + (b.EndsWith("Scene") ? "/Txt_Name" : "/Text"), typeof(Text));
+        }
+        foreach (string p in new[] { "PictureOne", "PictureTwo" })
+            Ui(ready, intro + p, typeof(Image));
+        Ui(ready, intro + "SceneText", typeof(Text));
+        C.view.newPanel.mBtnProjectCreateEnter = C.view.newPanel.mBtnProjectCreateEnter ?? Ui(ready, intro + "CreateProjectScene", typeof(Button)).GetComponent<Button>();
+        C.view.newPanel.btnText = C.view.newPanel.btnText ?? Ui(ready, intro + "CreateProjectScene/Text", typeof(Text)).GetComponent<Text>();
+        GameObject item = new GameObject("Btn_SampleSceneItem", typeof(RectTransform), typeof(DoubleClikeButton), typeof(SceneItemEnterShow), typeof(UISceneEvent));
+        item.transform.SetParent(new GameObject("scenePrefabs").transform, false);
+        item.transform.parent.gameObject.SetActive(false);
+        foreach (string c in new[] { "Img_Icon", "Image", "Txt_Name", "schedule", "schedule/Text" })
+            Ui(item.transform, c, c == "Img_Icon" || c == "schedule" ? typeof(Image) : c == "Image" ? typeof(RectTransform) : typeof(Text));
+        Resources.Register("Prefabs/Btn_SampleSceneItem", item);
+
+        C.view.ShowUIPanel(EnumController.UIPanelType.ReadyPanel);
+        ready.Find("leftMune/new").GetComponent<Button>().onClick.Invoke();
+        Func<Transform> street = () => C.view.readyPanel.mSampleProjectTrans.Cast<Transform>().Select(t => t.GetComponent<UISceneEvent>())
+            .LastOrDefault(t => t && t.callback != null && t.GetComponent<SceneItemEnterShow>().scenesName == "Street")?.transform;
+        ProgramBoot.RunUntil(() => street() != null);
+        EngineLoop.Step();
+        Assert.Equal("双击下载", street().Find("schedule/Text").GetComponent<Text>().text);
+        street().GetComponent<DoubleClikeButton>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left, clickCount = 2 });
+        ProgramBoot.RunUntil(() => Row(url) != null && File.Exists(Constant.CATCHPATH_DECOMPRESSION + "Street_1101/Street.standalonewindows"));
+        Assert.Equal("6", Row(url).ResourceType);
     }
 
     // J64: with "delete the user's downloaded resources" set (ConfigurationTable.isDeleteFiles) and a fresh master

@@ -337,6 +337,19 @@ public class StoryboardTests : IDisposable
         Back();
     }
 
+    // J20: at quit the engine sends OnApplicationQuit to the scene's components (Application.Quit,
+    // which would end the shared program, is not called): the Controller's QuitStoryBoard saves the open storyboard.
+    [Fact]
+    public void QuitSavesTheOpenStoryboard()
+    {
+        long[] ids = OpenProject(2);
+        OpenStoryboard(ids);
+        Field(Grid()[1], "Content").text = "fade out";
+        C.GetComponent<QuitStoryBoard>().OnApplicationQuit();
+        Assert.Equal("fade out", Row(ids[1]).movement);
+        Back();
+    }
+
     [Fact]
     public void StoryboardCopyPastesAfterTargetWithCopiedFileAndCutMovesRow()
     {

@@ -378,8 +378,10 @@ public class TwoDTests : IDisposable
         Assert.DoesNotContain(C.objectPool.mParent.Cast<Transform>(), t => t.name == "Background" && t.gameObject.activeSelf);
     }
     // J59: the wall tiles of the older asset panel (ModelItemPanel.LoadItemAsset) carry "Item_Wall" and the
-    // picture's path; the test gives such a tile its UILock child, and the wall prefab what Wall and its
-    // handles look up: the "rotation" rect with its image and collider, plus/minus/reset, a drag handle.
+    // picture's path; the test gives such a tile its UILock child, and the wall prefab what Wall, its
+    // handles and the selection look up: the "rotation" rect with its image and collider, plus/minus/reset,
+    // a drag handle, an ItemStatesControl. The click selection (AllItemControl) reads the hover tip, the
+    // action/face buttons and parts and the action tree each frame: they get what it reads.
     [Fact]
     public void WallTileDropsAWallWithItsPictureResizedByItsHandlesSavedAndLoadedBack()
     {
@@ -396,7 +398,7 @@ public class TwoDTests : IDisposable
         {
             GameObject prefabs = new GameObject("prefabs");
             prefabs.SetActive(false);
-            Transform w = new GameObject("Item_Wall", typeof(RectTransform), typeof(BoxCollider), typeof(Wall)).transform;
+            Transform w = new GameObject("Item_Wall", typeof(RectTransform), typeof(BoxCollider), typeof(Wall), typeof(ItemStatesControl)).transform;
             w.SetParent(prefabs.transform, false);
             Ui(w, "rotation", typeof(Image), typeof(BoxCollider));
             Ui(w, "rotation/right", typeof(WallOnDrag));
@@ -420,9 +422,30 @@ public class TwoDTests : IDisposable
 
         RectTransform rect = (RectTransform)wall().transform.Find("rotation");
         Assert.False(rect.Find("plus").gameObject.activeSelf);   // the handles start hidden
-        // only the older GameManager's selection shows them (nothing here calls SetDragDrop): the test does
-        wall().SetDragDrop(true);
+        Transform v = C.view.transform;
+        if (!v.Find("hintCanvas/PeopleHouseTip"))
+            Ui(v, "hintCanvas/PeopleHouseTip");
+        foreach (Selectable b in new Selectable[] { C.view.faceBtn, C.view.actionBtn })
+            b.image = b.image ?? b.gameObject.AddComponent<Image>();
+        C.view.rightPanelCanvas.actionItem = C.view.actionItem;
+        C.view.rightPanelCanvas.faceItem = C.view.faceItem;
+        if (!C.view.actionTreeView)
+        {
+            C.view.actionTreeView = new GameObject("DemoSceneScript").AddComponent<SuperTreeView.ActionTreeView>();
+            C.view.actionTreeView.gameObject.SetActive(false);
+            Set(C.view.actionTreeView, "actionTreeItem", C.view.actionTreeView.gameObject.AddComponent<SuperTreeView.TreeViewItem>());
+        }
         EngineLoop.Step();
+        Transform at = wall().transform;   // the camera faces the wall
+        Camera.main.transform.position = at.position + at.forward * 20 + Vector3.up * 2;
+        Camera.main.transform.LookAt(at.position);
+        Input.mousePosition = Camera.main.WorldToScreenPoint(at.position + Vector3.up);
+        Input.PressKey(KeyCode.Mouse0);   // a click on the wall selects it and shows its handles
+        EngineLoop.Step();
+        Input.ReleaseKey(KeyCode.Mouse0);
+        EngineLoop.Step();
+        Assert.Same(wall().gameObject, C.allItemControl.SelectItemGo);
+        Assert.True(rect.Find("plus").gameObject.activeSelf);
         rect.sizeDelta = new Vector2(5, 5);
         rect.Find("plus").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(new Vector2(6, 6), rect.sizeDelta);
@@ -433,6 +456,11 @@ public class TwoDTests : IDisposable
         Assert.Equal(new Vector2(7, 5), rect.sizeDelta);
         rect.Find("reset").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(new Vector2(5, 5), rect.sizeDelta);
+        Input.PressKey(KeyCode.Escape);   // Esc drops the selection and hides the handles
+        EngineLoop.Step();
+        Input.ReleaseKey(KeyCode.Escape);
+        EngineLoop.Step();
+        Assert.False(rect.Find("plus").gameObject.activeSelf);
 
         // the saved scene names the picture; a load of that item (the scene's other parts need the whole
         // left panel) puts it back on a new wall
@@ -454,7 +482,8 @@ public class TwoDTests : IDisposable
     }
 
     // J58: the background panel (Item_BGPanel) is selected and its whiteboard opened (nothing in the code
-    // calls DrawMgr.ShowView: the panel's EditPic button has no listener; the test calls it). The prefabs
+    // calls DrawMgr.ShowView: the popup's EditPic button (PopupWindow.btnBGPanelEdit) has no listener and no
+    // code or scene names the whiteboard's object; the test calls it). The prefabs
     // are not written: the panel item gets its layers and outline, the whiteboard what DrawView.initView,
     // DrawText, PictureEditCapture and their serialized fields name. Import, graffiti and a text are saved
     // as three PNG layers on the item; its saved position comes back on a reload.

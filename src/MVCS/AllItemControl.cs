@@ -803,6 +803,10 @@ namespace MVCS
                 controller.view.twoDUIPanel.SetButtonInteractable(false);
                 return;
             }
+            if (currentItem.GetComponent<Wall>())
+            {
+                currentItem.GetComponent<Wall>().SetDragDrop(true);
+            }
 
             selectedItem = hitInfo.collider.gameObject;
             // Clicking a member of a bound set pulls every member into CtrlSelectItems and
@@ -1584,6 +1588,10 @@ namespace MVCS
         /// </summary>
         public void ResetItem()
         {
+            if (selectItemGo && selectItemGo.GetComponent<Wall>())
+            {
+                selectItemGo.GetComponent<Wall>().SetDragDrop(false);
+            }
             // When an ItemStatesControl is on a child, the outline is removed from that child
             // here. The block below also removes it from the root, and only then are the selection
             // and mItem set to null.
