@@ -42,14 +42,6 @@ public class CameraTests
         Get<Button>(path).OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
     }
 
-    static void Tap(KeyCode key)
-    {
-        Input.PressKey(key);
-        EngineLoop.Step();
-        Input.ReleaseKey(key);
-        EngineLoop.Step();
-    }
-
     // Another test may have shown these panels before their parts existed (their Awake/Start then
     // failed); they are loaded again as on the scene's first load.
     internal static void Reload(GameObject go, params MonoBehaviour[] parts)

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class EditingTests
@@ -107,16 +108,6 @@ public class EditingTests
     static void Point(Vector3 world)
     {
         Input.mousePosition = Camera.main.WorldToScreenPoint(world);
-    }
-
-    static void Tap(params KeyCode[] keys)
-    {
-        foreach (KeyCode k in keys)
-            Input.PressKey(k);
-        EngineLoop.Step();
-        foreach (KeyCode k in keys)
-            Input.ReleaseKey(k);
-        EngineLoop.Step();
     }
 
     static void Click(GameObject item)

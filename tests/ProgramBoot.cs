@@ -38,6 +38,19 @@ public sealed class ProgramBoot : IDisposable
     }
 
     /// <summary>
+    /// The user presses the keys together (they are down on the next frame) and lets them go on the frame after.
+    /// </summary>
+    public static void Tap(params KeyCode[] keys)
+    {
+        foreach (KeyCode k in keys)
+            Input.PressKey(k);
+        EngineLoop.Step();
+        foreach (KeyCode k in keys)
+            Input.ReleaseKey(k);
+        EngineLoop.Step();
+    }
+
+    /// <summary>
     /// Gives a panel a named child (made on the way, as RectTransforms) with the components its code
     /// looks up, where the scene would hold them; a component already there is not added twice.
     /// </summary>

@@ -119,14 +119,6 @@ public class QuickPictureTests
         return rows;
     }
 
-    static void Tap(KeyCode key)
-    {
-        Input.PressKey(key);
-        EngineLoop.Step();
-        Input.ReleaseKey(key);
-        EngineLoop.Step();
-    }
-
     // Quick pictures are named by the second: each new one waits for the next second, as a user would.
     static void NextSecond()
     {

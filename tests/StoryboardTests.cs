@@ -460,16 +460,6 @@ public class StoryboardTests : IDisposable
         Back();
     }
 
-    static void Tap(params KeyCode[] keys)
-    {
-        foreach (KeyCode k in keys)
-            Input.PressKey(k);
-        EngineLoop.Step();
-        foreach (KeyCode k in keys)
-            Input.ReleaseKey(k);
-        EngineLoop.Step();
-    }
-
     // The user clicks into a field (the event system selects it on the mouse press) and types.
     static void Type(InputField field, string text)
     {
