@@ -1471,8 +1471,8 @@ public class StoryBoardPanel : UIPanel
         int index = -1;
         Debug.LogError("定格 id " + id);
         Transform grid = PublicAttribute.storyBoardType == EnumController.StoryBoardType.Shooting ? controller.view.mStoryShootContent : controller.view.storyGridPanel;
-        int childCountHalf = grid.childCount;
-        for (int i = 0; i < childCountHalf; i++)
+        int childCount = grid.childCount;
+        for (int i = 0; i < childCount; i++)
         {
             Transform mItem = grid.GetChild(i);
             long childId = long.Parse(mItem.gameObject.name);
@@ -1485,9 +1485,9 @@ public class StoryBoardPanel : UIPanel
         int deltaY = 0;
         if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.StoryBoard)
         {
-            if (index + 4 > childCountHalf)
+            if (index + 4 > childCount)
             {
-                deltaY = (childCountHalf - 4) * 140;
+                deltaY = (childCount - 4) * 140;
             }
             else
             {
@@ -1506,9 +1506,9 @@ public class StoryBoardPanel : UIPanel
         }
         else if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.Shooting)
         {
-            if (index + 6 > childCountHalf)
+            if (index + 6 > childCount)
             {
-                deltaY = (childCountHalf / 3 - 2) * 140;
+                deltaY = (childCount / 3 - 2) * 140;
             }
             else
             {

@@ -803,9 +803,10 @@ namespace MVCS
                 controller.view.twoDUIPanel.SetButtonInteractable(false);
                 return;
             }
-            if (currentItem.GetComponent<Wall>())
+            Wall wall = currentItem.GetComponent<Wall>();
+            if (wall)
             {
-                currentItem.GetComponent<Wall>().SetDragDrop(true);
+                wall.SetDragDrop(true);
             }
 
             selectedItem = hitInfo.collider.gameObject;
@@ -1588,9 +1589,10 @@ namespace MVCS
         /// </summary>
         public void ResetItem()
         {
-            if (selectItemGo && selectItemGo.GetComponent<Wall>())
+            Wall wall = selectItemGo ? selectItemGo.GetComponent<Wall>() : null;
+            if (wall)
             {
-                selectItemGo.GetComponent<Wall>().SetDragDrop(false);
+                wall.SetDragDrop(false);
             }
             // When an ItemStatesControl is on a child, the outline is removed from that child
             // here. The block below also removes it from the root, and only then are the selection
