@@ -384,27 +384,29 @@ public class ProjectTests : IDisposable
         }
     }
 
-    // J21: the folder window's "OK" (HintCanvas btnRootOn) hands the typed folder to ProjectPath.OnPreservePath:
-    // it is kept in PlayerPrefs "ProjectPath" with the project-path record file in it; a folder that does
-    // not exist is refused with a toast. ProjectPath's constructor news a Windows Forms FolderBrowserDialog,
-    // which needs a display: the test makes the ProjectPath without its constructor and calls the handler.
+    // The settings menu's "project folder" opens the folder window; its "OK" hands the typed folder to a new
+    // ProjectPath (whose Windows Forms folder dialog needs a display: the tests run under xvfb-run): it is kept
+    // in PlayerPrefs "ProjectPath" with the project-path record file in it; a folder that does not exist is
+    // refused with a toast.
     [Fact]
     public void ChooseTheProjectFolder()
     {
         HintCanvas hint = C.view.hintCanvas;
-        ProjectPath path = (ProjectPath)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ProjectPath));
-        typeof(ProjectPath).GetField("controller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(path, C);
+        Transform root = hint.transform.Find("hintPanel/rootWindo");
+        C.view.toolBarPanel.transform.Find("Btn_Setting/Img_SettingBG/Btn_SetRoot").GetComponent<Button>().onClick.Invoke();
+        Assert.True(root.gameObject.activeSelf);
         string missing = Path.Combine(ProgramBoot.DataRoot, "no-such-folder");
-        hint.RootWindo(true);
-        path.OnPreservePath(missing);
+        root.Find("InputField").GetComponent<InputField>().text = missing;
+        root.Find("btnOn").GetComponent<Button>().onClick.Invoke();
         Assert.Equal("项目路径无效！", hint.transform.Find("ToastPanel/Text").GetComponent<Text>().text);
         Assert.NotEqual(missing, PlayerPrefs.GetString("ProjectPath"));
 
         string folder = Directory.CreateDirectory(Path.Combine(ProgramBoot.DataRoot, "projects")).FullName;
-        path.OnPreservePath(folder);
+        root.Find("InputField").GetComponent<InputField>().text = folder;
+        root.Find("btnOn").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(folder, PlayerPrefs.GetString("ProjectPath"));
         Assert.True(File.Exists(Path.Combine(folder, PublicAttribute.preservePathName)));
-        Assert.False(hint.transform.Find("hintPanel/rootWindo").gameObject.activeSelf);
+        Assert.False(root.gameObject.activeSelf);
     }
 
     // J13: a 2D picture scene added to a 3D project (what the new-scene panel's 2D button runs; the
