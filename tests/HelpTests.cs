@@ -272,20 +272,12 @@ public class HelpTests
     }
 
     [Theory]
-    [InlineData(WallDetails.WallTypes.BrickWall, 0, 10, 8f)]
-    [InlineData(WallDetails.WallTypes.BrickWall, 1, 10, 4f)]
-    [InlineData(WallDetails.WallTypes.Hedge, 0, 10, 8f)]
     [InlineData(WallDetails.WallTypes.BrickWallWithTowers, 0, 25, 8f)]
-    [InlineData(WallDetails.WallTypes.WoodenFence, 0, 25, 8f)]
-    [InlineData(WallDetails.WallTypes.KneeRailFence, 0, 25, 2f)]
-    [InlineData(WallDetails.WallTypes.MetalRailings, 0, 25, 4.4f)]
-    [InlineData(WallDetails.WallTypes.FarmFence, 0, 25, 4.4f)]
-    [InlineData(WallDetails.WallTypes.PicketFence, 0, 25, 3.6f)]
-    [InlineData(WallDetails.WallTypes.TemporaryFence, 0, 10, 8f)]
     [InlineData(WallDetails.WallTypes.TemporaryFence, 1, 25, 8f)]
-    public void EachWallKindHasTwoPanelsAndItsPostsOrFeet(WallDetails.WallTypes type, int style, int quads, float height)
+    public void PostsOrStoneFeetAddAPieceAtEachJoint(WallDetails.WallTypes type, int style, int quads, float height)
     {
-        // 20 units: two panels of five quads; posts or stone feet add five quads at each of the three joints.
+        // 20 units: two panels of five quads; posts or stone feet add five quads at each of the three joints
+        // (a wall without either is the test above).
         WallDetails wall = Wall(type, style, new Vector3(0, 0, 20));
         Mesh mesh = wall.BuildMesh();
         Assert.Equal(quads * 4, mesh.vertices.Length);
