@@ -347,6 +347,15 @@ public class PopupWindow : MonoBehaviour
             }
         });
 
+        //编辑图片
+        btnBGPanelEdit.onClick.AddListener(() =>
+        {
+            if (controller.allItemControl.SelectItemGo)
+            {
+                controller.view.GetComponentInChildren<DrawMgr>(true).ShowView();
+            }
+        });
+
 
         // Merge and split do the same thing for all three roots. Only the visible button differs.
         btnCharactorMerge.onClick.AddListener(() =>

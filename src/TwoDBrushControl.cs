@@ -150,12 +150,12 @@ public class TwoDBrushControl
             string cacheFilePath = Constant.BrushCACHE + brushname;
 
             Debug.Log("存储开始"+bgfileName);
-            // The copy only runs when the source exists; File.Copy throws if the target brush file
-            // already exists.
+            // The copy only runs when the source exists; it replaces a brush file of the same name
+            // (a second background set within the same second).
             if (File.Exists(bgfileName))
             {
                 Debug.Log("拷贝");
-                File.Copy(bgfileName, cacheFilePath);
+                File.Copy(bgfileName, cacheFilePath, true);
             }
           
 

@@ -249,12 +249,13 @@ public class FilterTests
         }
     }
 
-    // J38: the older filter panel (the storyboard page's OtherPanel): with black-and-white chosen, "all
-    // shots" hands each shot's picture to the SDK stand-in (no licence check on this path), and each
-    // shot's row takes the filtered file the SDK wrote. Scenes are not written: the panel gets the
-    // named children its InitViews finds, and is started again.
+    // The older filter panel (the storyboard page's OtherPanel): with black-and-white chosen, "all shots"
+    // hands each shot's picture to the filter SDK, which refuses it unlicensed: nothing is written and the
+    // mask stays. Behind the refusal the test writes the filtered files and reports the progress as a
+    // licensed SDK would, and each shot's row takes its filtered file. Scenes are not written: the panel
+    // gets the named children its InitViews finds, and is started again.
     [Fact]
-    public void J38_OlderPanelFiltersAllShotsIntoTheirRows()
+    public void OlderPanelFiltersAllShotsIntoTheirRowsBehindTheSdkLicence()
     {
         long[] ids = OpenStoryboard(2);
         FilterPanel old = C.view.filterPanel;
@@ -275,6 +276,13 @@ public class FilterTests
         }
         Click(old.transform.Find("FilterPanel/FiltetType/FilterContent/BlackWhite"));
         Click(old.transform.Find("BtnPanel/AllDrawBtn"));
+        EngineLoop.Run(5);
+        Func<long, string> filtered = i => Constant.CATCHPATH_CAPTURE + C.mode.SelectSigPictureFromID(i).shot_path_3d.Split('.')[0] + "_Filtered.jpg";
+        Assert.True(C.view.filterMask.activeSelf);
+        Assert.DoesNotContain(ids, i => File.Exists(filtered(i)) || !string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(i).filter_path_3d));
+        foreach (long i in ids)
+            File.Copy(Constant.CATCHPATH_CAPTURE + C.mode.SelectSigPictureFromID(i).shot_path_3d, filtered(i));
+        old.CallBack(1);
         ProgramBoot.RunUntil(() => !C.view.filterMask.activeSelf && ids.All(i => !string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(i).filter_path_3d)));
         foreach (long i in ids)
         {

@@ -284,6 +284,34 @@ public class TwoDTests : IDisposable
        
     }
 
+    // A second background set within the same second gets the same brush cache name: the brush copy of the
+    // newer picture replaces the older one (the console log shows no failed copy).
+    [Fact]
+    public void ASecondBackgroundWithinTheSameSecondReplacesTheBrushCopy()
+    {
+        WithBackground(Color.red);
+        string second = TimeStamp.GetTimeStame();
+        while (TimeStamp.GetTimeStame() == second)
+            System.Threading.Thread.Sleep(20);
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        string first;
+        try
+        {
+            WithBackground(new Color(0, 1, 1));
+            first = TwoDBrushControl.brushpath;
+            WithBackground(new Color(1, 1, 0.5f));
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Equal(first, TwoDBrushControl.brushpath);
+        Assert.True(File.Exists(Constant.BrushCACHE + first));
+        Assert.DoesNotContain("IOException", log.ToString());
+    }
+
     static Image SetImage { get { return C.view.twoDBackGroundSetPanel.transform.Find("BoxHolder/Img_Background").GetComponent<Image>(); } }
 
     // No button in the code opens the background-setting panel: the test calls the 2D control's entry for it.
@@ -359,10 +387,11 @@ public class TwoDTests : IDisposable
         EngineLoop.Run(2);
         Assert.DoesNotContain(C.objectPool.mParent.Cast<Transform>(), t => t.name == "Background" && t.gameObject.activeSelf);
     }
-    // J56: Btn_Save takes a quick picture of the 2D scene with its background; nothing in this UI calls
-    // "edit the next" (the older TwoDUIManager's button did): the test calls TwoDUIControl.editNext.
+    // Btn_Save takes a quick picture of the 2D scene with its background; "edit the next" saves the scene
+    // as a second picture first, then clears it (nothing in this UI's code calls it: the test calls
+    // TwoDUIControl.editNext).
     [Fact]
-    public void SaveTakesATwoDQuickPictureAndEditNextClearsTheScene()
+    public void SaveTakesATwoDQuickPictureAndEditNextSavesThenClearsTheScene()
     {
         long project = QuickPictureTests.OpenProject();
         WithBackground(new Color(1, 0, 1));
@@ -374,6 +403,8 @@ public class TwoDTests : IDisposable
         Assert.Contains(shot, rows[0].scene_path_3d);
         ProgramBoot.RunUntil(() => File.Exists(Constant.CATCHPATH_CAPTURE + rows[0].shot_path_3d));
         C.twoDUIControl.editNext();
+        ProgramBoot.RunUntil(() => { C.mode.GetPictrureBean(project, l => rows = l); return rows.Count == 2; });
+        Assert.All(rows, r => Assert.Contains(shot, r.scene_path_3d));
         EngineLoop.Run(2);
         Assert.DoesNotContain(C.objectPool.mParent.Cast<Transform>(), t => t.name == "Background" && t.gameObject.activeSelf);
     }
@@ -387,13 +418,7 @@ public class TwoDTests : IDisposable
     {
         Build();
         QuickPictureTests.OpenProject();
-        C.controllerCommon.enterThreeEdit();
-        if (!C.lights.currentLight)   // the light an opened scene holds
-        {
-            C.lights.currentLight = new GameObject("default_cj_DirectionalLight", typeof(ItemLight));
-            foreach (string n in new[] { "Main", "Vice", "Fill" })
-                new GameObject(n, typeof(Light)).transform.SetParent(C.lights.currentLight.transform, false);
-        }
+        SceneLight();
         if (!Resources.Load<GameObject>("Prefabs/Item/Item_Wall"))
         {
             GameObject prefabs = new GameObject("prefabs");
@@ -475,24 +500,34 @@ public class TwoDTests : IDisposable
         ProgramBoot.RunUntil(() => image().sprite != null);
         Assert.Equal(pic, wall().wallPaht);
     }
+    // The 3D page with the light an opened scene holds (a drop from the library reads it).
+    static void SceneLight()
+    {
+        C.controllerCommon.enterThreeEdit();
+        if (!C.lights.currentLight)
+        {
+            C.lights.currentLight = new GameObject("default_cj_DirectionalLight", typeof(ItemLight));
+            foreach (string n in new[] { "Main", "Vice", "Fill" })
+                new GameObject(n, typeof(Light)).transform.SetParent(C.lights.currentLight.transform, false);
+        }
+    }
     static T Set<T>(object o, string field, T value)
     {
         o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, value);
         return value;
     }
 
-    // J58: the background panel (Item_BGPanel) is selected and its whiteboard opened (nothing in the code
-    // calls DrawMgr.ShowView: the popup's EditPic button (PopupWindow.btnBGPanelEdit) has no listener and no
-    // code or scene names the whiteboard's object; the test calls it). The prefabs
-    // are not written: the panel item gets its layers and outline, the whiteboard what DrawView.initView,
-    // DrawText, PictureEditCapture and their serialized fields name. Import, graffiti and a text are saved
-    // as three PNG layers on the item; its saved position comes back on a reload.
+    // A background panel (Item_BGPanel) dropped from the library is selected, and the popup's EditPic button
+    // opens the whiteboard on it. The prefabs are not written: the panel item gets its layers and outline,
+    // the whiteboard (a hidden object under the view) what DrawView.initView, DrawText, PictureEditCapture
+    // and their serialized fields name. Import, graffiti and a text are saved as three PNG layers on the
+    // item; its saved position comes back on a reload.
     [Fact]
     public void WhiteboardSavesImportGraffitiAndTextAsThreeLayersOnTheBackgroundPanel()
     {
         Build();
         QuickPictureTests.OpenProject();
-        C.controllerCommon.enterThreeEdit();
+        SceneLight();
         if (!Resources.Load<GameObject>("Prefabs/Item/Item_BGPanel"))
         {
             GameObject prefabs = new GameObject("prefabs");
@@ -505,11 +540,19 @@ public class TwoDTests : IDisposable
             Ui(i, "OutlineWrapper");
             Resources.Register("Prefabs/Item/Item_BGPanel", i.gameObject);
         }
-        GameObject item = C.objectPool.Allocate("Item_BGPanel");
-        C.allItemControl.SelectItemGo = item;
+        ItemDragEvent tile = new GameObject("Img_Item", typeof(RectTransform), typeof(ItemDragEvent)).GetComponent<ItemDragEvent>();
+        Ui(tile.transform, "UILock").gameObject.SetActive(false);
+        tile.mItemAssetName = "Item_BGPanel";
+        var drag = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+        tile.OnBeginDrag(drag);
+        tile.OnDrag(drag);
+        tile.OnEndDrag(drag);
+        GameObject item = C.allItemControl.SelectItemGo;
+        Assert.Equal("Item_BGPanel", item.name);
 
         GameObject board = new GameObject("DrawPanel", typeof(RectTransform));
         board.SetActive(false);
+        board.transform.SetParent(C.view.transform, false);
         Transform d = board.transform;
         foreach (string b in new[] { "EditorPic/BtnTranslateScale", "EditorPic/BtnImportPic", "EditorPic/BtnFont", "EditorPic/BtnGraffiti", "EditorPic/BtnBGEdit", "UIWidget/BtnUp", "UIWidget/BtnDown", "UIWidget/BtnSure", "UIWidget/BtnCancel", "UIWidget/BtnRefresh" })
             Ui(d, b, typeof(Image), typeof(Button));
@@ -545,8 +588,12 @@ public class TwoDTests : IDisposable
         RectTransform paint = (RectTransform)Ui(C.view.transform, "DrawCanvas/Painter", typeof(RawImage), typeof(ScreenShotPainter));
         paint.sizeDelta = new Vector2(32, 18);
 
-        mgr.ShowView();
+        Button edit = C.view.popupWindow.transform.Find("TransCtrl/TransEditObj/EditPic").GetComponent<Button>();
         EngineLoop.Step();
+        Assert.True(edit.gameObject.activeSelf && edit.transform.parent.gameObject.activeSelf);
+        edit.onClick.Invoke();
+        EngineLoop.Step();
+        Assert.True(board.activeSelf);
         string pic = Png(Color.green);
         SFB.StandaloneFileBrowser.NextAnswer = new[] { pic };
         d.Find("EditorPic/BtnImportPic").GetComponent<Button>().onClick.Invoke();

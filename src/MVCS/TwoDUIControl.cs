@@ -378,7 +378,8 @@ namespace MVCS
         /// </summary>
         public void editNext()
         {
-            ClearObject();
+            //先保存
+            controller.controllerCommon.SaveQuickPicture(ClearObject);
 
 
         }
