@@ -281,7 +281,7 @@ public class FilterTests
         Assert.True(C.view.filterMask.activeSelf);
         Assert.DoesNotContain(ids, i => File.Exists(filtered(i)) || !string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(i).filter_path_3d));
         foreach (long i in ids)
-            File.Copy(Constant.CATCHPATH_CAPTURE + C.mode.SelectSigPictureFromID(i).shot_path_3d, filtered(i));
+            File.Copy(Constant.CATCHPATH_CAPTURE + C.mode.SelectSigPictureFromID(i).shot_path_3d, filtered(i), true);
         old.CallBack(1);
         ProgramBoot.RunUntil(() => !C.view.filterMask.activeSelf && ids.All(i => !string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(i).filter_path_3d)));
         foreach (long i in ids)
