@@ -89,17 +89,22 @@ public class NewSceneCommon
         PublicAttribute.mDimension = EnumController.Dimension.THREE;
         NewScene("空场景1", () =>
         {
-            SaveManager.LoadSceneData(DefaultSceneJson);
+            SceneData.LoadSceneData(DefaultSceneJson);
             enterThreeEdit();
         });
     }
 
     /// <summary>
     /// Starts a project with the next project id: the editor is cleared, callback creates the
-    /// project, and if it made no scene an empty one is added and opened.
+    /// project, and if it made no scene an empty one is added and opened. Without a name typed in
+    /// the ready panel nothing changes (callback makes no project then).
     /// </summary>
     public void ShowProjectWindow(Action callback)
     {
+        if (string.IsNullOrEmpty(controller.view.readyPanel.input_ProjectName.text))
+        {
+            return;
+        }
         controller.controllerCommon.RecycleAllItemClearCatch(false);
         Constant.CURRENT_PROJECTID = controller.mode.GetMaxProjectId() + 1;
         int made = scenesMade;
@@ -109,7 +114,7 @@ public class NewSceneCommon
         }
         if (scenesMade == made)
         {
-            NewScene("场景一", () => SaveManager.LoadSceneData(DefaultSceneJson));
+            NewScene("场景一", () => SceneData.LoadSceneData(DefaultSceneJson));
         }
     }
 

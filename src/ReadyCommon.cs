@@ -847,8 +847,7 @@ public class ReadyCommon
     #region 新建工程
     public void NewEstablishProject()
     {
-        //插入工程库
-        NewProject(view.readyPanel.input_ProjectName.text, delegate ()
+        Action open = delegate ()
         {
             // Both creation paths set 3D mode here, before the editor opens.
             PublicAttribute.mDimension = EnumController.Dimension.THREE;
@@ -866,7 +865,15 @@ public class ReadyCommon
             {
                 view.controller.newScene.enterThreeEdit();
             }
-        });
+        };
+        // A new scene goes into the open project, as the 2D path does (ReadyPanel.SetNew2DSceneByNewCreatBtn).
+        if (Constant.isNewScene)
+        {
+            open();
+            return;
+        }
+        //插入工程库
+        NewProject(view.readyPanel.input_ProjectName.text, open);
     }
 
     public void New2DEstablishProject()

@@ -188,9 +188,10 @@ public class SaveOpenProject {
                         }
                     });
                     // The delay gives the database writes time to finish before the file is
-                    // rebuilt from the new id; DataWritein then reopens it as the current project.
+                    // rebuilt from the new id; DataWritein then goes on to action, or without one
+                    // reopens the file as the current project.
                     ToolsCommon.DelayedTime(0.2f, () => {
-                        DataWritein(GetData(false, projectId), td_path);
+                        DataWritein(GetData(false, projectId), td_path, action);
                     });
 
                 }
@@ -254,6 +255,8 @@ public class SaveOpenProject {
         // With no callback the saved file is reopened at once, which makes it the current project.
         if (action == null) {
             OpenJsonData(path);
+        } else {
+            action();
         }
         if (isProject) {
             controller.ready.Conserve();
@@ -376,6 +379,7 @@ public class SaveOpenProject {
                     // An archive image replaces the cached copy of the same name, but only when
                     // the name stays inside both folders.
                     if (StaysInside(picturePath, bean.shot_path_3d) && StaysInside(Constant.CATCHPATH_CAPTURE, bean.shot_path_3d) && File.Exists(picturePath + bean.shot_path_3d)) {
+                        Directory.CreateDirectory(Constant.CATCHPATH_CAPTURE);
                         if (File.Exists(Constant.CATCHPATH_CAPTURE + bean.shot_path_3d)) {
                             File.Delete(Constant.CATCHPATH_CAPTURE + bean.shot_path_3d);
                         }
@@ -486,6 +490,8 @@ public class SaveOpenProject {
         Constant.CURRENT_PROJECTID = dbBean.id;
         if (sceneBeanList != null) {
             if (sceneBeanList.Count > 0) {
+                // The tree and the strip belong to the project panel: it is shown (and wakes) before they are built.
+                controller.view.ShowUIPanel(EnumController.UIPanelType.ProjectPanel);
                 controller.mode.LoadProjectData(itemBean);
                 if (PublicAttribute.isClickRecently) {
                     controller.mode.LoadProjectDataByProjectId(itemBean.id, load => {

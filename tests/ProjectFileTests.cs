@@ -42,14 +42,11 @@ public class ProjectFileTests
     }
 
     // The workspace is scene-held: the project tests' builder gives the tree, scene list and depth-of-field
-    // controls, the storyboard tests' builder the strip and the storyboard grid. The project panel has been
-    // shown once (its tree's Awake ran), as after any project was open in the session.
+    // controls, the storyboard tests' builder the strip and the storyboard grid.
     private static void Workspace()
     {
         typeof(ProjectTests).GetMethod("Workspace", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
         StoryboardTests.Build();
-        C.view.ShowUIPanel(EnumController.UIPanelType.ProjectPanel);
-        C.view.HideUIPanel(EnumController.UIPanelType.ProjectPanel);
     }
 
     private static string Folder()
@@ -173,7 +170,7 @@ public class ProjectFileTests
         // Another machine: neither the project's rows nor its images are here.
         Sql("DELETE FROM sigPicture_table_@user WHERE project_ID = @v", id.ToString());
         Sql("DELETE FROM project_table_@user WHERE ID = @v", id.ToString());
-        File.Delete(Constant.CATCHPATH_CAPTURE + "存档丙_1.jpg");
+        Directory.Delete(Constant.CATCHPATH_CAPTURE, true);
 
         Open(dir + "存档丙/存档丙.sbm");
         long opened = Sql("SELECT ID FROM project_table_@user WHERE create_time = @v", createTime);

@@ -20,9 +20,9 @@ public class ProjectTests : IDisposable
 
     // Scenes and prefabs are not written: the scene's item root "ObjectPool", the workspace's scene list
     // and project tree (SceneItemList, SceneTreePanel.mTreeView and its row prefab), the new-project
-    // chooser's intro and category parts, the depth-of-field controls saving reads and the inspector value
-    // LeftPanel.controller get here what their Find/GetComponent calls ask for; the recent-list item
-    // prefab is registered.
+    // chooser's intro and category parts, the depth-of-field controls saving reads, the inspector value
+    // LeftPanel.controller and the sky button's lists a scene load clears get here what their code asks
+    // for; the recent-list item prefab is registered.
     private static void Workspace()
     {
         if (GameObject.Find("ObjectPool") == null)
@@ -61,6 +61,10 @@ public class ProjectTests : IDisposable
         left.Slider_Foreground = left.Slider_Foreground ?? Ui(v, "mainCanvas/LeftPanel/Fore", typeof(Slider)).GetComponent<Slider>();
         left.toggle_FocusDepth = left.toggle_FocusDepth ?? Ui(v, "mainCanvas/LeftPanel/Depth", typeof(Toggle)).GetComponent<Toggle>();
         left.beautify = left.beautify ?? GameObject.Find("MainCamera").GetComponent<BeautifyEffect.Beautify>() ?? GameObject.Find("MainCamera").AddComponent<BeautifyEffect.Beautify>();
+        SkyBoxManager box = C.view.skyBox;
+        box.CurrentObjects = box.CurrentObjects ?? new List<GameObject>();
+        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new List<SkyBoxItem>();
+        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new List<SkyBoxItem>();
         Ui(v, "mainCanvas/NewPanel/NewScenePanel");
         Ui(v, "hintCanvas/ProjectPanel");
         foreach (string b in new[] { "Btn_Delete", "Btn_ResetName" })
@@ -156,7 +160,7 @@ public class ProjectTests : IDisposable
 
     // Scenes are not written: the left panel's camera tool and depth-of-field controls that loading sets
     // (as CameraTests gives them, with the lens preset group and the foreground slider's label), the sky
-    // button's image and lists, and the scene's item prefabs (Resources/Prefabs/Item).
+    // button's images, and the scene's item prefabs (Resources/Prefabs/Item).
     private static void Props()
     {
         CameraTests.Workspace();
@@ -165,9 +169,6 @@ public class ProjectTests : IDisposable
         if (!preset.GetComponent<ButtonGroup>())
             preset.AddComponent<ButtonGroup>();
         SkyBoxManager box = C.view.skyBox;
-        box.CurrentObjects = box.CurrentObjects ?? new List<GameObject>();
-        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new List<SkyBoxItem>();
-        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new List<SkyBoxItem>();
         Ui(box.transform, "Sun", typeof(Image));
         Ui(box.transform.parent, box.name, typeof(Image));
         if (Resources.Load<GameObject>("Prefabs/Item/Table") != null)
@@ -311,6 +312,82 @@ public class ProjectTests : IDisposable
         Click(window, "btnCancel");
         Assert.Equal(target, Constant.CURRENT_PROJECTID);
         Assert.Equal(1, Constant.CURRENT_SCENEID);
+    }
+
+    // J19: "yes" on a project never saved asks for its file, writes it, then opens what the user asked for.
+    [Fact]
+    public void YesSavesANewProjectToItsFileThenOpensTheChosenOne()
+    {
+        long target = SavedProject("要开的项目");
+        NewProject("先存的项目");
+        PlayerPrefs.SetInt("Video", 10);   // the tutorial video ("yes" shows it) was closed for good before
+        SFB.StandaloneFileBrowser.NextAnswer = new[] { Path.Combine(ProgramBoot.DataRoot, "先存的项目.sbm") };
+        Recent(target).GetComponent<Button>().onClick.Invoke();
+        Click(C.view.hintCanvas.transform, "hintPanel/newWindo/btnConserve");
+        ProgramBoot.RunUntil(() => Constant.CURRENT_PROJECTID == target);
+        Assert.True(File.Exists(Path.Combine(ProgramBoot.DataRoot, "先存的项目/先存的项目.sbm")));
+        EngineLoop.Run(70);   // nothing reopens the saved file afterwards
+        Assert.Equal(target, Constant.CURRENT_PROJECTID);
+    }
+
+    // A double-click on the empty scene with no name typed leaves the open project as it was (after "no"
+    // to saving it), and the next named project is made whole.
+    [Fact]
+    public void AnEmptyProjectNameLeavesEverythingAsItWas()
+    {
+        long open = NewProject("开着的项目");
+        int scene = Constant.CURRENT_SCENEID;
+        long max = C.mode.GetMaxProjectId();
+        ReadyPanel ready = C.view.readyPanel;
+        C.view.ShowUIPanel(EnumController.UIPanelType.ReadyPanel);
+        Click(ready.transform, "leftMune/new");
+        ready.input_ProjectName.text = "";
+        Click(ready.transform, Chooser + "Scroll View_ProjectList/ChooseScenePanel/Viewport/Content/Btn_NewScene", 2);
+        Click(C.view.hintCanvas.transform, "hintPanel/newWindo/btnCancel");
+        Assert.Equal(max, C.mode.GetMaxProjectId());
+        Assert.Equal(open, Constant.CURRENT_PROJECTID);
+        Assert.Equal(scene, Constant.CURRENT_SCENEID);
+
+        ready.input_ProjectName.text = "后来的项目";
+        Click(ready.transform, Chooser + "Scroll View_ProjectList/ChooseScenePanel/Viewport/Content/Btn_NewScene", 2);
+        Click(C.view.hintCanvas.transform, "hintPanel/newWindo/btnCancel");
+        Assert.Equal(max + 1, Constant.CURRENT_PROJECTID);
+        Assert.Single(JsonUtils.ParseSceneJson(C.mode.GetDataToProject(max + 1).scene_name));
+    }
+
+    // J13: the file menu's "new scene" and a double-click on the empty 3D scene add a scene to the open
+    // project: no project row, and the scene left keeps its items.
+    [Fact]
+    public void FileMenuNewSceneAddsABlankSceneToTheOpenProject()
+    {
+        long id = NewProject("加场景项目");
+        Props();
+        int first = Constant.CURRENT_SCENEID;
+        C.objectPool.Allocate("Table");
+        long max = C.mode.GetMaxProjectId();
+        C.view.ShowUIPanel(EnumController.UIPanelType.ReadyPanel);
+        Click(C.view.readyPanel.transform, "leftMune/newScene");
+        Click(C.view.readyPanel.transform, Chooser + "Scroll View_ProjectList/ChooseScenePanel/Viewport/Content/Btn_NewScene", 2);
+        Assert.Equal(max, C.mode.GetMaxProjectId());
+        Assert.Equal(id, Constant.CURRENT_PROJECTID);
+        Assert.Equal(new[] { first, Constant.CURRENT_SCENEID }, JsonUtils.ParseSceneJson(C.mode.GetDataToProject(id).scene_name).ConvertAll(b => b.sceneId));
+        Assert.Contains("Table", Rows(id).Find(r => r.status == 10 && r.scene_ID == first).scene_path_3d);
+    }
+
+    // J40 in a new project: the new empty scene's light is the current light, so a drop from the library
+    // (the editing tests' drag of their library entry) goes through to the sky's list.
+    [Fact]
+    public void ALibraryDropWorksInANewProject()
+    {
+        Props();
+        C.lights.currentLight = null;   // as in a boot that has loaded no scene yet
+        NewProject("放置项目");
+        Assert.Equal(GameObject.Find("ObjectPool").transform, C.lights.currentLight.transform.parent);
+        System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        typeof(EditingTests).GetMethod("Build", hidden).Invoke(null, null);
+        GameObject chair = (GameObject)typeof(EditingTests).GetMethod("Drag", hidden).Invoke(null, new object[] { "Chair", new Vector3(2, 0, 3) });
+        Assert.Equal("Chair", chair.name);
+        Assert.Contains(chair, C.view.skyBox.CurrentObjects);
     }
 
     private static Transform Row(long project, int scene = 0)
