@@ -335,19 +335,10 @@ public class CameraTests
     // The sky button's image, sun icon and lists and the light sliders' range are given here as the scene holds them.
     static GameObject LightItem()
     {
-        Transform sky = C.view.skyBox.transform;
-        bool fresh = !sky.GetComponent<Button>();
-        Ui(sky, "Sun", typeof(Image));
-        Ui(sky.parent, sky.name, typeof(Image), typeof(Button));
         SkyBoxManager box = C.view.skyBox;
-        box.CurrentObjects = box.CurrentObjects ?? new List<GameObject>();
-        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new List<SkyBoxItem>();
-        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new List<SkyBoxItem>();
         foreach (string n in new[] { "Main", "Vice", "Fill" })
             Get<Slider>("testCanvas/Test_LightPanel/" + n + "/Slider").maxValue = 8;
         C.view.ShowUIPanel(EnumController.UIPanelType.RightPanel);
-        if (fresh)
-            Reload(sky.gameObject, box);
         GameObject light = new GameObject("default_cj_DirectionalLight");
         foreach (string n in new[] { "Main", "Vice", "Fill" })
             new GameObject(n, typeof(Light)).transform.SetParent(light.transform, false);

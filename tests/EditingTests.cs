@@ -86,10 +86,6 @@ public class EditingTests
         Camera.main.orthographic = false;
         Camera.main.transform.position = new Vector3(0, 5, -10);
         Camera.main.transform.rotation = Quaternion.LookRotation(new Vector3(0, -5, 10));
-        SkyBoxManager box = C.view.skyBox;
-        box.CurrentObjects = box.CurrentObjects ?? new System.Collections.Generic.List<GameObject>();
-        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new System.Collections.Generic.List<SkyBoxItem>();
-        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new System.Collections.Generic.List<SkyBoxItem>();
         if (!C.lights.currentLight)   // the light an opened scene holds
         {
             C.lights.currentLight = new GameObject("default_cj_DirectionalLight", typeof(ItemLight));

@@ -61,10 +61,6 @@ public class ProjectTests : IDisposable
         left.Slider_Foreground = left.Slider_Foreground ?? Ui(v, "mainCanvas/LeftPanel/Fore", typeof(Slider)).GetComponent<Slider>();
         left.toggle_FocusDepth = left.toggle_FocusDepth ?? Ui(v, "mainCanvas/LeftPanel/Depth", typeof(Toggle)).GetComponent<Toggle>();
         left.beautify = left.beautify ?? GameObject.Find("MainCamera").GetComponent<BeautifyEffect.Beautify>() ?? GameObject.Find("MainCamera").AddComponent<BeautifyEffect.Beautify>();
-        SkyBoxManager box = C.view.skyBox;
-        box.CurrentObjects = box.CurrentObjects ?? new List<GameObject>();
-        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new List<SkyBoxItem>();
-        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new List<SkyBoxItem>();
         Ui(v, "mainCanvas/NewPanel/NewScenePanel");
         Ui(v, "hintCanvas/ProjectPanel");
         foreach (string b in new[] { "Btn_Delete", "Btn_ResetName" })
@@ -159,8 +155,8 @@ public class ProjectTests : IDisposable
     }
 
     // Scenes are not written: the left panel's camera tool and depth-of-field controls that loading sets
-    // (as CameraTests gives them, with the lens preset group and the foreground slider's label), the sky
-    // button's images, and the scene's item prefabs (Resources/Prefabs/Item).
+    // (as CameraTests gives them, with the lens preset group and the foreground slider's label)
+    // and the scene's item prefabs (Resources/Prefabs/Item).
     private static void Props()
     {
         CameraTests.Workspace();
@@ -168,9 +164,6 @@ public class ProjectTests : IDisposable
         GameObject preset = C.view.leftPanel.presetPanelGo;
         if (!preset.GetComponent<ButtonGroup>())
             preset.AddComponent<ButtonGroup>();
-        SkyBoxManager box = C.view.skyBox;
-        Ui(box.transform, "Sun", typeof(Image));
-        Ui(box.transform.parent, box.name, typeof(Image));
         if (Resources.Load<GameObject>("Prefabs/Item/Table") != null)
             return;
         GameObject table = new GameObject("Table", typeof(ItemStatesControl));

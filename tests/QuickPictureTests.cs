@@ -65,10 +65,6 @@ public class QuickPictureTests
         left.Slider_Foreground = Ui(v, "mainCanvas/LeftPanel/Fore", typeof(Slider)).GetComponent<Slider>();
         left.toggle_FocusDepth = Ui(v, "mainCanvas/LeftPanel/Depth", typeof(Toggle)).GetComponent<Toggle>();
         left.beautify = GameObject.Find("MainCamera").GetComponent<BeautifyEffect.Beautify>();
-        SkyBoxManager box = C.view.skyBox;   // its serialized lists, which a scene load clears (J23 double-click)
-        box.CurrentObjects = box.CurrentObjects ?? new List<GameObject>();
-        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new List<SkyBoxItem>();
-        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new List<SkyBoxItem>();
 
         // The quick-picture holder prefab (under an inactive root, as a prefab is not in the scene).
         GameObject prefabs = new GameObject("prefabs");

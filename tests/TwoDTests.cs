@@ -86,10 +86,6 @@ public class TwoDTests : IDisposable
         foreach (string b in new[] { "Panel/Btn_Refresh", "Btn_Cancel", "Btn_Sure" })
             Ui(sp, b, typeof(Button));
         ((RectTransform)C.view.areaTrans.transform).sizeDelta = new Vector2(32, 18);
-        SkyBoxManager box = C.view.skyBox;
-        box.CurrentObjects = box.CurrentObjects ?? new System.Collections.Generic.List<GameObject>();
-        box.skyBoxItemsDay = box.skyBoxItemsDay ?? new System.Collections.Generic.List<SkyBoxItem>();
-        box.skyBoxItemsNight = box.skyBoxItemsNight ?? new System.Collections.Generic.List<SkyBoxItem>();
         // another test may have shown the left panel before these parts existed: they load again
         two.gameObject.SetActive(false);
         foreach (MonoBehaviour b in new MonoBehaviour[] { C.view.twoDUIPanel, C.view.twoDBrushPanel })

@@ -88,6 +88,12 @@ namespace UnityEngine
                 if (rc.m_Type0 != null && !rc.m_Type0.IsAbstract && GetComponent(rc.m_Type0) == null)
                     AddComponent(rc.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
+            // Unity's serializer gives a new script's serialized lists an empty list, never null.
+            if (c is MonoBehaviour)
+                foreach (var f in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+                        && !f.IsNotSerialized && f.GetValue(c) == null)
+                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
             Attach(c);
             c.RefreshState();
             return c;
