@@ -147,6 +147,7 @@ public class FloatingWindow
         // 60 degrees per second about the object's own axis. This acts on mTrans only, never on
         // the multi-selection.
         mTrans.Rotate(mTrans.right, Time.deltaTime * dir * rotateStep, Space.World);
+        controller.allItemControl.IsChangeRotation = true;   // the mouse's release records the turn as a step
     }
     /// <summary>
     /// 旋转Z
@@ -156,6 +157,7 @@ public class FloatingWindow
         if (!checkModule())
             return;
         mTrans.Rotate(mTrans.forward, Time.deltaTime * dir * rotateStep, Space.World);
+        controller.allItemControl.IsChangeRotation = true;
 
     }
     /// <summary>
@@ -166,6 +168,7 @@ public class FloatingWindow
         if (!checkModule())
             return;
         mTrans.Rotate(mTrans.up, Time.deltaTime * dir * rotateStep, Space.World);
+        controller.allItemControl.IsChangeRotation = true;
     }
     /// <summary>
     /// 垂直移动

@@ -121,7 +121,8 @@ public static class ToolUtils
 
     public static void InsertPosition(GameObject drag, GameObject target)
     {
-        drag.transform.SetSiblingIndex(target.transform.GetSiblingIndex());
+        int index = target.transform.GetSiblingIndex();
+        drag.transform.SetSiblingIndex(drag.transform.GetSiblingIndex() > index ? index + 1 : index);
         WriteStripWeights(drag.transform.parent);
     }
 

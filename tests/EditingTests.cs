@@ -282,11 +282,15 @@ public class EditingTests
         Assert.True((placed - a.transform.position).magnitude < 0.001f);
     }
 
+    // The user presses the mouse on a handle of the popup, drags it and lets go.
     static void HandleDrag(string handle, Vector2 delta)
     {
         Transform t = C.view.popupWindow.TransCtrl.transform.Find("TransCtrl/Handle" + handle);
         Component h = (Component)t.GetComponent<WindorOnDrag>() ?? t.GetComponent<BaseFloatRect>();
         PointerEventData e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, delta = delta };
+        EventSystem.pointerOverGameObject = true;
+        Input.PressKey(KeyCode.Mouse0);
+        EngineLoop.Step();
         ((IBeginDragHandler)h).OnBeginDrag(e);
         for (int i = 0; i < 3; i++)
         {
@@ -295,6 +299,9 @@ public class EditingTests
             EngineLoop.Step();
         }
         ((IEndDragHandler)h).OnEndDrag(e);
+        Input.ReleaseKey(KeyCode.Mouse0);
+        EngineLoop.Step();
+        EventSystem.pointerOverGameObject = false;
     }
 
     [Fact]
@@ -304,17 +311,18 @@ public class EditingTests
         GameObject a = Drag("Chair", new Vector3(0, 0, 3));
         Click(a);
         Assert.True(C.view.popupWindow.TransCtrl.gameObject.activeSelf);
-        Input.PressKey(KeyCode.Mouse0);   // the press on the handle
-        EngineLoop.Step();
         HandleDrag("Position", new Vector2(0, 10));
-        Input.ReleaseKey(KeyCode.Mouse0);
-        EngineLoop.Step();
         Assert.True(a.transform.position.y > 0.1f);
         HandleDrag("Scale", new Vector2(10, 10));
         Assert.True(a.transform.localScale.x > 1.4f);
+        Vector3 facing = a.transform.forward;
         Quaternion turned = Quaternion.AngleAxis(-3, a.transform.up) * a.transform.rotation;
         HandleDrag("RotationY", new Vector2(10, 0));
         Assert.True((turned * Vector3.forward - a.transform.forward).magnitude < 0.01f);
+        Tap(KeyCode.LeftControl, KeyCode.Z);   // the turn alone is undone
+        Assert.True((facing - a.transform.forward).magnitude < 0.001f);
+        Assert.True(a.transform.localScale.x > 1.4f);
+        Tap(KeyCode.LeftControl, KeyCode.Z);
         Tap(KeyCode.LeftControl, KeyCode.Z);
         Assert.True((a.transform.position - new Vector3(0, 0, 3)).magnitude < 0.001f);
         Assert.True(Mathf.Abs(a.transform.localScale.x - 1) < 0.001f);

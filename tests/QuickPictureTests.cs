@@ -198,17 +198,17 @@ public class QuickPictureTests
         Assert.True(File.Exists(Constant.CATCHPATH_CAPTURE + Row(copy).shot_path_3d));
         Assert.Equal(Row(a).scene_path_3d, Row(copy).scene_path_3d);
 
-        Menu(c, "Btn_Shear");
+        Menu(c, "Btn_Shear");   // a later picture cut onto an earlier one lands after it too
         Menu(a, "Btn_Paste");
-        Assert.Equal(new[] { c, a, copy, b }, Strip());
-        Assert.Equal(new[] { 0, 1, 2, 3 }, Weights(c, a, copy, b));
+        Assert.Equal(new[] { a, c, copy, b }, Strip());
+        Assert.Equal(new[] { 0, 1, 2, 3 }, Weights(a, c, copy, b));
 
         DragPicture drag = Icon(b).GetComponent<DragPicture>();
         drag.OnBeginDrag(Pointer(PointerEventData.InputButton.Left));
         c.transform.Find("Bar").GetComponent<InsertPicture>().OnPointerEnter(Pointer(PointerEventData.InputButton.Left));
         drag.OnEndDrag(Pointer(PointerEventData.InputButton.Left));
-        Assert.Equal(new[] { b, c, a, copy }, Strip());
-        Assert.Equal(new[] { 0, 1, 2, 3 }, Weights(b, c, a, copy));
+        Assert.Equal(new[] { a, c, b, copy }, Strip());
+        Assert.Equal(new[] { 0, 1, 2, 3 }, Weights(a, c, b, copy));
         EngineLoop.Run(2);
         Assert.Equal(new[] { 1, 2, 3, 4 }, Strip().Select(i => i.GetNum()));
 
