@@ -1493,6 +1493,7 @@ public class ToolBarPanel : UIPanel
         });
         btn_ToolShear.onClick.AddListener(delegate {  });
         btn_ToolPaste.onClick.AddListener(delegate {
+            PublicAttribute.isHitGroud = false;   // not at an earlier right-click's point: beside the source
             controller.rightClickCommon.PasteObjects();
         });
         btn_ctrl_z.onClick.AddListener(delegate

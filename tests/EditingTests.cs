@@ -251,12 +251,17 @@ public class EditingTests
         Menu("Copy");
         Toolbar("Btn_Paste");
         Vector3 beside = new Vector3(1.1f, 0, 3);
-        Assert.NotNull(At(beside));
+        GameObject first = At(beside);
+        Assert.NotNull(first);
         RightClick(new Vector3(3, 0, 6));
         Menu("Paste");
         GameObject pasted = At(new Vector3(3, 0, 6));
         Assert.NotNull(pasted);
         Assert.NotEqual(a, pasted);
+        Toolbar("Btn_Paste");   // beside the source again, not at the right-click's point
+        GameObject again = C.objectPool.mParent.Cast<Transform>().Single(t => t.gameObject.activeSelf && (t.position - beside).magnitude < 0.01f && t.gameObject != first).gameObject;
+        Tap(KeyCode.LeftControl, KeyCode.Z);
+        Assert.False(again.activeSelf);
         Tap(KeyCode.LeftControl, KeyCode.Z);
         Assert.False(pasted.activeSelf);
         Tap(KeyCode.LeftControl, KeyCode.Z);
