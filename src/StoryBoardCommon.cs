@@ -1502,13 +1502,15 @@ public class StoryBoardCommon
     {
 
         // Destroying children inside foreach works here only if GameDestroy defers removal, as
-        // Unity's Destroy does until the end of the frame.
+        // Unity's Destroy does until the end of the frame; the rows are then taken off the grid at
+        // once, so a save in the same frame (the project row's click on entering) sees only the new ones.
         if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.StoryBoard)
         {
             foreach (Transform trasnform in controller.view.storyGridPanel)
             {
                 controller.GameDestroy(trasnform.gameObject);
             }
+            controller.view.storyGridPanel.DetachChildren();
 
         }
         else
@@ -1517,6 +1519,7 @@ public class StoryBoardCommon
             {
                 controller.GameDestroy(trasnform.gameObject);
             }
+            controller.view.mStoryShootContent.DetachChildren();
         }
 
         List<GameObject> delateMarkeds = new List<GameObject>();

@@ -526,23 +526,28 @@ public class StoryboardTests : IDisposable
         Back();
     }
 
-    [Fact]
-    public void AMarkDroppedMovedResizedTurnedAndRecolouredIsSavedWithTheShotAndRestoredEqual()
+    // The user drags the palette's first mark onto the story editor, 200 right of and 150 above its lower left corner.
+    static RectTransform DropMark()
     {
-        long[] ids = OpenProject(2);
-        OpenStoryboard(ids);
         ((RectTransform)C.view.mStoryEdior.transform).sizeDelta = new Vector2(800, 450);   // the engine's layout
         ElementMarkInit palette = Panel.Find("MarkPanel/Item_1").GetComponent<ElementMarkInit>();
         EventSystem.pointerOverGameObject = true;
         palette.OnPointerDown(Pointer(PointerEventData.InputButton.Left));
         palette.OnBeginDrag(Pointer(PointerEventData.InputButton.Left));
-        // dropped 200 right of and 150 above the editor's lower left corner
         PointerEventData drop = At((Vector2)C.view.ItemInitPartent.position + new Vector2(200, 150));
         palette.OnDrag(drop);
         drop.pointerCurrentRaycast = new RaycastResult { gameObject = C.view.mStoryEdior.gameObject };
         palette.OnEndDrag(drop);
         EventSystem.pointerOverGameObject = false;
-        RectTransform placed = (RectTransform)C.view.ItemInitPartent.Cast<Transform>().Single();
+        return (RectTransform)C.view.ItemInitPartent.Cast<Transform>().Single();
+    }
+
+    [Fact]
+    public void AMarkDroppedMovedResizedTurnedAndRecolouredIsSavedWithTheShotAndRestoredEqual()
+    {
+        long[] ids = OpenProject(2);
+        OpenStoryboard(ids);
+        RectTransform placed = DropMark();
         Transform picture = C.controllerCommon.GetTransformByTag(Grid()[0], "SpriteObj");
         Assert.Equal("white_1", picture.Cast<Transform>().Single().name);
         // A click selects the mark and shows its frame with the handles; then the user drags the
@@ -578,6 +583,31 @@ public class StoryboardTests : IDisposable
         Assert.Equal(new Vector2(120, 72), restored.sizeDelta);
         Assert.Equal(45f, restored.eulerAngles.z, 3);
         Assert.Equal("red_1", C.controllerCommon.GetTransformByTag(Grid()[0], "SpriteObj").Cast<Transform>().Single().name);
+        Back();
+    }
+
+    // The user's path: a project made in the ready panel (new, a name, the empty 3D scene), pictures
+    // taken with Return, the storyboard opened from the strip, left for 3D and opened again.
+    [Fact]
+    public void TypedShotNumberAndMarkStayWhenTheStoryboardIsOpenedAgain()
+    {
+        Build();
+        long project = (long)typeof(ProjectTests).GetMethod("NewProject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { "分镜" });
+        for (int i = 0; i < 4; i++)
+        {
+            NextSecond();
+            Tap(KeyCode.Return);
+            ProgramBoot.RunUntil(() => Rows(project).Count(r => r.status == 1) == i + 1);
+        }
+        long[] ids = Rows(project).Where(r => r.status == 1).OrderBy(r => r.weight).Select(r => r.id).ToArray();
+        OpenStoryboard(ids);
+        Field(Grid()[3], "MirrorText").text = "9";
+        DropMark();
+        Back();
+        OpenStoryboard(ids);
+        Assert.Equal(new[] { "1", "2", "3", "9" }, Grid().Select(r => Field(r, "MirrorText").text));
+        Assert.Equal(new[] { "", "", "", "9" }, ids.Select(i => Row(i).mirrorText ?? ""));
+        Assert.Contains("white_1", Row(ids[0]).dispatch);
         Back();
     }
 

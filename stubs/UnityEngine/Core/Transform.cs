@@ -38,6 +38,12 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
+        public void DetachChildren()
+        {
+            while (children.Count > 0)
+                children[0].SetParent(null);
+        }
+
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
             if (p == m_Parent)
