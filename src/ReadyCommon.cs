@@ -402,6 +402,8 @@ public class ReadyCommon
                                 string dataJSONString = EncryptionAES.AESDecrypts(allJson, "dataSecretKey", string.Empty);
                                 JsonData NewDate = JsonMapper.ToObject(dataJSONString);
 
+                                // The tree and the strip belong to the project panel: it is shown (and wakes) before they are built.
+                                controller.view.ShowUIPanel(EnumController.UIPanelType.ProjectPanel);
                                 controller.mode.LoadProjectData(itemBean);
 
                                 //己保存的部分

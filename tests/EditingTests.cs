@@ -17,7 +17,7 @@ public class EditingTests
     // Prefabs and scenes are not written: the item prefab (an ItemStatesControl with a box collider and a
     // mesh to outline), the floor (a box on the ItemModule layer) and the library entry (an ItemDragEvent with
     // its "UILock" child) get here just what the drag, selection and undo code look up.
-    static void Build()
+    internal static void Build()
     {
         if (built)
             return;
@@ -161,7 +161,7 @@ public class EditingTests
     }
 
     // Drags the library entry of the prefab onto the floor at the given point, as the engine delivers it.
-    static GameObject Drag(string item, Vector3 at)
+    internal static GameObject Drag(string item, Vector3 at)
     {
         GameObject entry = new GameObject(item, typeof(RectTransform), typeof(Image), typeof(ItemDragEvent));
         new GameObject("UILock", typeof(RectTransform)).transform.SetParent(entry.transform, false);

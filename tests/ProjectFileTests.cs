@@ -45,7 +45,7 @@ public class ProjectFileTests
     // controls, the storyboard tests' builder the strip and the storyboard grid.
     private static void Workspace()
     {
-        typeof(ProjectTests).GetMethod("Workspace", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        ProjectTests.Workspace();
         StoryboardTests.Build();
     }
 

@@ -23,7 +23,7 @@ public class ProjectTests : IDisposable
     // chooser's intro and category parts, the depth-of-field controls saving reads, the inspector value
     // LeftPanel.controller and the sky button's lists a scene load clears get here what their code asks
     // for; the recent-list item prefab is registered.
-    private static void Workspace()
+    internal static void Workspace()
     {
         if (GameObject.Find("ObjectPool") == null)
         {
@@ -108,7 +108,7 @@ public class ProjectTests : IDisposable
     }
 
     // The user opens "new" in the file menu (ReadyPanel), types the name and double-clicks the empty 3D scene.
-    private static long NewProject(string name)
+    internal static long NewProject(string name)
     {
         Workspace();
         Constant.CURRENT_PROJECTID = -1;
@@ -376,9 +376,8 @@ public class ProjectTests : IDisposable
         C.lights.currentLight = null;   // as in a boot that has loaded no scene yet
         NewProject("放置项目");
         Assert.Equal(GameObject.Find("ObjectPool").transform, C.lights.currentLight.transform.parent);
-        System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-        typeof(EditingTests).GetMethod("Build", hidden).Invoke(null, null);
-        GameObject chair = (GameObject)typeof(EditingTests).GetMethod("Drag", hidden).Invoke(null, new object[] { "Chair", new Vector3(2, 0, 3) });
+        EditingTests.Build();
+        GameObject chair = EditingTests.Drag("Chair", new Vector3(2, 0, 3));
         Assert.Equal("Chair", chair.name);
         Assert.Contains(chair, C.view.skyBox.CurrentObjects);
     }

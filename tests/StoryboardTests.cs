@@ -257,7 +257,7 @@ public class StoryboardTests : IDisposable
     [InlineData(true)]
     public void APictureSelectedInTheStripIsFocusedWhenTheStoryboardOpens(bool shooting)
     {
-        typeof(ProjectTests).GetMethod("Workspace", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        ProjectTests.Workspace();
         long[] ids = OpenProject(3);
         DB_ProjectBean project = C.mode.GetDataToProject(Constant.CURRENT_PROJECTID);
         project.scene_name = JsonUtils.GetSceneJson(new List<SceneBean> { new SceneBean("场景1", 1) });
@@ -592,7 +592,7 @@ public class StoryboardTests : IDisposable
     public void TypedShotNumberAndMarkStayWhenTheStoryboardIsOpenedAgain()
     {
         Build();
-        long project = (long)typeof(ProjectTests).GetMethod("NewProject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { "分镜" });
+        long project = ProjectTests.NewProject("分镜");
         for (int i = 0; i < 4; i++)
         {
             NextSecond();
