@@ -697,6 +697,10 @@ public class ReadyCommon
     {
         controller.newScene.ShowSampleNewProjectSceneData(partentTrans, sceneType, delegate () {
             string projectName = controller.view.readyPanel.input_ProjectName.text;
+            if (string.IsNullOrEmpty(projectName))
+            {
+                return;
+            }
             // The new id is the largest existing id plus one. It must be set before
             // NewEstablishProject, because that saves under the current id.
             Constant.CURRENT_PROJECTID = controller.mode.GetMaxProjectId() + 1;
