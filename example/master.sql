@@ -8,6 +8,27 @@ CREATE TABLE IF NOT EXISTS res_tab ('ID' INTEGER PRIMARY KEY AUTOINCREMENT NOT N
     'reserved1' TEXT, 'reserved2' TEXT, 'reserved3' TEXT, 'reserved4' TEXT, 'reserved5' TEXT, 'sceneType' TEXT, 'smallSceneType' TEXT,
     'assetTheme' TEXT, 'SceneIntroducePicturePathOne' TEXT, 'SceneIntroducePicturePathTwo' TEXT, 'SceneIntroducePicturePathThree' TEXT,
     'SceneIntroduceText' TEXT);
+-- A built-in asset for each category the right panel's trees open: resourceType the AssetType (2 props, 5 indoor,
+-- 3 characters, 10 effects), smallClass the category's AssetSmallType; assetTheme 1 lists the two characters under "主角"
+-- too. resourcePath is the asset's name.
+INSERT INTO res_tab (resourceName, resourceType, resourcePath, smallClass, status, customName, weight, assetTheme) VALUES
+    ('住宅楼', '2', 'x69FaUrj4ZjhnRUJhQ1q0A==', '1', 1, '住宅楼', 1, '0'),
+    ('长椅', '2', '2tVhFfx3kqros7ZUq0oDKg==', '5', 1, '长椅', 1, '0'),
+    ('盆栽', '2', '97qEEdcjzL6bMOhTukvbDQ==', '7', 1, '盆栽', 1, '0'),
+    ('餐椅', '2', 'InxkFbhWYV/B4Tmpq7AnMw==', '11', 1, '餐椅', 1, '0'),
+    ('炒锅', '2', '+k2nJCgKjLkSbuG6J0Yx2Q==', '29', 1, '炒锅', 1, '0'),
+    ('饼干', '2', 'KVBVHt5FoFrccX7qBxvKFw==', '45', 1, '饼干', 1, '0'),
+    ('木剑', '2', 'ABqxff7eQbMC5tuJ5eihng==', '48', 1, '木剑', 1, '0'),
+    ('足球', '2', 'g1Y+0HfqLVcRwJKZa1UzeA==', '49', 1, '足球', 1, '0'),
+    ('轿车', '2', 'ESH4Rxe6u1byAU6F50PH2Q==', '50', 1, '轿车', 1, '0'),
+    ('手机', '2', '4JUdfE5UxGDJr7qJo9Sd5A==', '65', 1, '手机', 1, '0'),
+    ('听诊器', '2', 'VnfGnIyhzr000r5H7GobQg==', '68', 1, '听诊器', 1, '0'),
+    ('烧杯', '2', '7hELxaQ3JoHu/Fz/iuwavg==', '69', 1, '烧杯', 1, '0'),
+    ('公寓', '5', 'qDeWioU9Vz5sJP+GQC2IeA==', '1', 1, '公寓', 1, '0'),
+    ('树', '5', 'ENoinIApICANVS0SOiU4aQ==', '6', 1, '树', 1, '0'),
+    ('男人', '3', 'I6MDPGUagw9MW+gpt83mCA==', '1', 1, '男人', 1, '1'),
+    ('女人', '3', 'QK1DpvX41ZJ6y/SrtcSqfA==', '2', 1, '女人', 1, '1'),
+    ('烟雾', '10', 'm7zTttNNys+ia9JZYhaaPA==', '1', 1, '烟雾', 1, '0');
 
 -- clothing_table: the wardrobe (DB_ClothingTable). charactortype is MenType (1 woman, 2 man); suitBingType 1 hair,
 -- 2 top, 3 trousers, 4 shoes; suitType the sub-class + 1; clothingSort the 1-based place in its slot; clothingName

@@ -129,6 +129,12 @@ public class LoginCanvas : MonoBehaviour
 
 
         Debug.Log("是否更新数据：：" + PublicAttribute.isResourceUpdate);
+        // An update build ships its resources in StreamingAssets; they are moved in at start.
+        if (PublicAttribute.isResourceUpdate)
+        {
+            new ResourceUpdate().OnResourceMove();
+            OnResourceMove();
+        }
     }
 
     /// <summary>

@@ -832,9 +832,11 @@ public class ResourceDownload
             PublicAttribute.dbBean = db_bean;
             PublicAttribute.isObjDownload = assetBeanOne.IsDownload;
             // The finished item is taken out of its category list, which OneResourceDownload
-            // keeps for OutsideView assets only.
+            // keeps for OutsideView assets only; a local tile of the downloaded bean takes its place.
             if (controller.rightPanel.OutsideDic1.ContainsKey(assetBeanOne.CategoryName))
                 controller.rightPanel.OutsideDic1[assetBeanOne.CategoryName].Remove(assetBeanOne.SingleITem);
+            controller.rightPanel.ItemAsset();
+            controller.GameDestroy(PublicAttribute.btnObject);
             
             File.Delete(zipPath);
             

@@ -1750,17 +1750,19 @@ public class RightPanelCommon
     {
         OnRecycle(EnumController.AssetType.OutsideView);
         controller.view.rightPanelCanvas.ButStr = BtnStr;
+        // The names are set for a cached category too, as the expand arrow (SetTwonName) sets them, so
+        // the next request asks the server for the level the user is in.
+        oneName = "道具";
+        if (isTwo)
+        {
+            twoName = BtnStr;
+        }
+        else
+        {
+            threeName = BtnStr;
+        }
         if (!OutsideDic.ContainsKey(BtnStr))
         {
-            oneName = "道具";
-            if (isTwo)
-            {
-                twoName = BtnStr;
-            }
-            else
-            {
-                threeName = BtnStr;
-            }
             // BtnStr is checked for null here, but ContainsKey above would already have thrown for
             // a null key.
             if (BtnStr != null)

@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Security.Cryptography;
 using System.Text;
-using ICSharpCode.SharpZipLib.Zip;
 using MVCS;
 using SuperTreeView;
 using Tree = SuperTreeView.TreeView;
@@ -79,33 +77,6 @@ public class AssetTests
         return C.rightPanel.mAssetDict[type].transform.Find("Viewport/Content");
     }
 
-    // A package as the resource server ships it: a zip of td.json and the bundle, AES-encrypted with the download key.
-    static void Package(string file, string name, string status = "1", bool broken = false, string type = "2")
-    {
-        MemoryStream zip = new MemoryStream();
-        using (ZipOutputStream z = new ZipOutputStream(zip))
-        {
-            string td = "{\"name\":\"" + name + "\",\"platform\":\"StandaloneWindows\",\"resourcePath\":\"" + name + "\",\"resourceName\":\"" + name
-                + "\",\"resourceType\":\"" + type + "\",\"smallClass\":\"1\",\"status\":" + status + ",\"data\":\"\",\"description\":\"一栋楼\",\"customName\":\"" + name
-                + "\",\"sceneType\":\"0\",\"smallSceneType\":\"0\",\"weight\":1,\"assetTheme\":\"0\",\"sceneIntroducePicturePathOne\":\"a.png\","
-                + "\"sceneIntroducePicturePathTwo\":\"b.png\",\"sceneIntroducePicturePathThree\":\"c.png\",\"sceneIntroduceText\":\"楼\"}";
-            foreach (var entry in new[] { Tuple.Create("td.json", td), Tuple.Create(name + ".standalonewindows", "bundle") })
-            {
-                z.PutNextEntry(new ZipEntry(entry.Item1));
-                byte[] bytes = Encoding.UTF8.GetBytes(entry.Item2);
-                z.Write(bytes, 0, bytes.Length);
-            }
-        }
-        byte[] plain = zip.ToArray();
-        Aes aes = Aes.Create();
-        aes.Key = Encoding.UTF8.GetBytes("dataSecretKey".PadRight(32, '\0'));
-        aes.IV = new byte[16];
-        byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
-        string dir = Path.Combine(ProgramBoot.DataRoot, "server", "packages");
-        Directory.CreateDirectory(dir);
-        File.WriteAllBytes(Path.Combine(dir, file), broken ? plain : cipher);
-    }
-
     static DB_ResourceBean Row(string url)
     {
         DB_ResourceBean row = null;
@@ -113,26 +84,55 @@ public class AssetTests
         return row;
     }
 
-    // Opening "建筑" and choosing a building kind in the props tree: the tree hands the names to the right panel, which lists
-    // the built-in assets and asks the server for the packages not downloaded yet; each gets a tile with its download button.
-    static Transform[] ListBuildingPackages(string kind, int count)
+    // The props tab (its category button), then its tree: a row opens by its expand arrow and is chosen by a click.
+    static void PropsTab()
     {
         Build();
-        C.rightPanel.SetTwonName("建筑");
-        C.rightPanel.OutSideAllocate(kind, false);
-        Func<Transform[]> tiles = () => Content(EnumController.AssetType.OutsideView).Cast<Transform>().Where(t => t.gameObject.activeSelf && t.GetComponent<RightPanelItemClick>().loadType == EnumController.AssetDownLoadType.Not).ToArray();
-        ProgramBoot.RunUntil(() => tiles().Length >= count);
-        return tiles();
+        Panel.Find("MaterialBackground/Viewport/Content/Btn_Outside").GetComponent<SigleClickButton>().OnPointerClick(
+            new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
+        EngineLoop.Step();
     }
 
-    // J62: a package listed by the server is downloaded, decrypted, unpacked into its folder and recorded as
-    // downloaded; a second one goes the same way in the same run.
+    static TreeViewItem PropsRow(string label)
+    {
+        Tree tree = (Tree)typeof(DemoScene2Script).GetField("mTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameObject.Find("DemoSceneScript").GetComponent<outsideView>());
+        Func<System.Collections.Generic.IEnumerable<TreeViewItem>, System.Collections.Generic.IEnumerable<TreeViewItem>> all = null;
+        all = rows => rows.SelectMany(r => new[] { r }.Concat(all(r.ChildTree.ChildTreeViewList)));
+        return all(tree.ChildTreeViewList).First(r => r.GetComponent<ItemScript2>().mLabelText.text == label);
+    }
+
+    static void Open(string label)
+    {
+        TreeViewItem row = PropsRow(label);
+        // Rows start open here: the arrow closes it first, then opens it.
+        if (row.IsExpand)
+            row.GetComponent<ItemScript2>().mExpandBtn.onClick.Invoke();
+        row.GetComponent<ItemScript2>().mExpandBtn.onClick.Invoke();
+    }
+
+    // The tiles of a category still to download.
+    static Transform[] Undownloaded(string category)
+    {
+        return C.rightPanel.OutsideDic1.ContainsKey(category) ? C.rightPanel.OutsideDic1[category].Where(t => t && t.GetComponent<RightPanelItemClick>().loadType == EnumController.AssetDownLoadType.Not).Select(t => t.transform).ToArray() : new Transform[0];
+    }
+
+    // Opening "建筑" and choosing a building kind in the props tree: the right panel lists the built-in assets and asks
+    // the server for the packages not downloaded yet; each gets a tile with its download button.
+    static Transform[] ListBuildingPackages(string kind, int count)
+    {
+        PropsTab();
+        Open("建筑");
+        Click(PropsRow(kind), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        ProgramBoot.RunUntil(() => Undownloaded(kind).Length >= count);
+        return Undownloaded(kind);
+    }
+
+    // J62: the packages the server lists are downloaded, decrypted, unpacked into their folders and recorded as
+    // downloaded; each tile then shows as a local one, also on the next visit to its category.
     [Fact]
     public void J62_DownloadPackagesFromTheServerList()
     {
         string host = ProgramBoot.Server.BaseUrl;
-        Package("Flat_2101.zip", "Flat");
-        Package("Tower_2102.zip", "Tower");
         Transform[] tiles = ListBuildingPackages("居民楼", 2);
         foreach (Transform tile in tiles)
             tile.Find("schedule").GetComponent<Button>().onClick.Invoke();
@@ -145,14 +145,24 @@ public class AssetTests
         Assert.True(File.Exists(flat.ResourcePath));
         Assert.False(File.Exists(Constant.CATCHPATH_RESOURCES + "Flat_2101.zip"));
         Assert.True(File.Exists(Constant.CATCHPATH_DECOMPRESSION + "Tower_2102/td.json"));
-        Assert.DoesNotContain(tiles[0].gameObject, C.rightPanel.OutsideDic1["居民楼"]);
+        EngineLoop.Step();
+        Assert.All(tiles, t => Assert.True(t == null));
+        Func<string[]> local = () => Content(EnumController.AssetType.OutsideView).Cast<Transform>()
+            .Where(t => t.gameObject.activeSelf && t.GetComponent<RightPanelItemClick>().loadType == EnumController.AssetDownLoadType.Have).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
+        Assert.Contains("Flat", local());
+        Click(PropsRow("建筑"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        Click(PropsRow("居民楼"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        Assert.Contains("Flat", local());
+        Assert.Contains("Tower", local());
+        Assert.Empty(Undownloaded("居民楼"));
     }
 
     // A package that does not decrypt is refused: it is neither unpacked nor recorded, and its tile stays undownloaded.
     [Fact]
     public void BrokenPackageIsRefused()
     {
-        Package("Office_2103.zip", "Office", broken: true);
+        Directory.CreateDirectory(Path.Combine(ProgramBoot.DataRoot, "server", "packages"));
+        File.WriteAllText(Path.Combine(ProgramBoot.DataRoot, "server", "packages", "Office_2103.zip"), "not an encrypted package");
         Transform tile = ListBuildingPackages("办公楼", 1)[0];
         tile.Find("schedule").GetComponent<Button>().onClick.Invoke();
         ProgramBoot.RunUntil(() => tile.Find("schedule/Text").GetComponent<Text>().text == "解压中请稍后");
@@ -162,27 +172,18 @@ public class AssetTests
         Assert.Equal(EnumController.AssetDownLoadType.Not, tile.GetComponent<RightPanelItemClick>().loadType);
     }
 
-    // A built-in asset of the props list: a res_tab row, its path fields stored encrypted as the catalogue ships them.
-    static void BuiltIn(string name, string smallClass)
-    {
-        string x = StringUtils.AESEncrypt("x");
-        C.mode.SelectSetDataFromType(new DB_ResourceBean(0, name, "2", smallClass, StringUtils.AESEncrypt(name), x, 1, "", x, name, "0", "0", "0", "", "", "", ""));
-    }
-
     static string[] Shown(Transform content)
     {
         return content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
     }
 
-    // J60: choosing "植物" in the props tree lists the built-in assets of that category as tiles.
+    // J60: choosing "植物" in the props tree lists the built-in assets of that category (the master database's) as tiles.
     [Fact]
     public void J60_CategoryClickListsItsAssets()
     {
-        Build();
-        BuiltIn("盆栽J60", "7");
-        Tree tree = (Tree)typeof(DemoScene2Script).GetField("mTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameObject.Find("DemoSceneScript").GetComponent<outsideView>());
-        Click(tree.ChildTreeViewList.Single(r => r.GetComponent<ItemScript2>().mLabelText.text == "植物"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
-        ProgramBoot.RunUntil(() => Shown(Content(EnumController.AssetType.OutsideView)).Contains("盆栽J60"));
+        PropsTab();
+        Click(PropsRow("植物"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        ProgramBoot.RunUntil(() => Shown(Content(EnumController.AssetType.OutsideView)).Contains("盆栽"));
         Assert.Equal("植物", C.view.rightPanelCanvas.ButStr);
     }
 
@@ -191,16 +192,15 @@ public class AssetTests
     [Fact]
     public void J61_FilterByDownloadStateAndSearch()
     {
-        Build();
-        BuiltIn("藤椅J61", "11");
-        C.rightPanel.SetTwonName("家具");
-        C.rightPanel.OutSideAllocate("椅子", false);
+        PropsTab();
+        Open("椅子");
+        Click(PropsRow("家居椅"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
         Transform content = Content(EnumController.AssetType.OutsideView);
         Func<EnumController.AssetDownLoadType[]> kinds = () => content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<RightPanelItemClick>().loadType).ToArray();
-        ProgramBoot.RunUntil(() => Shown(content).Contains("藤椅J61") && kinds().Contains(EnumController.AssetDownLoadType.Not));
+        ProgramBoot.RunUntil(() => Shown(content).Contains("餐椅") && kinds().Contains(EnumController.AssetDownLoadType.Not));
         Func<string, Toggle> toggle = n => Panel.Find("MaterialBackground/TypeViewport/Content/" + n).GetComponent<Toggle>();
         toggle("Loaded").isOn = true;
-        Assert.Contains("藤椅J61", Shown(content));
+        Assert.Contains("餐椅", Shown(content));
         Assert.All(kinds(), k => Assert.Equal(EnumController.AssetDownLoadType.Have, k));
         toggle("UnLoaded").isOn = true;
         Assert.NotEmpty(kinds());
@@ -208,11 +208,24 @@ public class AssetTests
         toggle("All").isOn = false;
         toggle("All").isOn = true;
 
-        Panel.Find("ModelItem/InputField").GetComponent<InputField>().text = "藤椅";
+        Panel.Find("ModelItem/InputField").GetComponent<InputField>().text = "餐";
         Panel.Find("ModelItem/SearchBG").GetComponent<Button>().onClick.Invoke();
         Transform found = Panel.Find("ModelItem/Background/Scroll View_SearchContent/Viewport/Content");
-        ProgramBoot.RunUntil(() => Shown(found).Contains("藤椅J61"));
+        ProgramBoot.RunUntil(() => Shown(found).Contains("餐椅"));
         Assert.Equal(EnumController.AssetType.Research, found.GetComponentInChildren<ItemDragEvent>().type);
+    }
+
+    // A cached category row ("建筑") chosen after another node was opened sets the level again, so the server is asked
+    // for the villas under "建筑".
+    [Fact]
+    public void CachedCategoryRowSetsTheLevelOfTheNextRequest()
+    {
+        PropsTab();
+        Click(PropsRow("植物"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        Open("房屋软装");
+        Click(PropsRow("建筑"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        Click(PropsRow("别墅"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        ProgramBoot.RunUntil(() => Undownloaded("别墅").Length == 1);
     }
 
     // J63: a saved scene names a bundle that is not on this machine; opening it asks to download, and on "yes" the
@@ -222,7 +235,6 @@ public class AssetTests
     {
         string url = ProgramBoot.Server.BaseUrl + "packages/Lamp_2201.zip";
         string bundle = Constant.CATCHPATH_DECOMPRESSION + "Lamp/Lamp.standalonewindows";
-        Package("Lamp_2201.zip", "Lamp");
         Directory.CreateDirectory(Constant.CATCHPATH_DECOMPRESSION);
         SceneData.ABLoadSceneData("{\"name\":\"LampScene\",\"data\":[{\"itemName\":\"Lamp\",\"abPath\":\"" + bundle + "\",\"urlPath\":\"" + StringUtils.AESEncrypt(url) + "\"}]}");
         Transform hint = C.view.hintCanvas.transform.Find("hintPanel/newWindo");
@@ -238,7 +250,6 @@ public class AssetTests
     public void J63_SampleSceneDownloadedForANewProject()
     {
         string url = ProgramBoot.Server.BaseUrl + "packages/Street_1101.zip";
-        Package("Street_1101.zip", "Street", type: "6");
         // Scenes and prefabs are not written: the new-project chooser's type and category buttons, empty-scene item and
         // scene introduction get the named children and components the "new" click looks up, the new panel its create
         // button and text (inspector references), and the prefab "Prefabs/Btn_SampleSceneItem" what ResourceDownload finds.
@@ -275,26 +286,38 @@ public class AssetTests
         Assert.Equal("6", Row(url).ResourceType);
     }
 
-    // J64: with "delete the user's downloaded resources" set (ConfigurationTable.isDeleteFiles) and a fresh master
-    // database moved in (ResourceUpdate sets isClearTypeData, then calls this step; moving a database under the
-    // running tests is not done here), the downloaded packages and their rows are removed.
+    // J64: an update build (ConfigurationTable's isResourceUpdate and isDeleteFiles) ships a fresh master database in
+    // StreamingAssets; when the login canvas starts, the database is moved in and the downloaded packages and their rows
+    // are removed.
     [Fact]
-    public void J64_DownloadedResourcesRemoved()
+    public void J64_DownloadedResourcesRemovedWhenAnUpdateStarts()
     {
-        string url = ProgramBoot.Server.BaseUrl + "packages/Vase_2202.zip";
-        Package("Vase_2202.zip", "Vase");
+        string url = ProgramBoot.Server.BaseUrl + "packages/Vase_2202.zip", shipped = Application.streamingAssetsPath + "/master_v1.0.db";
         C.resourceDownload.HttpAssets(url, "Vase", null);
         ProgramBoot.RunUntil(() => Row(url) != null && File.Exists(Constant.CATCHPATH_DECOMPRESSION + "Vase/Vase.standalonewindows"));
-        PublicAttribute.isDeleteFiles = PublicAttribute.isClearTypeData = true;
+        File.Copy(Constant.CATCH_DBMASTER, shipped);
+        Directory.CreateDirectory(Application.streamingAssetsPath + "/CatchFile");
+        PublicAttribute.isResourceUpdate = PublicAttribute.isDeleteFiles = true;
+        // The login canvas starts as in an update build's first scene: a copy of the scene's one, whose panels the login
+        // controller takes in afresh; the login window's size is given back after.
+        var panels = C.login.loginPanel;
+        int width = Screen.width, height = Screen.height;
+        C.login.loginPanel = new System.Collections.Generic.Dictionary<EnumController.LoginPanel, GameObject>();
+        GameObject canvas = UnityEngine.Object.Instantiate(C.view.loginCanvas.gameObject);
+        canvas.SetActive(true);
         try
         {
-            C.controllerCommon.UserDeleteFiles();
+            ProgramBoot.RunUntil(() => !File.Exists(shipped) && !Directory.Exists(Constant.CATCHPATH_DECOMPRESSION));
         }
         finally
         {
-            PublicAttribute.isDeleteFiles = PublicAttribute.isClearTypeData = false;
+            PublicAttribute.isResourceUpdate = PublicAttribute.isDeleteFiles = PublicAttribute.isClearTypeData = false;
+            C.login.loginPanel = panels;
+            UnityEngine.Object.Destroy(canvas);
+            Screen.SetResolution(width, height, false);
+            EngineLoop.Step();
         }
-        Assert.False(Directory.Exists(Constant.CATCHPATH_DECOMPRESSION));
+        Assert.True(File.Exists(Constant.CATCH_DBMASTER));
         Assert.Null(Row(url));
     }
 

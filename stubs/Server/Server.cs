@@ -1,5 +1,6 @@
 // Stand-in for the product's REST server (the paths of InterfaceConstant): a small HTTP program on 127.0.0.1 that keeps
-// accounts, codes, tokens, data store, messages, orders and reports in memory and in <data>/state.json.
+// accounts, codes, tokens, data store, messages, orders and reports in memory and in <data>/state.json, and makes the
+// asset packages of its catalogue (assets.json) when they are asked for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -149,7 +150,8 @@ namespace StoryboardServer
                 {
                     string local = Uri.UnescapeDataString(path.Substring(1));
                     bool found = !local.Contains("..") && File.Exists(local = Path.Combine(dataDir, local));
-                    Send(context, found ? 200 : 404, found ? File.ReadAllBytes(local) : new byte[0], path.EndsWith(".png") ? "image/png" : path.EndsWith(".jpg") ? "image/jpeg" : "application/octet-stream");
+                    byte[] body = found ? File.ReadAllBytes(local) : path.StartsWith("/packages/") ? Package(BaseUrl + path.Substring(1)) : null;
+                    Send(context, body != null ? 200 : 404, body ?? new byte[0], path.EndsWith(".png") ? "image/png" : path.EndsWith(".jpg") ? "image/jpeg" : "application/octet-stream");
                     return;
                 }
                 Call call = Read(request, url.Length > 1 ? url[1] : "");
@@ -494,6 +496,42 @@ namespace StoryboardServer
                 ? found.Select(a => S(a["level2"])).Distinct().Select(l => Obj("level", l))
                 : found.Where(a => S(a["level2"]) == call["level2"]);
             return Obj("status", 1, "list", List(page.Skip((Math.Max(1, call.Int("page", 1)) - 1) * 20).Take(20)));
+        }
+
+        /// <summary>
+        /// The package of the catalogue entry (scene or level asset) whose url or urlOsx is the one asked for, made as the
+        /// resource server ships it: a zip of td.json (the entry's fields) and its bundle, AES-encrypted with the download
+        /// key that the program's AES.AESFileDecrypt reads; null for a url the catalogue does not name.
+        /// </summary>
+        private byte[] Package(string url)
+        {
+            JsonData entry = Items(catalog["assets"]).Concat(Items(catalog["levelAssets"]))
+                .FirstOrDefault(a => new[] { "url", "urlOsx" }.Any(k => a.ContainsKey(k) && S(a[k]) == url));
+            if (entry == null) return null;
+            string name = S(entry["name"]);
+            Func<string, string> field = k => entry.ContainsKey(k) ? S(entry[k]) : "0";
+            JsonData td = Obj("name", name, "platform", "StandaloneWindows", "resourcePath", name, "resourceName", name,
+                "resourceType", field("resourceType"), "smallClass", field("smallClass"), "status", 1, "data", "",
+                "description", entry.ContainsKey("info") ? S(entry["info"]) : name, "customName", name, "sceneType", field("sceneType"),
+                "smallSceneType", "0", "weight", 1, "assetTheme", "0", "sceneIntroducePicturePathOne", "",
+                "sceneIntroducePicturePathTwo", "", "sceneIntroducePicturePathThree", "", "sceneIntroduceText", entry.ContainsKey("info") ? S(entry["info"]) : "");
+            MemoryStream zip = new MemoryStream();
+            using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream stream = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(zip))
+            {
+                foreach (KeyValuePair<string, string> file in new Dictionary<string, string> { { "td.json", Text(td) }, { name + ".standalonewindows", "bundle " + name } })
+                {
+                    stream.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(file.Key));
+                    byte[] bytes = Encoding.UTF8.GetBytes(file.Value);
+                    stream.Write(bytes, 0, bytes.Length);
+                }
+            }
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = Encoding.UTF8.GetBytes("dataSecretKey".PadRight(32, '\0'));
+                aes.IV = new byte[16];
+                byte[] plain = zip.ToArray();
+                return aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
+            }
         }
 
         /// <summary>
