@@ -391,7 +391,7 @@ namespace StoryboardServer
             state["users"][phone] = Obj("id", NextId(), "phone", phone, "password", Hash(call["password"]), "nickName", phone, "img", "", "sex", 0,
                 "birthday", null, "province", "", "city", "", "district", "", "school", "", "info", "", "isVip", 0, "vipExpireDate", "",
                 "imageAIBalance", 0, "isBuy", 0, "coupon", call["coupon"] ?? "", "token", null);
-            AddMessage(phone, 0, "欢迎注册", "欢迎使用分镜大师。");
+            AddMessage(phone, 0, "欢迎注册", "欢迎使用本软件。");
             return Obj("status", 1, "info", "注册成功");
         }
 
