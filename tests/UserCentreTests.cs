@@ -94,7 +94,7 @@ public class UserCentreTests : IDisposable
         Find("mainCanvas/ToolBar/UserIcon/Txt_Name/Notice").GetComponent<Button>().onClick.Invoke();
         ProgramBoot.RunUntil(() => notices.buttons.Count == 1);
         Assert.Equal("致用户的信", notices.buttons[0].transform.Find("Text").GetComponent<Text>().text);
-        Assert.Equal("感谢使用分镜大师。", notices.CurrentPanel.transform.Find("TextPanel/Viewport/Content/Text").GetComponent<Text>().text);
+        Assert.Equal("感谢您的使用。", notices.CurrentPanel.transform.Find("TextPanel/Viewport/Content/Text").GetComponent<Text>().text);
         Assert.True(notices.buttons[0].transform.Find("Image").gameObject.activeSelf);
         Click(notices.btn_Close.transform);
     }
