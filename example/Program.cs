@@ -2,7 +2,8 @@
 // It creates the scene objects that hold the start-up components, gives them the values the scene
 // gives them, and runs the frames until Application.Quit is called or the frames are done.
 // Settings: STORYBOARD_DATA is the data folder (Application.DataRoot), STORYBOARD_SERVER the
-// server address that InterfaceConstant.HOST points at (default: the server stand-in on this machine).
+// server address that InterfaceConstant.HOST points at (default: the server stand-in on this machine),
+// STORYBOARD_USE_TYPE the scene's use type (Online shows the login window; default StandaloneVersion).
 using System;
 using System.IO;
 using System.Linq;
@@ -27,8 +28,8 @@ public static class Program
 
     /// <summary>
     /// Loads the first scene: the version data, the scene skeleton (scene.txt beside this program)
-    /// under its root "loginMvcs", and the ConfigurationTable with its inspector values (standalone
-    /// mode). The table comes after the scene, so ViewManager.Start has filled its panel table when
+    /// under its root "loginMvcs", and the ConfigurationTable with its inspector values (the use type
+    /// from its setting, the A version). The table comes after the scene, so ViewManager.Start has filled its panel table when
     /// ConfigurationTable.Start shows the ReadyPanel.
     /// </summary>
     public static void Boot()
@@ -58,7 +59,8 @@ public static class Program
         SceneComponent<ConfigurationTable>(new GameObject("ConfigurationTable"), table =>
         {
             table.screen = EnumController.IntranetOutsideScreen.Outside;
-            table.useType = EnumController.UseType.StandaloneVersion;
+            table.useType = (EnumController.UseType)Enum.Parse(typeof(EnumController.UseType), Environment.GetEnvironmentVariable("STORYBOARD_USE_TYPE") ?? "StandaloneVersion");
+            table.isABVersions = true;
         });
         // The scene's address is a fixed one; the setting points it at this machine instead.
         InterfaceConstant.HOST = Environment.GetEnvironmentVariable("STORYBOARD_SERVER") ?? DefaultServer;

@@ -89,6 +89,7 @@ public class ConfigurationTable : MonoBehaviour
         PublicAttribute.isFunctionLimit = isFunctionLimit;
         PublicAttribute.isShotAES = isShotAES;
         PublicAttribute.userVersion = version;
+        PublicAttribute.version = version;
         PublicAttribute.isABVersions = isABVersions;
         PublicAttribute.isDeleteFiles = isDeleteFiles;
     }

@@ -121,6 +121,14 @@ public class LoginCanvas : MonoBehaviour
         controller = GameObject.Find("Controller").GetComponent<ControllerManager>();
     }
 
+    /// <summary>
+    /// Each time the login window is shown, the server is asked for a newer version.
+    /// </summary>
+    void OnEnable()
+    {
+        controller.login.CheckUpdate();
+    }
+
     void Start()
     {
 

@@ -212,6 +212,26 @@ public class LoginCommon
     }
 
     /// <summary>
+    /// Asks the server for a version newer than this one; a newer one opens the update window with
+    /// its version and news.
+    /// </summary>
+    public void CheckUpdate()
+    {
+        int own = MonoSingleton<VersionMgr>.Instance.getVersionCode();
+        ServerRequest.Post(InterfaceConstant.GetSelfRefresh(), ServerRequest.Json("versionCode", own), raw =>
+        {
+            JsonData data = ServerRequest.Decode(raw);
+            if (data != null && ToolsCommon.GetJsonInt(data, "versionCode") > own)
+            {
+                controller.view.loginCanvas.SetUpdateVersions(ToolsCommon.GetJsonString(data, "versionCode"), ToolsCommon.GetJsonString(data, "info"));
+                controller.view.loginCanvas.SetUpdateScrollbar(false);
+                controller.view.loginCanvas.SetUpdateRefeshWindon(true);
+                controller.view.loginCanvas.SetUpdatePanel(true);
+            }
+        });
+    }
+
+    /// <summary>
     /// Starts the self-update: asks the server for the package and downloads it, showing the
     /// progress bar; the downloaded installer is opened and the program quits.
     /// </summary>
@@ -403,13 +423,16 @@ public class LoginCommon
     }
 
     /// <summary>
-    /// After a log in: the local database opens and the main window replaces the login window.
+    /// After a log in: the local database opens, the main window replaces the login window and the
+    /// user's membership sets the locks.
     /// </summary>
     private void EnterProgram()
     {
         controller.mode.TypeInit();
         controller.view.loginCanvas.SetSelfRefresh(false);
         controller.tool.ShowUserInfo();
+        controller.view.personal.SetVip(Constant.USER_BEAN.userData);
+        controller.personalCenter.SetState(PublicAttribute.IsDredgeVip);
     }
 
     private static string Info(string raw, string fallback)

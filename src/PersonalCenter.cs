@@ -114,9 +114,21 @@ public class PersonalCenter
         }
     }
 
+    /// <summary>
+    /// The membership as the program learns it (sign-in, profile, paid order): a member's locks come
+    /// off as a taken trial's do (ControllerCommon.UpdeateVip), a non-member's stay on.
+    /// </summary>
     public void SetState(bool isVip)
     {
         this.isVip = isVip;
+        PublicAttribute.isUILock = isVip;
+        if (isVip)
+        {
+            PublicAttribute.isVipLock = false;
+        }
+        controller.controllerCommon.IsVipCheck(isVip);
+        controller.view.readyPanel.UpdataReadyPanelLock(isVip);
+        controller.view.twoDBrushPanel.SetStartBrushTroggleState(isVip);
     }
 
     public void OrderAdd(long goodsId, Action<SNBean> onOrder)

@@ -331,9 +331,10 @@ public class ResourceDownload
         string sceneName = assetBean.Name;
         assetBean.itemGo.callback = delegate {
             Debug.Log("点击下载");
-            // While the AB version flag is set, clicks start no download.
-            if (PublicAttribute.isABVersions)
+            // In the A version a sample scene is for members: a non-member is offered the upgrade.
+            if (PublicAttribute.isABVersions && !PublicAttribute.IsDredgeVip)
             {
+                controller.controllerCommon.SetIsUpdateVip(sceneName);
                 return;
             }
             // Only one scene download may run at a time for this instance. The flag is cleared

@@ -372,8 +372,7 @@ public class TwoDBrushPanel : UIPanel
    
     void SetStartbrushToggle()
     {
-        StartbrushToggle.interactable = true;
-        StartbrushToggle.transform.Find("OpenSuoBg").gameObject.SetActive(false);
+        SetStartBrushTroggleState(PublicAttribute.IsDredgeVip);
         Startbrush();
         lockBtn.onClick.AddListener(() => {
             controller.personalCenter.DredgeUpdateVip(controller.SetFunctionText(4));

@@ -17,15 +17,11 @@ public class AccountTests : IDisposable
     private static readonly System.Random random = new System.Random();
     private readonly ControllerManager controller = ControllerManager.Instance;
     private readonly LoginCanvas canvas = ControllerManager.Instance.view.loginCanvas;
-    private readonly string token = Constant.NETWORK_TOKEN;
 
-    // Each test signs out afterwards, so the other tests keep the start's user (id 0).
+    // After each test the boot's user signs in again, so the other tests keep it.
     public void Dispose()
     {
-        Constant.USER_ID = 0;
-        Constant.USER_BEAN = null;
-        Constant.USER_NAME = "default";
-        Constant.NETWORK_TOKEN = token;
+        ProgramBoot.SignIn();
         canvas.gameObject.SetActive(false);
     }
 
@@ -189,8 +185,7 @@ public class AccountTests : IDisposable
         toast.text = "";
         controller.login.OnLoginClick(false, phone, "secret2");
         ProgramBoot.RunUntil(() => toast.text == "账号或密码错误");
-        Assert.NotEqual(phone, Constant.USER_NAME);
-        Assert.Equal(0, Constant.USER_ID);
+        Assert.Equal(ProgramBoot.Phone, Constant.USER_NAME);
     }
 
     [Fact]
@@ -258,7 +253,7 @@ public class AccountTests : IDisposable
         first.transform.Find("WhiteBG/Background/Btn_Login").GetComponent<Button>().onClick.Invoke();
         ProgramBoot.RunUntil(() => Constant.USER_NAME == phone && !first.gameObject.activeSelf);
         UnityEngine.Object.Destroy(first.gameObject);
-        Dispose();
+        Constant.USER_NAME = "default";
 
         // Restart: the preferences are read again from their file.
         Application.DataRoot = Path.Combine(ProgramBoot.DataRoot, "elsewhere");

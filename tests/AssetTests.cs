@@ -237,6 +237,7 @@ public class AssetTests
     [Fact]
     public void J63_SampleSceneDownloadedForANewProject()
     {
+        ProgramBoot.SignInMember();   // sample scenes are for members (the A version)
         string url = ProgramBoot.Server.BaseUrl + "packages/Street_1101.zip";
         Package("Street_1101.zip", "Street", type: "6");
         // Scenes and prefabs are not written: the new-project chooser's type and category buttons, empty-scene item and
@@ -273,6 +274,7 @@ public class AssetTests
         street().GetComponent<DoubleClikeButton>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left, clickCount = 2 });
         ProgramBoot.RunUntil(() => Row(url) != null && File.Exists(Constant.CATCHPATH_DECOMPRESSION + "Street_1101/Street.standalonewindows"));
         Assert.Equal("6", Row(url).ResourceType);
+        ProgramBoot.SignIn();
     }
 
     // J64: with "delete the user's downloaded resources" set (ConfigurationTable.isDeleteFiles) and a fresh master
@@ -379,7 +381,6 @@ public class AssetTests
     [Fact]
     public void J65_FavouriteFoldersSavedOnTheServer()
     {
-        string token = Constant.NETWORK_TOKEN;
         SignIn();
         try
         {
@@ -387,11 +388,8 @@ public class AssetTests
         }
         finally
         {
-            // Signed out again, as the user-centre tests leave the program.
-            Constant.USER_ID = 0;
-            Constant.USER_BEAN = null;
-            Constant.USER_NAME = "default";
-            Constant.NETWORK_TOKEN = token;
+            // The boot's user signs in again, as the user-centre tests leave the program.
+            ProgramBoot.SignIn();
         }
     }
 
@@ -433,7 +431,6 @@ public class AssetTests
     [Fact]
     public void FavouriteRenamedMovedAndDeleted()
     {
-        string token = Constant.NETWORK_TOKEN;
         SignIn();
         try
         {
@@ -467,10 +464,7 @@ public class AssetTests
         }
         finally
         {
-            Constant.USER_ID = 0;
-            Constant.USER_BEAN = null;
-            Constant.USER_NAME = "default";
-            Constant.NETWORK_TOKEN = token;
+            ProgramBoot.SignIn();
         }
     }
 }

@@ -137,13 +137,26 @@ public class CharacterTests
     [Fact]
     public void AWomanAndAManAreDressedFromTheWardrobeAndConfirmed()
     {
+        ProgramBoot.SignInMember();   // outfits beyond the free ones are for members (the A version)
+        try
+        {
+            Dress();
+        }
+        finally
+        {
+            ProgramBoot.SignIn();
+        }
+    }
+
+    static void Dress()
+    {
         CharacterItem woman = Character(MenType.Women, EnumController.CharacterType.Woman);
         Assert.Equal("{\"Hair\":6,\"Cloth\":17,\"Pant\":17,\"Shoes\":1,\"Jewelry\":-1}", woman.GetClothesJson());
         OpenWardrobe(woman);
         Click("leftMent/clothes");
         Assert.True(Panel.Find("backdrop/upMent/clothes").gameObject.activeSelf);
         Assert.False(Panel.Find("backdrop/upMent/head").gameObject.activeSelf);
-        // a non-VIP's tiles are locked (the trial check refuses): the step behind the lock is the tile's click
+        Assert.False(Tile("nv_shirt3").transform.Find("UILock").gameObject.activeSelf);
         Tile("nv_shirt3").GetComponent<Button>().onClick.Invoke();
         Click("downMent/btnOn");
         Assert.False(Panel.gameObject.activeSelf);
@@ -176,20 +189,12 @@ public class CharacterTests
     {
         CharacterItem woman = Character(MenType.Women, EnumController.CharacterType.Woman);
         OpenWardrobe(woman);
+        Click("leftMent/clothes");
         GameObject tile = Tile("nv_shirt5");
         Assert.True(tile.transform.Find("UILock").gameObject.activeSelf);
-        Assert.False(tile.GetComponent<Button>().interactable);
-        // the release build (isABVersions): a non-VIP confirm of a non-default outfit goes to the VIP offer
-        PublicAttribute.isABVersions = true;
-        try
-        {
-            tile.GetComponent<Button>().onClick.Invoke();
-            Click("downMent/btnOn");
-        }
-        finally
-        {
-            PublicAttribute.isABVersions = false;
-        }
+        // the step behind the lock is the tile's click: a non-VIP's confirm of a non-default outfit goes to the VIP offer
+        tile.GetComponent<Button>().onClick.Invoke();
+        Click("downMent/btnOn");
         Assert.Equal(17, woman.GetComponent<BaseClothes>().GetValue(ClothesType.Cloth));
     }
 

@@ -179,6 +179,7 @@ public class ExportTests
     [Fact]
     public void ARangeAsSingleShotsGivesOnePngPagePerShotOfTheRangeInOrder()
     {
+        ProgramBoot.SignInMember();   // single shots are for members (the A version)
         OpenStoryboard(4);
         string[] files = RunExport("shots.png", () =>
         {
@@ -193,11 +194,13 @@ public class ExportTests
         Assert.Equal(new[] { 175, 124 }, new[] { Picture(files[1]).width, Picture(files[1]).height });
         Assert.Equal(new[] { new[] { "2" }, new[] { "3" } }, Pages());
         Back();
+        ProgramBoot.SignIn();
     }
 
     [Fact]
     public void StoryboardPagesHoldFiveShotsAndManyShotPagesSixteen()
     {
+        ProgramBoot.SignInMember();   // shot sequences are for members (the A version)
         OpenStoryboard(7);
         string[] files = RunExport("board.jpg");
         Assert.Equal(new[] { "board_0.jpg", "board_1.jpg" }, files.Select(Path.GetFileName));
@@ -209,6 +212,7 @@ public class ExportTests
         Assert.Equal(new[] { new[] { "1", "2", "3", "4", "5", "6", "7" } }, Pages());
         Assert.Equal(175, Picture(files[0]).width);
         Back();
+        ProgramBoot.SignIn();
     }
 
     [Fact]
@@ -238,23 +242,15 @@ public class ExportTests
 
     /// <summary>
     /// A new account, registered with the code the server issued and logged in through the login
-    /// controller; the test signs it out again by the returned action.
+    /// controller; the returned action signs the boot's user in again.
     /// </summary>
     static Action SignIn(out string phone)
     {
         phone = "16" + new System.Random().Next(100000000, 999999999);
         Call("rest/api/account/sendMsgCode", ServerRequest.Json("phone", phone, "type", 800));
         Call("rest/api/account/reg", ServerRequest.Json("phone", phone, "password", "secret1", "code", ProgramBoot.Server.Code(phone, 800)));
-        string token = Constant.NETWORK_TOKEN, name = phone;
-        C.login.OnLoginClick(false, phone, "secret1");
-        ProgramBoot.RunUntil(() => Constant.USER_NAME == name && Constant.USER_BEAN != null);
-        return () =>
-        {
-            Constant.USER_ID = 0;
-            Constant.USER_BEAN = null;
-            Constant.USER_NAME = "default";
-            Constant.NETWORK_TOKEN = token;
-        };
+        ProgramBoot.SignIn(phone, "secret1");
+        return () => ProgramBoot.SignIn();
     }
 
     static JsonData Call(string path, string json)
@@ -361,27 +357,18 @@ public class ExportTests
     [Fact]
     public void ExportStylesForMembersOnlyOfferTheUpgradeAndTheExportRunsAsStoryboard()
     {
-        bool ab = PublicAttribute.isABVersions;
-        PublicAttribute.isABVersions = true;
-        try
+        OpenStoryboard(2);
+        string[] files = RunExport("board.jpg", () =>
         {
-            OpenStoryboard(2);
-            string[] files = RunExport("board.jpg", () =>
-            {
-                Pick("ExportType/MuchShotBtn");
-                Assert.Equal(EnumController.ExportStyle.StoryBoard, PublicAttribute.mExportStyle);
-                Assert.Equal("导出镜头序列功能需要专业版才能使用，是否升级？", C.view.transform.Find("hintCanvas/hintPanel/newWindo/WarningText").GetComponent<Text>().text);
-                Pick("ExportType/SingleShotBtn");
-                Assert.Equal(EnumController.ExportStyle.StoryBoard, PublicAttribute.mExportStyle);
-                C.view.hintCanvas.HintWindo(false);
-            });
-            Assert.Equal(new[] { new[] { "1", "2" } }, Pages());
-            Assert.Single(files);
-            Back();
-        }
-        finally
-        {
-            PublicAttribute.isABVersions = ab;
-        }
+            Pick("ExportType/MuchShotBtn");
+            Assert.Equal(EnumController.ExportStyle.StoryBoard, PublicAttribute.mExportStyle);
+            Assert.Equal("导出镜头序列功能需要专业版才能使用，是否升级？", C.view.transform.Find("hintCanvas/hintPanel/newWindo/WarningText").GetComponent<Text>().text);
+            Pick("ExportType/SingleShotBtn");
+            Assert.Equal(EnumController.ExportStyle.StoryBoard, PublicAttribute.mExportStyle);
+            C.view.hintCanvas.HintWindo(false);
+        });
+        Assert.Equal(new[] { new[] { "1", "2" } }, Pages());
+        Assert.Single(files);
+        Back();
     }
 }

@@ -209,7 +209,6 @@ public class FilterTests
     [Fact]
     public void J37_AllShotsAreStyledWithinTheServerQuotaAndRefusedPastIt()
     {
-        string token = Constant.NETWORK_TOKEN;
         string phone = SignIn();
         try
         {
@@ -242,10 +241,7 @@ public class FilterTests
         }
         finally
         {
-            Constant.USER_ID = 0;
-            Constant.USER_BEAN = null;
-            Constant.USER_NAME = "default";
-            Constant.NETWORK_TOKEN = token;
+            ProgramBoot.SignIn();
         }
     }
 

@@ -1,12 +1,15 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One shared boot of the program, as the README's start command does it, in a data folder of
-/// its own, with the server stand-in on a free port of this machine as the server setting. Every
-/// test that runs jobs is in the "program" collection and uses this boot.
+/// One shared boot of the program, as the README's online start command does it, in a data folder
+/// of its own, with the server stand-in on a free port of this machine as the server setting. Its
+/// first steps are a new user's: register and sign in through the login window's own fields and
+/// buttons, so every test runs as that signed-in user (not a member). Every test that runs jobs is
+/// in the "program" collection and uses this boot.
 /// </summary>
 public sealed class ProgramBoot : IDisposable
 {
@@ -14,14 +17,82 @@ public sealed class ProgramBoot : IDisposable
 
     public static StoryboardServer.Server Server { get; private set; }
 
+    /// <summary>
+    /// The boot's user: its phone (the account) and password.
+    /// </summary>
+    public const string Phone = "13800000001", Password = "secret1";
+
     public ProgramBoot()
     {
         Server = new StoryboardServer.Server(Path.Combine(DataRoot, "server"));
         Server.Start(0);
         Environment.SetEnvironmentVariable("STORYBOARD_SERVER", Server.BaseUrl);
+        Environment.SetEnvironmentVariable("STORYBOARD_USE_TYPE", "Online");
         Application.DataRoot = DataRoot;
         Program.Boot();
         EngineLoop.Run(3);
+        Transform login = MVCS.ControllerManager.Instance.view.loginCanvas.transform;
+        Func<string, Transform> find = path => login.Find(path);
+        find("LoginPanel/Btn_Register").GetComponent<Button>().onClick.Invoke();
+        find("RegisterPanel/InputField_Account").GetComponent<InputField>().text = Phone;
+        find("RegisterPanel/InputField_VerificationCode/Btn_GetVerficationCode").GetComponent<Button>().onClick.Invoke();
+        RunUntil(() => Server.Code(Phone, 800) != null);
+        find("RegisterPanel/InputField_VerificationCode").GetComponent<InputField>().text = Server.Code(Phone, 800);
+        find("RegisterPanel/InputField_Password").GetComponent<InputField>().text = Password;
+        find("RegisterPanel/InputField_PasswordTwo").GetComponent<InputField>().text = Password;
+        find("RegisterPanel/Responsibility/Toggle").GetComponent<Toggle>().isOn = true;
+        find("RegisterPanel/Btn_Register").GetComponent<Button>().onClick.Invoke();
+        RunUntil(() => find("RegisterPanelSucceed").gameObject.activeSelf);
+        // The success panel's way back to the login panel is a serialized event of the scene.
+        find("RegisterPanelSucceed").gameObject.SetActive(false);
+        find("LoginPanel").gameObject.SetActive(true);
+        find("LoginPanel/InputField_UserName").GetComponent<InputField>().text = Phone;
+        find("LoginPanel/InputField_Password").GetComponent<InputField>().text = Password;
+        find("LoginPanel/Btn_Login").GetComponent<Button>().onClick.Invoke();
+        RunUntil(() => Constant.USER_NAME == Phone && !login.gameObject.activeSelf);
+        EngineLoop.Run(3);
+    }
+
+    /// <summary>
+    /// Signs the account in through the login controller, as the login window's button does (by
+    /// default the boot's user, back after a test signed in another).
+    /// </summary>
+    public static void SignIn(string phone = Phone, string password = Password)
+    {
+        UserBean before = Constant.USER_BEAN;
+        MVCS.ControllerManager.Instance.login.OnLoginClick(false, phone, password);
+        RunUntil(() => Constant.USER_BEAN != before && Constant.USER_NAME == phone);
+    }
+
+    /// <summary>
+    /// A new account that is a member: its year-card order (placed by the program) is paid by the
+    /// server stand-in's test lever, and it signs in. Returns its phone.
+    /// </summary>
+    public static string SignInMember()
+    {
+        string phone = "139" + new System.Random().Next(10000000, 99999999);
+        Call("rest/api/account/sendMsgCode", "{\"phone\":\"" + phone + "\",\"type\":800}");
+        Call("rest/api/account/reg", "{\"phone\":\"" + phone + "\",\"password\":\"secret1\",\"code\":\"" + Server.Code(phone, 800) + "\"}");
+        SignIn(phone, "secret1");
+        SNBean order = null;
+        MVCS.ControllerManager.Instance.personalCenter.OrderAdd(1, sn => order = sn);
+        RunUntil(() => order != null);
+        Call("test/pay", "{\"sn\":\"" + order.sn.snCode + "\"}");
+        SignIn(phone, "secret1");
+        Assert.True(PublicAttribute.IsDredgeVip);
+        return phone;
+    }
+
+    /// <summary>
+    /// A call to the server stand-in (its REST paths or a test's own /test/... lever).
+    /// </summary>
+    public static string Call(string path, string json)
+    {
+        using (System.Net.WebClient web = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+        {
+            web.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+            return web.UploadString(Server.BaseUrl + path, json);
+        }
     }
 
     /// <summary>

@@ -9,7 +9,10 @@ public class StartTests
     [Fact]
     public void StartSetsFlagsVersionServerDatabaseAndEveryController()
     {
-        Assert.Equal(EnumController.UseType.StandaloneVersion, PublicAttribute.useType);
+        // The online start: the boot's user registered and signed in through the login window.
+        Assert.Equal(EnumController.UseType.Online, PublicAttribute.useType);
+        Assert.Equal(ProgramBoot.Phone, Constant.USER_BEAN.userData.Phone);
+        Assert.True(PublicAttribute.isABVersions);
         Assert.Equal(EnumController.IntranetOutsideScreen.Outside, PublicAttribute.screen);
         Assert.True(PublicAttribute.isLog);
         Assert.False(PublicAttribute.isShotAES);

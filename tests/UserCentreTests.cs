@@ -17,19 +17,14 @@ public class UserCentreTests : IDisposable
     private static readonly System.Random random = new System.Random();
     private static bool built;
     private readonly ControllerManager controller = ControllerManager.Instance;
-    private readonly string token = Constant.NETWORK_TOKEN;
 
-    // Each test signs out afterwards (user id 0, the start's token) and puts back the VIP flags it moved.
+    // After each test the boot's user signs in again (its membership sets the locks) and the trial's refusal is forgotten.
     public void Dispose()
     {
         controller.view.personal.gameObject.SetActive(false);
         EngineLoop.Run(2);
-        Constant.USER_ID = 0;
-        Constant.USER_BEAN = null;
-        Constant.USER_NAME = "default";
-        Constant.NETWORK_TOKEN = token;
-        PublicAttribute.IsDredgeVip = false;
         PublicAttribute.isVipLock = false;
+        ProgramBoot.SignIn();
         controller.view.hintCanvas.HintWindo(false);
     }
 
