@@ -180,12 +180,12 @@ public class ExportPanel : UIPanel
 
     protected override void InitListener()
     {
-        // Both branches call OnClick, so isABVersions has no effect here.
+        // In the A version a non-member pays per export: the button opens the pay-to-export panel.
         m_ExPortViewPanelButton.onClick.AddListener(() =>
         {
-            if (PublicAttribute.isABVersions)
+            if (PublicAttribute.isABVersions && !PublicAttribute.IsDredgeVip)
             {
-                OnClick();
+                controller.view.exportToPayPanel.gameObject.SetActive(true);
             }
             else
             {

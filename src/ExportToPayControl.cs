@@ -169,7 +169,7 @@ public class ExportToPayControl
     /// <param name="allitemNum"></param>
     public void GetAllCount(Text allitemNum)
     {
-        
+        allitemNum.text = controller.view.storyGridPanel.childCount.ToString();
     }
     
 }

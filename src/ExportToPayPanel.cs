@@ -172,6 +172,8 @@ public class ExportToPayPanel : UIPanel
         controller.exportToPayControl.GetNowActivityNews(showEventContent,onePriceText,originalPriceText);
         controller.exportToPayControl.GetOrderAndExportNum(orderNum, importNum);
         controller.exportToPayControl.GetAllCount(allitemNum);
+        // Every shot starts chosen.
+        SetImportNum(int.Parse(allitemNum.text));
         editNewsBtn.onClick.AddListener(() =>
         {
             controller.exportToPayControl.GoToEditNew();

@@ -116,13 +116,15 @@ public class AccountTests : IDisposable
         Click("UpdatePanel/refreshWindo/onButton");
         ProgramBoot.RunUntil(() => !canvas.gameObject.activeSelf);
 
-        // A newer one: the window gives way to the download's progress bar. (The package is missing,
-        // so the download ends without opening an installer and quitting the shared program.)
+        // A newer one: the login window, once shown, opens the update window with its news; the window
+        // gives way to the download's progress bar. (The package is missing, so the download ends without
+        // opening an installer and quitting the shared program.)
         Call("test/version", ServerRequest.Json("versionCode", 2, "url", ProgramBoot.Server.BaseUrl + "packages/missing-setup.exe", "info", "新功能"));
+        canvas.SetUpdatePanel(false);
         Show();
-        canvas.SetUpdatePanel(true);
-        canvas.SetUpdateRefeshWindon(true);
-        canvas.SetUpdateScrollbar(false);
+        ProgramBoot.RunUntil(() => canvas.transform.Find("UpdatePanel/refreshWindo").gameObject.activeInHierarchy);
+        Assert.Equal("新功能", Find<Text>("UpdatePanel/refreshWindo/peculiarity").text);
+        Assert.False(canvas.transform.Find("UpdatePanel/refreshWindo/Scrollbar").gameObject.activeSelf);
         Click("UpdatePanel/refreshWindo/onButton");
         ProgramBoot.RunUntil(() => !canvas.transform.Find("UpdatePanel/refreshWindo").gameObject.activeSelf);
         Assert.True(canvas.transform.Find("UpdatePanel/refreshWindo/Scrollbar").gameObject.activeSelf);
@@ -166,6 +168,7 @@ public class AccountTests : IDisposable
             // What the window's button does before it quits the program (which would end the shared boot).
             handling.OnExceptionHanding();
             ProgramBoot.RunUntil(() => Call("test/state", "{}")["bugs"].ToJson().Contains("account test crash"));
+            Assert.Contains("V 1.0.0", Call("test/state", "{}")["bugs"].ToJson());
         }
         finally
         {

@@ -163,6 +163,7 @@ public class ExportTests
     [Fact]
     public void StoryboardOfThreeShotsIsExportedAsOneJpgPageBuiltFromTheGrid()
     {
+        ProgramBoot.SignInMember();   // a non-member's export goes to the pay panel (the A version)
         OpenStoryboard(3);
         C.controllerCommon.GetTransForm(C.view.storyGridPanel.GetChild(1), "Content").GetComponent<InputField>().text = "a car comes";
         string[] files = RunExport("board.jpg");
@@ -174,6 +175,7 @@ public class ExportTests
         Assert.Equal("a car comes", second.Find("Content").GetComponent<InputField>().text);
         Assert.NotNull(second.Find("GameObject/Picture").GetComponent<Image>().sprite);
         Back();
+        ProgramBoot.SignIn();
     }
 
     [Fact]
@@ -218,6 +220,7 @@ public class ExportTests
     [Fact]
     public void ShootingModeExportsTheShootingGridWithTheShotsTextFromTheDatabase()
     {
+        ProgramBoot.SignInMember();   // a non-member's export goes to the pay panel (the A version)
         OpenStoryboard(2);
         C.controllerCommon.GetTransForm(C.view.storyGridPanel.GetChild(1), "Dialogue").GetComponent<InputField>().text = "hello";
         Story.Find("TopPanel/Mode/ShootMode").GetComponent<Button>().onClick.Invoke();
@@ -230,14 +233,17 @@ public class ExportTests
         Story.Find("TopPanel/Mode/StoryMode").GetComponent<Button>().onClick.Invoke();
         EngineLoop.Run(15);
         Back();
+        ProgramBoot.SignIn();
     }
 
     [Fact]
     public void ACancelledSaveDialogWritesNothingAndFreesTheExportButton()
     {
+        ProgramBoot.SignInMember();   // a non-member's export goes to the pay panel (the A version)
         OpenStoryboard(1);
         Assert.Empty(RunExport(null));
         Back();
+        ProgramBoot.SignIn();
     }
 
     /// <summary>
@@ -277,10 +283,9 @@ public class ExportTests
         return new ZXing.QrCode.QRCodeReader().decode(new ZXing.BinaryBitmap(new ZXing.Common.HybridBinarizer(source))).Text;
     }
 
-    // The pay-to-export panel is in no scene here and nothing in the program opens it: the test gives
-    // it (and its pay window beside it) the children its InitViews looks up and shows it. The label of
-    // the chosen count holds what the prefab would (nothing in the program writes it yet).
-    static Transform OpenPayPanel()
+    // The pay-to-export panel is in no scene here: the test gives it (and its pay window beside it) the
+    // children its InitViews looks up.
+    static Transform PayPanel()
     {
         Transform pay = C.view.exportToPayPanel.transform;
         if (pay.Find("OperationPanel") == null)
@@ -300,10 +305,7 @@ public class ExportTests
                 Ui(pay, r + t, typeof(Toggle));
             foreach (string i in new[] { "FirstInput", "EndInput" })
                 Ui(pay, r + i, typeof(Image), typeof(InputField));
-            Ui(pay, c + "ShowSelectItem/SelectItemNum").GetComponent<Text>().text = "2";
         }
-        pay.gameObject.SetActive(true);
-        EngineLoop.Run(2);
         return pay;
     }
 
@@ -312,7 +314,15 @@ public class ExportTests
     {
         string phone;
         Action signOut = SignIn(out phone);
-        Transform pay = OpenPayPanel();
+        OpenStoryboard(2);
+        Transform pay = PayPanel();
+        // A non-member's click on the export settings' export button opens the pay panel, every shot chosen.
+        C.view.storyBoardPanel.mExportBtn.onClick.Invoke();
+        EngineLoop.Step();
+        Export.Find("PreAndExport/ExportBtn").GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.True(pay.gameObject.activeSelf);
+        Assert.Equal("2", pay.Find("OperationPanel/CalculateMoneyImage/ShowSelectItem/SelectItemNum").GetComponent<Text>().text);
         Text price = pay.Find("OperationPanel/Consulting content/PriceSet/MoneyNum").GetComponent<Text>();
         ProgramBoot.RunUntil(() => price.text == "1.00");   // the export goods (category 3), not the year card
 
@@ -336,6 +346,7 @@ public class ExportTests
         pay.parent.Find("ExportPayPanel/RetBtn").GetComponent<Button>().onClick.Invoke();
         pay.Find("OperationPanel/ExitBtn").GetComponent<Button>().onClick.Invoke();
         Assert.False(pay.gameObject.activeSelf);
+        Back();
         signOut();
     }
 
@@ -355,20 +366,17 @@ public class ExportTests
     }
 
     [Fact]
-    public void ExportStylesForMembersOnlyOfferTheUpgradeAndTheExportRunsAsStoryboard()
+    public void ExportStylesForMembersOnlyOfferANonMemberTheUpgrade()
     {
         OpenStoryboard(2);
-        string[] files = RunExport("board.jpg", () =>
-        {
-            Pick("ExportType/MuchShotBtn");
-            Assert.Equal(EnumController.ExportStyle.StoryBoard, PublicAttribute.mExportStyle);
-            Assert.Equal("导出镜头序列功能需要专业版才能使用，是否升级？", C.view.transform.Find("hintCanvas/hintPanel/newWindo/WarningText").GetComponent<Text>().text);
-            Pick("ExportType/SingleShotBtn");
-            Assert.Equal(EnumController.ExportStyle.StoryBoard, PublicAttribute.mExportStyle);
-            C.view.hintCanvas.HintWindo(false);
-        });
-        Assert.Equal(new[] { new[] { "1", "2" } }, Pages());
-        Assert.Single(files);
+        C.view.storyBoardPanel.mExportBtn.onClick.Invoke();
+        EngineLoop.Step();
+        Pick("ExportType/MuchShotBtn");
+        Assert.Equal(EnumController.ExportStyle.StoryBoard, PublicAttribute.mExportStyle);
+        Assert.Equal("导出镜头序列功能需要专业版才能使用，是否升级？", C.view.transform.Find("hintCanvas/hintPanel/newWindo/WarningText").GetComponent<Text>().text);
+        Pick("ExportType/SingleShotBtn");
+        Assert.Equal(EnumController.ExportStyle.StoryBoard, PublicAttribute.mExportStyle);
+        C.view.hintCanvas.HintWindo(false);
         Back();
     }
 }

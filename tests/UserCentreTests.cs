@@ -98,6 +98,12 @@ public class UserCentreTests : IDisposable
     public void J68_BuyVipUnpaidThenPaidByTheTest()
     {
         string phone = SignIn();
+        // A non-member meets the locks: the ready panel's export, the item window's collect, the 2D eraser.
+        Transform collect = Find("mainCanvas/Windows/TransCtrl/TransCtrlCharacter/Collect");
+        Toggle eraser = controller.view.twoDBrushPanel.StartbrushToggle;
+        Assert.True(controller.view.readyPanel.btnExport_Suo.gameObject.activeSelf);
+        Assert.True(collect.Find("UILock").gameObject.activeSelf);
+        Assert.False(eraser.interactable);
         OpenCentre();
         Click(Panel("FeaturesPanel/HomePanel/VipPanel/VipHolder/btn_Pay"));
         Transform list = Panel("FeaturesPanel/HomePanel/VipPanel/PayPanel/PaySelect/moneyList");
@@ -125,6 +131,11 @@ public class UserCentreTests : IDisposable
         ProgramBoot.RunUntil(() => PublicAttribute.IsDredgeVip);
         Assert.Equal("专业版", Panel("FeaturesPanel/HomePanel/MsgPanel/VipPanel/txt_UserType/versions/txtVersions").GetComponent<Text>().text);
         Assert.True(Panel("FeaturesPanel/HomePanel").gameObject.activeSelf);
+        // The member's locks come off.
+        Assert.False(controller.view.readyPanel.btnExport_Suo.gameObject.activeSelf);
+        Assert.False(collect.Find("UILock").gameObject.activeSelf);
+        Assert.True(collect.GetComponent<Button>().interactable);
+        Assert.True(eraser.interactable);
     }
 
     [Fact]
