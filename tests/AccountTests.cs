@@ -17,15 +17,11 @@ public class AccountTests : IDisposable
     private static readonly System.Random random = new System.Random();
     private readonly ControllerManager controller = ControllerManager.Instance;
     private readonly LoginCanvas canvas = ControllerManager.Instance.view.loginCanvas;
-    private readonly string token = Constant.NETWORK_TOKEN;
 
-    // Each test signs out afterwards, so the other tests keep the start's user (id 0).
+    // After each test the boot's user signs in again, so the other tests keep it.
     public void Dispose()
     {
-        Constant.USER_ID = 0;
-        Constant.USER_BEAN = null;
-        Constant.USER_NAME = "default";
-        Constant.NETWORK_TOKEN = token;
+        ProgramBoot.SignIn();
         canvas.gameObject.SetActive(false);
     }
 
@@ -120,13 +116,15 @@ public class AccountTests : IDisposable
         Click("UpdatePanel/refreshWindo/onButton");
         ProgramBoot.RunUntil(() => !canvas.gameObject.activeSelf);
 
-        // A newer one: the window gives way to the download's progress bar. (The package is missing,
-        // so the download ends without opening an installer and quitting the shared program.)
+        // A newer one: the login window, once shown, opens the update window with its news; the window
+        // gives way to the download's progress bar. (The package is missing, so the download ends without
+        // opening an installer and quitting the shared program.)
         Call("test/version", ServerRequest.Json("versionCode", 2, "url", ProgramBoot.Server.BaseUrl + "packages/missing-setup.exe", "info", "新功能"));
+        canvas.SetUpdatePanel(false);
         Show();
-        canvas.SetUpdatePanel(true);
-        canvas.SetUpdateRefeshWindon(true);
-        canvas.SetUpdateScrollbar(false);
+        ProgramBoot.RunUntil(() => canvas.transform.Find("UpdatePanel/refreshWindo").gameObject.activeInHierarchy);
+        Assert.Equal("新功能", Find<Text>("UpdatePanel/refreshWindo/peculiarity").text);
+        Assert.False(canvas.transform.Find("UpdatePanel/refreshWindo/Scrollbar").gameObject.activeSelf);
         Click("UpdatePanel/refreshWindo/onButton");
         ProgramBoot.RunUntil(() => !canvas.transform.Find("UpdatePanel/refreshWindo").gameObject.activeSelf);
         Assert.True(canvas.transform.Find("UpdatePanel/refreshWindo/Scrollbar").gameObject.activeSelf);
@@ -170,6 +168,7 @@ public class AccountTests : IDisposable
             // What the window's button does before it quits the program (which would end the shared boot).
             handling.OnExceptionHanding();
             ProgramBoot.RunUntil(() => Call("test/state", "{}")["bugs"].ToJson().Contains("account test crash"));
+            Assert.Contains("V 1.0.0", Call("test/state", "{}")["bugs"].ToJson());
         }
         finally
         {
@@ -189,8 +188,7 @@ public class AccountTests : IDisposable
         toast.text = "";
         controller.login.OnLoginClick(false, phone, "secret2");
         ProgramBoot.RunUntil(() => toast.text == "账号或密码错误");
-        Assert.NotEqual(phone, Constant.USER_NAME);
-        Assert.Equal(0, Constant.USER_ID);
+        Assert.Equal(ProgramBoot.Phone, Constant.USER_NAME);
     }
 
     [Fact]
@@ -258,7 +256,7 @@ public class AccountTests : IDisposable
         first.transform.Find("WhiteBG/Background/Btn_Login").GetComponent<Button>().onClick.Invoke();
         ProgramBoot.RunUntil(() => Constant.USER_NAME == phone && !first.gameObject.activeSelf);
         UnityEngine.Object.Destroy(first.gameObject);
-        Dispose();
+        Constant.USER_NAME = "default";
 
         // Restart: the preferences are read again from their file.
         Application.DataRoot = Path.Combine(ProgramBoot.DataRoot, "elsewhere");

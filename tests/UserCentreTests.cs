@@ -17,19 +17,14 @@ public class UserCentreTests : IDisposable
     private static readonly System.Random random = new System.Random();
     private static bool built;
     private readonly ControllerManager controller = ControllerManager.Instance;
-    private readonly string token = Constant.NETWORK_TOKEN;
 
-    // Each test signs out afterwards (user id 0, the start's token) and puts back the VIP flags it moved.
+    // After each test the boot's user signs in again (its membership sets the locks) and the trial's refusal is forgotten.
     public void Dispose()
     {
         controller.view.personal.gameObject.SetActive(false);
         EngineLoop.Run(2);
-        Constant.USER_ID = 0;
-        Constant.USER_BEAN = null;
-        Constant.USER_NAME = "default";
-        Constant.NETWORK_TOKEN = token;
-        PublicAttribute.IsDredgeVip = false;
         PublicAttribute.isVipLock = false;
+        ProgramBoot.SignIn();
         controller.view.hintCanvas.HintWindo(false);
     }
 
@@ -103,6 +98,12 @@ public class UserCentreTests : IDisposable
     public void J68_BuyVipUnpaidThenPaidByTheTest()
     {
         string phone = SignIn();
+        // A non-member meets the locks: the ready panel's export, the item window's collect, the 2D eraser.
+        Transform collect = Find("mainCanvas/Windows/TransCtrl/TransCtrlCharacter/Collect");
+        Toggle eraser = controller.view.twoDBrushPanel.StartbrushToggle;
+        Assert.True(controller.view.readyPanel.btnExport_Suo.gameObject.activeSelf);
+        Assert.True(collect.Find("UILock").gameObject.activeSelf);
+        Assert.False(eraser.interactable);
         OpenCentre();
         Click(Panel("FeaturesPanel/HomePanel/VipPanel/VipHolder/btn_Pay"));
         Transform list = Panel("FeaturesPanel/HomePanel/VipPanel/PayPanel/PaySelect/moneyList");
@@ -130,6 +131,11 @@ public class UserCentreTests : IDisposable
         ProgramBoot.RunUntil(() => PublicAttribute.IsDredgeVip);
         Assert.Equal("专业版", Panel("FeaturesPanel/HomePanel/MsgPanel/VipPanel/txt_UserType/versions/txtVersions").GetComponent<Text>().text);
         Assert.True(Panel("FeaturesPanel/HomePanel").gameObject.activeSelf);
+        // The member's locks come off.
+        Assert.False(controller.view.readyPanel.btnExport_Suo.gameObject.activeSelf);
+        Assert.False(collect.Find("UILock").gameObject.activeSelf);
+        Assert.True(collect.GetComponent<Button>().interactable);
+        Assert.True(eraser.interactable);
     }
 
     [Fact]
