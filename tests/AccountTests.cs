@@ -26,7 +26,7 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void J2_LogInWithPasswordAndRememberIt()
+    public void LogInWithPasswordAndRememberIt()
     {
         string phone = Account("secret1");
         Show();
@@ -44,7 +44,7 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void J3_RegisterWithSmsCode()
+    public void RegisterWithSmsCode()
     {
         NewDay();
         string phone = NewPhone();
@@ -62,7 +62,7 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void J4_ResetPasswordBySmsCode()
+    public void ResetPasswordBySmsCode()
     {
         string phone = Account("oldpass1");
         Show();
@@ -77,7 +77,7 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void J5_LogInByWechatQrCode()
+    public void LogInByWechatQrCode()
     {
         string phone = Account("secret1");
         Show();
@@ -97,7 +97,7 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void J6_ShowVersionAndCheckForUpdate()
+    public void ShowVersionAndCheckForUpdate()
     {
         // VersionView sits on a text of the scene's windows; the test gives it one.
         GameObject label = new GameObject("VersionText", typeof(Text));
@@ -132,7 +132,7 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void J7_TokenCheckedWhileSignedInAndLostNetworkQuits()
+    public void TokenCheckedWhileSignedInAndLostNetworkQuits()
     {
         string phone = Account("secret1");
         controller.login.OnLoginClick(false, phone, "secret1");
@@ -154,7 +154,7 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void J8_CrashIsReportedAsBug()
+    public void CrashIsReportedAsBug()
     {
         ExceptionHandling handling = controller.exceptionHandling;
         bool conserve = PublicAttribute.isConserve;

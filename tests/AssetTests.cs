@@ -127,10 +127,10 @@ public class AssetTests
         return Undownloaded(kind);
     }
 
-    // J62: the packages the server lists are downloaded, decrypted, unpacked into their folders and recorded as
+    // The packages the server lists are downloaded, decrypted, unpacked into their folders and recorded as
     // downloaded; each tile then shows as a local one, also on the next visit to its category.
     [Fact]
-    public void J62_DownloadPackagesFromTheServerList()
+    public void DownloadPackagesFromTheServerList()
     {
         string host = ProgramBoot.Server.BaseUrl;
         Transform[] tiles = ListBuildingPackages("居民楼", 2);
@@ -177,9 +177,9 @@ public class AssetTests
         return content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
     }
 
-    // J60: choosing "植物" in the props tree lists the built-in assets of that category (the master database's) as tiles.
+    // Choosing "植物" in the props tree lists the built-in assets of that category (the master database's) as tiles.
     [Fact]
-    public void J60_CategoryClickListsItsAssets()
+    public void CategoryClickListsItsAssets()
     {
         PropsTab();
         Click(PropsRow("植物"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
@@ -187,10 +187,10 @@ public class AssetTests
         Assert.Equal("植物", C.view.rightPanelCanvas.ButStr);
     }
 
-    // J61: the download-state toggles filter the listed chairs (a built-in one and the server's undownloaded one),
+    // The download-state toggles filter the listed chairs (a built-in one and the server's undownloaded one),
     // and the search field finds the built-in one by part of its name.
     [Fact]
-    public void J61_FilterByDownloadStateAndSearch()
+    public void FilterByDownloadStateAndSearch()
     {
         PropsTab();
         Open("椅子");
@@ -228,10 +228,10 @@ public class AssetTests
         ProgramBoot.RunUntil(() => Undownloaded("别墅").Length == 1);
     }
 
-    // J63: a saved scene names a bundle that is not on this machine; opening it asks to download, and on "yes" the
+    // A saved scene names a bundle that is not on this machine; opening it asks to download, and on "yes" the
     // package is fetched, unpacked into the folder the scene expects and recorded.
     [Fact]
-    public void J63_MissingBundleDownloadedWhenASceneOpens()
+    public void MissingBundleDownloadedWhenASceneOpens()
     {
         string url = ProgramBoot.Server.BaseUrl + "packages/Lamp_2201.zip";
         string bundle = Constant.CATCHPATH_DECOMPRESSION + "Lamp/Lamp.standalonewindows";
@@ -244,10 +244,10 @@ public class AssetTests
         Assert.Equal("Lamp", Row(url).ResourceName);
     }
 
-    // J63: "new" in the file menu lists the server's outdoor sample scenes not yet downloaded; double-clicking one
+    // "new" in the file menu lists the server's outdoor sample scenes not yet downloaded; double-clicking one
     // downloads it, unpacks it into its folder and records it as a scene.
     [Fact]
-    public void J63_SampleSceneDownloadedForANewProject()
+    public void SampleSceneDownloadedForANewProject()
     {
         ProgramBoot.SignInMember();   // sample scenes are for members (the A version)
         string url = ProgramBoot.Server.BaseUrl + "packages/Street_1101.zip";
@@ -288,11 +288,11 @@ public class AssetTests
         ProgramBoot.SignIn();
     }
 
-    // J64: an update build (ConfigurationTable's isResourceUpdate and isDeleteFiles) ships a fresh master database in
+    // An update build (ConfigurationTable's isResourceUpdate and isDeleteFiles) ships a fresh master database in
     // StreamingAssets; when the login canvas starts, the database is moved in and the downloaded packages and their rows
     // are removed.
     [Fact]
-    public void J64_DownloadedResourcesRemovedWhenAnUpdateStarts()
+    public void DownloadedResourcesRemovedWhenAnUpdateStarts()
     {
         string url = ProgramBoot.Server.BaseUrl + "packages/Vase_2202.zip", shipped = Application.streamingAssetsPath + "/master_v1.0.db";
         C.resourceDownload.HttpAssets(url, "Vase", null);
@@ -399,10 +399,10 @@ public class AssetTests
         return data == "" ? "" : string.Join(",", MenuBeanTools.ParseFromJson(data).Select(m => m.Name));
     }
 
-    // J65: in the favourites tree a signed-in user makes a folder under "人物", names it, renames it and deletes it;
+    // In the favourites tree a signed-in user makes a folder under "人物", names it, renames it and deletes it;
     // every change is saved on the server and a reload shows the saved tree.
     [Fact]
-    public void J65_FavouriteFoldersSavedOnTheServer()
+    public void FavouriteFoldersSavedOnTheServer()
     {
         SignIn();
         try

@@ -12,7 +12,7 @@ using Xunit;
 using static ProgramBoot;
 
 /// <summary>
-/// J46–J49: the camera, lens and depth of field, lights and sky, graphics options.
+/// The camera, lens and depth of field, lights and sky, graphics options.
 /// </summary>
 [Collection("program")]
 public class CameraTests
@@ -149,7 +149,7 @@ public class CameraTests
         EngineLoop.Step();
     }
 
-    // J46: Space enters camera mode, W moves the camera at the move speed the slider set, Esc leaves.
+    // Space enters camera mode, W moves the camera at the move speed the slider set, Esc leaves.
     [Fact]
     public void SpaceEntersCameraModeWhereWMovesAtTheSliderSpeedAndEscLeaves()
     {
@@ -224,7 +224,7 @@ public class CameraTests
         Assert.False(PublicAttribute.IsCustom);
     }
 
-    // J46: the frame buttons show the frame overlay, the joystick buttons move the camera, the layout
+    // The frame buttons show the frame overlay, the joystick buttons move the camera, the layout
     // arrows switch the joystick layout.
     [Fact]
     public void FramesAndJoysticks()
@@ -245,7 +245,7 @@ public class CameraTests
         Assert.Equal(new[] { false, true, false }, touch.Cast<Transform>().Select(t => t.gameObject.activeSelf).ToArray());
     }
 
-    // J46: the minimap marker follows the camera's place and heading; a click on the map moves the camera.
+    // The minimap marker follows the camera's place and heading; a click on the map moves the camera.
     // The minimap (its marker, the scene's size and the map image) is given here as the scene holds it.
     [Fact]
     public void MinimapFollowsTheCameraAndAClickMovesIt()
@@ -270,7 +270,7 @@ public class CameraTests
         Assert.Equal(new Vector3(750, 6, 400), cam.position);
     }
 
-    // J46: the assist panel lists the scene's preset camera positions; choosing one puts the camera there.
+    // The assist panel lists the scene's preset camera positions; choosing one puts the camera there.
     // The assist panel and its list-item prefab are given here as the scene holds them.
     [Fact]
     public void PresetPositionMovesTheCameraThere()
@@ -301,7 +301,7 @@ public class CameraTests
         Assert.Equal(45, Camera.main.transform.eulerAngles.y, 1);
     }
 
-    // J47: the lens popup's 85 mm preset narrows the view and slows the camera; the focal step button moves
+    // The lens popup's 85 mm preset narrows the view and slows the camera; the focal step button moves
     // on to 135 mm; depth of field turns on, takes a level for that lens, and turns off again.
     [Fact]
     public void LensPresetsAndDepthOfField()
@@ -349,7 +349,7 @@ public class CameraTests
         return light;
     }
 
-    // J48: the toolbar's light button opens the light panel on the scene's lights, its sliders set them;
+    // The toolbar's light button opens the light panel on the scene's lights, its sliders set them;
     // the night button darkens the sky and lights.
     [Fact]
     public void LightPanelAndNightSky()
@@ -383,7 +383,7 @@ public class CameraTests
         Assert.True(C.lights.currentLight.GetComponent<ItemLight>().isSun);
     }
 
-    // J49: the options panel's toggles set vsync, the fill light's shadows, the scene light and ambient
+    // The options panel's toggles set vsync, the fill light's shadows, the scene light and ambient
     // occlusion. The panel is given here as the scene holds it.
     [Fact]
     public void GraphicsOptions()

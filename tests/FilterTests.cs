@@ -134,10 +134,10 @@ public class FilterTests
         return root["data"].Cast<JsonData>().Single(d => (string)d["name"] == name);
     }
 
-    // J36: a shot's style and type, and the sliders moved on it, are kept as JSON in its row when
+    // A shot's style and type, and the sliders moved on it, are kept as JSON in its row when
     // another shot is picked, and come back into the panel when its type is chosen again.
     [Fact]
-    public void J36_StyleAndParametersAreKeptInTheShotRowAndReadBack()
+    public void StyleAndParametersAreKeptInTheShotRowAndReadBack()
     {
         long[] ids = OpenStoryboard(2);
         Assert.Equal("Original", (string)Stored(ids[0])["nowFilterBtn"]);
@@ -160,11 +160,11 @@ public class FilterTests
         Assert.Equal(7f, P.colorContrast.value);
     }
 
-    // J39: the left panel's filter arrows step through 3D (none), sketch (aberration) and outline
+    // The left panel's filter arrows step through 3D (none), sketch (aberration) and outline
     // (blueprint); each switches the main camera's effect components. The left panel's parts are
     // the camera tests' (their builder, so the panel is built once).
     [Fact]
-    public void J39_FilterArrowsSwitchTheCameraEffects()
+    public void FilterArrowsSwitchTheCameraEffects()
     {
         CameraTests.Workspace();
         Transform filter = C.view.leftPanel.transform.Find("Filter/Focus");
@@ -203,11 +203,11 @@ public class FilterTests
         return phone;
     }
 
-    // J37: a new account has no AI renders, so a draw opens the recharge tip; with three renders set on
+    // A new account has no AI renders, so a draw opens the recharge tip; with three renders set on
     // the server, the selected shot and then "all shots" send each shot's picture to imageAI/add and
     // keep the styled file as the shot's filter path; the server's quota is then spent.
     [Fact]
-    public void J37_AllShotsAreStyledWithinTheServerQuotaAndRefusedPastIt()
+    public void AllShotsAreStyledWithinTheServerQuotaAndRefusedPastIt()
     {
         string phone = SignIn();
         try

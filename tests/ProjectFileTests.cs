@@ -9,8 +9,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J17 project files (.sbm/.td): save, save as and open through the ReadyPanel's file menu, the file
-/// dialog answered with a path; the rules of opening a file. J18 (PanelInterfave, comdlg32) writes and
+/// Project files (.sbm/.td): save, save as and open through the ReadyPanel's file menu, the file
+/// dialog answered with a path; the rules of opening a file. The older .td way (PanelInterfave, comdlg32) writes and
 /// reads the same format.
 /// </summary>
 [Collection("program")]

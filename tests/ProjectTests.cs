@@ -9,7 +9,7 @@ using Xunit;
 using static ProgramBoot;
 
 /// <summary>
-/// J10–J16, J19–J21: projects and scenes from the ReadyPanel and the workspace, on the local database.
+/// Projects and scenes from the ReadyPanel and the workspace, on the local database.
 /// </summary>
 [Collection("program")]
 public class ProjectTests : IDisposable
@@ -202,7 +202,7 @@ public class ProjectTests : IDisposable
         EngineLoop.Run(2);
     }
 
-    // J14, J15: the scene is saved into its status-10 row when the user opens another scene, and
+    // The scene is saved into its status-10 row when the user opens another scene, and
     // loaded back with its items, camera, lights and depth of field when the user clicks it in the tree.
     [Fact]
     public void SceneSavedAndLoadedBack()
@@ -270,7 +270,7 @@ public class ProjectTests : IDisposable
         return C.view.readyPanel.transform.Find("Scroll View_ListModel/Viewport/Content/" + id);
     }
 
-    // J10: the file menu's recent list shows the projects whose file exists, each with its first shot.
+    // The file menu's recent list shows the projects whose file exists, each with its first shot.
     [Fact]
     public void RecentProjectsShowTheirFirstPicture()
     {
@@ -292,7 +292,7 @@ public class ProjectTests : IDisposable
         Assert.Equal(-1, Constant.CURRENT_PROJECTID);
     }
 
-    // J19: opening a recent project while an unsaved one is open asks to save first; "no" opens it.
+    // Opening a recent project while an unsaved one is open asks to save first; "no" opens it.
     [Fact]
     public void LeavingAnUnsavedProjectAsksToSave()
     {
@@ -307,7 +307,7 @@ public class ProjectTests : IDisposable
         Assert.Equal(1, Constant.CURRENT_SCENEID);
     }
 
-    // J19: "yes" on a project never saved asks for its file, writes it, then opens what the user asked for.
+    // "yes" on a project never saved asks for its file, writes it, then opens what the user asked for.
     [Fact]
     public void YesSavesANewProjectToItsFileThenOpensTheChosenOne()
     {
@@ -348,7 +348,7 @@ public class ProjectTests : IDisposable
         Assert.Single(JsonUtils.ParseSceneJson(C.mode.GetDataToProject(max + 1).scene_name));
     }
 
-    // J13: the file menu's "new scene" and a double-click on the empty 3D scene add a scene to the open
+    // The file menu's "new scene" and a double-click on the empty 3D scene add a scene to the open
     // project: no project row, and the scene left keeps its items.
     [Fact]
     public void FileMenuNewSceneAddsABlankSceneToTheOpenProject()
@@ -367,7 +367,7 @@ public class ProjectTests : IDisposable
         Assert.Contains("Table", Rows(id).Find(r => r.status == 10 && r.scene_ID == first).scene_path_3d);
     }
 
-    // J40 in a new project: the new empty scene's light is the current light, so a drop from the library
+    // A library drop in a new project: the new empty scene's light is the current light, so a drop from the library
     // (the editing tests' drag of their library entry) goes through to the sky's list.
     [Fact]
     public void ALibraryDropWorksInANewProject()
@@ -400,7 +400,7 @@ public class ProjectTests : IDisposable
         field.DeactivateInputField();
     }
 
-    // J16: a scene is renamed from its tree row's right-click menu, the project by double-clicking its
+    // A scene is renamed from its tree row's right-click menu, the project by double-clicking its
     // row; deleting another scene drops it from the project and its shots from the order.
     [Fact]
     public void RenameAndDeleteScenes()
@@ -434,7 +434,7 @@ public class ProjectTests : IDisposable
         Assert.Equal(second, Constant.CURRENT_SCENEID);
     }
 
-    // J20: on quit the engine calls QuitGame.QuitSaveData (GameManager.OnApplicationQuit's first step):
+    // On quit the engine calls QuitGame.QuitSaveData (GameManager.OnApplicationQuit's first step):
     // bound groups give their items back to the scene's item root, so the saved scene holds them;
     // a second quit-time save does the same for new groups. (The test does not quit the shared program.)
     [Fact]
@@ -478,7 +478,7 @@ public class ProjectTests : IDisposable
         Assert.False(root.gameObject.activeSelf);
     }
 
-    // J13: a 2D picture scene added to a 3D project (what the new-scene panel's 2D button runs; the
+    // A 2D picture scene added to a 3D project (what the new-scene panel's 2D button runs; the
     // panel's ~25 looked-up parts are not given here) gets the next scene id, a place in the project's
     // scene list and a 2D staging row, and the editor turns 2D.
     [Fact]

@@ -337,7 +337,7 @@ public class StoryboardTests : IDisposable
         Back();
     }
 
-    // J20: at quit the engine sends OnApplicationQuit to the scene's components (Application.Quit,
+    // At quit the engine sends OnApplicationQuit to the scene's components (Application.Quit,
     // which would end the shared program, is not called): the Controller's QuitStoryBoard saves the open storyboard.
     [Fact]
     public void QuitSavesTheOpenStoryboard()

@@ -226,7 +226,7 @@ public class TwoDTests : IDisposable
         return C.objectPool.mParent.Cast<Transform>().Single(t => t.name == "Background" && t.gameObject.activeSelf);
     }
 
-    // A background from the picture list (J54), as the 2D page holds it before the next job.
+    // A background from the picture list, as the 2D page holds it before the next job.
     static void WithBackground(Color color)
     {
         OpenPicturePanel();
@@ -242,7 +242,7 @@ public class TwoDTests : IDisposable
         mask.OnPointerUp(down);
     }
 
-    // J57: the eraser is a VIP feature (the unpaid account's toggle is locked): the job runs on behind the
+    // The eraser is a VIP feature (the unpaid account's toggle is locked): the job runs on behind the
     // lock from its toggle. Brushing clears pixels of the background's copy; save writes the mask; the scene's
     // data names it and a load puts the same pixels back on the brush canvas.
     [Fact]
@@ -317,7 +317,7 @@ public class TwoDTests : IDisposable
         EngineLoop.Run(2);
     }
 
-    // J55: the panel opens on the background's cached picture; Sure captures the frame into a new picture that
+    // The panel opens on the background's cached picture; Sure captures the frame into a new picture that
     // becomes the background, is stored in the capture and panel caches and copied for the brush.
     [Fact]
     public void FramedBackgroundIsCapturedAndBecomesTheBackground()
@@ -358,7 +358,7 @@ public class TwoDTests : IDisposable
         return C.view.twoDUIPanel.transform.Find("Controller/" + name).GetComponent<Button>();
     }
 
-    // J56: a click on the background selects it (the test calls the selection the click ends in). Up/Down step
+    // A click on the background selects it (the test calls the selection the click ends in). Up/Down step
     // its depth by the background interval, Top/Bottom go one step past FloorManager's bounds and stay once
     // there, Reset clears the scene.
     [Fact]
@@ -404,7 +404,7 @@ public class TwoDTests : IDisposable
         EngineLoop.Run(2);
         Assert.DoesNotContain(C.objectPool.mParent.Cast<Transform>(), t => t.name == "Background" && t.gameObject.activeSelf);
     }
-    // J59: the wall tiles of the older asset panel (ModelItemPanel.LoadItemAsset) carry "Item_Wall" and the
+    // The wall tiles of the older asset panel (ModelItemPanel.LoadItemAsset) carry "Item_Wall" and the
     // picture's path; the test gives such a tile its UILock child, and the wall prefab what Wall, its
     // handles and the selection look up: the "rotation" rect with its image and collider, plus/minus/reset,
     // a drag handle, an ItemStatesControl. The click selection (AllItemControl) reads the hover tip, the

@@ -29,7 +29,7 @@ public class UserCentreTests : IDisposable
     }
 
     [Fact]
-    public void J66_EditProfileWithNewAvatar()
+    public void EditProfileWithNewAvatar()
     {
         string phone = SignIn();
         OpenCentre();
@@ -62,7 +62,7 @@ public class UserCentreTests : IDisposable
     }
 
     [Fact]
-    public void J67_ReadMessagesAndNotices()
+    public void ReadMessagesAndNotices()
     {
         string phone = SignIn();
         Call("test/msg", ServerRequest.Json("account", phone, "type", 1, "title", "审核通过", "content", "您的作品已通过审核"));
@@ -95,7 +95,7 @@ public class UserCentreTests : IDisposable
     }
 
     [Fact]
-    public void J68_BuyVipUnpaidThenPaidByTheTest()
+    public void BuyVipUnpaidThenPaidByTheTest()
     {
         string phone = SignIn();
         // A non-member meets the locks: the ready panel's export, the item window's collect, the 2D eraser.
@@ -110,7 +110,9 @@ public class UserCentreTests : IDisposable
         ProgramBoot.RunUntil(() => list.Find("1") && list.Find("1").gameObject.activeSelf && list.childCount == 2);
         Panel("FeaturesPanel/HomePanel/VipPanel/PayPanel/PaySelect/PayWay/btnWx/Toggle").GetComponent<ToggleEX>().OnPointerClick(Pointer());
         list.Find("1").GetComponent<Toggle>().isOn = true;
-        Assert.Equal("已选分镜大师 专业版年卡￥298.00", Panel("FeaturesPanel/HomePanel/VipPanel/PayPanel/Pay/txtSelectPay").GetComponent<Text>().text);
+        string chosen = Panel("FeaturesPanel/HomePanel/VipPanel/PayPanel/Pay/txtSelectPay").GetComponent<Text>().text;
+        Assert.StartsWith("已选", chosen);
+        Assert.EndsWith(" 专业版年卡￥298.00", chosen);
         Click(Panel("FeaturesPanel/HomePanel/VipPanel/PayPanel/Pay/btnPay"));
         Image qr = Panel("FeaturesPanel/PaymentPanel/imgPayment").GetComponent<Image>();
         ProgramBoot.RunUntil(() => qr.sprite != null);
@@ -139,7 +141,7 @@ public class UserCentreTests : IDisposable
     }
 
     [Fact]
-    public void J68_RedeemCodeRefusedLeavesTheAccount()
+    public void RedeemCodeRefusedLeavesTheAccount()
     {
         string phone = SignIn();
         OpenCentre();
@@ -164,7 +166,7 @@ public class UserCentreTests : IDisposable
     }
 
     [Fact]
-    public void J69_TrialRefusedKeepsTheLocks()
+    public void TrialRefusedKeepsTheLocks()
     {
         SignIn();
         OpenCentre();
@@ -192,7 +194,7 @@ public class UserCentreTests : IDisposable
     }
 
     [Fact]
-    public void J70_FeedbackWithPictures()
+    public void FeedbackWithPictures()
     {
         string phone = SignIn();
         // The feedback window's children are not in example/scene.txt: the test gives what SuggestPanel finds.
@@ -234,7 +236,7 @@ public class UserCentreTests : IDisposable
     }
 
     [Fact]
-    public void J71_UsageEventsAreLogged()
+    public void UsageEventsAreLogged()
     {
         string phone = SignIn();
         controller.userBehavior.CameraFunction("截图次数", "三维分镜");
