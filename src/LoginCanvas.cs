@@ -122,11 +122,15 @@ public class LoginCanvas : MonoBehaviour
     }
 
     /// <summary>
-    /// Each time the login window is shown, the server is asked for a newer version.
+    /// Each time the login window is shown, the server is asked for a newer version; the first time
+    /// from Start, once every Awake (ConfigurationTable's server address among them) has run.
     /// </summary>
     void OnEnable()
     {
-        controller.login.CheckUpdate();
+        if (mUpdatePanel != null)
+        {
+            controller.login.CheckUpdate();
+        }
     }
 
     void Start()
@@ -134,6 +138,7 @@ public class LoginCanvas : MonoBehaviour
 
         InitViews();
         InitListener();
+        controller.login.CheckUpdate();
 
 
         Debug.Log("是否更新数据：：" + PublicAttribute.isResourceUpdate);
