@@ -10,11 +10,11 @@ using MVCS;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class AccountTests : IDisposable
 {
-    private static readonly System.Random random = new System.Random();
     private readonly ControllerManager controller = ControllerManager.Instance;
     private readonly LoginCanvas canvas = ControllerManager.Instance.view.loginCanvas;
 
@@ -28,7 +28,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void LogInWithPasswordAndRememberIt()
     {
-        string phone = Account("secret1");
+        string phone = Register("secret1");
         Show();
         Field("LoginPanel/InputField_UserName").text = phone;
         Field("LoginPanel/InputField_Password").text = "secret1";
@@ -64,7 +64,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void ResetPasswordBySmsCode()
     {
-        string phone = Account("oldpass1");
+        string phone = Register("oldpass1");
         Show();
         Click("LoginPanel/Btn_ForgetPassword");
         Field("ForgetPasswordPanel/InputField_VerificationCode").text = AskCode("ForgetPasswordPanel", phone, 801);
@@ -79,7 +79,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void LogInByWechatQrCode()
     {
-        string phone = Account("secret1");
+        string phone = Register("secret1");
         Show();
         // The scene's QR image object holds an Image; example/scene.txt only names the object.
         Image qr = canvas.transform.Find("LoginPanel/WechatCode/wechatImage").gameObject.GetComponent<Image>() ?? canvas.transform.Find("LoginPanel/WechatCode/wechatImage").gameObject.AddComponent<Image>();
@@ -134,7 +134,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void TokenCheckedWhileSignedInAndLostNetworkQuits()
     {
-        string phone = Account("secret1");
+        string phone = Register("secret1");
         controller.login.OnLoginClick(false, phone, "secret1");
         ProgramBoot.RunUntil(() => Constant.USER_NAME == phone);
         // The 60 s loop started at login first asks winInet (Windows only) whether the network is up;
@@ -183,7 +183,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void WrongPasswordIsRefused()
     {
-        string phone = Account("secret1");
+        string phone = Register("secret1");
         Text toast = controller.view.transform.Find("hintCanvas/ToastPanel/Text").GetComponent<Text>();
         toast.text = "";
         controller.login.OnLoginClick(false, phone, "secret2");
@@ -247,7 +247,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void RememberedAccountIsReadBackAfterRestartAndLogsInByItself()
     {
-        string phone = Account("secret1");
+        string phone = Register("secret1");
         LoginUIPanel first = LegacyPanel();
         first.transform.Find("WhiteBG/Background/InputField_UserName").GetComponent<InputField>().text = phone;
         first.transform.Find("WhiteBG/Background/InputField_Password").GetComponent<InputField>().text = "secret1";
@@ -277,7 +277,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void ReloginAnswerLeadsToTheExitPrompt()
     {
-        string phone = Account("secret1");
+        string phone = Register("secret1");
         controller.login.OnLoginClick(false, phone, "secret1");
         ProgramBoot.RunUntil(() => Constant.USER_NAME == phone);
         // The same account logs in on another machine.
@@ -345,38 +345,11 @@ public class AccountTests : IDisposable
         File.Delete(Application.dataPath + "/num.txt");
     }
 
-    private static string NewPhone()
-    {
-        lock (random)
-        {
-            return "13" + random.Next(100000000, 999999999);
-        }
-    }
-
-    /// <summary>
-    /// An account registered on the server by its own calls.
-    /// </summary>
-    private static string Account(string password)
-    {
-        string phone = NewPhone();
-        Call("rest/api/account/sendMsgCode", ServerRequest.Json("phone", phone, "type", 800));
-        Call("rest/api/account/reg", ServerRequest.Json("phone", phone, "password", password, "code", ProgramBoot.Server.Code(phone, 800)));
-        return phone;
-    }
-
     private static long UserId(string phone)
     {
         return (long)(int)Call("test/state", "{}")["users"][phone]["id"];
     }
 
-    private static JsonData Call(string path, string json)
-    {
-        using (WebClient web = new WebClient { Encoding = Encoding.UTF8 })
-        {
-            web.Headers[HttpRequestHeader.ContentType] = "application/json";
-            return JsonMapper.ToObject(web.UploadString(ProgramBoot.Server.BaseUrl + path, json));
-        }
-    }
 
     /// <summary>
     /// The older login window (LoginUIPanel) is in no scene here: the test gives it the children and

@@ -362,22 +362,6 @@ public class AssetTests
         return views.GetComponent<CollectView>();
     }
 
-    static string SignIn()
-    {
-        string phone = "17" + new System.Random().Next(100000000, 999999999);
-        foreach (var call in new[] { Tuple.Create("sendMsgCode", "{\"phone\":\"" + phone + "\",\"type\":800}"), Tuple.Create("reg", "") })
-        {
-            string json = call.Item2 != "" ? call.Item2 : "{\"phone\":\"" + phone + "\",\"password\":\"secret1\",\"code\":\"" + ProgramBoot.Server.Code(phone, 800) + "\"}";
-            using (System.Net.WebClient web = new System.Net.WebClient { Encoding = Encoding.UTF8 })
-            {
-                web.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
-                web.UploadString(ProgramBoot.Server.BaseUrl + "rest/api/account/" + call.Item1, json);
-            }
-        }
-        C.login.OnLoginClick(false, phone, "secret1");
-        ProgramBoot.RunUntil(() => Constant.USER_NAME == phone && Constant.USER_BEAN != null);
-        return phone;
-    }
 
     // The user's stored records of one type, as the server answers dataStore/list.
     static LitJson.JsonData Store(int type)
@@ -404,7 +388,7 @@ public class AssetTests
     [Fact]
     public void FavouriteFoldersSavedOnTheServer()
     {
-        SignIn();
+        SignInNew();
         try
         {
             Folders();
@@ -454,7 +438,7 @@ public class AssetTests
     [Fact]
     public void FavouriteRenamedMovedAndDeleted()
     {
-        SignIn();
+        SignInNew();
         try
         {
             BuildCollect();

@@ -252,21 +252,10 @@ public class ExportTests
     /// </summary>
     static Action SignIn(out string phone)
     {
-        phone = "16" + new System.Random().Next(100000000, 999999999);
-        Call("rest/api/account/sendMsgCode", ServerRequest.Json("phone", phone, "type", 800));
-        Call("rest/api/account/reg", ServerRequest.Json("phone", phone, "password", "secret1", "code", ProgramBoot.Server.Code(phone, 800)));
-        ProgramBoot.SignIn(phone, "secret1");
+        phone = SignInNew();
         return () => ProgramBoot.SignIn();
     }
 
-    static JsonData Call(string path, string json)
-    {
-        using (WebClient web = new WebClient { Encoding = Encoding.UTF8 })
-        {
-            web.Headers[HttpRequestHeader.ContentType] = "application/json";
-            return JsonMapper.ToObject(web.UploadString(ProgramBoot.Server.BaseUrl + path, json));
-        }
-    }
 
     static JsonData[] Orders(string phone)
     {

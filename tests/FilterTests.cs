@@ -184,24 +184,7 @@ public class FilterTests
         Assert.Equal("三维", filter.Find("Text").GetComponent<Text>().text);
     }
 
-    static JsonData Call(string path, string json)
-    {
-        using (WebClient web = new WebClient { Encoding = Encoding.UTF8 })
-        {
-            web.Headers[HttpRequestHeader.ContentType] = "application/json";
-            return JsonMapper.ToObject(web.UploadString(ProgramBoot.Server.BaseUrl + path, json));
-        }
-    }
 
-    static string SignIn()
-    {
-        string phone = "16" + DateTime.Now.Ticks % 1000000000;
-        Call("rest/api/account/sendMsgCode", ServerRequest.Json("phone", phone, "type", 800));
-        Call("rest/api/account/reg", ServerRequest.Json("phone", phone, "password", "secret1", "code", ProgramBoot.Server.Code(phone, 800)));
-        C.login.OnLoginClick(false, phone, "secret1");
-        ProgramBoot.RunUntil(() => Constant.USER_NAME == phone && Constant.USER_BEAN != null);
-        return phone;
-    }
 
     // A new account has no AI renders, so a draw opens the recharge tip; with three renders set on
     // the server, the selected shot and then "all shots" send each shot's picture to imageAI/add and
@@ -209,7 +192,7 @@ public class FilterTests
     [Fact]
     public void AllShotsAreStyledWithinTheServerQuotaAndRefusedPastIt()
     {
-        string phone = SignIn();
+        string phone = SignInNew();
         try
         {
             long[] ids = OpenStoryboard(2);

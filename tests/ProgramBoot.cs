@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -64,34 +65,62 @@ public sealed class ProgramBoot : IDisposable
         RunUntil(() => Constant.USER_BEAN != before && Constant.USER_NAME == phone);
     }
 
+    static readonly System.Random random = new System.Random();
+
+    public static string NewPhone()
+    {
+        lock (random)
+        {
+            return "13" + random.Next(100000000, 999999999);
+        }
+    }
+
+    /// <summary>
+    /// A new account registered on the server by its own calls, with the code the server issued. Returns its phone.
+    /// </summary>
+    public static string Register(string password = Password)
+    {
+        string phone = NewPhone();
+        Call("rest/api/account/sendMsgCode", ServerRequest.Json("phone", phone, "type", 800));
+        Call("rest/api/account/reg", ServerRequest.Json("phone", phone, "password", password, "code", Server.Code(phone, 800)));
+        return phone;
+    }
+
+    /// <summary>
+    /// A new account, registered and signed in through the login controller. Returns its phone.
+    /// </summary>
+    public static string SignInNew()
+    {
+        string phone = Register();
+        SignIn(phone);
+        return phone;
+    }
+
     /// <summary>
     /// A new account that is a member: its year-card order (placed by the program) is paid by the
     /// server stand-in's test lever, and it signs in. Returns its phone.
     /// </summary>
     public static string SignInMember()
     {
-        string phone = "139" + new System.Random().Next(10000000, 99999999);
-        Call("rest/api/account/sendMsgCode", "{\"phone\":\"" + phone + "\",\"type\":800}");
-        Call("rest/api/account/reg", "{\"phone\":\"" + phone + "\",\"password\":\"secret1\",\"code\":\"" + Server.Code(phone, 800) + "\"}");
-        SignIn(phone, "secret1");
+        string phone = SignInNew();
         SNBean order = null;
         MVCS.ControllerManager.Instance.personalCenter.OrderAdd(1, sn => order = sn);
         RunUntil(() => order != null);
-        Call("test/pay", "{\"sn\":\"" + order.sn.snCode + "\"}");
-        SignIn(phone, "secret1");
+        Call("test/pay", ServerRequest.Json("sn", order.sn.snCode));
+        SignIn(phone);
         Assert.True(PublicAttribute.IsDredgeVip);
         return phone;
     }
 
     /// <summary>
-    /// A call to the server stand-in (its REST paths or a test's own /test/... lever).
+    /// A call to the server stand-in (its REST paths or a test's own /test/... lever); its JSON answer.
     /// </summary>
-    public static string Call(string path, string json)
+    public static JsonData Call(string path, string json)
     {
         using (System.Net.WebClient web = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
         {
             web.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
-            return web.UploadString(Server.BaseUrl + path, json);
+            return JsonMapper.ToObject(web.UploadString(Server.BaseUrl + path, json));
         }
     }
 

@@ -10,11 +10,11 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static ProgramBoot;
 
 [Collection("program")]
 public class UserCentreTests : IDisposable
 {
-    private static readonly System.Random random = new System.Random();
     private static bool built;
     private readonly ControllerManager controller = ControllerManager.Instance;
 
@@ -31,7 +31,7 @@ public class UserCentreTests : IDisposable
     [Fact]
     public void EditProfileWithNewAvatar()
     {
-        string phone = SignIn();
+        string phone = SignInNew();
         OpenCentre();
         Click(Panel("FeaturesPanel/HomePanel/MsgPanel/UserPanel/btn_Edtior"));
         Transform edit = Panel("FeaturesPanel/CompilePanel");
@@ -64,7 +64,7 @@ public class UserCentreTests : IDisposable
     [Fact]
     public void ReadMessagesAndNotices()
     {
-        string phone = SignIn();
+        string phone = SignInNew();
         Call("test/msg", ServerRequest.Json("account", phone, "type", 1, "title", "审核通过", "content", "您的作品已通过审核"));
         OpenCentre();
         Click(Panel("Toolbar/Group/btnMsg"));
@@ -97,7 +97,7 @@ public class UserCentreTests : IDisposable
     [Fact]
     public void BuyVipUnpaidThenPaidByTheTest()
     {
-        string phone = SignIn();
+        string phone = SignInNew();
         // A non-member meets the locks: the ready panel's export, the item window's collect, the 2D eraser.
         Transform collect = Find("mainCanvas/Windows/TransCtrl/TransCtrlCharacter/Collect");
         Toggle eraser = controller.view.twoDBrushPanel.StartbrushToggle;
@@ -143,7 +143,7 @@ public class UserCentreTests : IDisposable
     [Fact]
     public void RedeemCodeRefusedLeavesTheAccount()
     {
-        string phone = SignIn();
+        string phone = SignInNew();
         OpenCentre();
         Click(Panel("FeaturesPanel/HomePanel/MsgPanel/VipPanel/btnCharger"));
         Assert.True(Panel("FeaturesPanel/HomePanel/VipCharger").gameObject.activeSelf);
@@ -168,7 +168,7 @@ public class UserCentreTests : IDisposable
     [Fact]
     public void TrialRefusedKeepsTheLocks()
     {
-        SignIn();
+        SignInNew();
         OpenCentre();
         Find("mainCanvas/PersonalCenter").gameObject.SetActive(false);
         Transform collect = Find("mainCanvas/Windows/TransCtrl/TransCtrlCharacter/Collect");
@@ -196,7 +196,7 @@ public class UserCentreTests : IDisposable
     [Fact]
     public void FeedbackWithPictures()
     {
-        string phone = SignIn();
+        string phone = SignInNew();
         // The feedback window's children are not in example/scene.txt: the test gives what SuggestPanel finds.
         Transform panel = Find("hintCanvas/suggestPanel");
         if (!panel.GetComponent<SuggestPanel>())
@@ -238,7 +238,7 @@ public class UserCentreTests : IDisposable
     [Fact]
     public void UsageEventsAreLogged()
     {
-        string phone = SignIn();
+        string phone = SignInNew();
         controller.userBehavior.CameraFunction("截图次数", "三维分镜");
         controller.userBehavior.StoryBoardInterface("导出入口选择", "故事版页面进入");
         ProgramBoot.RunUntil(() => State()["logActions"].Cast<JsonData>().Count(l => (string)l["owner"] == phone) == 2);
@@ -248,19 +248,6 @@ public class UserCentreTests : IDisposable
         Assert.StartsWith("第一层：相机功能", controller.userBehavior.list[1]);
     }
 
-    private string SignIn()
-    {
-        string phone;
-        lock (random)
-        {
-            phone = "15" + random.Next(100000000, 999999999);
-        }
-        Call("rest/api/account/sendMsgCode", ServerRequest.Json("phone", phone, "type", 800));
-        Call("rest/api/account/reg", ServerRequest.Json("phone", phone, "password", "secret1", "code", ProgramBoot.Server.Code(phone, 800)));
-        controller.login.OnLoginClick(false, phone, "secret1");
-        ProgramBoot.RunUntil(() => Constant.USER_NAME == phone && Constant.USER_BEAN != null);
-        return phone;
-    }
 
     /// <summary>
     /// The tool bar's VIP button opens the personal centre (ViewManager's UserInfoPanel entry) on its home tab.
@@ -468,12 +455,4 @@ public class UserCentreTests : IDisposable
         return State()["orders"].Cast<JsonData>().Where(o => (string)o["owner"] == phone).ToArray();
     }
 
-    private static JsonData Call(string path, string json)
-    {
-        using (WebClient web = new WebClient { Encoding = Encoding.UTF8 })
-        {
-            web.Headers[HttpRequestHeader.ContentType] = "application/json";
-            return JsonMapper.ToObject(web.UploadString(ProgramBoot.Server.BaseUrl + path, json));
-        }
-    }
 }
