@@ -112,6 +112,17 @@ public class EditingTests
         Tap(KeyCode.Mouse0);
     }
 
+    // The items clicked one after another with Ctrl held down.
+    static void CtrlClick(params GameObject[] items)
+    {
+        Input.PressKey(KeyCode.LeftControl);
+        EngineLoop.Step();
+        foreach (GameObject item in items)
+            Click(item);
+        Input.ReleaseKey(KeyCode.LeftControl);
+        EngineLoop.Step();
+    }
+
     static void RightClick(Vector3 at)
     {
         Point(at);
@@ -223,12 +234,7 @@ public class EditingTests
         OpenScene();
         GameObject a = Drag("Chair", new Vector3(-2, 0, 2)), b = Drag("Chair", new Vector3(2, 0, 2)), c = Drag("Chair", new Vector3(0, 0, 5));
         Click(c);
-        Input.PressKey(KeyCode.LeftControl);
-        EngineLoop.Step();
-        Click(a);
-        Click(b);
-        Input.ReleaseKey(KeyCode.LeftControl);
-        EngineLoop.Step();
+        CtrlClick(a, b);
         Assert.Equal(new[] { c, a, b }, C.allItemControl.CtrlSelectItems);
         int steps = C.commandManager.CommandStep;
         Tap(KeyCode.Delete);
@@ -335,11 +341,7 @@ public class EditingTests
         OpenScene();
         GameObject a = Drag("Chair", new Vector3(-2, 0, 2)), b = Drag("Chair", new Vector3(2, 0, 2)), c = Drag("Chair", new Vector3(0, 0, 6));
         Click(a);
-        Input.PressKey(KeyCode.LeftControl);
-        EngineLoop.Step();
-        Click(b);
-        Input.ReleaseKey(KeyCode.LeftControl);
-        EngineLoop.Step();
+        CtrlClick(b);
         RightClick(b.GetComponent<Collider>().bounds.center);
         Menu("Binding");
         Click(c);
@@ -464,11 +466,7 @@ public class EditingTests
         OpenScene();
         GameObject a = Drag("Chair", new Vector3(-2, 0, 2)), b = Drag("Chair", new Vector3(2, 0, 2));
         Click(a);
-        Input.PressKey(KeyCode.LeftControl);
-        EngineLoop.Step();
-        Click(b);
-        Input.ReleaseKey(KeyCode.LeftControl);
-        EngineLoop.Step();
+        CtrlClick(b);
         RightClick(b.GetComponent<Collider>().bounds.center);
         Menu("Copy");
         Point(new Vector3(0, 50, 100));
