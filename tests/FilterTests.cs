@@ -109,7 +109,7 @@ public class FilterTests
             });
         Click(C.view.projectPanel.transform.Find("EnterStoryBG"));
         ProgramBoot.RunUntil(() => C.view.storyGridPanel.Cast<Transform>().Select(t => t.name).SequenceEqual(ids.Select(i => i.ToString())) && C.view.storyBoardPanel.mExportBtn != null);
-        EngineLoop.Run(15);
+        ProgramBoot.Settle();
         return ids.ToArray();
     }
 
@@ -210,14 +210,14 @@ public class FilterTests
             Assert.True(string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(ids[1]).filter_path_3d));
             Click(P.transform.Find("BtnPanel/AllDrawBtn"));
             Click(C.view.hintCanvas.transform.Find("filterAllConfirmPanel/filterAllConfirm/BtnYes"));
-            ProgramBoot.RunUntil(() => ids.All(i => !string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(i).filter_path_3d)));
+            // both rows take their filter file, and both styled pictures are downloaded
+            ProgramBoot.RunUntil(() => ids.All(i => !string.IsNullOrEmpty(C.mode.SelectSigPictureFromID(i).filter_path_3d)) && P.realFilterCount == 2);
             foreach (long i in ids)
             {
                 DB_SigPictrureBean row = C.mode.SelectSigPictureFromID(i);
                 Assert.Equal("filter_" + row.shot_path_3d, row.filter_path_3d);
                 Assert.Equal(File.ReadAllBytes(Constant.CATCHPATH_CAPTURE + row.shot_path_3d), File.ReadAllBytes(Constant.CATCHPATH_CAPTURE + row.filter_path_3d));
             }
-            Assert.Equal(2, P.realFilterCount);
 
             Click(P.transform.Find("BtnPanel/SingleDrawBtn"));
             ProgramBoot.RunUntil(() => charge.gameObject.activeSelf);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
@@ -135,6 +136,18 @@ public sealed class ProgramBoot : IDisposable
             System.Threading.Thread.Sleep(2);
         }
         Assert.True(done(), "the program did not get there in " + frames + " frames");
+    }
+
+    /// <summary>
+    /// Steps frames until no coroutine waits on a download (a picture being read, a server reply), as a
+    /// user waits until the page has loaded, then the given frames more.
+    /// </summary>
+    public static void Settle(int frames = 15)
+    {
+        const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+        System.Reflection.FieldInfo running = typeof(Coroutine).GetField("running", hidden), stack = typeof(Coroutine).GetField("stack", hidden);
+        RunUntil(() => !((System.Collections.IEnumerable)running.GetValue(null)).Cast<object>().Any(c => ((System.Collections.IEnumerable)stack.GetValue(c)).OfType<WWW>().Any()));
+        EngineLoop.Run(frames);
     }
 
     /// <summary>

@@ -191,7 +191,7 @@ public class StoryboardTests : IDisposable
     {
         C.view.projectPanel.transform.Find("EnterStoryBG").GetComponent<Button>().onClick.Invoke();
         ProgramBoot.RunUntil(() => Names(Grid()).SequenceEqual(ids.Select(i => i.ToString())) && C.view.storyBoardPanel.mExportBtn != null);
-        EngineLoop.Run(15);
+        ProgramBoot.Settle();
     }
 
     static Transform[] Grid()
@@ -396,7 +396,7 @@ public class StoryboardTests : IDisposable
     {
         Panel.Find(button).GetComponent<Button>().onClick.Invoke();
         ProgramBoot.RunUntil(() => C.view.mStoryShootContent.childCount == 0 || !Shots()[0].name.Contains("Clone"));
-        EngineLoop.Run(15);
+        ProgramBoot.Settle();
     }
 
     [Fact]
