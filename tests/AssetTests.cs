@@ -50,10 +50,7 @@ public class AssetTests
             typeof(DemoScene2Script).GetField("mTreeView", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(views.GetComponent(t), Ui(p, "ModelItem/Background/Scroll View_" + t.Name.Replace("View", "") + "/Scroll View_Search/Viewport/Content/TreeScrollView/Viewport/TreeView").GetComponent<Tree>());
 
-        GameObject prefabs = new GameObject("prefabs");
-        prefabs.SetActive(false);
-        GameObject tile = new GameObject("Img_Item", typeof(RectTransform), typeof(Image), typeof(Button));
-        tile.transform.SetParent(prefabs.transform, false);
+        GameObject tile = Prefab("Prefabs/Img_Item", typeof(RectTransform), typeof(Image), typeof(Button)).gameObject;
         Ui(tile.transform, "Select");
         tile.AddComponent<RightPanelItemClick>();
         Ui(tile.transform, "Text", typeof(Text));
@@ -61,7 +58,6 @@ public class AssetTests
         Ui(tile.transform, "UILock", typeof(Button));
         Ui(tile.transform, "schedule", typeof(Image), typeof(Button));
         Ui(tile.transform, "schedule/Text", typeof(Text));
-        Resources.Register("Prefabs/Img_Item", tile);
 
         C.view.ShowUIPanel(EnumController.UIPanelType.RightPanel);
         EngineLoop.Step();

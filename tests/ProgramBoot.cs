@@ -138,6 +138,25 @@ public sealed class ProgramBoot : IDisposable
         Assert.True(done(), "the program did not get there in " + frames + " frames");
     }
 
+    static GameObject prefabs;
+
+    /// <summary>
+    /// A prefab where the project's resources would hold one: an object with the given components, named as the
+    /// path's last part, under an inactive root (a prefab is not in the scene), registered at the path.
+    /// </summary>
+    public static Transform Prefab(string path, params Type[] components)
+    {
+        if (!prefabs)
+        {
+            prefabs = new GameObject("prefabs");
+            prefabs.SetActive(false);
+        }
+        Transform prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), components).transform;
+        prefab.SetParent(prefabs.transform, false);
+        Resources.Register(path, prefab.gameObject);
+        return prefab;
+    }
+
     /// <summary>
     /// Steps frames until no coroutine waits on a download (a picture being read, a server reply), as a
     /// user waits until the page has loaded, then the given frames more.

@@ -66,11 +66,8 @@ public class QuickPictureTests
         left.toggle_FocusDepth = Ui(v, "mainCanvas/LeftPanel/Depth", typeof(Toggle)).GetComponent<Toggle>();
         left.beautify = GameObject.Find("MainCamera").GetComponent<BeautifyEffect.Beautify>();
 
-        // The quick-picture holder prefab (under an inactive root, as a prefab is not in the scene).
-        GameObject prefabs = new GameObject("prefabs");
-        prefabs.SetActive(false);
-        Transform h = new GameObject("QuickPictureHolder", typeof(RectTransform), typeof(QuickPictureItem)).transform;
-        h.SetParent(prefabs.transform, false);
+        // The quick-picture holder and the bin's item prefabs.
+        Transform h = Prefab("Prefabs/QuickPictureHolder", typeof(RectTransform), typeof(QuickPictureItem));
         Ui(h, "WaterMark");
         Ui(h, "RawImg_BG");
         Ui(h, "Bar/Img_Position");
@@ -80,11 +77,7 @@ public class QuickPictureTests
         Ui(h, "Img_Icon/SelectStatusGo/Img_Top", typeof(Image));
         Ui(h, "Img_Icon/SelectStatusGo/Img_Bottom", typeof(Image));
         Ui(h, "Img_Icon", typeof(Image), typeof(DoubleClikeButton), typeof(QuickPictureFlag), typeof(QuickPictureEvent), typeof(DragPicture)).gameObject.tag = "QuickPicture";
-        Resources.Register("Prefabs/QuickPictureHolder", h.gameObject);
-        Transform r = new GameObject("Img_RecycleViewItem", typeof(RectTransform), typeof(Image), typeof(RecyclePictureItem), typeof(RecyclePictureFlag)).transform;
-        r.SetParent(prefabs.transform, false);
-        Ui(r, "Btn_QuickPic", typeof(Button));
-        Resources.Register("Prefabs/Img_RecycleViewItem", r.gameObject);
+        Ui(Prefab("Prefabs/Img_RecycleViewItem", typeof(RectTransform), typeof(Image), typeof(RecyclePictureItem), typeof(RecyclePictureFlag)), "Btn_QuickPic", typeof(Button));
     }
 
     /// <summary>

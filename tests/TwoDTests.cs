@@ -93,12 +93,8 @@ public class TwoDTests : IDisposable
                 typeof(MonoBehaviour).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(b, false);
         two.gameObject.SetActive(true);
 
-        GameObject prefabs = new GameObject("prefabs");
-        prefabs.SetActive(false);
-        Transform bg = new GameObject("Background", typeof(SpriteRenderer), typeof(BGObject)).transform;
-        bg.SetParent(prefabs.transform, false);
+        Transform bg = Prefab("Prefabs/Item/Background", typeof(SpriteRenderer), typeof(BGObject));
         new GameObject("ForwardBackGround", typeof(SpriteRenderer)).transform.SetParent(bg, false);
-        Resources.Register("Prefabs/Item/Background", bg.gameObject);
     }
 
     static string Png(Color color)
@@ -417,15 +413,11 @@ public class TwoDTests : IDisposable
         SceneLight();
         if (!Resources.Load<GameObject>("Prefabs/Item/Item_Wall"))
         {
-            GameObject prefabs = new GameObject("prefabs");
-            prefabs.SetActive(false);
-            Transform w = new GameObject("Item_Wall", typeof(RectTransform), typeof(BoxCollider), typeof(Wall), typeof(ItemStatesControl)).transform;
-            w.SetParent(prefabs.transform, false);
+            Transform w = Prefab("Prefabs/Item/Item_Wall", typeof(RectTransform), typeof(BoxCollider), typeof(Wall), typeof(ItemStatesControl));
             Ui(w, "rotation", typeof(Image), typeof(BoxCollider));
             Ui(w, "rotation/right", typeof(WallOnDrag));
             foreach (string b in new[] { "plus", "minus", "reset" })
                 Ui(w, "rotation/" + b, typeof(Button));
-            Resources.Register("Prefabs/Item/Item_Wall", w.gameObject);
         }
         string pic = Png(Color.red);
         ItemDragEvent tile = new GameObject("Img_Item", typeof(RectTransform), typeof(ItemDragEvent)).GetComponent<ItemDragEvent>();
@@ -526,15 +518,11 @@ public class TwoDTests : IDisposable
         SceneLight();
         if (!Resources.Load<GameObject>("Prefabs/Item/Item_BGPanel"))
         {
-            GameObject prefabs = new GameObject("prefabs");
-            prefabs.SetActive(false);
-            Transform i = new GameObject("Item_BGPanel", typeof(RectTransform), typeof(RawImage), typeof(PictureObjItem)).transform;
+            Transform i = Prefab("Prefabs/Item/Item_BGPanel", typeof(RectTransform), typeof(RawImage), typeof(PictureObjItem));
             i.gameObject.tag = "uiselect";
-            i.SetParent(prefabs.transform, false);
             Ui(i, "ImgGraffiti", typeof(RawImage));
             Ui(i, "ImgText", typeof(RawImage));
             Ui(i, "OutlineWrapper");
-            Resources.Register("Prefabs/Item/Item_BGPanel", i.gameObject);
         }
         ItemDragEvent tile = new GameObject("Img_Item", typeof(RectTransform), typeof(ItemDragEvent)).GetComponent<ItemDragEvent>();
         Ui(tile.transform, "UILock").gameObject.SetActive(false);
