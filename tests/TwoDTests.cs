@@ -87,11 +87,7 @@ public class TwoDTests : IDisposable
             Ui(sp, b, typeof(Button));
         ((RectTransform)C.view.areaTrans.transform).sizeDelta = new Vector2(32, 18);
         // another test may have shown the left panel before these parts existed: they load again
-        two.gameObject.SetActive(false);
-        foreach (MonoBehaviour b in new MonoBehaviour[] { C.view.twoDUIPanel, C.view.twoDBrushPanel })
-            foreach (string f in new[] { "awoken", "started" })
-                typeof(MonoBehaviour).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(b, false);
-        two.gameObject.SetActive(true);
+        CameraTests.Reload(two.gameObject, C.view.twoDUIPanel, C.view.twoDBrushPanel);
 
         Transform bg = Prefab("Prefabs/Item/Background", typeof(SpriteRenderer), typeof(BGObject));
         new GameObject("ForwardBackGround", typeof(SpriteRenderer)).transform.SetParent(bg, false);
