@@ -171,14 +171,16 @@ public class EditingTests
         return new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
     }
 
-    // Drags the library entry of the prefab onto the floor at the given point, as the engine delivers it.
-    internal static GameObject Drag(string item, Vector3 at)
+    // Drags the library entry of the prefab (with its picture, for a wall) onto the floor at the given point, as the
+    // engine delivers it.
+    internal static GameObject Drag(string item, Vector3 at, string loadPath = null)
     {
         GameObject entry = new GameObject(item, typeof(RectTransform), typeof(Image), typeof(ItemDragEvent));
         new GameObject("UILock", typeof(RectTransform)).transform.SetParent(entry.transform, false);
         entry.transform.Find("UILock").gameObject.SetActive(false);
         ItemDragEvent drag = entry.GetComponent<ItemDragEvent>();
         drag.mItemAssetName = item;
+        drag.loadPath = loadPath;
         EngineLoop.Step();
         drag.OnBeginDrag(Pointer());
         EngineLoop.Step();

@@ -416,14 +416,7 @@ public class TwoDTests : IDisposable
                 Ui(w, "rotation/" + b, typeof(Button));
         }
         string pic = Png(Color.red);
-        ItemDragEvent tile = new GameObject("Img_Item", typeof(RectTransform), typeof(ItemDragEvent)).GetComponent<ItemDragEvent>();
-        Ui(tile.transform, "UILock").gameObject.SetActive(false);
-        tile.mItemAssetName = "Item_Wall";
-        tile.loadPath = pic;
-        var drag = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
-        tile.OnBeginDrag(drag);
-        tile.OnDrag(drag);
-        tile.OnEndDrag(drag);
+        EditingTests.Drag("Item_Wall", Vector3.zero, pic);
         Func<Wall> wall = () => C.objectPool.mParent.Cast<Transform>().Single(t => t.name == "Item_Wall" && t.gameObject.activeSelf).GetComponent<Wall>();
         Func<Image> image = () => wall().transform.Find("rotation").GetComponent<Image>();
         ProgramBoot.RunUntil(() => image().sprite != null);
@@ -520,14 +513,7 @@ public class TwoDTests : IDisposable
             Ui(i, "ImgText", typeof(RawImage));
             Ui(i, "OutlineWrapper");
         }
-        ItemDragEvent tile = new GameObject("Img_Item", typeof(RectTransform), typeof(ItemDragEvent)).GetComponent<ItemDragEvent>();
-        Ui(tile.transform, "UILock").gameObject.SetActive(false);
-        tile.mItemAssetName = "Item_BGPanel";
-        var drag = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
-        tile.OnBeginDrag(drag);
-        tile.OnDrag(drag);
-        tile.OnEndDrag(drag);
-        GameObject item = C.allItemControl.SelectItemGo;
+        GameObject item = EditingTests.Drag("Item_BGPanel", Vector3.zero);
         Assert.Equal("Item_BGPanel", item.name);
 
         GameObject board = new GameObject("DrawPanel", typeof(RectTransform));
