@@ -168,7 +168,8 @@ public class AssetTests
         Assert.Equal(EnumController.AssetDownLoadType.Not, tile.GetComponent<RightPanelItemClick>().loadType);
     }
 
-    static string[] Shown(Transform content)
+    // The captions of the tiles a content shows.
+    internal static string[] Shown(Transform content)
     {
         return content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
     }
@@ -264,12 +265,9 @@ public class AssetTests
         Ui(ready, intro + "SceneText", typeof(Text));
         C.view.newPanel.mBtnProjectCreateEnter = C.view.newPanel.mBtnProjectCreateEnter ?? Ui(ready, intro + "CreateProjectScene", typeof(Button)).GetComponent<Button>();
         C.view.newPanel.btnText = C.view.newPanel.btnText ?? Ui(ready, intro + "CreateProjectScene/Text", typeof(Text)).GetComponent<Text>();
-        GameObject item = new GameObject("Btn_SampleSceneItem", typeof(RectTransform), typeof(DoubleClikeButton), typeof(SceneItemEnterShow), typeof(UISceneEvent));
-        item.transform.SetParent(new GameObject("scenePrefabs").transform, false);
-        item.transform.parent.gameObject.SetActive(false);
+        Transform item = Prefab("Prefabs/Btn_SampleSceneItem", typeof(RectTransform), typeof(DoubleClikeButton), typeof(SceneItemEnterShow), typeof(UISceneEvent));
         foreach (string c in new[] { "Img_Icon", "Image", "Txt_Name", "schedule", "schedule/Text" })
-            Ui(item.transform, c, c == "Img_Icon" || c == "schedule" ? typeof(Image) : c == "Image" ? typeof(RectTransform) : typeof(Text));
-        Resources.Register("Prefabs/Btn_SampleSceneItem", item);
+            Ui(item, c, c == "Img_Icon" || c == "schedule" ? typeof(Image) : c == "Image" ? typeof(RectTransform) : typeof(Text));
 
         C.view.ShowUIPanel(EnumController.UIPanelType.ReadyPanel);
         ready.Find("leftMune/new").GetComponent<Button>().onClick.Invoke();

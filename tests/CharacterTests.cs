@@ -235,17 +235,12 @@ public class CharacterTests
         return content;
     }
 
-    static string[] Shown(Transform content)
-    {
-        return content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
-    }
-
     [Fact]
     public void AnActionPresetFromTheToolbarIsAppliedToTheSelectedCharacter()
     {
         CharacterItem woman = Character(MenType.Women, EnumController.CharacterType.Woman);
         Transform content = ActionTiles(woman, "Btn_Walk");
-        Assert.Equal(new[] { "散步" }, Shown(content));
+        Assert.Equal(new[] { "散步" }, AssetTests.Shown(content));
         // a non-VIP's preset is locked (the trial check refuses): the step behind the lock is the tile's click
         content.Find("101").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(201, woman.status);
@@ -256,11 +251,11 @@ public class CharacterTests
     {
         CharacterItem man = Character(MenType.Men, EnumController.CharacterType.Man);
         Transform content = ActionTiles(man, "Btn_Run");
-        Assert.Equal(new[] { "慢跑" }, Shown(content));
+        Assert.Equal(new[] { "慢跑" }, AssetTests.Shown(content));
         content.Find("102").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(102, man.status);
         CharacterItem boy = Character(MenType.Men, EnumController.CharacterType.Boy);
-        Assert.Equal(new[] { "少年散步" }, Shown(ActionTiles(boy, "Btn_Walk")));
+        Assert.Equal(new[] { "少年散步" }, AssetTests.Shown(ActionTiles(boy, "Btn_Walk")));
     }
 
     [Fact]
@@ -268,7 +263,7 @@ public class CharacterTests
     {
         CharacterItem woman = Character(MenType.Women, EnumController.CharacterType.Woman);
         Transform content = ActionTiles(woman, "Btn_Face", true);
-        Assert.Equal(new[] { "微笑" }, Shown(content));
+        Assert.Equal(new[] { "微笑" }, AssetTests.Shown(content));
         content.Find("11").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(21, woman.face);
     }
