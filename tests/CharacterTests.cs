@@ -223,10 +223,9 @@ public class CharacterTests
         AssetTests.Build();
         if (Resources.Load<GameObject>("Prefabs/Img_Content") == null)
         {
-            GameObject tile = new GameObject("Img_Content", typeof(RectTransform), typeof(Image), typeof(Button));
-            Ui(tile.transform, "Text", typeof(Text));
-            Ui(tile.transform, "UILock", typeof(Image), typeof(Button));
-            Resources.Register("Prefabs/Img_Content", tile);
+            Transform tile = Prefab("Prefabs/Img_Content", typeof(RectTransform), typeof(Image), typeof(Button));
+            Ui(tile, "Text", typeof(Text));
+            Ui(tile, "UILock", typeof(Image), typeof(Button));
         }
         C.allItemControl.CharacterType = character;
         C.view.toolBarPanel.transform.Find("Btn_Character/Img_CharacterBG/" + (face ? "" : "Btn_Action/Content/") + toolButton).GetComponent<Button>().onClick.Invoke();
