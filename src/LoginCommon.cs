@@ -243,10 +243,9 @@ public class LoginCommon
             string url = data == null ? null : ToolsCommon.GetJsonString(data, "url");
             if (string.IsNullOrEmpty(url))
             {
-                controller.view.loginCanvas.SetSelfRefresh(false);
+                controller.view.loginCanvas.SetUpdatePanel(false);
                 return;
             }
-            controller.view.loginCanvas.SetUpdateRefeshWindon(false);
             controller.view.loginCanvas.SetUpdateScrollbar(true);
             update = new HttpDownLoad();
             update.DownLoad(url, Application.persistentDataPath + "/Update", path =>
@@ -259,7 +258,7 @@ public class LoginCommon
 
     public void BtnRefeshOff()
     {
-        controller.view.loginCanvas.SetSelfRefresh(false);
+        controller.view.loginCanvas.SetUpdatePanel(false);
     }
 
     public void UpdateScrollbar(GameObject scrollbar, GameObject schedule)
@@ -423,12 +422,13 @@ public class LoginCommon
     }
 
     /// <summary>
-    /// After a log in: the local database opens, the main window replaces the login window and the
-    /// user's membership sets the locks.
+    /// After a log in: the local database opens (and drops the rows of downloads an update build
+    /// removed), the main window replaces the login window and the user's membership sets the locks.
     /// </summary>
     private void EnterProgram()
     {
         controller.mode.TypeInit();
+        controller.controllerCommon.UserDeleteFiles();
         controller.view.loginCanvas.SetSelfRefresh(false);
         controller.tool.ShowUserInfo();
         controller.view.personal.SetVip(Constant.USER_BEAN.userData);

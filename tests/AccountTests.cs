@@ -109,25 +109,30 @@ public class AccountTests : IDisposable
         EngineLoop.Step();
         Assert.Equal("版本 V1.0.0", view.txtVersion.text);
 
-        // No newer version: the update window closes the login window.
-        Show();
-        canvas.SetUpdatePanel(true);
-        canvas.SetUpdateRefeshWindon(true);
-        Click("UpdatePanel/refreshWindo/onButton");
-        ProgramBoot.RunUntil(() => !canvas.gameObject.activeSelf);
-
-        // A newer one: the login window, once shown, opens the update window with its news; the window
-        // gives way to the download's progress bar. (The package is missing, so the download ends without
-        // opening an installer and quitting the shared program.)
+        // A newer version: the login window, once shown, opens the update window with its news. "Update" shows the
+        // download's progress bar in it (the package is missing, so the download ends without opening an installer
+        // and quitting the shared program); "later" closes only that window, and the user signs in.
         Call("test/version", ServerRequest.Json("versionCode", 2, "url", ProgramBoot.Server.BaseUrl + "packages/missing-setup.exe", "info", "新功能"));
-        canvas.SetUpdatePanel(false);
+        string phone = Register("secret1");
         Show();
         ProgramBoot.RunUntil(() => canvas.transform.Find("UpdatePanel/refreshWindo").gameObject.activeInHierarchy);
         Assert.Equal("新功能", Find<Text>("UpdatePanel/refreshWindo/peculiarity").text);
         Assert.False(canvas.transform.Find("UpdatePanel/refreshWindo/Scrollbar").gameObject.activeSelf);
         Click("UpdatePanel/refreshWindo/onButton");
-        ProgramBoot.RunUntil(() => !canvas.transform.Find("UpdatePanel/refreshWindo").gameObject.activeSelf);
-        Assert.True(canvas.transform.Find("UpdatePanel/refreshWindo/Scrollbar").gameObject.activeSelf);
+        ProgramBoot.RunUntil(() => canvas.transform.Find("UpdatePanel/refreshWindo/Scrollbar").gameObject.activeInHierarchy);
+        Click("UpdatePanel/refreshWindo/offButton");
+        Assert.False(canvas.transform.Find("UpdatePanel").gameObject.activeSelf);
+        Field("LoginPanel/InputField_UserName").text = phone;
+        Field("LoginPanel/InputField_Password").text = "secret1";
+        Click("LoginPanel/Btn_Login");
+        ProgramBoot.RunUntil(() => Constant.USER_NAME == phone && !canvas.gameObject.activeSelf);
+
+        // "Update" with no package for the version closes only the update window too.
+        Call("test/version", ServerRequest.Json("versionCode", 3, "info", "新功能"));
+        Show();
+        ProgramBoot.RunUntil(() => canvas.transform.Find("UpdatePanel/refreshWindo").gameObject.activeInHierarchy);
+        Click("UpdatePanel/refreshWindo/onButton");
+        ProgramBoot.RunUntil(() => !canvas.transform.Find("UpdatePanel").gameObject.activeSelf);
         Assert.True(canvas.gameObject.activeSelf);
     }
 

@@ -283,38 +283,37 @@ public class AssetTests
     }
 
     // An update build (ConfigurationTable's isResourceUpdate and isDeleteFiles) ships a fresh master database in
-    // StreamingAssets; when the login canvas starts, the database is moved in and the downloaded packages and their rows
-    // are removed.
+    // StreamingAssets. A user who downloaded a package starts it as the README's online start does (a program of its
+    // own, in an application domain, on a copy of this data folder): the login window's start moves the database in
+    // and removes the packages; the package's row goes once the user signs in and the local database opens.
     [Fact]
     public void DownloadedResourcesRemovedWhenAnUpdateStarts()
     {
-        string url = ProgramBoot.Server.BaseUrl + "packages/Vase_2202.zip", shipped = Application.streamingAssetsPath + "/master_v1.0.db";
+        string url = ProgramBoot.Server.BaseUrl + "packages/Vase_2202.zip", root = DataRoot + "-update";
         C.resourceDownload.HttpAssets(url, "Vase", null);
         ProgramBoot.RunUntil(() => Row(url) != null && File.Exists(Constant.CATCHPATH_DECOMPRESSION + "Vase/Vase.standalonewindows"));
-        File.Copy(Constant.CATCH_DBMASTER, shipped);
-        Directory.CreateDirectory(Application.streamingAssetsPath + "/CatchFile");
+        foreach (string file in Directory.GetFiles(DataRoot, "*", SearchOption.AllDirectories).Where(f => !f.StartsWith(DataRoot + "/server")))
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(root + file.Substring(DataRoot.Length)));
+            File.Copy(file, root + file.Substring(DataRoot.Length));
+        }
+        Directory.CreateDirectory(root + "/Data/StreamingAssets/CatchFile");
+        File.Copy(Constant.CATCH_DBMASTER, root + "/Data/StreamingAssets/master_v1.0.db");
+        AppDomain update = ProgramBoot.Start(root, UpdateBuildStart);
+        Assert.False((bool)update.GetData("package"));
+        Assert.False((bool)update.GetData("row"));
+    }
+
+    static void UpdateBuildStart()
+    {
+        Program.Boot();
+        // The update build's scene gives its ConfigurationTable these values.
         PublicAttribute.isResourceUpdate = PublicAttribute.isDeleteFiles = true;
-        // The login canvas starts as in an update build's first scene: a copy of the scene's one, whose panels the login
-        // controller takes in afresh; the login window's size is given back after.
-        var panels = C.login.loginPanel;
-        int width = Screen.width, height = Screen.height;
-        C.login.loginPanel = new System.Collections.Generic.Dictionary<EnumController.LoginPanel, GameObject>();
-        GameObject canvas = UnityEngine.Object.Instantiate(C.view.loginCanvas.gameObject);
-        canvas.SetActive(true);
-        try
-        {
-            ProgramBoot.RunUntil(() => !File.Exists(shipped) && !Directory.Exists(Constant.CATCHPATH_DECOMPRESSION));
-        }
-        finally
-        {
-            PublicAttribute.isResourceUpdate = PublicAttribute.isDeleteFiles = PublicAttribute.isClearTypeData = false;
-            C.login.loginPanel = panels;
-            UnityEngine.Object.Destroy(canvas);
-            Screen.SetResolution(width, height, false);
-            EngineLoop.Step();
-        }
-        Assert.True(File.Exists(Constant.CATCH_DBMASTER));
-        Assert.Null(Row(url));
+        EngineLoop.Run(3);
+        ProgramBoot.RunUntil(() => !File.Exists(Application.streamingAssetsPath + "/master_v1.0.db"));
+        ProgramBoot.LogIn((string)AppDomain.CurrentDomain.GetData("phone"), Password);
+        AppDomain.CurrentDomain.SetData("package", Directory.Exists(Constant.CATCHPATH_DECOMPRESSION + "Vase"));
+        AppDomain.CurrentDomain.SetData("row", Row(InterfaceConstant.HOST + "packages/Vase_2202.zip") != null);
     }
 
     // The favourites: the scene holds a CollectViewController wired to the five collect trees, each with its right-click

@@ -48,11 +48,36 @@ public sealed class ProgramBoot : IDisposable
         // The success panel's way back to the login panel is a serialized event of the scene.
         find("RegisterPanelSucceed").gameObject.SetActive(false);
         find("LoginPanel").gameObject.SetActive(true);
-        find("LoginPanel/InputField_UserName").GetComponent<InputField>().text = Phone;
-        find("LoginPanel/InputField_Password").GetComponent<InputField>().text = Password;
-        find("LoginPanel/Btn_Login").GetComponent<Button>().onClick.Invoke();
-        RunUntil(() => Constant.USER_NAME == Phone && !login.gameObject.activeSelf);
+        LogIn(Phone, Password);
         EngineLoop.Run(3);
+    }
+
+    /// <summary>
+    /// Types the account on the login window and presses its log-in button; waits until the main window replaced it.
+    /// </summary>
+    public static void LogIn(string phone, string password)
+    {
+        Transform login = MVCS.ControllerManager.Instance.view.loginCanvas.transform;
+        login.Find("LoginPanel/InputField_UserName").GetComponent<InputField>().text = phone;
+        login.Find("LoginPanel/InputField_Password").GetComponent<InputField>().text = password;
+        login.Find("LoginPanel/Btn_Login").GetComponent<Button>().onClick.Invoke();
+        RunUntil(() => Constant.USER_NAME == phone && !login.gameObject.activeSelf);
+    }
+
+    /// <summary>
+    /// A program of its own, in a new application domain with the given data folder (and this process's server and
+    /// use-type settings), where the given steps start it as the README's online start does. The steps and the test
+    /// trade values through the domain's data.
+    /// </summary>
+    public static AppDomain Start(string root, CrossAppDomainDelegate steps)
+    {
+        AppDomain domain = AppDomain.CreateDomain(root, null, AppDomain.CurrentDomain.SetupInformation);
+        domain.SetData("root", root);
+        domain.SetData("phone", Register());
+        // The data folder is set in a call of its own, before the start's types take their paths from it.
+        domain.DoCallBack(() => Application.DataRoot = (string)AppDomain.CurrentDomain.GetData("root"));
+        domain.DoCallBack(steps);
+        return domain;
     }
 
     /// <summary>
