@@ -49,6 +49,10 @@ UNION ALL SELECT 600 + i, 2, 'sleeve/shirt' || i, 'nan_shirt' || i, i, 0, 2, 1, 
 UNION ALL SELECT 700 + i, 2, 'longpants/pants' || i, 'nan_pants' || i, i, 0, 3, 2, 1, '裤子' || i FROM n WHERE i <= 16
 UNION ALL SELECT 800 + i, 2, 'shoe/shoes' || i, 'nan_shoes' || i, i, 0, 4, 1, 1, '鞋' || i FROM n WHERE i <= 1;
 INSERT INTO clothing_table VALUES (51, 1, NULL, 'nv_suit1', 1, 1, 0, 0, 1, '2', '2', '2', '2', NULL, '冬装');
+-- The garments of the default outfits a non-member may keep (PeopleDressControl.OnConfirmBtn; by clothingSort a woman's
+-- hair 7, tops 11/18, trousers 15/18, shoes 1/2, a man's hair 8, top 6, trousers 11/16, shoes 1) have SetClothState's free ids.
+UPDATE clothing_table SET id = CASE id WHEN 107 THEN 19 WHEN 211 THEN 24 WHEN 218 THEN 34 WHEN 315 THEN 42 WHEN 318 THEN 354
+    WHEN 401 THEN 355 WHEN 402 THEN 8 WHEN 508 THEN 373 WHEN 606 THEN 245 WHEN 711 THEN 370 WHEN 716 THEN 238 WHEN 801 THEN 428 ELSE id END;
 
 -- action_table: the action and face presets of the right panel (DB_ActionBean). profession_type 1 (commonly);
 -- action_type 1 walk, 2 run, 3 sit, 4 stand, 5 lie, 6 face; na_action_id/nv_action_id the male/female animator

@@ -161,6 +161,22 @@ public class ExportToPayPanel : UIPanel
     {
         showMoneyText.text = allMoney.ToString();
     }
+    /// <summary>
+    /// Counts the storyboard's shots; every shot starts chosen.
+    /// </summary>
+    private void SetCount()
+    {
+        controller.exportToPayControl.GetAllCount(allitemNum);
+        SetImportNum(int.Parse(allitemNum.text));
+    }
+
+    // Each time the panel opens again (its Start ran on the first opening), the shots are counted again.
+    void OnEnable()
+    {
+        if (allitemNum != null)
+            SetCount();
+    }
+
     protected override void InitListener()
     {
         
@@ -171,9 +187,7 @@ public class ExportToPayPanel : UIPanel
         controller.exportToPayControl.GetNowState(errorNews);
         controller.exportToPayControl.GetNowActivityNews(showEventContent,onePriceText,originalPriceText);
         controller.exportToPayControl.GetOrderAndExportNum(orderNum, importNum);
-        controller.exportToPayControl.GetAllCount(allitemNum);
-        // Every shot starts chosen.
-        SetImportNum(int.Parse(allitemNum.text));
+        SetCount();
         editNewsBtn.onClick.AddListener(() =>
         {
             controller.exportToPayControl.GoToEditNew();

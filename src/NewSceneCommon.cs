@@ -170,14 +170,18 @@ public class NewSceneCommon
         List<GameObject> list = sceneType == EnumController.SceneType.Inside
             ? (isProject ? itemGoInSideList : NewItemInSideList)
             : (isProject ? itemGoOutSideList : NewItemOutSideList);
-        foreach (GameObject old in list)
+        // Both types share the panel's parent: the other type's list goes too.
+        foreach (List<GameObject> shown in isProject ? new[] { itemGoInSideList, itemGoOutSideList } : new[] { NewItemInSideList, NewItemOutSideList })
         {
-            if (old)
+            foreach (GameObject old in shown)
             {
-                UnityEngine.Object.Destroy(old);
+                if (old)
+                {
+                    UnityEngine.Object.Destroy(old);
+                }
             }
+            shown.Clear();
         }
-        list.Clear();
         GameObject prefab = Resources.Load<GameObject>("Prefabs/Btn_SampleSceneItem");
         List<GameObject> all = new List<GameObject>();
         controller.mode.SelectOrderUserDataByResourceSceneType(EnumController.AssetType.Scene, sceneType, beans =>

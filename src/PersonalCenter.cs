@@ -128,6 +128,7 @@ public class PersonalCenter
         }
         controller.controllerCommon.IsVipCheck(isVip);
         controller.view.readyPanel.UpdataReadyPanelLock(isVip);
+        controller.view.storyBoardPanel.SetUpdataExportState(isVip);
         controller.view.twoDBrushPanel.SetStartBrushTroggleState(isVip);
     }
 

@@ -252,8 +252,8 @@ public class PictureObjItem : ItemStatesControl
                 graffitiPath = data["graPath"].ToString();
                 textPath = data["textPath"].ToString();
             }           
-            // textData is read with ToJson, not ToString, so nested JSON is kept as a JSON string.
-            string textData = data["textData"].ToJson();
+            // textData is the labels' JSON, written as a string: it is read back as that string.
+            string textData = data["textData"].ToString();
             float width = float.Parse(data["width"].ToString());
             float height = float.Parse(data["height"].ToString());
             float posX = float.Parse(data["posX"].ToString());

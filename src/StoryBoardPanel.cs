@@ -664,7 +664,7 @@ public class StoryBoardPanel : UIPanel
     /// </summary>
     private void InIt()
     {
-        mExportBtnOpenLock = mExportBtn.transform.Find("OpenLock").GetComponent<Button>();
+        mExportBtnOpenLock = transform.Find("EdiotrPanelBG/ExportBtn/OpenLock").GetComponent<Button>();
     }
 
     public void SetUpdataExportState(bool isvip)

@@ -274,6 +274,14 @@ public class AssetTests
         Func<Transform> street = () => C.view.readyPanel.mSampleProjectTrans.Cast<Transform>().Select(t => t.GetComponent<UISceneEvent>())
             .LastOrDefault(t => t && t.callback != null && t.GetComponent<SceneItemEnterShow>().scenesName == "Street")?.transform;
         ProgramBoot.RunUntil(() => street() != null);
+        // 室内 after 室外 lists the indoor scenes alone; 室外 again for the street.
+        Func<string[]> shown = () => C.view.readyPanel.mSampleProjectTrans.Cast<Transform>().Select(t => t.GetComponent<SceneItemEnterShow>().scenesName).ToArray();
+        ready.Find(chooser + "SceneBtnPanel/InSideButton").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => shown().Contains("Classroom"));
+        EngineLoop.Step();
+        Assert.DoesNotContain("Street", shown());
+        ready.Find(chooser + "SceneBtnPanel/OutSideButton").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => street() != null);
         EngineLoop.Step();
         Assert.Equal("双击下载", street().Find("schedule/Text").GetComponent<Text>().text);
         street().GetComponent<DoubleClikeButton>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left, clickCount = 2 });

@@ -192,6 +192,10 @@ public class CharacterTests
         Click("leftMent/clothes");
         GameObject tile = Tile("nv_shirt5");
         Assert.True(tile.transform.Find("UILock").gameObject.activeSelf);
+        // the default outfits' tops are free: open, and first
+        Transform[] tops = C.view.clothingPanel.btnPanel.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+        Assert.Equal(new[] { "nv_shirt11", "nv_shirt18" }, tops.Where(t => !t.Find("UILock").gameObject.activeSelf).Select(t => t.name));
+        Assert.Equal(new[] { "nv_shirt11", "nv_shirt18" }, tops.Take(2).Select(t => t.name));
         // the step behind the lock is the tile's click: a non-VIP's confirm of a non-default outfit goes to the VIP offer
         tile.GetComponent<Button>().onClick.Invoke();
         Click("downMent/btnOn");

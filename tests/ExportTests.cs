@@ -306,11 +306,15 @@ public class ExportTests
         OpenStoryboard(2);
         Transform pay = PayPanel();
         // A non-member's click on the export settings' export button opens the pay panel, every shot chosen.
-        C.view.storyBoardPanel.mExportBtn.onClick.Invoke();
-        EngineLoop.Step();
-        Export.Find("PreAndExport/ExportBtn").GetComponent<Button>().onClick.Invoke();
-        EngineLoop.Run(2);
-        Assert.True(pay.gameObject.activeSelf);
+        Action open = () =>
+        {
+            C.view.storyBoardPanel.mExportBtn.onClick.Invoke();
+            EngineLoop.Step();
+            Export.Find("PreAndExport/ExportBtn").GetComponent<Button>().onClick.Invoke();
+            EngineLoop.Run(2);
+            Assert.True(pay.gameObject.activeSelf);
+        };
+        open();
         Assert.Equal("2", pay.Find("OperationPanel/CalculateMoneyImage/ShowSelectItem/SelectItemNum").GetComponent<Text>().text);
         Text price = pay.Find("OperationPanel/Consulting content/PriceSet/MoneyNum").GetComponent<Text>();
         ProgramBoot.RunUntil(() => price.text == "1.00");   // the export goods (category 3), not the year card
@@ -335,6 +339,12 @@ public class ExportTests
         pay.parent.Find("ExportPayPanel/RetBtn").GetComponent<Button>().onClick.Invoke();
         pay.Find("OperationPanel/ExitBtn").GetComponent<Button>().onClick.Invoke();
         Assert.False(pay.gameObject.activeSelf);
+        Back();
+        // Opened again for a storyboard of three shots, it counts and chooses them again.
+        OpenStoryboard(3);
+        open();
+        Assert.Equal("3", pay.Find("OperationPanel/CalculateMoneyImage/ShowSelectItem/SelectItemNum").GetComponent<Text>().text);
+        pay.Find("OperationPanel/ExitBtn").GetComponent<Button>().onClick.Invoke();
         Back();
         signOut();
     }

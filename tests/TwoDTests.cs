@@ -498,7 +498,7 @@ public class TwoDTests : IDisposable
     // opens the whiteboard on it. The prefabs are not written: the panel item gets its layers and outline,
     // the whiteboard (a hidden object under the view) what DrawView.initView, DrawText, PictureEditCapture
     // and their serialized fields name. Import, graffiti and a text are saved as three PNG layers on the
-    // item; its saved position comes back on a reload.
+    // item; its saved position and label come back on a reload.
     [Fact]
     public void WhiteboardSavesImportGraffitiAndTextAsThreeLayersOnTheBackgroundPanel()
     {
@@ -516,9 +516,7 @@ public class TwoDTests : IDisposable
         GameObject item = EditingTests.Drag("Item_BGPanel", Vector3.zero);
         Assert.Equal("Item_BGPanel", item.name);
 
-        GameObject board = new GameObject("DrawPanel", typeof(RectTransform));
-        board.SetActive(false);
-        board.transform.SetParent(C.view.transform, false);
+        GameObject board = C.view.transform.Find("DrawPanel").gameObject;
         Transform d = board.transform;
         foreach (string b in new[] { "EditorPic/BtnTranslateScale", "EditorPic/BtnImportPic", "EditorPic/BtnFont", "EditorPic/BtnGraffiti", "EditorPic/BtnBGEdit", "UIWidget/BtnUp", "UIWidget/BtnDown", "UIWidget/BtnSure", "UIWidget/BtnCancel", "UIWidget/BtnRefresh" })
             Ui(d, b, typeof(Image), typeof(Button));
@@ -548,7 +546,7 @@ public class TwoDTests : IDisposable
         Set(capture, "rawImageBG", Ui(area, "BG", typeof(RawImage)).GetComponent<RawImage>());
         Set(capture, "rawImageGraffiti", Ui(area, "Graffiti", typeof(RawImage)).GetComponent<RawImage>());
         Set(capture, "captureCamera", Ui(d, "CaptureCamera", typeof(Camera)).GetComponent<Camera>());
-        DrawMgr mgr = board.AddComponent<DrawMgr>();
+        DrawMgr mgr = board.GetComponent<DrawMgr>();
         Set(mgr, "_drawView", view);
         Set(mgr, "_pictureEditCapture", capture);
         RectTransform paint = (RectTransform)Ui(C.view.transform, "DrawCanvas/Painter", typeof(RawImage), typeof(ScreenShotPainter));
@@ -582,11 +580,25 @@ public class TwoDTests : IDisposable
         Assert.Contains("hello", picture.pictureData.TextData);
         ProgramBoot.RunUntil(() => item.transform.Find("ImgGraffiti").GetComponent<RawImage>().texture != null);
 
-        // the scene's data of the item is read back into an item at the same place
+        // the saved scene's data of the panel, loaded back (the scene's other parts need the whole left panel), gives
+        // the panel at the same place, and its whiteboard opens with the label
         ((RectTransform)item.transform).anchoredPosition = new Vector2(3, 4);
-        string json = picture.GetItemJson();
-        ((RectTransform)item.transform).anchoredPosition = Vector2.zero;
-        Assert.Equal(picture.pictureData.GraffitiPath, picture.ParseItemJson(json).GraffitiPath);
+        LitJson.JsonData data = LitJson.JsonMapper.ToObject(SceneData.SaveSceneData())["data"];
+        LitJson.JsonData saved = Enumerable.Range(0, data.Count).Select(i => data[i]).Single(x => x["itemName"].ToString() == "Item_BGPanel");
+        C.objectPool.Recycle(item);
+        SceneData.ABLoadSceneData("{\"name\":\"PanelScene\",\"data\":[" + saved.ToJson() + "]}");
         Assert.Equal(new Vector2(3, 4), ((RectTransform)item.transform).anchoredPosition);
+        edit.onClick.Invoke();
+        EngineLoop.Step();
+        Assert.Equal("hello", text.GetTextGoList().Single().GetComponentInChildren<Text>().text);
+        d.Find("UIWidget/BtnCancel").GetComponent<Button>().onClick.Invoke();
+        ProgramBoot.RunUntil(() => !board.activeSelf);
+
+        // the 2D picture panel's edit button opens the whiteboard too
+        OpenPicturePanel();
+        PanelButton("Btn_EditPic").onClick.Invoke();
+        Assert.True(board.activeSelf);
+        d.Find("UIWidget/BtnCancel").GetComponent<Button>().onClick.Invoke();
+        PanelButton("BG/Btn_Cancel").onClick.Invoke();
     }
 }

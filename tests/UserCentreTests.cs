@@ -98,8 +98,11 @@ public class UserCentreTests : IDisposable
     public void BuyVipUnpaidThenPaidByTheTest()
     {
         string phone = SignInNew();
-        // A non-member meets the locks: the ready panel's export, the item window's collect, the 2D eraser.
+        // A non-member meets the locks: the ready panel's and the storyboard page's export, the item window's collect,
+        // the 2D eraser.
         Transform collect = Find("mainCanvas/Windows/TransCtrl/TransCtrlCharacter/Collect");
+        GameObject storyLock = Find("mainCanvas/StoryboardPanel/EdiotrPanelBG/ExportBtn/OpenLock").gameObject;
+        Assert.True(storyLock.activeSelf);
         Toggle eraser = controller.view.twoDBrushPanel.StartbrushToggle;
         Assert.True(controller.view.readyPanel.btnExport_Suo.gameObject.activeSelf);
         Assert.True(collect.Find("UILock").gameObject.activeSelf);
@@ -135,6 +138,7 @@ public class UserCentreTests : IDisposable
         Assert.True(Panel("FeaturesPanel/HomePanel").gameObject.activeSelf);
         // The member's locks come off.
         Assert.False(controller.view.readyPanel.btnExport_Suo.gameObject.activeSelf);
+        Assert.False(storyLock.activeSelf);
         Assert.False(collect.Find("UILock").gameObject.activeSelf);
         Assert.True(collect.GetComponent<Button>().interactable);
         Assert.True(eraser.interactable);

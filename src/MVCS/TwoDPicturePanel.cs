@@ -252,6 +252,8 @@ namespace MVCS
             verimg_Background_0.gameObject.tag = "ImageBGSet";
 
             btnEditPic = transform.Find("Btn_EditPic").GetComponent<Button>();
+            // The whiteboard, which the popup's EditPic opens too.
+            editWrapper = controller.view.GetComponentInChildren<DrawMgr>(true).gameObject;
 
 
         }
