@@ -30,11 +30,8 @@ public class AccountTests : IDisposable
     {
         string phone = Register("secret1");
         Show();
-        Field("LoginPanel/InputField_UserName").text = phone;
-        Field("LoginPanel/InputField_Password").text = "secret1";
         Find<Toggle>("LoginPanel/Toggle_RemberPassword").isOn = true;
-        Click("LoginPanel/Btn_Login");
-        ProgramBoot.RunUntil(() => Constant.USER_NAME == phone);
+        ProgramBoot.LogIn(phone, "secret1");
         Assert.Equal(UserId(phone), Constant.USER_ID);
         Assert.Equal(phone, Constant.USER_BEAN.userData.Phone);
         Assert.False(canvas.gameObject.activeSelf);
@@ -122,10 +119,7 @@ public class AccountTests : IDisposable
         ProgramBoot.RunUntil(() => canvas.transform.Find("UpdatePanel/refreshWindo/Scrollbar").gameObject.activeInHierarchy);
         Click("UpdatePanel/refreshWindo/offButton");
         Assert.False(canvas.transform.Find("UpdatePanel").gameObject.activeSelf);
-        Field("LoginPanel/InputField_UserName").text = phone;
-        Field("LoginPanel/InputField_Password").text = "secret1";
-        Click("LoginPanel/Btn_Login");
-        ProgramBoot.RunUntil(() => Constant.USER_NAME == phone && !canvas.gameObject.activeSelf);
+        ProgramBoot.LogIn(phone, "secret1");
 
         // "Update" with no package for the version closes only the update window too.
         Call("test/version", ServerRequest.Json("versionCode", 3, "info", "新功能"));
