@@ -119,6 +119,10 @@ public class AsyncInstantiateLoader
             yield return request;
 
             GameObject itemGo = request.asset as GameObject;
+            if (itemGo != null)
+            {
+                GameObject.Instantiate(itemGo);
+            }
 
             if (task.finishCallback != null)
             {
