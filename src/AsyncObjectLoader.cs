@@ -106,7 +106,7 @@ public class AsyncObjectLoader {
                 {
                     DownloadObject download = downDic[url];
                     CancelDownload(download);
-                    DeleteDownload(download);
+                    downDic.Remove(url);
                 }
             }
         }
@@ -164,14 +164,14 @@ public class AsyncObjectLoader {
                     action.Invoke(obj);
             }
               
-                www.Dispose();
                 www.assetBundle.Unload(false);
+                www.Dispose();
             }
             catch (Exception e)
             {
                 Debug.Log("加载报错："+e.ToString());
              }
-            Loop();
+            DeleteDownload(download);
         }
     }
 }
