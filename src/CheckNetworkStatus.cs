@@ -81,7 +81,7 @@ public class CheckNetworkStatus
 	/// </summary>
 	public static bool GarnozoPing(string[] urls,out int errorCount ) {
 		bool result = true;
-		Ping ping = new Ping();
+		System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
 		errorCount = 0;
 		try {
 			for (int i = 0; i < urls.Length; i++) {
