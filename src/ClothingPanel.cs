@@ -345,27 +345,27 @@ public class ClothingPanel : MVCS.UIPanel
         #endregion
 
         #region 首饰
-        // Glove, ornament and stage-property items are requested under the Pant main type, not
-        // Jewelry, even though they sit on the hand strip.
+        // Glove, ornament and stage-property items are requested under the Jewelry main type, as
+        // they sit on the hand strip.
         btnGlove.onClick.AddListener(() =>
         {
             controller.peopleDessControl.RecycleSearch();
             ShowTopButton(btnGlove);
-            controller.peopleDessControl.OnPeopleDress(EnumController.ClothesType.Pant, EnumController.SmallType.Glove);
+            controller.peopleDessControl.OnPeopleDress(EnumController.ClothesType.Jewelry, EnumController.SmallType.Glove);
         });
 
         btnOrnament.onClick.AddListener(() =>
         {
             controller.peopleDessControl.RecycleSearch();
             ShowTopButton(btnOrnament);
-            controller.peopleDessControl.OnPeopleDress(EnumController.ClothesType.Pant, EnumController.SmallType.Ornament);
+            controller.peopleDessControl.OnPeopleDress(EnumController.ClothesType.Jewelry, EnumController.SmallType.Ornament);
         });
 
         btnStageProperty.onClick.AddListener(() =>
         {
             controller.peopleDessControl.RecycleSearch();
             ShowTopButton(btnStageProperty);
-            controller.peopleDessControl.OnPeopleDress(EnumController.ClothesType.Pant, EnumController.SmallType.StageProperty);
+            controller.peopleDessControl.OnPeopleDress(EnumController.ClothesType.Jewelry, EnumController.SmallType.StageProperty);
         });
 
         // This button and btnfootOther only switch the highlight; no dress request is made for
