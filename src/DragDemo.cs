@@ -17,13 +17,14 @@ public class DragDemo : MonoBehaviour, IBeginDragHandler, IDragHandler
     }
     /// <summary>
     /// Moves this element to the mouse and clamps it so it stays fully inside the canvas rect,
-    /// measured from the local origin.
+    /// measured against the canvas rect's local bounds.
     /// </summary>
     public void move()
     {
         Vector3 globalMousePos;
         Vector2 imgSize = ((RectTransform)this.transform).sizeDelta;
         Vector2 canvasSize = currentCavas.GetComponent<RectTransform>().sizeDelta;
+        Rect canvasRect = currentCavas.GetComponent<RectTransform>().rect;
         float imgWidth = imgSize.x;
         float imgHeight = imgSize.y;
         if (RectTransformUtility.ScreenPointToWorldPointInRectangle((RectTransform)this.transform, Input.mousePosition, currentCavas.worldCamera, out globalMousePos))
@@ -32,13 +33,13 @@ public class DragDemo : MonoBehaviour, IBeginDragHandler, IDragHandler
             Vector2 localImgPos = transform.localPosition;
             // The clamp only applies once an edge overshoots; inside the bounds the dragged
             // position is kept as is.
-            if (transform.localPosition.x - imgSize.x * 0.5f < 0 || transform.localPosition.x + imgSize.x * 0.5f > canvasSize.x)
+            if (transform.localPosition.x - imgSize.x * 0.5f < canvasRect.xMin || transform.localPosition.x + imgSize.x * 0.5f > canvasRect.xMax)
             {
-                localImgPos.x = Mathf.Clamp(localImgPos.x, imgSize.x * 0.5f, canvasSize.x - imgSize.x * 0.5f);
+                localImgPos.x = Mathf.Clamp(localImgPos.x, canvasRect.xMin + imgSize.x * 0.5f, canvasRect.xMax - imgSize.x * 0.5f);
             }
-            if (transform.localPosition.y - imgSize.y * 0.5f < 0 || transform.localPosition.y + imgSize.y * 0.5f > canvasSize.y)
+            if (transform.localPosition.y - imgSize.y * 0.5f < canvasRect.yMin || transform.localPosition.y + imgSize.y * 0.5f > canvasRect.yMax)
             {
-                localImgPos.y = Mathf.Clamp(localImgPos.y, imgSize.y * 0.5f, canvasSize.y - imgSize.y * 0.5f);
+                localImgPos.y = Mathf.Clamp(localImgPos.y, canvasRect.yMin + imgSize.y * 0.5f, canvasRect.yMax - imgSize.y * 0.5f);
             }
             transform.localPosition = localImgPos;
         }
