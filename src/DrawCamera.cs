@@ -94,7 +94,7 @@ public class DrawCamera : MonoBehaviour
     IEnumerator Pic_Download()
     {
         // Start a download of the given URL  
-        WWW www = new WWW(Application.dataPath + "/Screenshot.png");
+        WWW www = new WWW(new Uri(Application.dataPath + "/Screenshot.png").AbsoluteUri);
 
         // Wait until the download is done  
         yield return www;
