@@ -282,6 +282,10 @@ public class DrawView : MonoBehaviour
 
                 Singleton<ControllerManager>.Instance.imageLoader.LoadRawImageTexture(resUrl, imgBackground, delegate(int status)
                 {
+                    if (status != 200)
+                    {
+                        return;
+                    }
                     // A new picture invalidates the old erase mask, the graffiti layer and the
                     // texts, so all three are cleared before it is shown.
                     changeTexturePixel.OnResetView();
