@@ -157,8 +157,8 @@ public class EditorUserInfoPanel : MonoBehaviour
             input_Adress.text = Constant.USER_BEAN.userData.Province;
 
         } else {
-            // Empty fields are filled with a placeholder text, so saving unchanged sends that text
-            // as the value.
+            // Empty fields are filled with a placeholder text; GetUserData sends that text as an
+            // empty value.
             input_Adress.text = "请输入";
         }
         if (!string.IsNullOrEmpty (Constant.USER_BEAN.userData.School)) {
@@ -186,11 +186,11 @@ public class EditorUserInfoPanel : MonoBehaviour
     /// </summary>
     void GetUserData (out string jsonStr) {
         string userName = input_Name.text;
-        string adress = input_Adress.text;
+        string adress = input_Adress.text == "请输入" ? string.Empty : input_Adress.text;
         string birthday;
         birthdayHolder.GetBirthday (out birthday);
-        string school = input_School.text;
-        string info = input_Info.text;
+        string school = input_School.text == "请输入" ? string.Empty : input_School.text;
+        string info = input_Info.text == "请输入" ? string.Empty : input_Info.text;
         int sel = dropdown_Sex.value;
         JsonData json = new JsonData ();
         json["nickName"] = userName;
@@ -231,6 +231,7 @@ public class EditorUserInfoPanel : MonoBehaviour
         // The parent container must be shown as well; GetStatus needs both to be active.
         transform.parent.gameObject.Show ();
         gameObject.Show ();
+        InitViews ();
         warningPanelGo.Hide ();
         // Reloading clears any edits from the last visit and sets a new baseline hash.
         InitData ();
