@@ -35,9 +35,9 @@ public class EnterEventEffect : MonoBehaviour, IPointerEnterHandler, IPointerExi
         }
         foreach (Transform item in mContentGo.transform)
         {
-            // Every item needs "ImageColor" and "Text" children; a missing "ImageColor" throws
-            // here rather than skipping the item.
-            if (item.transform.Find("ImageColor").gameObject)
+            // Items without an "ImageColor" child are skipped; items that have one also need
+            // a "Text" child.
+            if (item.transform.Find("ImageColor"))
             {
                 item.transform.Find("ImageColor").gameObject.Hide();
                 item.transform.Find("Text").GetComponent<Text>().color = Color.white;
@@ -53,7 +53,7 @@ public class EnterEventEffect : MonoBehaviour, IPointerEnterHandler, IPointerExi
     {
         foreach (Transform item in mContentGo.transform)
         {
-            if (item.transform.Find("ImageColor").gameObject)
+            if (item.transform.Find("ImageColor"))
             {
                 item.transform.Find("ImageColor").gameObject.Hide();
                 item.transform.Find("Text").GetComponent<Text>().color = Color.white;
