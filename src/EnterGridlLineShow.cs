@@ -15,6 +15,11 @@ public class EnterGridlLineShow : MonoBehaviour, IPointerEnterHandler, IPointerE
         if (go.tag == "BgPanel") //空白区域
         {
             CommonVariable.CommonGridSpace ();
+            RectTransform gridRect = StoryPageControl.m_StoryPanel_GridPanel.GetComponent<RectTransform> ();
+            Vector2 localPos;
+            if (RectTransformUtility.ScreenPointToLocalPointInRectangle (gridRect, eventData.position, eventData.enterEventCamera, out localPos)) {
+                mousePosInGridPanel = new Vector3 (localPos.x, localPos.y - gridRect.rect.yMax, 0f);
+            }
             if (StoryPageControl.m_StoryPanel_GridPanel.childCount == 1) {
                 // Positions run downward from the top at 0, so with a grid height of 300 the
                 // bottom band is -300 to -300 plus m_GridSpace.

@@ -31,6 +31,7 @@ namespace UnityEngine.EventSystems
         public RaycastResult pointerCurrentRaycast;
         public RaycastResult pointerPressRaycast;
         public Camera pressEventCamera { get { return pointerPressRaycast.eventCamera; } }
+        public Camera enterEventCamera { get { return pointerCurrentRaycast.eventCamera; } }
     }
 
     public struct RaycastResult
