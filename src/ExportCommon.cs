@@ -690,6 +690,7 @@ public class ExportCommon
                     t.Compress(true);
                     File.WriteAllBytes(path + name + ".png", bytes);
                 }
+                GameObject.Destroy(t);
             }
 
         }
