@@ -27,6 +27,7 @@ public class GlobalSearch : MonoBehaviour
             if (info.DriveType == DriveType.Fixed)
             {
                 Debug.Log(info.Name);
+                removableDeviceIDs.Add(info.Name);
             }
         }
         return removableDeviceIDs;
