@@ -259,15 +259,15 @@ public class ItemTwoDimensionDrag : MonoBehaviour, UnityEngine.EventSystems.IBeg
             Vector3 _vec3TargetScreenSpace = Camera.main.WorldToScreenPoint(itemObj.transform.position);
             Vector3 _vec3MouseScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, _vec3TargetScreenSpace.z);
             Vector3 _vec3TargetWorldSpace = Camera.main.ScreenToWorldPoint(_vec3MouseScreenSpace);
-            // Background objects go to the top background layer; the CharacterItem and else
-            // branches below still override z with FirstPositionZ.
+            // Background objects go to the top background layer; other items take z from
+            // FirstPositionZ below.
             if (baseItemObj.GetType() == typeof(BGObject))
             {
                 _vec3TargetWorldSpace.z = FloorManager.floorTopBG();
                 itemObj.transform.position = _vec3TargetWorldSpace;
             }
 
-            if (baseItemObj.GetType() == typeof(CharacterItem))
+            else if (baseItemObj.GetType() == typeof(CharacterItem))
             {
                 baseItemObj = itemObj.GetComponent<CharacterItem>();
                 controller.allItemControl.CharacterType = itemObj.GetComponent<CharacterItem>();
