@@ -163,6 +163,7 @@ public class LoginCanvas : MonoBehaviour
         // Separators are normalised to '/' because the move helpers split paths on '/' only.
         path = path.Replace("\\", "/");
         Unitypath = Unitypath.Replace("\\", "/");
+        Directory.CreateDirectory(Unitypath);
         MoveFile(path, Unitypath);
     }
 
@@ -176,6 +177,7 @@ public class LoginCanvas : MonoBehaviour
         string[] dirs = Directory.GetDirectories(sap);
         for (int j = 0; j < dirs.Length; j++)
         {
+            dirs[j] = dirs[j].Replace("\\", "/");
             // The last segment after '/' is the folder name. A path that still contains '\' would
             // come back whole here.
             string ns = dirs[j].Split('/')[dirs[j].Split('/').LongLength - 1];
@@ -200,6 +202,7 @@ public class LoginCanvas : MonoBehaviour
         string[] fileTypeName = Directory.GetFiles(sap);
         for (int i = 0; i < fileTypeName.Length; i++)
         {
+            fileTypeName[i] = fileTypeName[i].Replace("\\", "/");
             string fs = fileTypeName[i].Split('/')[fileTypeName[i].Split('/').LongLength - 1];
             if (File.Exists(pad + "/" + fs)) { }
             else { File.Move(fileTypeName[i], pad + "/" + fs); }
