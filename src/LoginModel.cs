@@ -19,7 +19,7 @@ public class LoginModel
         }
 
         PlayerPrefs.SetString("Account", account);
-        PlayerPrefs.SetString("Password", password);
+        PlayerPrefs.SetString("Password", isRemberPassword ? password : string.Empty);
         PlayerPrefs.SetInt("RemberPassword", remberPassword);
 
     }
