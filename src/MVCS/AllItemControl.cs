@@ -1182,7 +1182,7 @@ namespace MVCS
                     // cleared above so that keys from an earlier group do not remain. Items are
                     // indexed before they are reparented, so these are the indices under their old
                     // parent.
-                    MultiSelectIndex.Add(CtrlSelectItems[i].transform.GetSiblingIndex(), CtrlSelectItems[i].transform);
+                    MultiSelectIndex[CtrlSelectItems[i].transform.GetSiblingIndex()] = CtrlSelectItems[i].transform;
                 }
 
                 for (int i = 0; i < CtrlSelectItems.Count; i++)
@@ -1249,7 +1249,7 @@ namespace MVCS
                 //设置索引
                 for (int i = 0; i < NewMomentCtrlSelectItems.Count; i++)
                 {
-                    MultiSelectIndex.Add(NewMomentCtrlSelectItems[i].transform.GetSiblingIndex(), NewMomentCtrlSelectItems[i].transform);
+                    MultiSelectIndex[NewMomentCtrlSelectItems[i].transform.GetSiblingIndex()] = NewMomentCtrlSelectItems[i].transform;
                 }
 
                 for (int i = 0; i < NewMomentCtrlSelectItems.Count; i++)
@@ -1672,6 +1672,7 @@ namespace MVCS
 
                 CtrlSelectItems.Clear();
                 NewMomentCtrlSelectItems.Clear();
+                selectItemGo = null;
             }
             //单选
             else
