@@ -233,7 +233,7 @@ namespace MVCS
                 case EnumController.ObjectType.BG:
                     return MIN_BG_FLOOR;
                 case EnumController.ObjectType.Object:
-                    return MAX_OBJECT_FLOOR;
+                    return MIN_OBJECT_FLOOR;
                 default:
                    return 0f;
             }
