@@ -406,7 +406,7 @@ namespace MVCS {
 					// z is held at its current value so a 2D drag never changes the object's
 					// layer.
 					_vec3TargetWorldSpace.z = mParentTrans.position.z;
-					mParentTrans.parent.position = _vec3TargetWorldSpace;
+					mParentTrans.parent.position += _vec3TargetWorldSpace - mParentTrans.position;
 				//判断父节点为Back(ABPartentCtrl)
 				} else if (mParentTrans.parent.parent) {
 					if (mParentTrans.parent.name == "AmomentGamePartent") {
