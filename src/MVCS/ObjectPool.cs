@@ -279,6 +279,15 @@ namespace MVCS
                     go = itemGo;
                     ChildSetInfo(transfrer.json, itemGo.transform);
 
+                    if (action != null)
+                    {
+                        transfrer.obj = itemGo;
+                        action(transfrer);
+                    }
+                    if (tion != null)
+                    {
+                        tion();
+                    }
                     if (actions != null)
                     {
                         actions(go);
@@ -313,8 +322,7 @@ namespace MVCS
                         ChildSetInfo(transfrer.json, itemGo.transform);
                         RecordData(itemGo, true, transfrer.abPath, transfrer.urlPath);
                         // Callbacks run in this order: the transfer object with obj set, then
-                        // tion, then actions. On the pooled path only actions runs, and tion and
-                        // action never fire.
+                        // tion, then actions. The pooled path runs them in the same order.
                         if (action != null)
                         {
                             transfrer.obj = itemGo;
