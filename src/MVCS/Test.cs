@@ -56,7 +56,7 @@ namespace MVCS
                     transform.localScale += Vector3.one * 0.1f;
 
                 }
-                else if (Input.GetAxis("Mouse ScrollWheel") < 0)
+                else if (Input.GetAxis("Mouse ScrollWheel") < 0 && transform.localScale.x - 0.1f > 0.05f)
                 {
                     transform.localScale += Vector3.one * -0.1f;
 
