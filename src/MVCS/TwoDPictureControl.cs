@@ -540,7 +540,7 @@ namespace MVCS
 						new Texture2D(width, height, TextureFormat.RGB24, true);
 					// 创建 Texture2D
 					texture.ReadPixels(
-						new Rect(LeftBottomTrans.position.x, LeftBottomTrans.position.y, width, height),
+						new Rect(Mathf.Min(LeftBottomTrans.position.x, rightTopTrans.position.x), Mathf.Min(LeftBottomTrans.position.y, rightTopTrans.position.y), width, height),
 						0, 0, false);
 					// 读取屏幕像素信息并存储为纹理数据，
 					// 参数1：两个点定位一个矩形，
