@@ -33,7 +33,7 @@ namespace Manager
         public bool IsLock
         {
             get { return isLock; }
-            set { isLock = value; }
+            set { isLock = value; for (int i = 0; i < mDragItemArray.Length; i++) { mDragItemArray[i].canDrag = canDrag && !value; } }
         }
         public bool CanDrag
         {
@@ -134,7 +134,7 @@ namespace Manager
         public virtual void Move()
         {
             // Holding right Control blocks all keyboard movement and rotation.
-            if (Input.GetKey(KeyCode.RightControl)) { return; }
+            if (isLock || Input.GetKey(KeyCode.RightControl)) { return; }
             if (canDrag)
             {
                 // A fresh key press resets the speed ramp so each press starts slow.
