@@ -24,6 +24,8 @@ namespace Manager
         {
             if (Input.GetMouseButton(0))
             {
+                if (Input.GetMouseButtonDown(0))
+                    _mousePos = Input.mousePosition;
                 Vector3 offsetMouse = (Input.mousePosition - _mousePos);
                 // Moves of one pixel or less since the last recorded position skip the
                 // forward/back step.
@@ -70,8 +72,8 @@ namespace Manager
                 // Keeping y pins the object at its current height.
                 vectorPoin.y = transform.position.y;
                 transform.position = vectorPoin;
-                // _mousePos starts at zero and only updates while the button is held. The first
-                // offset of a new press is therefore measured from the last held position.
+                // _mousePos starts at zero and only updates while the button is held. It is reset on
+                // the press frame, so a new press starts with no offset.
                 _mousePos = Input.mousePosition;
             }
         }
