@@ -1014,7 +1014,7 @@ namespace Manager
                     }
                 }
                 // Multi-deletion runs after the single deletion, so the single item may already be
-                // recycled by the time the loop reaches it. The list is not cleared afterwards.
+                // recycled by the time the loop reaches it. The lists are cleared afterwards.
                 if (CtrlSelectItems.Count > 1)
                 {
                     SaveData();
@@ -1024,6 +1024,8 @@ namespace Manager
                         mInputCtrl.ShowOrHideIcon(false);
                         RecycleItem(CtrlSelectItems[i].gameObject);
                     }
+                    CtrlSelectItems.Clear();
+                    NewMomentCtrlSelectItems.Clear();
                 }
 
 
@@ -1071,6 +1073,8 @@ namespace Manager
                     mInputCtrl.ShowOrHideIcon(false);
                     RecycleItem(CtrlSelectItems[i].gameObject);
                 }
+                CtrlSelectItems.Clear();
+                NewMomentCtrlSelectItems.Clear();
             }
 
 
@@ -1494,6 +1498,7 @@ namespace Manager
                 dbBean.weight = int.Parse(jsondata["data"][i]["weight"].ToString());
                 dbBean.isLink = int.Parse(jsondata["data"][i]["isLink"].ToString());
                 dbBean.dimension = int.Parse(jsondata["data"][i]["dimension"].ToString());
+                dbBean.scene_ID = int.Parse(jsondata["data"][i]["scene_id"].ToString());
                 dbList.Add(dbBean);
             }
             int pos = -1;
