@@ -137,7 +137,7 @@ namespace Manager
         protected override void InitViews()
         {
 
-            imageParent = transform.Find("TreeScrollView/Viewport/TreeView/ItemPrefab1(Clone)/ChildTree").transform;
+            imageParent = transform.Find("TreeScrollView/Viewport/TreeView/ItemPrefab1(Clone)/ChildTree");
 
             btn_left = transform.Find("Background/Btn_Left").GetComponent<Button>();
             btn_right = transform.Find("Background/Btn_Right").GetComponent<Button>();
@@ -432,11 +432,12 @@ namespace Manager
                 DB_SigPictrureBean bean1 = MonoSingleton<GameManager>.Instance.SelectSigPictureFromID(dragId);
                 dragweight = bean1.weight;
 
-                int newdragweight = enterweight + 1;
+                int newdragweight = dragweight < enterweight ? enterweight : enterweight + 1;
 
-                // This runs only after the picture list arrives. Live pictures whose weight lies
-                // strictly between the target and the dragged item's old weight shift up by one,
-                // and then the dragged item takes target + 1. For example, target 2 and old weight
+                // This runs only after the picture list arrives. When the dragged item's old weight
+                // is above the target, live pictures whose weight lies strictly between them shift up
+                // by one and the dragged item takes target + 1; when it is below, those above the old
+                // weight up to the target shift down by one and it takes the target. For example, target 2 and old weight
                 // 6 move weights 3, 4 and 5 to 4, 5 and 6, and the dragged item becomes 3.
                 Action<List<DB_SigPictrureBean>> callback = (List<DB_SigPictrureBean> dblist)=>{
                     for (int i = 0; i < dblist.Count; i++)
@@ -450,6 +451,11 @@ namespace Manager
                         if ((dblist[i].weight < dragweight) && (dblist[i].weight > enterweight))
                         {
                             int newweight = dblist[i].weight + 1;
+                            MonoSingleton<GameManager>.Instance.UpdateSigPictureWeight(dblist[i].id, newweight);
+                        }
+                        else if ((dblist[i].weight > dragweight) && (dblist[i].weight <= enterweight))
+                        {
+                            int newweight = dblist[i].weight - 1;
                             MonoSingleton<GameManager>.Instance.UpdateSigPictureWeight(dblist[i].id, newweight);
                         }
                     }
