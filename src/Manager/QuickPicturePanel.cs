@@ -52,12 +52,12 @@ namespace Manager
 
             int index = 0;
             // Finds the child whose x is nearest the dragged item, starting from child 0. The
-            // dragged item is itself a child, so it can be picked as well.
+            // dragged item is itself a child, so it is skipped.
             float dis = Mathf.Abs(transform.GetChild(0).position.x - mDragTrans.position.x);
 
             for (int i = 0; i < transform.childCount; i++)
             {
-                if (i == 0) continue;
+                if (i == 0 || transform.GetChild(i) == mDragTrans) continue;
                 var dis2 = Mathf.Abs(transform.GetChild(i).position.x - mDragTrans.position.x);
                 if (dis2 < dis)
                 {
