@@ -35,7 +35,7 @@ namespace Manager
                 }
 
 
-                if (progressValue >= 0.9)
+                if (progressValue >= 0.9 && !async.allowSceneActivation)
                 {
                     if (callback != null)
                     {
