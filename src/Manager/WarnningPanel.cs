@@ -58,7 +58,7 @@ namespace Manager
                 isHide = value;
             });
             //监听ESC
-            Observable.EveryUpdate().Where(_ => Input.GetKeyDown(KeyCode.Escape)).Subscribe(_ =>
+            Observable.EveryUpdate().Where(_ => gameObject.activeSelf && Input.GetKeyDown(KeyCode.Escape)).Subscribe(_ =>
             {
                 Hide();
             }).AddTo(this);
