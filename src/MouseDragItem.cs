@@ -134,9 +134,8 @@ public class MouseDragItem : MonoBehaviour {
 				// or two levels up, or the figure itself when it sits directly in the object pool.
 				if (mParentTrans.parent) {
 					PublicAttribute.IsMouseDragEnd = true;
-					// This reads parent.parent.name, so a parent with no parent of its own fails
-					// here before the null check in the next branch.
-					if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+					// A parent with no parent of its own is moved as the group in this branch.
+					if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 						tmpCamPos.y = mParentTrans.parent.position.y;
 						distance = Vector3.Distance(tmpCamPos, mParentTrans.parent.position);
 					} else if (mParentTrans.parent.parent){
@@ -170,7 +169,7 @@ public class MouseDragItem : MonoBehaviour {
 					// the ground plane.
 					if (angleToUp <= 45)
 					{
-						if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent")
+						if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent"))
 						{
 							Vector3 dir = (mParentTrans.parent.transform.position - Camera.main.transform.position).normalized;
 							dir.y = 0;
@@ -195,7 +194,7 @@ public class MouseDragItem : MonoBehaviour {
 					}
 					else if (angleToUp >=135 && distance > .5f)
 					{
-						if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent")
+						if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent"))
 						{
 							Vector3 dir = (mParentTrans.parent.transform.position - Camera.main.transform.position).normalized;
 							dir.y = 0;
@@ -239,7 +238,7 @@ public class MouseDragItem : MonoBehaviour {
 		{
 			// The screen depth of the moved transform is stored so the mouse can be projected back
 			// at the same distance from the camera.
-			if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent")
+			if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent"))
 			{
 				_vec3TargetScreenSpace = Camera.main.WorldToScreenPoint(mParentTrans.parent.position);
 			} else if (mParentTrans.parent.parent){
@@ -261,7 +260,7 @@ public class MouseDragItem : MonoBehaviour {
 
 		if (mParentTrans.parent)
 		{
-			if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent")
+			if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent"))
 			{
 				_vec3Offset = mParentTrans.parent.position - Camera.main.ScreenToWorldPoint(_vec3MouseScreenSpace);
 			} else if (mParentTrans.parent.parent){
@@ -287,7 +286,7 @@ public class MouseDragItem : MonoBehaviour {
 			{
 				if (PublicAttribute.mDimension == EnumController.Dimension.TWO) {
 					 controller.controllerCommon.GetNowTransform(transform).position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, transform.position.z)) + _vec3Offset;
-				} else if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+				} else if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 					// The height is kept fixed so the object slides across the ground and never
 					// lifts or sinks.
 					_vec3TargetWorldSpace.y = mParentTrans.parent.position.y;
@@ -540,7 +539,7 @@ public class MouseDragItem : MonoBehaviour {
 			_vec3MouseScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, _vec3TargetScreenSpace.z);
 			Vector3 _vec3TargetWorldSpace = Camera.main.ScreenToWorldPoint(_vec3MouseScreenSpace) + _vec3Offset;
 
-			if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+			if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 				// In 2D the z axis is held fixed instead of the height.
 				_vec3TargetWorldSpace.z = mParentTrans.parent.position.z;
 				controller.allItemControl.SelectItemGo.gameObject.transform.parent.position = _vec3TargetWorldSpace;
