@@ -588,7 +588,8 @@ public class NewFilterPanel : UIPanel
             long tempId = long.Parse(StoryBoardPanel.NowSelectGameObj.name);
             // Clicking the style already stored for the frame keeps its type outlines. Clicking a
             // different style saves with the other flag set and clears the outlines.
-            if (mNowFiterBtn == controller.controllerCommon.dataItemPairs[tempId].NowFilterBtn)
+            if (controller.controllerCommon.dataItemPairs.ContainsKey(tempId) &&
+                mNowFiterBtn == controller.controllerCommon.dataItemPairs[tempId].NowFilterBtn)
             {
                 Debug.Log("tag");
                 controller.controllerCommon.SaveFilterParameter(controller.view.filterTypePanel.btnTypeList, tempId,
