@@ -292,8 +292,11 @@ public class NoticePanelTwo : MonoBehaviour
                 // Buttons are added in data order, so buttons[i] matches data[i].
                 buttons.Add(btn);
             }
-            // Opens the first tab by default. If the list comes back empty, buttons[0] throws.
-            buttons[0].onClick.Invoke();
+            // Opens the first tab by default, when there is one.
+            if (buttons.Count > 0)
+            {
+                buttons[0].onClick.Invoke();
+            }
         });
     }
 
