@@ -454,8 +454,7 @@ using UnityEngine.UI;
     private void OnButton(ClothesMessage clothes, Button btn )
     {
         ShowTopButton(btn);
-        // This index into the whole clothes list is replaced for every type except Jewelry, which
-        // keeps it as is.
+        // This index into the whole clothes list is replaced by the index in each type's own list.
         int line = player.clothesList.IndexOf(clothes);
         switch (clothes.mClothesType)
         {
@@ -480,6 +479,7 @@ using UnityEngine.UI;
                 break;
 
             case ClothesType.Jewelry:
+                line = wonmanClothes.mJewelryList.IndexOf(clothes);
                 wonmanClothes.SetValue(clothes.mClothesType, line, ref wonmanClothes.mJewelryList, ref wonmanClothes.currentJewelry);
                 break;
             case ClothesType.Suit:
