@@ -508,7 +508,7 @@ public class PersonalCenterUI : MVCS.UIPanel
     /// </summary>
     public void OpenVip()
     {
-        SetPanel(vipPanel);
+        SetPanel(homePage);
         //========================================================
         if (!gameObject.activeSelf)
         {
@@ -516,7 +516,7 @@ public class PersonalCenterUI : MVCS.UIPanel
         }
 
         Debug.Log("打开Vip");
-        SetPayPanel(1);
+        SetPayPanel(2);
     }
 
     //==================================================================================
