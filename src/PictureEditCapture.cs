@@ -18,6 +18,8 @@ public class PictureEditCapture : MonoBehaviour
     [SerializeField]
     Camera captureCamera;
 
+    List<GameObject> cloneTextObjList = new List<GameObject>();
+
     void Start()
     {
 
@@ -35,6 +37,7 @@ public class PictureEditCapture : MonoBehaviour
         {
 
             var cloneTextObj = Instantiate(textObj);
+            cloneTextObjList.Add(cloneTextObj);
             cloneTextObj.layer = LayerMask.NameToLayer("Capture");
             cloneTextObj.transform.SetParent(rectTransTextWrapper, false);
             // The clone has a different parent, so the original's local position is copied
@@ -91,6 +94,8 @@ public class PictureEditCapture : MonoBehaviour
         rawImageGraffiti.gameObject.Hide();
         rawImageBG.gameObject.Hide();
         rectTransTextWrapper.gameObject.Hide();
+        cloneTextObjList.ForEach(cloneTextObj => Destroy(cloneTextObj));
+        cloneTextObjList.Clear();
     }
 
     System.Collections.IEnumerator CaptureAlphaCamera( Camera camera,Rect rect,  string fileName, Action<string> callback)
@@ -124,6 +129,7 @@ public class PictureEditCapture : MonoBehaviour
         Destroy(rt);
         //将图片信息编码为字节信息
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
 
 
         // If this write throws, the coroutine stops and neither this callback nor the caller's
