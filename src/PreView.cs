@@ -293,13 +293,14 @@ public class PreView : MonoSingleton<PreView>
         }
         else
         {
-            if (mMin.text != string.Empty)
+            int minValue;
+            if (int.TryParse(mMin.text, out minValue))
             {
-                // Min is 1-based in the field and becomes 0-based here. Empty or out-of-range text
-                // falls back to the first frame. int.Parse throws on non-numeric text.
-                if ((int.Parse(mMin.text) <= Grid.childCount) && (int.Parse(mMin.text) > 0))
+                // Min is 1-based in the field and becomes 0-based here. Empty, non-numeric or
+                // out-of-range text falls back to the first frame.
+                if ((minValue <= Grid.childCount) && (minValue > 0))
                 {
-                    mminIndex = (int.Parse(mMin.text) - 1);
+                    mminIndex = (minValue - 1);
                 }
                 else
                 {
@@ -310,14 +311,15 @@ public class PreView : MonoSingleton<PreView>
             {
                 mminIndex = 0;
             }
-            if (mMax.text != string.Empty)
+            int maxValue;
+            if (int.TryParse(mMax.text, out maxValue))
             {
                 // Max is a 1-based inclusive frame number, and the same value serves as the
                 // exclusive end index. For example, Min "2" and Max "4" give indices 1 to 3, which
                 // is three frames. Empty or out-of-range text means the last frame.
-                if ((int.Parse(mMax.text) <= Grid.childCount) && (int.Parse(mMax.text) > 0))
+                if ((maxValue <= Grid.childCount) && (maxValue > 0))
                 {
-                    mMaxIndex = (int.Parse(mMax.text));
+                    mMaxIndex = (maxValue);
                 }
                 else
                 {
@@ -760,6 +762,7 @@ public class PreView : MonoSingleton<PreView>
                 string name = j.ToString("D4");
                 string file = Constant.CATCHPATH_CAPTUREALL + name + ".png";
                 System.IO.File.WriteAllBytes(file, bytes);
+                Destroy(mTex);
             }
             //缩放图片到指定比例
             if (!FileUtils.IsFolderExist(path))
@@ -792,7 +795,7 @@ public class PreView : MonoSingleton<PreView>
                         // neither JPG nor PNG writes nothing for that page.
                         if (mExportPicturetype == ExportPictureStyle.JPG)
                         {
-                            outBmp.Save(path + newFileName + ExportJPG);
+                            outBmp.Save(path + newFileName + ExportJPG, System.Drawing.Imaging.ImageFormat.Jpeg);
                         }
                         else if (mExportPicturetype == ExportPictureStyle.PNG)
                         {
