@@ -63,7 +63,7 @@ public class ProjectPath
         dataPath = UnityEngine.Application.persistentDataPath + "/" + PublicAttribute.preservePathName;
         dbPath = Constant.CATCHPATH_DB + PublicAttribute.preservePathName;
 
-        if (GetPreservePath() != null && !File.Exists(preservePath))
+        if (GetPreservePath() != null && Directory.Exists(GetPreservePath()) && !File.Exists(preservePath))
         {
             File.Create(preservePath).Dispose();
         }
@@ -128,7 +128,7 @@ public class ProjectPath
     private void WinSetFiles()
     {
         InitSetProjectPath();
-        if (GetPreservePath() != null && !File.Exists(preservePath))
+        if (GetPreservePath() != null && Directory.Exists(GetPreservePath()) && !File.Exists(preservePath))
         {
             File.Create(preservePath).Dispose();
         }
@@ -167,7 +167,7 @@ public class ProjectPath
             {
                 File.Delete(dbPath);
                 File.Copy(dataPath, dbPath);
-                if (!dataPath.Equals(preservePath) && GetPreservePath() != null)
+                if (!dataPath.Equals(preservePath) && GetPreservePath() != null && Directory.Exists(GetPreservePath()))
                 {
                     File.Delete(preservePath);
                     File.Copy(dataPath, preservePath);
@@ -177,7 +177,7 @@ public class ProjectPath
             {
                 File.Delete(dataPath);
                 File.Copy(dbPath, dataPath);
-                if (GetPreservePath() != null)
+                if (GetPreservePath() != null && Directory.Exists(GetPreservePath()))
                 {
                     File.Delete(preservePath);
                     File.Copy(dbPath, preservePath);

@@ -476,6 +476,14 @@ public class ProjectTests : IDisposable
         Assert.Equal(folder, PlayerPrefs.GetString("ProjectPath"));
         Assert.True(File.Exists(Path.Combine(folder, PublicAttribute.preservePathName)));
         Assert.False(root.gameObject.activeSelf);
+
+        // once the chosen folder is gone, another one can still be chosen
+        Directory.Delete(folder, true);
+        string other = Directory.CreateDirectory(Path.Combine(ProgramBoot.DataRoot, "projects-moved")).FullName;
+        C.view.toolBarPanel.transform.Find("Btn_Setting/Img_SettingBG/Btn_SetRoot").GetComponent<Button>().onClick.Invoke();
+        root.Find("InputField").GetComponent<InputField>().text = other;
+        root.Find("btnOn").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(other, PlayerPrefs.GetString("ProjectPath"));
     }
 
     // A 2D picture scene added to a 3D project (what the new-scene panel's 2D button runs; the
