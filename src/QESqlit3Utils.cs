@@ -333,7 +333,7 @@ public class QESqlit3Utils
     /// <param name="tableName">Table name.</param>
     public SqliteDataReader SelectLimitData(string tableName, long projectId)
     {
-        string comm = "SELECT  * FROM " + tableName + " WHERE" + "+ '3d_shot_path' != '' " + " AND project_ID = +" + projectId + " AND status = 1 LIMIT 1";
+        string comm = "SELECT  * FROM " + tableName + " WHERE" + " \"3d_shot_path\" != '' " + " AND project_ID = +" + projectId + " AND status = 1 LIMIT 1";
         return ExecuteCommand(userConnection, comm);
     }
     /// <summary>
@@ -619,6 +619,7 @@ public class QESqlit3Utils
         catch (System.Exception ex)
         {
             Debug.Log(ex + "     ==>" + commPath);
+            reader = null;
         }
         return reader;
     }
