@@ -26,6 +26,8 @@ public class QuitGame : MonoSingleton<QuitGame>
     /// </summary>
     public void QuitSaveData()
     {
+        m_BindItemSetPartent.Clear();
+        m_ClearBindPartent.Clear();
         foreach (Transform parent in m_ObjectPool)
         {
             if (parent.name == "BindPartent")
