@@ -104,7 +104,7 @@ namespace RENMEREN
         /// </summary>
         private static Material CreateMaterial(Shader shader)
         {
-            if (shader.isSupported)
+            if (shader && shader.isSupported)
             {
                 if (!shader)
                 {
