@@ -177,7 +177,7 @@ public class RecursionImageLoader
         WWW www = null;
         if (File.Exists(url))
         {
-            url = url.Replace('/', '\\');
+            url = url.Replace('\\', '/');
             if (url.Split(':')[0].Equals("file"))
             {
                 www = new WWW(url);
@@ -235,6 +235,8 @@ public class RecursionImageLoader
     public void LoadImageIO(string filePath, Image image, bool isMap = false)
     {
         Texture2D texture = LoadImageIO(filePath, image.mainTexture.width, image.mainTexture.height);
+        if (texture == null)
+            return;
         Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         image.sprite = sprite;
         Debug.Log(texture.width + "   " + texture.height);
