@@ -81,9 +81,9 @@ public class ResourceUpdate {
                     Debug.Log("文件删除成功");
                 }catch(System.Exception) {
                     Debug.Log("文件删除失败");
-                    // A failed delete retries immediately with no limit, so a file that stays
-                    // locked keeps recursing until the stack overflows.
-                    UseBeforeToDisope(targetFilterTdsPath, isDelete);
+                    // A failed delete releases the file once more without deleting it, so a file
+                    // that stays locked is left in place.
+                    UseBeforeToDisope(targetFilterTdsPath, false);
                 }
                
             }
@@ -101,6 +101,9 @@ public class ResourceUpdate {
     */
     void BeforeToDisope(string folderDir, bool isDelete = false) {//folderpath  =  E:/Unity/Test
         //遍历folderpath目录下的第1层级文件和目录名(E:\Unity\Test\abc , E:\Unity\Test\duiAngle91.TDF)
+        if (!Directory.Exists(folderDir)) {
+            return;
+        }
         string[] files = Directory.GetFileSystemEntries(folderDir) ;
         foreach (string file in files) {
             UseBeforeToDisope(file, isDelete);
