@@ -478,6 +478,10 @@ public class SaveManager {
                 if (data == myValue.abName)
                 {
                     nameDic.Add(myValue.abName+"#1"+nameDic.Count, myValue);
+                    if (vAction != null)
+                    {
+                        vAction();
+                    }
                     return;
                 }
             }
@@ -515,7 +519,7 @@ public class SaveManager {
         int rember = isRemberPassword == true ? 1 : 0;
 
         PlayerPrefs.SetString("Account", account);
-        PlayerPrefs.SetString("Password", password);
+        PlayerPrefs.SetString("Password", (isRemberPassword || isAutoLogin) ? password : string.Empty);
         PlayerPrefs.SetInt("AutoLogin", auto);
         PlayerPrefs.SetInt("RemberPassword", rember);
     }
