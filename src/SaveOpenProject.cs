@@ -51,6 +51,7 @@ public class SaveOpenProject {
         // before returning; a deferred callback would leave "data" out of the JSON.
         controller.mode.GetPictrureBean(projectId, beanList => {
             jsonPro["data"] = new JsonData();
+            jsonPro["data"].SetJsonType(JsonType.Array);
             foreach (var item in beanList) {
                 JsonData jsonBean = new JsonData();
                 jsonBean["id"] = item.id;
