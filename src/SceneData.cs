@@ -501,7 +501,7 @@ public class SceneData
 
                 if (itemName == "Background" && StringUtils.CheckContains(data, "absPath") && data["absPath"] != null)
                 {
-                    if (itemGo.GetComponent<BGObject>() != null)
+                    if (itemGo != null && itemGo.GetComponent<BGObject>() != null)
                     {
                         BGObject bGImage = itemGo.GetComponent<BGObject>();
                         Debug.Log(data["absPath"].ToString());
