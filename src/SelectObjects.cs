@@ -91,6 +91,7 @@ public class SelectObjects : MonoSingleton<SelectObjects>
                 Selectcharacters.Clear();
             }
 
+            selectObject = false;
             if (Physics.Raycast(ray, out hit, Mathf.Infinity))
             {
                 // The && binds tighter than the ||, so an Outline anywhere in the hit object's
