@@ -1708,7 +1708,17 @@ public class StoryBoardCommon
         int itemIndex = itemTrans.GetSiblingIndex();
         for (int i = itemIndex; i < controller.view.storyGridPanel.childCount; i++)
         {
-            Text textIndex = controller.view.storyGridPanel.GetChild(i).Find("MirrorNumber/MirrorText").GetComponent<Text>();
+            Transform row = controller.view.storyGridPanel.GetChild(i);
+            long rowId;
+            if (long.TryParse(row.name, out rowId))
+            {
+                DB_SigPictrureBean rowBean = controller.mode.SelectSigPictureFromID(rowId);
+                if (rowBean != null && !string.IsNullOrEmpty(rowBean.mirrorText))
+                {
+                    continue;
+                }
+            }
+            InputField textIndex = controller.controllerCommon.GetTransForm(row, "MirrorText").GetComponent<InputField>();
             textIndex.text = (i + 1).ToString();
         }
 
