@@ -124,7 +124,7 @@ public class SuggestPanel : MonoBehaviour
             }
             else if (value.Length > 500)
             {
-                this.inpDescribe.interactable = false;
+                this.inpDescribe.interactable = true;
                 SetHint("字数大于500！");
             }
             else
@@ -197,6 +197,12 @@ public class SuggestPanel : MonoBehaviour
 			{
 				return;
 			}, "描述信息,手机号或邮箱其一不能为空");
+			return;
+		}
+
+		if(inpDescribe.text.Length > 500)
+		{
+			SetHint("字数大于500！");
 			return;
 		}
 

@@ -223,7 +223,12 @@ public class UserCentreTests : IDisposable
             Click(add);
         }
         Assert.False(add.gameObject.activeSelf);
-        grey.Find("inputDescribe").GetComponent<InputField>().text = "导出时卡住";
+        // over 500 characters: nothing is sent and the text can still be shortened
+        InputField describe = grey.Find("inputDescribe").GetComponent<InputField>();
+        describe.text = new string('长', 501);
+        Click(grey.Find("btnSubmit"));
+        Assert.True(panel.gameObject.activeSelf && describe.interactable);
+        describe.text = "导出时卡住";
         grey.Find("inputPhone").GetComponent<InputField>().text = phone;
         Click(grey.Find("btnSubmit"));
         Assert.False(panel.gameObject.activeSelf);
