@@ -17,8 +17,8 @@ namespace SuperTreeView
         /// </summary>
         private CollectViewController collectViewController;
         /// <summary>
-        /// Root node of the favourites folder; both Start and InitView assign it, so the last call
-        /// wins and earlier nodes stay in the tree.
+        /// Root node of the favourites folder; Start creates it and InitView reuses it when it is
+        /// already set.
         /// </summary>
         private TreeViewItem collectTreeViewItem;
 
@@ -89,20 +89,22 @@ namespace SuperTreeView
             TreeViewItem treeViewItem_2 = mTreeView.AppendItem("ItemPrefab1");
             treeViewItem_2.GetComponent<ItemScript2>().SetItemInfo("Favorite", "自定义动作");
 
-            // Appends a favourites root without the edit flags; InitView appends another one with
-            // them and replaces this reference.
+            // Appends a favourites root without the edit flags; InitView reuses it and sets them.
             collectTreeViewItem = mTreeView.AppendItem("ItemPrefab1");
             collectTreeViewItem.GetComponent<ItemScript2>().SetItemInfo("Favorite", "收藏");
 
         }
 
         /// <summary>
-        /// Adds an editable favourites root and binds the right-click menu actions. Calling it
-        /// twice appends a second root and rebinds the handlers.
+        /// Makes the favourites root editable and binds the right-click menu actions. Calling it
+        /// twice reuses the root and rebinds the handlers.
         /// </summary>
         public void InitView()
         {
-            collectTreeViewItem = mTreeView.AppendItem("ItemPrefab1");
+            if (collectTreeViewItem == null)
+            {
+                collectTreeViewItem = mTreeView.AppendItem("ItemPrefab1");
+            }
             collectTreeViewItem.GetComponent<ItemScript2>().SetItemInfo("Favorite", "收藏");
             // The root accepts the context menu (IsEdit) but hides rename and delete, so only
             // child folders can be renamed or removed.
@@ -198,7 +200,8 @@ namespace SuperTreeView
 
         /// <summary>
         /// Left and right clicks share the same highlight rules: clicking the selected node again
-        /// does nothing unless its label is "常用", which is let through so the common list reloads.
+        /// keeps the highlight (a right click still opens the menu) unless its label is "常用",
+        /// which is let through so the common list reloads.
         /// </summary>
         protected override void OnItemCustomEvent(TreeViewItem item, CustomEvent customEvent, object param)
         {
@@ -244,6 +247,7 @@ namespace SuperTreeView
                 {
                     if (item.ItemId == mCurSelectedItemId && item.transform.Find("Icon/Text").GetComponent<Text>().text != "常用")
                     {
+                        RightSelectItemTextName(item);
                         return;
                     }
                     //还原之前选中的文字高亮
