@@ -146,7 +146,7 @@ namespace SuperTreeView
                 }
             };
 
-            // The tree is requested on every show. Here the old children are not cleared before
+            // The tree is requested on every show. The old children are cleared before
             // rebuilding.
             visibleEvent.OnVisibleEvent.AddListener((visible) =>
             {
@@ -154,6 +154,11 @@ namespace SuperTreeView
                 {
                     collectViewController.RequestTreeData((collectTreeDatas) =>
                     {
+                        List<TreeViewItem> oldItems = new List<TreeViewItem>(collectTreeViewItem.ChildTree.ChildTreeViewList);
+                        foreach (TreeViewItem oldItem in oldItems)
+                        {
+                            collectTreeViewItem.ChildTree.DeleteItem(oldItem);
+                        }
                         BuildTreeViewItem(collectTreeDatas);
                     });
                 }
