@@ -44,13 +44,12 @@ public class UICtrl : MonoBehaviour {
 
     /// <summary>
     /// Picks the slot of the entry nearest the dragged item by local y. The last child is skipped
-    /// because it is the dragged item itself. If no distance beats the first child's y, the old
-    /// index is kept.
+    /// because it is the dragged item itself. If there is no other entry, the old index is kept.
     /// </summary>
     public int GetChildIndex(Transform trans,int oldIndexLayer, bool isUp)
     {
         int index = oldIndexLayer;
-        float offMiniGrap = mTrans.GetChild(0).localPosition.y;
+        float offMiniGrap = float.MaxValue;
         for (int i = 0; i < mTrans.childCount - 1; i++)
         {
             Transform offTrans = mTrans.GetChild(i);
