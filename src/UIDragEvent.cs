@@ -5,6 +5,7 @@ using UnityEngine.EventSystems;
 /// <summary>
 /// Made a concrete class so it can be serialized and edited in the Inspector.
 /// </summary>
+[System.Serializable]
 public class DragEvent : UnityEvent<PointerEventData>{ };
 
 /// <summary>
