@@ -137,9 +137,10 @@ public class Wall : MonoBehaviour {
         // On error the sprite and the stored size stay as they were.
         if (www != null && string.IsNullOrEmpty(www.error))
         {
-            mV2x = www.texture.width;
-            mV2y = www.texture.height;
-            mImage.sprite = Sprite.Create(www.texture, new Rect(0, 0, mV2x, mV2y), new Vector2(0.5f, 0.5f));
+            Texture2D texture = www.texture;
+            mV2x = texture.width;
+            mV2y = texture.height;
+            mImage.sprite = Sprite.Create(texture, new Rect(0, 0, mV2x, mV2y), new Vector2(0.5f, 0.5f));
         }
     }
 
