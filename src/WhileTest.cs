@@ -15,7 +15,7 @@ public class WhileTest : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        while(i==30)
+        if(i==30)
         {
             Debug.Log("循环");
         }
