@@ -23,7 +23,7 @@ public class WindowFrame : MonoBehaviour {
     private const int GWL_STYLE = -16;
     private const int WS_BORDER = 1;
     private const int SW_SHOWMAXIMIZED = 3;
-    private const int WS_POPUP = 0x00800000;
+    private const int WS_POPUP = unchecked((int)0x80000000);
     private float width = 400;
     private float height = 600;
 
