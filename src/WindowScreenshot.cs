@@ -182,6 +182,10 @@ public class WindowScreenshot : MonoBehaviour
 	/// </summary>
 	private void HandScreenshot()
 	{
+		if (screenshot == null) 
+		{
+			return;
+		}
 		for (int i = 0; i < screenshot.childCount;i++) 
 		{
 			if (screenshot.GetChild (i).gameObject.activeInHierarchy) 
