@@ -30,7 +30,7 @@ namespace solneLor
 		/// </summary>
 		/// <param name="gameObject">Game object.</param>
 		public bool HasFeature(GameObject gameObject){
-			IFeature feature = gameObject.GetComponent<BrickWallFeature>();
+			BrickWallFeature feature = gameObject.GetComponent<BrickWallFeature>();
 			return (feature!=null);
 		}// end HasFeature
 		
