@@ -46,12 +46,12 @@ namespace solneLor
 
             float markerSize = wp.BuildingUnits.Height * 0.3f;
 
-            var fixedZPosition = new Vector3(0f, 0f, 0f);
+            var fixedZPosition = anchorPosition;
 
 
             if (fixedZPosition != anchorPosition)
             {
-                // Snaps the world origin onto the wall segment and stores its distance from
+                // Snaps the anchor onto the wall segment and stores its distance from
                 // WallStart as a fraction, e.g. 2 along an 8-long wall gives 0.25.
                 fixedZPosition = MathsHelper.ClosestPointOnLine(
                     wallVectorStart,
