@@ -231,7 +231,7 @@ public class TransformCommand : BaseCommand
             for (int i = 0; i < boundObjects.Count; i++)
             {
                 boundObjects[i].transform.position = posesBing[i];
-                boundObjects[i].transform.localRotation = rotaesBing[i];
+                boundObjects[i].transform.rotation = rotaesBing[i];
                 boundObjects[i].transform.localScale = scalesBing[i];
             }
         }
