@@ -848,6 +848,7 @@ public class PanelInterfave : UIPanel
 		GameManager.Instance.GetPictrureBean(Constant.CURRENT_PROJECTID, delegate(List<DB_SigPictrureBean> beanList)
 		{
 			jsonData["data"] = new JsonData();
+			jsonData["data"].SetJsonType(JsonType.Array);
 			foreach (DB_SigPictrureBean item in beanList)
 			{
 				JsonData jsonData2 = new JsonData();

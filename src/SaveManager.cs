@@ -111,6 +111,7 @@ public class SaveManager {
         sceneData["face"] = 0;
         sceneData["size"] = objectPool.transform.childCount;
         sceneData["data"] = new JsonData();
+        sceneData["data"].SetJsonType(JsonType.Array);
 
         foreach (Transform itemTrans in objectPool.transform)
         {

@@ -259,6 +259,7 @@ public class SceneData
         json["face"] = 0;
         json["size"] = itemPool.transform.childCount;
         json["data"] = new JsonData();
+        json["data"].SetJsonType(JsonType.Array);
 
         foreach (Transform item in itemPool.transform)
         {
@@ -1527,7 +1528,9 @@ public class SceneData
             json["staus"] = 1;
             json["size"] = pictureContent.transform.childCount;
             json["data"] = new JsonData();
+            json["data"].SetJsonType(JsonType.Array);
             json["sqdata"] = new JsonData();
+            json["sqdata"].SetJsonType(JsonType.Array);
 
             foreach (Transform item in pictureContent.transform)
             {
@@ -1694,7 +1697,9 @@ public class SceneData
         json["Diaglogue"] = Singleton<ControllerManager>.Instance.view.storyBoardPanel.mShootDialogue.text;
         json["Time"] = Singleton<ControllerManager>.Instance.view.storyBoardPanel.mShootTime.text;
         json["data"] = new JsonData();
+        json["data"].SetJsonType(JsonType.Array);
         json["sqdata"] = new JsonData();
+        json["sqdata"].SetJsonType(JsonType.Array);
         foreach (Transform item in pictureContent.transform)
         {
             if (!item.gameObject.activeSelf)
