@@ -106,13 +106,14 @@ public class ExportCommon
         }
         else
         {
-            if (controller.view.mExportPanel.mMin.text != string.Empty)
+            int minValue;
+            if (int.TryParse(controller.view.mExportPanel.mMin.text, out minValue))
             {
                 // The typed start is 1-based and must lie in 1..childCount, otherwise the range
-                // starts at the first shot; int.Parse throws on text that is not a whole number.
-                if (int.Parse(controller.view.mExportPanel.mMin.text) <= Grid.childCount && int.Parse(controller.view.mExportPanel.mMin.text)>0)
+                // starts at the first shot; so does text that is not a whole number.
+                if (minValue <= Grid.childCount && minValue>0)
                 {
-                    controller.view.mExportPanel.mminIndex = int.Parse(controller.view.mExportPanel.mMin.text) - 1;
+                    controller.view.mExportPanel.mminIndex = minValue - 1;
                 }
                 else
                 {
@@ -123,14 +124,15 @@ public class ExportCommon
             {
                 controller.view.mExportPanel.mminIndex = 0;
             }
-            if (controller.view.mExportPanel.mMax.text != string.Empty)
+            int maxValue;
+            if (int.TryParse(controller.view.mExportPanel.mMax.text, out maxValue))
             {
                 // The typed end is 1-based and inclusive, which equals the 0-based exclusive
                 // bound, so it is stored without subtracting one; values outside 1..childCount
                 // fall back to the last shot.
-                if (int.Parse(controller.view.mExportPanel.mMax.text) <= Grid.childCount && int.Parse(controller.view.mExportPanel.mMax.text) >0)
+                if (maxValue <= Grid.childCount && maxValue >0)
                 {
-                    controller.view.mExportPanel.mMaxIndex = int.Parse(controller.view.mExportPanel.mMax.text);
+                    controller.view.mExportPanel.mMaxIndex = maxValue;
                 }
                 else
                 {

@@ -183,18 +183,22 @@ public class ExportTests
     {
         ProgramBoot.SignInMember();   // single shots are for members (the A version)
         OpenStoryboard(4);
-        string[] files = RunExport("shots.png", () =>
+        Action<string> range = max =>
         {
             Pick("ExportType/SingleShotBtn");
             Pick("PictureType/PNG");
             Pick("ExportSize/ExportAllOrRange/Range");
             Export.Find("ExportSetPanel/ExportSize/ExportAllOrRange/Min").GetComponent<InputField>().text = "2";
-            Export.Find("ExportSetPanel/ExportSize/ExportAllOrRange/Max").GetComponent<InputField>().text = "3";
-        });
+            Export.Find("ExportSetPanel/ExportSize/ExportAllOrRange/Max").GetComponent<InputField>().text = max;
+        };
+        string[] files = RunExport("shots.png", () => range("3"));
         Assert.Equal(new[] { "shots_0.png", "shots_1.png" }, files.Select(Path.GetFileName));
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(files[1]).Take(4));
         Assert.Equal(new[] { 175, 124 }, new[] { Picture(files[1]).width, Picture(files[1]).height });
         Assert.Equal(new[] { new[] { "2" }, new[] { "3" } }, Pages());
+        // An end that is not a number ends the range at the last shot, as an empty one does.
+        RunExport("rest.png", () => range("四"));
+        Assert.Equal(new[] { new[] { "2" }, new[] { "3" }, new[] { "4" } }, Pages());
         Back();
         ProgramBoot.SignIn();
     }
