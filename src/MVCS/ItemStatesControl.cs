@@ -658,7 +658,7 @@ namespace MVCS {
 
 
 						PublicAttribute.IsMouseDragEnd = true;
-						if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+						if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 							// The camera's height is set equal to the target's, so distance is
 							// measured across the ground only.
 							cameraPos.y = mParentTrans.parent.position.y;
@@ -692,7 +692,7 @@ namespace MVCS {
 						if(mParentTrans.parent){
 							
 							
-							if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+							if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 								
 								Vector3 dir = (mParentTrans.parent.position - Camera.main.transform.position).normalized;
 								dir.y = 0;
@@ -725,7 +725,7 @@ namespace MVCS {
 						if (distance > 0.5f) {
 						if(mParentTrans.parent){
 
-							if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+							if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 									
 									Vector3 dir = (mParentTrans.parent.position - Camera.main.transform.position).normalized;
 									dir.y = 0;
@@ -765,7 +765,7 @@ namespace MVCS {
         IEnumerator MoveHorizontal() {
 			
 			if (mParentTrans.parent) {
-				if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+				if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 					_vec3TargetScreenSpace = Camera.main.WorldToScreenPoint (mParentTrans.parent.position);
 				} else if (mParentTrans.parent.parent) {
 					if (mParentTrans.parent.name == "AmomentGamePartent") {
@@ -781,7 +781,7 @@ namespace MVCS {
 
 			Vector3 _vec3MouseScreenSpace = new Vector3 (Input.mousePosition.x, Input.mousePosition.y,_vec3TargetScreenSpace.z);
 			if (mParentTrans.parent) {
-				if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+				if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 					_vec3Offset = mParentTrans.parent.position - Camera.main.ScreenToWorldPoint (_vec3MouseScreenSpace);
 				} else if (mParentTrans.parent.parent) {
 					if (mParentTrans.parent.name == "AmomentGamePartent") {
@@ -804,7 +804,7 @@ namespace MVCS {
 				Vector3 _vec3TargetWorldSpace = Camera.main.ScreenToWorldPoint (_vec3MouseScreenSpace) + _vec3Offset;
 
 				if (mParentTrans.parent) {
-					if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && mParentTrans.parent.parent.name != "AmomentGamePartent") {
+					if (mParentTrans.parent.gameObject != controller.mode.m_ObjectPool && (!mParentTrans.parent.parent || mParentTrans.parent.parent.name != "AmomentGamePartent")) {
 						_vec3TargetWorldSpace.y = mParentTrans.parent.position.y;
 						mParentTrans.parent.position = _vec3TargetWorldSpace;
 
