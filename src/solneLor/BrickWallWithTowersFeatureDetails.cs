@@ -30,7 +30,7 @@ namespace solneLor
 		
 		
 		public bool HasFeature(GameObject gameObject){
-			IFeature feature = gameObject.GetComponent<BrickWallWithTowersFeature>();
+			BrickWallWithTowersFeature feature = gameObject.GetComponent<BrickWallWithTowersFeature>();
 			return (feature!=null);
 		}
 		

@@ -26,7 +26,7 @@ namespace solneLor
 
 
 		public bool HasFeature(GameObject gameObject){
-			IFeature feature = gameObject.GetComponent<FarmFenceFeature>();
+			FarmFenceFeature feature = gameObject.GetComponent<FarmFenceFeature>();
 			return (feature!=null);
 		}
 		

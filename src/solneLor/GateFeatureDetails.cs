@@ -31,7 +31,7 @@ namespace solneLor
 		
 		
 		public bool HasFeature(GameObject gameObject){
-			IFeature feature = gameObject.GetComponent<PannelFeature>();
+			PannelFeature feature = gameObject.GetComponent<PannelFeature>();
 			return (feature!=null);
 		}
 		/// <summary>

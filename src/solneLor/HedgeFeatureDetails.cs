@@ -9,7 +9,7 @@ namespace solneLor
 
         public bool HasFeature(GameObject gameObject)
         {
-            IFeature wall = gameObject.GetComponent<HedgeFeature>();
+            HedgeFeature wall = gameObject.GetComponent<HedgeFeature>();
             return wall != null;
         }
 

@@ -9,7 +9,7 @@ namespace solneLor
 
         public bool HasFeature(GameObject gameObject)
         {
-            IFeature wall = gameObject.GetComponent<KneeRailFeature>();
+            KneeRailFeature wall = gameObject.GetComponent<KneeRailFeature>();
             return wall != null;
         }
 

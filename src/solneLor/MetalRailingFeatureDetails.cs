@@ -9,7 +9,7 @@ namespace solneLor
 
         public bool HasFeature(GameObject gameObject)
         {
-            IFeature wall = gameObject.GetComponent<MetalRailingFeature>();
+            MetalRailingFeature wall = gameObject.GetComponent<MetalRailingFeature>();
             return wall != null;
         }
 

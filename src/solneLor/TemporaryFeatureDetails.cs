@@ -9,7 +9,7 @@ namespace solneLor
 
         public bool HasFeature(GameObject gameObject)
         {
-            IFeature wall = gameObject.GetComponent<TemporaryFeature>();
+            TemporaryFeature wall = gameObject.GetComponent<TemporaryFeature>();
             return wall != null;
         }
 
