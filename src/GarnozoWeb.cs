@@ -106,7 +106,7 @@ public class GarnozoWeb
         // Starts as true, so a null reply counts as reachable. Any exception, such as an
         // unresolvable host, gives false.
         bool pingable = true;
-        Ping pingSender = new Ping();
+        System.Net.NetworkInformation.Ping pingSender = new System.Net.NetworkInformation.Ping();
         try
         {
             // Send blocks the caller until a reply or timeout arrives.
