@@ -1473,7 +1473,7 @@ public class SceneData
         int isAuto = isAutoLogin ? 1 : 0;
         int savepass = isRemberPassword ? 1 : 0;
         PlayerPrefs.SetString("Account", account);
-        PlayerPrefs.SetString("Password", password);
+        PlayerPrefs.SetString("Password", (isRemberPassword || isAutoLogin) ? password : string.Empty);
         PlayerPrefs.SetInt("AutoLogin", isAuto);
         PlayerPrefs.SetInt("RemberPassword", savepass);
     }
