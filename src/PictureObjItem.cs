@@ -111,7 +111,7 @@ public class PictureObjItem : ItemStatesControl
     {
         ControllerManager.Instance.imageLoader.LoadRawImageTexture(fileName, rawImageBG,(status)=> { 
             this.fileName = fileName;
-            if (autoSetSize)
+            if (status == 200 && autoSetSize)
             {
                 // Keeps the texture's aspect ratio at a fixed height of 5, so a 1920x1080 image
                 // becomes 8.89 by 5; a texture with zero height would divide by zero.
