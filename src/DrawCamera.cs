@@ -123,6 +123,7 @@ public class DrawCamera : MonoBehaviour
         screenShot.Apply();
 
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         // Uses only the current minute, so a capture overwrites any file saved in the same minute
         // of another hour.
         string filename = Application.dataPath + "/ScreenshotArea" + System.DateTime.Now.Minute.ToString() + ".png";
@@ -153,6 +154,7 @@ public class DrawCamera : MonoBehaviour
         GameObject.Destroy(rt);
 
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         string filename = Application.dataPath + "/ScreenshotCam" + System.DateTime.Now.Minute.ToString() + ".png";
 
         //write to file  
@@ -203,6 +205,7 @@ public class DrawCamera : MonoBehaviour
         GameObject.Destroy(rt);
 
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         // fileName is appended as is, and no separator is inserted.
         string filename = Constant.CATCHPATH_CAPTURE + fileName;
 

@@ -53,6 +53,7 @@ public class ScreenShot : MonoBehaviour
         t.ReadPixels(new Rect(Mathf.Abs(m_stortEdiotShotPos.position.x), Mathf.Abs(m_stortEdiotShotPos.position.y), width1, height1), 0, 0, false);
         t.Apply();
         byte[] byt = t.EncodeToPNG();
+        Destroy(t);
         string file = Constant.CATCHPATH_CAPTUREALL  + photoName + ".png";
         Debug.Log("创建的FILE" + file);
         Debug.Log("时间戳" + photoName);

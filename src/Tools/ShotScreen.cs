@@ -56,6 +56,7 @@ namespace Tools
 
             // 最后将这些纹理数据，锁存到一个png图片文件中  
             byte[] bytes = mTexture.EncodeToPNG();
+            Destroy(mTexture);
             // Overwrites any file at that path. A write failure throws inside the coroutine and
             // skips the log.
             File.WriteAllBytes(mFileName, bytes);
