@@ -60,12 +60,12 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 			{
 				if (controller.view.popupWindow.transChildList[i].gameObject.name != base.gameObject.name)
 				{
-					if ((Object)controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>() != (Object)null)
+					if (controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>() != null)
 					{
 						controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>().enabled = false;
 					}
 				}
-				else if ((Object)controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>() != (Object)null)
+				else if (controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>() != null)
 				{
 					controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>().enabled = true;
 				}
@@ -85,7 +85,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 				if (controller.allItemControl.SelectItemGo.tag == "Charactor")
 				{
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
-					if ((bool)itemStatesControl)
+					if (itemStatesControl)
 					{
 						// flag stays false when the selected object has no ItemStatesControl,
 						// which leaves the multi-selection path open.
@@ -99,11 +99,11 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 							{
 								// Tagged "Charactor" items spin the opposite way from the others,
 								// so the same drag tilts both kinds the same visible way.
-								controller.allItemControl.CtrlSelectItems[j].transform.Rotate(controller.allItemControl.CtrlSelectItems[j].transform.right, Time.deltaTime * (float)(-(int)eventData.delta.y) * 60f);
+								controller.allItemControl.CtrlSelectItems[j].transform.Rotate(controller.allItemControl.CtrlSelectItems[j].transform.right, Time.deltaTime * -(int)eventData.delta.y * 60f);
 							}
 							else
 							{
-								controller.allItemControl.CtrlSelectItems[j].transform.Rotate(controller.allItemControl.CtrlSelectItems[j].transform.right, Time.deltaTime * (float)(int)eventData.delta.y * 60f);
+								controller.allItemControl.CtrlSelectItems[j].transform.Rotate(controller.allItemControl.CtrlSelectItems[j].transform.right, Time.deltaTime * (int)eventData.delta.y * 60f);
 							}
 						}
 					}
@@ -117,7 +117,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 				else
 				{
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
-					if ((bool)itemStatesControl)
+					if (itemStatesControl)
 					{
 						flag = itemStatesControl.ClickCount >= 2;
 					}
@@ -127,11 +127,11 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 						{
 							if (controller.allItemControl.CtrlSelectItems[k].tag == "Charactor")
 							{
-								controller.allItemControl.CtrlSelectItems[k].transform.Rotate(controller.allItemControl.CtrlSelectItems[k].transform.right, Time.deltaTime * (float)(-(int)eventData.delta.y) * 60f);
+								controller.allItemControl.CtrlSelectItems[k].transform.Rotate(controller.allItemControl.CtrlSelectItems[k].transform.right, Time.deltaTime * -(int)eventData.delta.y * 60f);
 							}
 							else
 							{
-								controller.allItemControl.CtrlSelectItems[k].transform.Rotate(controller.allItemControl.CtrlSelectItems[k].transform.right, Time.deltaTime * (float)(int)eventData.delta.y * 60f);
+								controller.allItemControl.CtrlSelectItems[k].transform.Rotate(controller.allItemControl.CtrlSelectItems[k].transform.right, Time.deltaTime * (int)eventData.delta.y * 60f);
 							}
 						}
 					}
@@ -149,7 +149,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 				if (controller.allItemControl.SelectItemGo.tag == "Charactor")
 				{
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
-					if ((bool)itemStatesControl)
+					if (itemStatesControl)
 					{
 						flag = itemStatesControl.ClickCount >= 2;
 					}
@@ -159,7 +159,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 						{
 							// Spins every selected item around the Center averaged in OnBeginDrag;
 							// 60 * deltaTime is about 1 degree per pixel at 60 fps.
-							controller.allItemControl.CtrlSelectItems[l].transform.RotateAround(Center, Vector3.up, Time.deltaTime * (float)(-(int)eventData.delta.x) * 60f);
+							controller.allItemControl.CtrlSelectItems[l].transform.RotateAround(Center, Vector3.up, Time.deltaTime * -(int)eventData.delta.x * 60f);
 						}
 					}
 					else
@@ -170,7 +170,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 				else
 				{
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
-					if ((bool)itemStatesControl)
+					if (itemStatesControl)
 					{
 						flag = itemStatesControl.ClickCount >= 2;
 					}
@@ -178,7 +178,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					{
 						for (int m = 0; m < controller.allItemControl.CtrlSelectItems.Count; m++)
 						{
-							controller.allItemControl.CtrlSelectItems[m].transform.RotateAround(Center, Vector3.up, Time.deltaTime * (float)(-(int)eventData.delta.x) * 60f);
+							controller.allItemControl.CtrlSelectItems[m].transform.RotateAround(Center, Vector3.up, Time.deltaTime * -(int)eventData.delta.x * 60f);
 						}
 					}
 					else if (controller.allItemControl.SelectItemGo.tag != "uiselect")
@@ -188,9 +188,9 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					else
 					{
 						Transform mTrans = controller.floatingWindow.mTrans;
-						if ((bool)mTrans)
+						if (mTrans)
 						{
-							mTrans.Rotate(mTrans.up, Time.deltaTime * (float)(-(int)eventData.delta.x) * 60f);
+							mTrans.Rotate(mTrans.up, Time.deltaTime * -(int)eventData.delta.x * 60f);
 						}
 					}
 				}
@@ -201,7 +201,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					return;
 				}
 				itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
-				if ((bool)itemStatesControl)
+				if (itemStatesControl)
 				{
 					flag = itemStatesControl.ClickCount >= 2;
 				}
@@ -213,11 +213,11 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 						{
 							if (controller.allItemControl.CtrlSelectItems[num].tag == "Charactor")
 							{
-								controller.allItemControl.CtrlSelectItems[num].transform.Rotate(controller.allItemControl.CtrlSelectItems[num].transform.forward, Time.deltaTime * (float)(int)eventData.delta.x * 60f);
+								controller.allItemControl.CtrlSelectItems[num].transform.Rotate(controller.allItemControl.CtrlSelectItems[num].transform.forward, Time.deltaTime * (int)eventData.delta.x * 60f);
 							}
 							else
 							{
-								controller.allItemControl.CtrlSelectItems[num].transform.Rotate(controller.allItemControl.CtrlSelectItems[num].transform.up, Time.deltaTime * (float)(int)eventData.delta.x * 60f);
+								controller.allItemControl.CtrlSelectItems[num].transform.Rotate(controller.allItemControl.CtrlSelectItems[num].transform.up, Time.deltaTime * (int)eventData.delta.x * 60f);
 							}
 						}
 					}
@@ -229,7 +229,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 				else
 				{
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
-					if ((bool)itemStatesControl)
+					if (itemStatesControl)
 					{
 						flag = itemStatesControl.ClickCount >= 2;
 					}
@@ -239,11 +239,11 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 						{
 							if (controller.allItemControl.CtrlSelectItems[n].tag == "Charactor")
 							{
-								controller.allItemControl.CtrlSelectItems[n].transform.Rotate(controller.allItemControl.CtrlSelectItems[n].transform.forward, Time.deltaTime * (float)(int)eventData.delta.x * 60f);
+								controller.allItemControl.CtrlSelectItems[n].transform.Rotate(controller.allItemControl.CtrlSelectItems[n].transform.forward, Time.deltaTime * (int)eventData.delta.x * 60f);
 							}
 							else
 							{
-								controller.allItemControl.CtrlSelectItems[n].transform.Rotate(controller.allItemControl.CtrlSelectItems[n].transform.up, Time.deltaTime * (float)(int)eventData.delta.x * 60f);
+								controller.allItemControl.CtrlSelectItems[n].transform.Rotate(controller.allItemControl.CtrlSelectItems[n].transform.up, Time.deltaTime * (int)eventData.delta.x * 60f);
 							}
 						}
 					}
@@ -290,7 +290,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 				v_z += controller.allItemControl.CtrlSelectItems[i].transform.position.z;
 			}
 			// Plain average of positions, e.g. items at x 0 and 4 give a centre x of 2.
-			Center = new Vector3(v_x / (float)controller.allItemControl.CtrlSelectItems.Count, v_y / (float)controller.allItemControl.CtrlSelectItems.Count, v_z / (float)controller.allItemControl.CtrlSelectItems.Count);
+			Center = new Vector3(v_x / controller.allItemControl.CtrlSelectItems.Count, v_y / controller.allItemControl.CtrlSelectItems.Count, v_z / controller.allItemControl.CtrlSelectItems.Count);
 		}
 		switch (type)
 		{
@@ -329,7 +329,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 		}
 		for (int i = 0; i < controller.view.popupWindow.transChildList.Count; i++)
 		{
-			if ((Object)controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>() != (Object)null)
+			if (controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>() != null)
 			{
 				controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>().enabled = true;
 			}

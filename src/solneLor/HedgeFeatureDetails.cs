@@ -15,7 +15,7 @@ namespace solneLor
 
         public void AddFeature(GameObject gameObject)
         {
-            HedgeFeature hedgeFeature = gameObject.AddComponent<HedgeFeature>() as HedgeFeature;
+            HedgeFeature hedgeFeature = gameObject.AddComponent<HedgeFeature>();
             hedgeFeature = gameObject.GetComponent<HedgeFeature>();
         }
 

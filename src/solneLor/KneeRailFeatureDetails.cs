@@ -15,7 +15,7 @@ namespace solneLor
 
         public void AddFeature(GameObject gameObject)
         {
-            KneeRailFeature KneeRailFeature = gameObject.AddComponent<KneeRailFeature>() as KneeRailFeature;
+            KneeRailFeature KneeRailFeature = gameObject.AddComponent<KneeRailFeature>();
             KneeRailFeature = gameObject.GetComponent<KneeRailFeature>();
         }
 

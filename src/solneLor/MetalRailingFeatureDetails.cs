@@ -15,7 +15,7 @@ namespace solneLor
 
         public void AddFeature(GameObject gameObject)
         {
-            MetalRailingFeature MetalRailingFeature = gameObject.AddComponent<MetalRailingFeature>() as MetalRailingFeature;
+            MetalRailingFeature MetalRailingFeature = gameObject.AddComponent<MetalRailingFeature>();
             MetalRailingFeature = gameObject.GetComponent<MetalRailingFeature>();
         }
 

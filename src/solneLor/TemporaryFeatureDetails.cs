@@ -15,7 +15,7 @@ namespace solneLor
 
         public void AddFeature(GameObject gameObject)
         {
-            TemporaryFeature TemporaryFeature = gameObject.AddComponent<TemporaryFeature>() as TemporaryFeature;
+            TemporaryFeature TemporaryFeature = gameObject.AddComponent<TemporaryFeature>();
             TemporaryFeature = gameObject.GetComponent<TemporaryFeature>();
         }
 
