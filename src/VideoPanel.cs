@@ -353,11 +353,11 @@ public class VideoPanel : MonoBehaviour
     /// true shows the play state: the center button and the play icon are shown and the pause icon
     /// is hidden.
     /// </summary>
-    private void ShowPause(bool isbool)
+    private void ShowPause(bool paused)
     {
-        btn_PauseCenter.gameObject.SetActive(isbool);
-        btn_Pause.transform.Find("PauseImage").gameObject.SetActive(!isbool);
-        btn_Pause.transform.Find("PlayImage").gameObject.SetActive(isbool);
+        btn_PauseCenter.gameObject.SetActive(paused);
+        btn_Pause.transform.Find("PauseImage").gameObject.SetActive(!paused);
+        btn_Pause.transform.Find("PlayImage").gameObject.SetActive(paused);
     }
     /// <summary>
     /// Highlights one topic button and clears the rest; the hover line of the clicked button is

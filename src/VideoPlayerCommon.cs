@@ -29,10 +29,10 @@ public class VideoPlayerCommon {
     {
         // Length in whole seconds. For example, 3750 frames at 30 fps is 125 s, which gives
         // "02:05".
-        int i = (int)((float)vp.frameCount / vp.frameRate);
+        int totalSeconds = (int)((float)vp.frameCount / vp.frameRate);
 
-        int second = i / 60;
-        int minute = i - second * 60;
+        int second = totalSeconds / 60;
+        int minute = totalSeconds - second * 60;
 
         string secondStr = second.ToString();
         string minuteStr = minute.ToString();

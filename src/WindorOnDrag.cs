@@ -70,7 +70,7 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					controller.view.popupWindow.transChildList[i].gameObject.GetComponent<WindorOnDrag>().enabled = true;
 				}
 			}
-			bool flag = false;
+			bool clickedTwice = false;
 			ItemStatesControl itemStatesControl = null;
 			// A multi-selection is moved directly here only when it has more than one item and the
 			// selected item has not been clicked twice (ClickCount >= 2); otherwise the
@@ -87,11 +87,11 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
 					if (itemStatesControl)
 					{
-						// flag stays false when the selected object has no ItemStatesControl,
+						// clickedTwice stays false when the selected object has no ItemStatesControl,
 						// which leaves the multi-selection path open.
-						flag = itemStatesControl.ClickCount >= 2;
+						clickedTwice = itemStatesControl.ClickCount >= 2;
 					}
-					if (!flag && controller.allItemControl.CtrlSelectItems.Count > 1)
+					if (!clickedTwice && controller.allItemControl.CtrlSelectItems.Count > 1)
 					{
 						for (int j = 0; j < controller.allItemControl.CtrlSelectItems.Count; j++)
 						{
@@ -119,9 +119,9 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
 					if (itemStatesControl)
 					{
-						flag = itemStatesControl.ClickCount >= 2;
+						clickedTwice = itemStatesControl.ClickCount >= 2;
 					}
-					if (!flag && controller.allItemControl.CtrlSelectItems.Count > 1)
+					if (!clickedTwice && controller.allItemControl.CtrlSelectItems.Count > 1)
 					{
 						for (int k = 0; k < controller.allItemControl.CtrlSelectItems.Count; k++)
 						{
@@ -151,9 +151,9 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
 					if (itemStatesControl)
 					{
-						flag = itemStatesControl.ClickCount >= 2;
+						clickedTwice = itemStatesControl.ClickCount >= 2;
 					}
-					if (!flag && controller.allItemControl.CtrlSelectItems.Count > 1)
+					if (!clickedTwice && controller.allItemControl.CtrlSelectItems.Count > 1)
 					{
 						for (int l = 0; l < controller.allItemControl.CtrlSelectItems.Count; l++)
 						{
@@ -172,9 +172,9 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
 					if (itemStatesControl)
 					{
-						flag = itemStatesControl.ClickCount >= 2;
+						clickedTwice = itemStatesControl.ClickCount >= 2;
 					}
-					if (!flag && controller.allItemControl.CtrlSelectItems.Count > 1)
+					if (!clickedTwice && controller.allItemControl.CtrlSelectItems.Count > 1)
 					{
 						for (int m = 0; m < controller.allItemControl.CtrlSelectItems.Count; m++)
 						{
@@ -203,11 +203,11 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 				itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
 				if (itemStatesControl)
 				{
-					flag = itemStatesControl.ClickCount >= 2;
+					clickedTwice = itemStatesControl.ClickCount >= 2;
 				}
 				if (controller.allItemControl.SelectItemGo.tag == "Charactor")
 				{
-					if (!flag && controller.allItemControl.CtrlSelectItems.Count > 1)
+					if (!clickedTwice && controller.allItemControl.CtrlSelectItems.Count > 1)
 					{
 						for (int num = 0; num < controller.allItemControl.CtrlSelectItems.Count; num++)
 						{
@@ -231,9 +231,9 @@ public class WindorOnDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 					itemStatesControl = controller.allItemControl.SelectItemGo.GetComponent<ItemStatesControl>();
 					if (itemStatesControl)
 					{
-						flag = itemStatesControl.ClickCount >= 2;
+						clickedTwice = itemStatesControl.ClickCount >= 2;
 					}
-					if (!flag && controller.allItemControl.CtrlSelectItems.Count > 1)
+					if (!clickedTwice && controller.allItemControl.CtrlSelectItems.Count > 1)
 					{
 						for (int n = 0; n < controller.allItemControl.CtrlSelectItems.Count; n++)
 						{
