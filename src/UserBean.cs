@@ -204,8 +204,7 @@ public class UserBean
         {
             // Fields are joined with no separator, so different values can produce the same
             // string; ImageAIBalance, Today, Status and IsBuy are not included.
-            string str = string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}{10}{11}{12}", Birthday, Img, Province, City, Phone, School, NickName, Sex, IsVip, VipExpireDate, District, Id, Info);
-            return str;
+            return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}{10}{11}{12}", Birthday, Img, Province, City, Phone, School, NickName, Sex, IsVip, VipExpireDate, District, Id, Info);
         }
     }
 

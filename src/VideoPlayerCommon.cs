@@ -49,9 +49,7 @@ public class VideoPlayerCommon {
         }
 
 
-        string timeStr = secondStr + ":" + minuteStr;
-
-        return timeStr;
+        return secondStr + ":" + minuteStr;
 
 
     }
@@ -80,9 +78,7 @@ public class VideoPlayerCommon {
             minuteStr = "0" + minute;
         }
 
-        string timeStr = secondStr + ":" + minuteStr;
-
-        return timeStr;
+        return secondStr + ":" + minuteStr;
 
     }
 
@@ -133,9 +129,7 @@ public class VideoPlayerCommon {
     public string GetFilePath(string videoName,string fileFormat = ".mp4")
     {
         // Builds a URL on the fixed media host. fileFormat defaults to ".mp4".
-        String FilePaht = "https://media.example/vied/" + videoName + fileFormat;
-
-        return FilePaht;
+        return "https://media.example/vied/" + videoName + fileFormat;
     }
 
     public void FristVideo(GameObject vp)

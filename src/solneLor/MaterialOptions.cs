@@ -10,10 +10,8 @@ namespace solneLor
 
 		public int GetRandomIndex()
 		{
-			int number = Materials.Count;
 			// Integer Range excludes the maximum, so the index runs from 0 to Count-1.
-			int materialIndex = Random.Range(0, number);
-			return materialIndex;
+			return Random.Range(0, Materials.Count);
 		}
 
 		public int CheckLimits(int materialIndex)

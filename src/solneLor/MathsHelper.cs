@@ -25,9 +25,7 @@ namespace solneLor
 
             var vVector3 = vVector2*t;
 
-            var vClosestPoint = vA + vVector3;
-
-            return vClosestPoint;
+            return vA + vVector3;
         }
 
         public static float GetAngle(float x, float y)
