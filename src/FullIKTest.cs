@@ -55,7 +55,7 @@ public class FullIKTest : MonoBehaviour
         System.IO.StreamReader reader = File.OpenText(path);
         string content = reader.ReadToEnd();
         LitJson.JsonData data = LitJson.JsonMapper.ToObject(content);
-        string platform = ((LitJson.JsonData)data["platform"]).ToString();
+        string platform = data["platform"].ToString();
         for (int i = 0; i < data["data"].Count; i++)
         {
         }

@@ -530,11 +530,11 @@ public class LeftPanel : UIPanel {
         beautify.depthOfFieldFocalLength = 0.08f;
         PublicAttribute.isFocusDepth = false;
         // 0x7C grey marks the depth controls as disabled. ShowFocusView restores white.
-        btn_FocusDepth.GetComponent<Image>().color = (Color32)new Color32(0x7C, 0x7C, 0x7C, 0xFF);
+        btn_FocusDepth.GetComponent<Image>().color = new Color32(0x7C, 0x7C, 0x7C, 0xFF);
         btn_FocusDepth.transform.Find("Text").GetComponent<Text>().color = new Color32(0x7C, 0x7C, 0x7C, 0xFF);
         btn_FocusDepth.transform.Find("Image").gameObject.SetActive(false);
         focus_btn.SetActive(true);
-        btn_FocusDepth.transform.parent.Find("Btn_FocesDepth/Text").GetComponent<Text>().color = (Color32)new Color32(0x7C, 0x7C, 0x7C, 0xFF);
+        btn_FocusDepth.transform.parent.Find("Btn_FocesDepth/Text").GetComponent<Text>().color = new Color32(0x7C, 0x7C, 0x7C, 0xFF);
         btn_FocusDepth.transform.parent.Find("Btn_FocesDepth/effectlist").GetComponent<FocusDepthPanel>().ShutPointView();
         Slider_Foreground.transform.Find("Text").GetComponent<Text>().color = new Color32(0x7C, 0x7C, 0x7C, 0xFF);
         Slider_Foreground.GetComponent<Slider>().interactable =false;
@@ -714,20 +714,20 @@ public class LeftPanel : UIPanel {
     public void SetPhoneFrameColorForTexture()
     {
         // Opaque black side panels on the phone frame, used for texture output.
-        leftFramePanel.GetComponent<Image>().color = (Color32)new Color32(0x00, 0x00, 0x00, 0xFF);
-        rightFramePanel.GetComponent<Image>().color = (Color32)new Color32(0x00, 0x00, 0x00, 0xFF);
+        leftFramePanel.GetComponent<Image>().color = new Color32(0x00, 0x00, 0x00, 0xFF);
+        rightFramePanel.GetComponent<Image>().color = new Color32(0x00, 0x00, 0x00, 0xFF);
 
-        twoDleftFramePanel.GetComponent<Image>().color = (Color32)new Color32(0x00, 0x00, 0x00, 0xFF);
-        twoDrightFramePanel.GetComponent<Image>().color = (Color32)new Color32(0x00, 0x00, 0x00, 0xFF);
+        twoDleftFramePanel.GetComponent<Image>().color = new Color32(0x00, 0x00, 0x00, 0xFF);
+        twoDrightFramePanel.GetComponent<Image>().color = new Color32(0x00, 0x00, 0x00, 0xFF);
     }
     public void SetPhoneFrameColorForTextureDef()
     {
         // 0x64 alpha is 100/255, about 39%, which is the translucent default.
-        leftFramePanel.GetComponent<Image>().color = (Color32)new Color32(0xFF, 0xFF, 0xFF, 0x64);
-        rightFramePanel.GetComponent<Image>().color = (Color32)new Color32(0xFF, 0xFF, 0xFF, 0x64);
+        leftFramePanel.GetComponent<Image>().color = new Color32(0xFF, 0xFF, 0xFF, 0x64);
+        rightFramePanel.GetComponent<Image>().color = new Color32(0xFF, 0xFF, 0xFF, 0x64);
 
-        twoDleftFramePanel.GetComponent<Image>().color = (Color32)new Color32(0xFF, 0xFF, 0xFF, 0x64);
-        twoDrightFramePanel.GetComponent<Image>().color = (Color32)new Color32(0xFF, 0xFF, 0xFF, 0x64);
+        twoDleftFramePanel.GetComponent<Image>().color = new Color32(0xFF, 0xFF, 0xFF, 0x64);
+        twoDrightFramePanel.GetComponent<Image>().color = new Color32(0xFF, 0xFF, 0xFF, 0x64);
     }
     public void SetCameraSpeedInMouse(int value)
     {
@@ -899,7 +899,7 @@ public class LeftPanel : UIPanel {
     {
         btn_CameraOnText.color = new Color(0, 0, 0, 1);
         btn_CameraOn.transform.Find("camera").gameObject.SetActive(true);
-        btn_CameraOnImage.color = (Color32)new Color32(0x00, 0x00, 0x00, 0xFF);
+        btn_CameraOnImage.color = new Color32(0x00, 0x00, 0x00, 0xFF);
     }
 
     /// <summary>
@@ -909,7 +909,7 @@ public class LeftPanel : UIPanel {
     {
         btn_CameraOnText.color = new Color(1, 1, 1, 1);
         btn_CameraOn.transform.Find("camera").gameObject.SetActive(false);
-        btn_CameraOnImage.color = (Color32)new Color32(0xFF, 0xFF, 0xFF, 0xFF);
+        btn_CameraOnImage.color = new Color32(0xFF, 0xFF, 0xFF, 0xFF);
         btn_CameraOn.GetComponent<ClickEffect>().enabled = true;
     }
 

@@ -312,15 +312,15 @@ public class LoginCanvas : MonoBehaviour
             // The login request goes out 3 s after the click. The button is locked at once and
             // unlocked at 5 s, which is 2 s after the request, so repeated clicks cannot stack
             // requests in that window.
-            ToolsCommon.DelayedTime(3.0f, new System.Action(() =>
+            ToolsCommon.DelayedTime(3.0f, () =>
             {
                 controller.login.OnLoginClick(mLoginToggleRemberPassword.isOn, mLoginInputUserName.text, mLoginInputPassword.text);
-            }));
+            });
             mLoginBtnLogin.interactable = false;
-            ToolsCommon.DelayedTime(5.0f, new System.Action(() =>
+            ToolsCommon.DelayedTime(5.0f, () =>
             {
                 mLoginBtnLogin.interactable = true;
-            }));
+            });
         });
         btnWechat.onClick.AddListener(() =>
         {

@@ -332,7 +332,7 @@ namespace MVCS
 			if (!PublicAttribute.changeScope)
 			{
 				
-				if (!(bool)img_Background.sprite)
+				if (!img_Background.sprite)
 				 {
 					 Debug.Log("img_Background.sprite:" + img_Background.sprite);
 					 Debug.Log("selectPictureItem:" + selectPictureItem);
@@ -365,7 +365,7 @@ namespace MVCS
 			if (PublicAttribute.changeScope)
             {
 
-				if (!(bool)verimg_Background_0.sprite)
+				if (!verimg_Background_0.sprite)
 				{
 					Debug.Log("img_Background.sprite:" + verimg_Background_0.sprite);
 					Debug.Log("selectPictureItem:" + selectPictureItem);

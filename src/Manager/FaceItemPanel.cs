@@ -100,15 +100,15 @@ namespace Manager
                         if (dblist[i].ActionName.Contains(tempResearchStr))
                         {
                             // Results are appended; earlier results are not cleared here.
-                            GameObject go = Instantiate(mActionAssetGo) as GameObject;
+                            GameObject go = Instantiate(mActionAssetGo);
                             go.transform.Find("Text").GetComponent<Text>().text = dblist[i].ActionName;
                             ActionEvent ae = go.GetComponent<ActionEvent>();
                             if (!ae)
                             {
                                 ae = go.AddComponent<ActionEvent>();
                             }
-                            ae.NaActionStatus = (int)dblist[i].NaActionId;
-                            ae.NvActionStatus = (int)dblist[i].NvActionId;
+                            ae.NaActionStatus = dblist[i].NaActionId;
+                            ae.NvActionStatus = dblist[i].NvActionId;
                             go.transform.SetParent(m_SearchContent, false);
 
                             go.name = dblist[i].NaActionId.ToString();
@@ -185,7 +185,7 @@ namespace Manager
                         // With no character chosen, PersonType 2 entries are hidden.
                         if (dblist[i].PersonType == 2) { continue; }
                     }
-                    GameObject go = Instantiate(mActionAssetGo) as GameObject;
+                    GameObject go = Instantiate(mActionAssetGo);
                     go.transform.Find("Text").GetComponent<Text>().text = dblist[i].ActionName;
                     // Face entries use ActionEventFace, unlike search results which use
                     // ActionEvent.
@@ -194,8 +194,8 @@ namespace Manager
                     {
                         ae = go.AddComponent<ActionEventFace>();
                     }
-                    ae.NaActionStatus = (int)dblist[i].NaActionId;
-                    ae.NvActionStatus = (int)dblist[i].NvActionId;
+                    ae.NaActionStatus = dblist[i].NaActionId;
+                    ae.NvActionStatus = dblist[i].NvActionId;
                     go.transform.SetParent(mContentTrans, false);
 
                     go.name = dblist[i].NaActionId.ToString();

@@ -397,7 +397,7 @@ namespace Manager
 
             // Scroll position is index / count, so the last item never reaches 1. For example,
             // index 3 of 4 gives 0.75.
-            float value = (float)currentIndex / (float)mContentTrans.childCount;
+            float value = (float)currentIndex / mContentTrans.childCount;
             scroll_Horizontal.value = value;
         }
 
@@ -905,7 +905,7 @@ namespace Manager
             }
             if (currentIndex != -1)
             {
-                float value = (float)(currentIndex + 1) / (float)mContentTrans.childCount;
+                float value = (float)(currentIndex + 1) / mContentTrans.childCount;
                 Observable.Timer(System.TimeSpan.FromSeconds(1)).Subscribe((_) =>
                 {
                     scroll_Horizontal.value = value;

@@ -277,7 +277,7 @@ namespace Manager
             mUIRootManager.ShowUIPanel(UIPanelType.RightPanel);
             mUIRootManager.ShowUIPanel(UIPanelType.LeftPanel);
 
-            GameManager.Instance.LoadProjectData((long)projectId);
+            GameManager.Instance.LoadProjectData(projectId);
         }
 
         private void OnSearchClick()
