@@ -164,7 +164,7 @@ public class BaseClothes : MonoBehaviour {
             ClothesMessage item = parentTrans.GetChild(i).GetComponent<ClothesMessage>();
             // Skips children without a ClothesMessage and pieces already listed, so calling it
             // twice adds no duplicates.
-            if ((bool)item && !clothList.Contains(item))
+            if (item && !clothList.Contains(item))
             {
                 clothList.Add(item);
             }
@@ -178,7 +178,7 @@ public class BaseClothes : MonoBehaviour {
     public virtual ClothesMessage GetCurrentShowCloth(Transform parentTrans)
     {
         ClothesMessage currentMsg = null;
-        if ((bool)currentMsg)
+        if (currentMsg)
         {
             Debug.Log("当前已选择服饰");
             return currentMsg;
@@ -280,7 +280,7 @@ public class BaseClothes : MonoBehaviour {
     /// </summary>
     private void SetCurrentCloth(List<ClothesMessage> clothesList, ref ClothesMessage currentMsg, int value)
     {
-        if ((bool)currentMsg)
+        if (currentMsg)
         {
             int index = clothesList.IndexOf(currentMsg);
             if (index == value)
@@ -372,7 +372,7 @@ public class BaseClothes : MonoBehaviour {
     /// </summary>
     public void SetBaseItem(CharacterItem charactorItem)
     {
-        if (!(bool)mCharactorItem)
+        if (!mCharactorItem)
         {
             mCharactorItem = charactorItem;
         }

@@ -73,7 +73,7 @@ public class ConfigurationOptions
 	public void SetAmbient(bool isAmbient)
 	{
 		// A missing AmbientOcclusion component leaves the toggle without effect.
-		if ((bool)ambient)
+		if (ambient)
 		{
 			ambient.enabled = isAmbient;
 		}

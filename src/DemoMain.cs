@@ -121,7 +121,7 @@ public class DemoMain : MonoBehaviour
             // is replaced.
             if (this.previewImg.texture != null)
             {
-                Texture2D preTexture = (Texture2D)this.previewImg.texture as Texture2D;
+                Texture2D preTexture = (Texture2D)this.previewImg.texture;
                 DestroyImmediate(preTexture);
             }
 
@@ -174,7 +174,7 @@ public class DemoMain : MonoBehaviour
             ImageFilterError error = ImageFilter.ConfigPreview(colorLayer, lineLayer, pra, out filter);
             if (error == ImageFilterError.OK)
             {
-                Texture2D pre = (Texture2D)this.previewFilter.texture as Texture2D;
+                Texture2D pre = (Texture2D)this.previewFilter.texture;
                 if (pre != null)
                 {
                     DestroyImmediate(pre);
@@ -226,6 +226,6 @@ public class DemoMain : MonoBehaviour
     void Update()
     {
         // Scales the bar horizontally: 0 hides it, 1 fills it.
-        this.percentage.GetComponent<RectTransform>().localScale = new Vector3(progress, (float)1, (float)1);
+        this.percentage.GetComponent<RectTransform>().localScale = new Vector3(progress, 1f, 1f);
     }
 }

@@ -172,53 +172,53 @@ public class DownloadScenes : MonoBehaviour {
     void GetJsonData(LitJson.JsonData data, string bagPath, System.Action action)
     {
 
-        string platform = ((LitJson.JsonData)data["platform"]).ToString().ToLower();
+        string platform = data["platform"].ToString().ToLower();
         string resourcePath;
         string path=null;
 
         DB_ResourceBean mBean = new DB_ResourceBean();
         for (int i = 0; i < data["data"].Count; i++)
         {
-            resourcePath = ((LitJson.JsonData)data["data"][i]["resourcePath"]).ToString();
+            resourcePath = data["data"][i]["resourcePath"].ToString();
             path = bagPath + resourcePath + "." + platform;
-            if (((LitJson.JsonData)data["data"][i]["resourcePath"]).ToString() != null
-                && ((LitJson.JsonData)data["data"][i]["resourcePath"]).ToString() != string.Empty)
+            if (data["data"][i]["resourcePath"].ToString() != null
+                && data["data"][i]["resourcePath"].ToString() != string.Empty)
             {
-                data["data"][i]["resourcePath"] = (LitJson.JsonData)EncryptionAES.AESEncrypts(path, Constant.ENCRYPTKEY);
+                data["data"][i]["resourcePath"] = EncryptionAES.AESEncrypts(path, Constant.ENCRYPTKEY);
 
             }
-            mBean.ResourceName = ((LitJson.JsonData)data["data"][i]["resourceName"]).ToString();
-            mBean.ResourceType = ((LitJson.JsonData)data["data"][i]["resourceType"]).ToString();
+            mBean.ResourceName = data["data"][i]["resourceName"].ToString();
+            mBean.ResourceType = data["data"][i]["resourceType"].ToString();
             if (path != null)
             {
                 mBean.ResourcePath = EncryptionAES.AESEncrypts(path, Constant.ENCRYPTKEY);
             }
-            mBean.SmallClass = ((LitJson.JsonData)data["data"][i]["smallClass"]).ToString();
+            mBean.SmallClass = data["data"][i]["smallClass"].ToString();
 
             if (System.IO.File.Exists(bagPath + resourcePath + ".png"))
             {
                 path = bagPath + resourcePath + ".png";
-                data["data"][i]["resourecPicturePath"] = (LitJson.JsonData)EncryptionAES.AESEncrypts(path, Constant.ENCRYPTKEY);
+                data["data"][i]["resourecPicturePath"] = EncryptionAES.AESEncrypts(path, Constant.ENCRYPTKEY);
                 mBean.ResourcePicturePath = EncryptionAES.AESEncrypts(path, Constant.ENCRYPTKEY);
             }
             else
             {
                 mBean.ResourcePicturePath = null;
             }
-            mBean.Status = int.Parse(((LitJson.JsonData)data["data"][i]["status"]).ToString());
-            mBean.Data = ((LitJson.JsonData)data["data"][i]["data"]).ToString();
+            mBean.Status = int.Parse(data["data"][i]["status"].ToString());
+            mBean.Data = data["data"][i]["data"].ToString();
             IDictionary item = (IDictionary)data["data"][i];
-            if (item.Contains("descriptiion") && ((LitJson.JsonData)data["data"][i]["descriptiion"]).ToString() != null)
+            if (item.Contains("descriptiion") && data["data"][i]["descriptiion"].ToString() != null)
             {
-                mBean.Description = ((LitJson.JsonData)data["data"][i]["descriptiion"]).ToString();
+                mBean.Description = data["data"][i]["descriptiion"].ToString();
             }
             else
             {
                 mBean.Description = null;
             }
-            if (item.Contains("customName") && ((LitJson.JsonData)data["data"][i]["customName"]).ToString() != null)
+            if (item.Contains("customName") && data["data"][i]["customName"].ToString() != null)
             {
-                mBean.CustomName = ((LitJson.JsonData)data["data"][i]["customName"]).ToString();
+                mBean.CustomName = data["data"][i]["customName"].ToString();
             }
             else
             {
@@ -226,7 +226,7 @@ public class DownloadScenes : MonoBehaviour {
             }
             if (item.Contains("sceneType"))
             {
-                mBean.SceneType = ((LitJson.JsonData)data["data"][i]["sceneType"]).ToString();
+                mBean.SceneType = data["data"][i]["sceneType"].ToString();
             }
             else
             {
@@ -234,13 +234,13 @@ public class DownloadScenes : MonoBehaviour {
             }
             if (item.Contains("smallSceneType"))
             {
-                mBean.SmallSceneType = ((LitJson.JsonData)data["data"][i]["smallSceneType"]).ToString();
+                mBean.SmallSceneType = data["data"][i]["smallSceneType"].ToString();
             }
             else
             {
                 mBean.SmallSceneType = null;
             }
-            mBean.Weight = int.Parse(((LitJson.JsonData)data["data"][i]["weight"]).ToString());
+            mBean.Weight = int.Parse(data["data"][i]["weight"].ToString());
             MonoSingleton<Manager.GameManager>.Instance.SelectSetDataFromType(mBean);
         }
 

@@ -43,7 +43,7 @@ public class DrawCamera : MonoBehaviour
 
         foreach (GameObject oldObj in textList)
         {
-            GameObject newObj = GameObject.Instantiate(oldObj) as GameObject;
+            GameObject newObj = GameObject.Instantiate(oldObj);
 
             newObj.layer = LayerMask.NameToLayer("Capture");
             newObj.transform.SetParent(textParent,false);

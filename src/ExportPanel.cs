@@ -217,7 +217,7 @@ public class ExportPanel : UIPanel
         {
             // Example: 3 of 8 pages gives 37.5, shown as "37.50%" because {0:F} keeps two
             // decimals.
-            float Progress = (float)NowInitPictureCount / (float)PageNumberPage * 100;
+            float Progress = (float)NowInitPictureCount / PageNumberPage * 100;
                 string updatetext = string.Format("{0:F}", Progress);
 
             mExportInitPicText.text = updatetext + "%";
@@ -225,29 +225,29 @@ public class ExportPanel : UIPanel
             // The scale stops being updated once it has gone past 1, so the bar never grows wider
             // than full.
             if (mExportInitPicSlider.localScale.x <= 1) //进度条过程没有播放完
-                mExportInitPicSlider.localScale = new Vector3((float)NowInitPictureCount / (float)PageNumberPage, 1, 1); //依次显示进度条
+                mExportInitPicSlider.localScale = new Vector3((float)NowInitPictureCount / PageNumberPage, 1, 1); //依次显示进度条
 
 
         }
         else if (ExmportPictureNumberInit.activeSelf && PageNumberCount != 0)
         {
-            float Progress = (float)NowInitPictureCount / (float)PageNumberCount * 100;
+            float Progress = (float)NowInitPictureCount / PageNumberCount * 100;
             string updatetext = string.Format("{0:F}", Progress);
 
             ExmportPictureNumberInitText.text = updatetext + "%";
 
             if (ExmportPictureNumberInitSlider.localScale.x <= 1) //进度条过程没有播放完
-                ExmportPictureNumberInitSlider.localScale = new Vector3((float)NowInitPictureCount / (float)PageNumberCount, 1, 1); //依次显示进度条
+                ExmportPictureNumberInitSlider.localScale = new Vector3((float)NowInitPictureCount / PageNumberCount, 1, 1); //依次显示进度条
         }
         else if (m_ExportTips.activeSelf && controller.exPortCommon.m_StoryBoardItemList.Count != 0)
         {
-            float Progress = (float)NowInitPictureCount / (float)controller.exPortCommon.m_StoryBoardItemList.Count * 100;
+            float Progress = (float)NowInitPictureCount / controller.exPortCommon.m_StoryBoardItemList.Count * 100;
 
             string updatetext = string.Format("{0:F}", Progress);
             mExportExportPicText.text = updatetext + "%";
 
             if (mExportSlider.localScale.x <= 1) //进度条过程没有播放完
-                mExportSlider.localScale = new Vector3((float)NowInitPictureCount / (float)controller.exPortCommon.m_StoryBoardItemList.Count, 1, 1); //依次显示进度条
+                mExportSlider.localScale = new Vector3((float)NowInitPictureCount / controller.exPortCommon.m_StoryBoardItemList.Count, 1, 1); //依次显示进度条
         }
     }
 }
