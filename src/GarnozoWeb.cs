@@ -28,9 +28,9 @@ public class GarnozoWeb
         if (!InternetGetConnectedState(ref flag, 0))
         {
             PrintR("当前没有联网，请您先联网后再进行操作！");
-            // 0x14 is a combination of two flag bits. Either way the method returns false, so it
+            // INTERNET_CONNECTION_OFFLINE is a combination of two flag bits. Either way the method returns false, so it
             // only decides whether the warning is logged.
-            if ((flag & 0x14) != 0)
+            if ((flag & CheckNetworkStatus.INTERNET_CONNECTION_OFFLINE) != 0)
             {
                 Debug.LogWarning("本地系统处于脱机模式。");
                 return false;
@@ -54,7 +54,7 @@ public class GarnozoWeb
         if (!InternetGetConnectedState(ref flag, 0))
         {
             PrintR("当前没有联网，请您先联网后再进行操作！");
-            if ((flag & 0x14) != 0)
+            if ((flag & CheckNetworkStatus.INTERNET_CONNECTION_OFFLINE) != 0)
             {
                 Debug.LogWarning("本地系统处于脱机模式。");
                 return false;
@@ -67,23 +67,23 @@ public class GarnozoWeb
         else
         {
             // When several bits are set, only the first match in this order is logged.
-            if ((flag & 1) != 0)
+            if ((flag & CheckNetworkStatus.INTERNET_CONNECTION_MODEM) != 0)
             {
                 Print("调制解调器上网。");
                 return true;
             }
-            if ((flag & 2) != 0)
+            if ((flag & CheckNetworkStatus.INTERNET_CONNECTION_LAN) != 0)
             {
                 Print("网卡上网。");
                 return true;
             }
-            if ((flag & 4) != 0)
+            if ((flag & CheckNetworkStatus.INTERNET_CONNECTION_PROXY) != 0)
             {
                 Print("代理服务器上网。");
                 return true;
             }
             //64	虽然可以联网，但可能链接也可能不连接。
-            if ((flag & 0x40) != 0)
+            if ((flag & CheckNetworkStatus.INTERNET_CONNECTION_CONFIGURED) != 0)
             {
                 Print("虽然可以联网，但可能链接也可能不连接。");
                 return true;

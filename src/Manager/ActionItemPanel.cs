@@ -100,7 +100,7 @@ namespace Manager
                     // PersonType 2. With no character type set, PersonType 2 entries are hidden.
                     if (controller.allItemControl.CharacterType)
                     {
-                        if (((int)controller.allItemControl.CharacterType.mCharacterType == 0 || controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Woman) && dblist[i].PersonType != 1)
+                        if ((controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Man || controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Woman) && dblist[i].PersonType != 1)
                         {
                             continue;
                         }
@@ -140,7 +140,7 @@ namespace Manager
                         // use the Nv id. With no character type set, the Na id is used.
                         if (controller.allItemControl.CharacterType)
                         {
-                            if (controller.allItemControl.CharacterType.mCharacterType == 0)
+                            if (controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Man)
                             {
                                 path = Constant.CATCHPATH_MOTINPICTURE + dblist[i].NaActionId + ".png";
                             }
@@ -210,7 +210,7 @@ namespace Manager
                     }
                     if (controller.allItemControl.CharacterType )
                     {
-                        if (((int)controller.allItemControl.CharacterType.mCharacterType == 0 || controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Woman) && dblist[i].PersonType != 1)
+                        if ((controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Man || controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Woman) && dblist[i].PersonType != 1)
                         {
                             continue;
                         }
@@ -247,7 +247,7 @@ namespace Manager
                     // search list.
                     if (controller.allItemControl.CharacterType)
                     {
-                        if (controller.allItemControl.CharacterType.mCharacterType == 0)
+                        if (controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Man)
                         {
                             path = Constant.CATCHPATH_MOTINPICTURE + dblist[i].NaActionId + ".png";
                         }
@@ -304,7 +304,7 @@ namespace Manager
                             // Uses the same character-type filter as ActionItemPanelShow.
                             if (controller.allItemControl.CharacterType)
                             {
-                                if (((int)controller.allItemControl.CharacterType.mCharacterType == 0 || controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Woman) && dblist[i].PersonType != 1)
+                                if ((controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Man || controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Woman) && dblist[i].PersonType != 1)
                                 {
                                     continue;
                                 }
@@ -339,7 +339,7 @@ namespace Manager
                             // Picks the preview file with the same Na/Nv rule as the other lists.
                             if (controller.allItemControl.CharacterType)
                             {
-                                if (controller.allItemControl.CharacterType.mCharacterType == 0)
+                                if (controller.allItemControl.CharacterType.mCharacterType == EnumController.CharacterType.Man)
                                 {
                                     path = Constant.CATCHPATH_MOTINPICTURE + dblist[i].NaActionId + ".png";
                                 }

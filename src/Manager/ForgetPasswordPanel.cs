@@ -140,8 +140,8 @@ namespace Manager
                     btn_MsgCode.interactable = true;
                     return "获取验证码";
                 });
-            // 801 is passed through as given to GetMsgCode.
-            mLoginUIPanel.GetMsgCode(input_Account.text, 801);
+            // RES_PWD_TYPE is passed through as given to GetMsgCode.
+            mLoginUIPanel.GetMsgCode(input_Account.text, InterfaceConstant.RES_PWD_TYPE);
         }
 
         /// <summary>
