@@ -309,15 +309,15 @@ public class ControllerCommon
                 // 添加权重操作
                 if (MaxWeight != -1)
                 {
-                    // Status 1 marks the frame as active on the board. Its meaning comes from the
+                    // StoryStatus.Save marks the frame as active on the board. Its meaning comes from the
                     // model's status values.
                     controller.mode.
-                        UpdateSigPicutureStatusAndWeight(bean.id, 1, MaxWeight + 1);
+                        UpdateSigPicutureStatusAndWeight(bean.id, (int)EnumController.StoryStatus.Save, MaxWeight + 1);
                 }
                 else
                 {
                     controller.mode.
-                        UpdateSigPicutureStatusAndWeight(bean.id, 1, 0);
+                        UpdateSigPicutureStatusAndWeight(bean.id, (int)EnumController.StoryStatus.Save, 0);
                 }
 
                 if (!dataItemPairs.ContainsKey(bean.id))
@@ -427,12 +427,12 @@ public class ControllerCommon
                 if (MaxWeight != -1)
                 {
                     controller.mode.
-                        UpdateSigPicutureStatusAndWeight(bean.id, 1, MaxWeight + 1);
+                        UpdateSigPicutureStatusAndWeight(bean.id, (int)EnumController.StoryStatus.Save, MaxWeight + 1);
                 }
                 else
                 {
                     controller.mode.
-                        UpdateSigPicutureStatusAndWeight(bean.id, 1, 0);
+                        UpdateSigPicutureStatusAndWeight(bean.id, (int)EnumController.StoryStatus.Save, 0);
                 }
 
                 if (!dataItemPairs.ContainsKey(bean.id))

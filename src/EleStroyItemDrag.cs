@@ -380,7 +380,7 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
 									for (int j = 0; j < dblist.Count; j++)
 									{
 										// 排除回收站 和 故事板
-										if (dblist[j].status == 10 || dblist[j].status == 0)
+										if (dblist[j].status == (int)EnumController.StoryStatus.SceneSave || dblist[j].status == (int)EnumController.StoryStatus.Delete)
 										{
 											continue;
 										}
@@ -416,7 +416,7 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
 									for (int j = 0; j < dblist.Count; j++)
 									{
 										// 排除回收站 和 故事板
-										if (dblist[j].status == 10 || dblist[j].status == 0)
+										if (dblist[j].status == (int)EnumController.StoryStatus.SceneSave || dblist[j].status == (int)EnumController.StoryStatus.Delete)
 										{
 											continue;
 										}
@@ -454,7 +454,7 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
 							for (int j = 0; j < dblist.Count; j++)
 							{
 								//排除回收站 和 故事板
-								if (dblist[j].status == 10 || dblist[j].status == 0)
+								if (dblist[j].status == (int)EnumController.StoryStatus.SceneSave || dblist[j].status == (int)EnumController.StoryStatus.Delete)
 								{
 									continue;
 								}
@@ -488,7 +488,7 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
 							for (int j = 0; j < dblist.Count; j++)
 							{
 								//排除回收站 和 故事板
-								if (dblist[j].status == 10 || dblist[j].status == 0)
+								if (dblist[j].status == (int)EnumController.StoryStatus.SceneSave || dblist[j].status == (int)EnumController.StoryStatus.Delete)
 								{
 									continue;
 								}
