@@ -266,11 +266,11 @@ public class ChildToolBar : UIPanel
     {
         // With a multi-selection, any draggable item means the action locks all; otherwise it
         // unlocks all.
-        bool hah = Btn_LockAndUnLockbool();
-        Debug.Log("bool:" + hah);
+        bool anyDraggable = Btn_LockAndUnLockbool();
+        Debug.Log("bool:" + anyDraggable);
         if (GameManager.Instance.CtrlSelectItems.Count != 0)
         {
-            if (hah)
+            if (anyDraggable)
             {
                 for (int i = 0; i < GameManager.Instance.CtrlSelectItems.Count; i++)
                 {
@@ -287,7 +287,7 @@ public class ChildToolBar : UIPanel
                 }
                 
             }
-            else if (!hah)
+            else if (!anyDraggable)
             {
                 for (int i = 0; i < GameManager.Instance.CtrlSelectItems.Count; i++)
                 {

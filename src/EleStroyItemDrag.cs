@@ -170,15 +170,15 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
         long itemID = int.Parse(transform.parent.name);
 		DB_SigPictrureBean picBean = controller.mode.SelectSigPictureFromID(itemID);
 		// 检查分镜序号是否自定义
-		string re;
+		string shotNumber;
         // A custom mirror text wins over the computed number.
         if (!string.IsNullOrEmpty(picBean.mirrorText)) {
-            re = picBean.mirrorText;
+            shotNumber = picBean.mirrorText;
         } else {
             // Weight is zero-based, so weight 0 shows as "1".
-            re = (picBean.weight + 1) + "";      // weight start with 0
+            shotNumber = (picBean.weight + 1) + "";      // weight start with 0
         }
-        return re;
+        return shotNumber;
     }
     #endregion
 

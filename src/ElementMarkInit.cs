@@ -77,8 +77,8 @@ public class ElementMarkInit : MonoBehaviour, IDragHandler, IPointerDownHandler,
             GameObject go = Resources.Load("_sw/DragMarkItem") as GameObject;
             m_DragItem = Instantiate(go);
             m_DragItem.transform.SetParent(m_cavs.transform, false);
-            Sprite ass = Resources.Load<Sprite>(mImgLoadPath);
-            m_DragItem.GetComponent<Image>().sprite = ass;
+            Sprite markSprite = Resources.Load<Sprite>(mImgLoadPath);
+            m_DragItem.GetComponent<Image>().sprite = markSprite;
             // Uses the third '/'-separated segment as the name, e.g. "a/b/c" gives "c"; a path
             // with fewer segments throws.
             string str = mImgLoadPath.Split('/')[2];

@@ -241,37 +241,37 @@ public class ExportCommon
                 if (childTrans.childCount != 0)
                 {
                     List<GameObject> storyObjsList = new List<GameObject>();
-                    foreach (Transform ipClipper in childTrans)
+                    foreach (Transform overlay in childTrans)
                     {
-                        GameObject ips = controller.NewInstantiate(ipClipper.gameObject);
+                        GameObject overlayCopy = controller.NewInstantiate(overlay.gameObject);
                         if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.Story)
                         {
                             // Overlay children are copied from the editor thumbnail and scaled up,
                             // position and scale together, so they keep their relative layout on
                             // the larger preview cell; each layout and aspect ratio uses its own
                             // factor.
-                            ips.transform.localScale = ips.transform.localScale * 2.35f;
-                            ips.transform.localPosition = ips.transform.localPosition * 2.35f;
+                            overlayCopy.transform.localScale = overlayCopy.transform.localScale * 2.35f;
+                            overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 2.35f;
                         }
                         else if(PublicAttribute.storyBoardType==EnumController.StoryBoardType.Shooting)
                         {
                             if (PublicAttribute.mShootType == EnumController.mShootType.SixteenNine)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 2.82f;
-                                ips.transform.localPosition = ips.transform.localPosition * 2.82f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 2.82f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 2.82f;
                             }
                             else if (PublicAttribute.mShootType == EnumController.mShootType.FourThree)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 3.67f;
-                                ips.transform.localPosition = ips.transform.localPosition * 3.67f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 3.67f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 3.67f;
                             }
                             else if (PublicAttribute.mShootType == EnumController.mShootType.FiveFour)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 4.58f;
-                                ips.transform.localPosition = ips.transform.localPosition * 4.58f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 4.58f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 4.58f;
                             }
                         }
-                        storyObjsList.Add(ips);
+                        storyObjsList.Add(overlayCopy);
                     }
                     Transform Content = controller.controllerCommon.GetTransformByTag(ReStoryAltas.transform, "SpriteObj");
                     for (int index = 0; index < storyObjsList.Count; index++)
@@ -331,33 +331,33 @@ public class ExportCommon
                 if (childTrans.childCount != 0)
                 {
                     List<GameObject> storyObjsList = new List<GameObject>();
-                    foreach (Transform ipClipper in childTrans)
+                    foreach (Transform overlay in childTrans)
                     {
-                        GameObject ips = controller.NewInstantiate(ipClipper.gameObject);
+                        GameObject overlayCopy = controller.NewInstantiate(overlay.gameObject);
                         if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.Story)
                         {
-                            ips.transform.localScale = ips.transform.localScale * 6.8f;
-                            ips.transform.localPosition = ips.transform.localPosition * 6.8f;
+                            overlayCopy.transform.localScale = overlayCopy.transform.localScale * 6.8f;
+                            overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 6.8f;
                         }
                         else if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.Shooting)
                         {
                             if (PublicAttribute.mShootType == EnumController.mShootType.SixteenNine)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 8.14f;
-                                ips.transform.localPosition = ips.transform.localPosition * 8.14f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 8.14f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 8.14f;
                             }
                             else if (PublicAttribute.mShootType == EnumController.mShootType.FourThree)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 10.58f;
-                                ips.transform.localPosition = ips.transform.localPosition * 10.58f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 10.58f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 10.58f;
                             }
                             else if (PublicAttribute.mShootType == EnumController.mShootType.FiveFour)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 13.2f;
-                                ips.transform.localPosition = ips.transform.localPosition * 13.2f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 13.2f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 13.2f;
                             }
                         }
-                        storyObjsList.Add(ips);
+                        storyObjsList.Add(overlayCopy);
                     }
                     Transform Content = controller.controllerCommon.GetTransformByTag(ReStoryAltas.transform, "SpriteObj");
                     for (int index = 0; index < storyObjsList.Count; index++)
@@ -415,33 +415,33 @@ public class ExportCommon
                 if (childTrans.childCount != 0)
                 {
                     List<GameObject> storyObjsList = new List<GameObject>();
-                    foreach (Transform ipClipper in childTrans)
+                    foreach (Transform overlay in childTrans)
                     {
-                        GameObject ips = controller.NewInstantiate(ipClipper.gameObject);
+                        GameObject overlayCopy = controller.NewInstantiate(overlay.gameObject);
                         if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.Story)
                         {
-                            ips.transform.localScale = ips.transform.localScale * 1.6f;
-                            ips.transform.localPosition = ips.transform.localPosition * 1.6f;
+                            overlayCopy.transform.localScale = overlayCopy.transform.localScale * 1.6f;
+                            overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 1.6f;
                         }
                         else if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.Shooting)
                         {
                             if (PublicAttribute.mShootType == EnumController.mShootType.SixteenNine)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 1.91f;
-                                ips.transform.localPosition = ips.transform.localPosition * 1.91f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 1.91f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 1.91f;
                             }
                             else if (PublicAttribute.mShootType == EnumController.mShootType.FourThree)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 2.49f;
-                                ips.transform.localPosition = ips.transform.localPosition * 2.49f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 2.49f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 2.49f;
                             }
                             else if (PublicAttribute.mShootType == EnumController.mShootType.FiveFour)
                             {
-                                ips.transform.localScale = ips.transform.localScale * 3.11f;
-                                ips.transform.localPosition = ips.transform.localPosition * 3.11f;
+                                overlayCopy.transform.localScale = overlayCopy.transform.localScale * 3.11f;
+                                overlayCopy.transform.localPosition = overlayCopy.transform.localPosition * 3.11f;
                             }
                         }
-                        storyObjsList.Add(ips);
+                        storyObjsList.Add(overlayCopy);
                     }
                     Transform Content = controller.controllerCommon.GetTransformByTag(ReStoryAltas.transform, "SpriteObj");
                     for (int index = 0; index < storyObjsList.Count; index++)

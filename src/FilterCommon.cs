@@ -321,8 +321,8 @@ public class FilterCommon
 
             // The filtered name comes from the text before the first dot, so "shot1.png" becomes
             // "shot1_Filtered.jpg" and "a.b.jpg" becomes "a_Filtered.jpg".
-            string[] so = b.shot_path_3d.Split('.');
-            b.filter_path_3d = so[0] + "_Filtered.jpg";
+            string[] pathParts = b.shot_path_3d.Split('.');
+            b.filter_path_3d = pathParts[0] + "_Filtered.jpg";
             // The filtered path is written to the database before the file check below, so the
             // record points at it even when the file is not on disk yet.
             controller.mode.UpdateSigPictureFilterShotPath(shotid, b.filter_path_3d);

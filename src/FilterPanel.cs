@@ -212,33 +212,33 @@ public class FilterPanel : UIPanel
                 isStartDraw = false;
                 progress = 0;
 
-                Transform going;
+                Transform shotItem;
                 if (PublicAttribute.storyBoardType == EnumController.StoryBoardType.optimize)
                 {
                     // The editor object's name holds the child index in the grid or shot list;
                     // that child's name holds the picture ID.
-                    going = controller.view.storyGridPanel.GetChild(int.Parse(controller.view.mStoryEdior.name));
+                    shotItem = controller.view.storyGridPanel.GetChild(int.Parse(controller.view.mStoryEdior.name));
                 }
                 else {
-                    going = controller.view.mStoryShootContent.GetChild(int.Parse(controller.view.mStoryEdior.name));
+                    shotItem = controller.view.mStoryShootContent.GetChild(int.Parse(controller.view.mStoryEdior.name));
                 }
 
-                long shootID = long.Parse(going.name);
+                long shootID = long.Parse(shotItem.name);
                 DB_SigPictrureBean temp = controller.mode.SelectSigPictureFromID(shootID);
-                string[] circuit = temp.shot_path_3d.Split('.');
+                string[] pathParts = temp.shot_path_3d.Split('.');
                 // The filtered file name drops everything after the first dot of the 3D shot path.
                 // Example: "a.png" becomes "a_Filtered.jpg".
-                string circuitTemp = circuit[0] + "_Filtered.jpg";
+                string filteredName = pathParts[0] + "_Filtered.jpg";
 
                 // Does nothing until the filtered file exists.
-                if (!File.Exists(Constant.CATCHPATH_CAPTUREALL + circuitTemp))
+                if (!File.Exists(Constant.CATCHPATH_CAPTUREALL + filteredName))
                 {
                     return;
                 }
 
                 //转换sprite数据
                 controller.view.mStoryEdior.GetComponent<Image>().sprite =
-                    ToolUtils.CreateSprite(FileUtils.LoadStoryEdiotrQuickFileImageByIO(circuitTemp, 248, 140));
+                    ToolUtils.CreateSprite(FileUtils.LoadStoryEdiotrQuickFileImageByIO(filteredName, 248, 140));
             }
             catch (Exception e)
             {
