@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHandler {
 
-    // #0# 分镜Item在分镜板中的排列顺序
+    // 分镜Item在分镜板中的排列顺序
     // 拖动相关变量
     RectTransform rt;
     // 鼠标 - 物体 的差值
@@ -60,7 +60,7 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
 	/// </summary>
 	MVCS.ControllerManager controller;
 
-	#region #0# 初始化，获取元素的局部坐标
+	#region 初始化，获取元素的局部坐标
 
 	public void Start()
     {
@@ -117,7 +117,7 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
 	#endregion
 
 
-	#region #0201# 切换状态
+	#region 切换状态
 	// 切换状态
 
 	void AmplitudeCtrl(string amplitude) {
@@ -185,7 +185,7 @@ public class EleStroyItemDrag: MonoBehaviour, IDragHandler, IBeginDragHandler, I
     #region 帧循环
     void Update()
     {
-        // #0201# 检测 分镜序号变化
+        // 检测 分镜序号变化
         if (childIndex != transform.parent.GetSiblingIndex()) {
             UpdateChildIndex();
             childIndex = transform.parent.GetSiblingIndex();        // 记录更新序号
