@@ -171,24 +171,24 @@ public class LoginCanvas : MonoBehaviour
     /// For each subfolder, merges it into the target if a folder with that name already exists
     /// there, and moves it whole otherwise.
     /// </summary>
-    void MoveDirectory(string sap, string pad)//遍历文件夹的方法 
+    void MoveDirectory(string sourceDir, string targetDir)//遍历文件夹的方法 
     {
 
-        string[] dirs = Directory.GetDirectories(sap);
+        string[] dirs = Directory.GetDirectories(sourceDir);
         for (int j = 0; j < dirs.Length; j++)
         {
             dirs[j] = dirs[j].Replace("\\", "/");
             // The last segment after '/' is the folder name. A path that still contains '\' would
             // come back whole here.
-            string ns = dirs[j].Split('/')[dirs[j].Split('/').LongLength - 1];
-            if (Directory.Exists(pad + "/" + ns))
+            string dirName = dirs[j].Split('/')[dirs[j].Split('/').LongLength - 1];
+            if (Directory.Exists(targetDir + "/" + dirName))
             {
-                MoveFile(dirs[j], pad + "/" + ns);
+                MoveFile(dirs[j], targetDir + "/" + dirName);
             }
             else
             {
-                Debug.Log("Ad::" + dirs[j] + "          " + pad + "/" + ns);
-                Directory.Move(dirs[j], pad + "/" + ns);
+                Debug.Log("Ad::" + dirs[j] + "          " + targetDir + "/" + dirName);
+                Directory.Move(dirs[j], targetDir + "/" + dirName);
             }
         }
     }
@@ -197,17 +197,17 @@ public class LoginCanvas : MonoBehaviour
     /// Moves the top-level files that are not already at the target, then recurses into subfolders.
     /// Files that already exist at the target are left in the source and are not overwritten.
     /// </summary>
-    void MoveFile(string sap, string pad)
+    void MoveFile(string sourceDir, string targetDir)
     {
-        string[] fileTypeName = Directory.GetFiles(sap);
+        string[] fileTypeName = Directory.GetFiles(sourceDir);
         for (int i = 0; i < fileTypeName.Length; i++)
         {
             fileTypeName[i] = fileTypeName[i].Replace("\\", "/");
-            string fs = fileTypeName[i].Split('/')[fileTypeName[i].Split('/').LongLength - 1];
-            if (File.Exists(pad + "/" + fs)) { }
-            else { File.Move(fileTypeName[i], pad + "/" + fs); }
+            string fileName = fileTypeName[i].Split('/')[fileTypeName[i].Split('/').LongLength - 1];
+            if (File.Exists(targetDir + "/" + fileName)) { }
+            else { File.Move(fileTypeName[i], targetDir + "/" + fileName); }
         }
-        MoveDirectory(sap, pad);
+        MoveDirectory(sourceDir, targetDir);
     }
 
 

@@ -148,10 +148,10 @@ namespace MVCS
         public void EnabledOutline(bool isOutline)
         {
             // Searched every call, so outlines added at runtime are included.
-            cakeslice.Outline[] outLine = gameObject.GetComponentsInChildren<cakeslice.Outline>();
-            foreach (cakeslice.Outline out2 in outLine)
+            cakeslice.Outline[] outlines = gameObject.GetComponentsInChildren<cakeslice.Outline>();
+            foreach (cakeslice.Outline outline in outlines)
             {
-                out2.enabled = isOutline;
+                outline.enabled = isOutline;
             }
 
         }

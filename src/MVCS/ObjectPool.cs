@@ -253,14 +253,14 @@ namespace MVCS
         /// <summary>
         /// 根据传递信息从AB包获取池中对象
         /// </summary>
-        public GameObject AllocateAB(ObjectInformationTransfer transfrer, Action<ObjectInformationTransfer> action, Action tion, Action<GameObject> actions = null)
+        public GameObject AllocateAB(ObjectInformationTransfer transfrer, Action<ObjectInformationTransfer> action, Action done, Action<GameObject> actions = null)
         {
             GameObject itemGo = null;
             GameObject go = null;
             if (!mPoolCatchDict.ContainsKey(transfrer.abName))
             {
                 AddItemPoolDict(transfrer.abName);
-                return AllocateAB(transfrer, action, tion, actions); //继续搜索本身，防止池没有此类
+                return AllocateAB(transfrer, action, done, actions); //继续搜索本身，防止池没有此类
             }
             else
             {
@@ -284,9 +284,9 @@ namespace MVCS
                         transfrer.obj = itemGo;
                         action(transfrer);
                     }
-                    if (tion != null)
+                    if (done != null)
                     {
-                        tion();
+                        done();
                     }
                     if (actions != null)
                     {
@@ -322,15 +322,15 @@ namespace MVCS
                         ChildSetInfo(transfrer.json, itemGo.transform);
                         RecordData(itemGo, true, transfrer.abPath, transfrer.urlPath);
                         // Callbacks run in this order: the transfer object with obj set, then
-                        // tion, then actions. The pooled path runs them in the same order.
+                        // done, then actions. The pooled path runs them in the same order.
                         if (action != null)
                         {
                             transfrer.obj = itemGo;
                             action(transfrer);
                         }
-                        if (tion != null)
+                        if (done != null)
                         {
-                            tion();
+                            done();
                         }
                         if (actions != null)
                         {

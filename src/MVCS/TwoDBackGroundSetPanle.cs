@@ -274,9 +274,9 @@ namespace MVCS
         /// <summary>
         /// The argument is passed straight to the mask's active state.
         /// </summary>
-        public void IsOpenRightPanel(bool aaa)
+        public void IsOpenRightPanel(bool isOpen)
         {
-            rightPanelmask.SetActive(aaa);
+            rightPanelmask.SetActive(isOpen);
         }
         private void FixedUpdate()
         {

@@ -424,10 +424,10 @@ namespace MVCS
 
 
 		 //调度背景显示
-		 public void ReturnPanelShowBG(Sprite s1, string name)
+		 public void ReturnPanelShowBG(Sprite sprite, string name)
          {
 			// Throws when no callback was set through ShowPanel, or after closePanel cleared it.
-			callback(s1, name);
+			callback(sprite, name);
          }
 
 		//背景大小

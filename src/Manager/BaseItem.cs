@@ -101,11 +101,11 @@ namespace Manager
             oldEuler = transform.eulerAngles;
             // Position and rotation changes are watched separately and merged, so either one is
             // enough to trigger a save.
-            IObservable<long> p1 = Observable.Where<long>(Observable.EveryUpdate(), _ => transform.position != oldPos);
-            IObservable<long> p2 = Observable.Where<long>(Observable.EveryUpdate(), _ => transform.eulerAngles != oldEuler);
+            IObservable<long> positionChanged = Observable.Where<long>(Observable.EveryUpdate(), _ => transform.position != oldPos);
+            IObservable<long> rotationChanged = Observable.Where<long>(Observable.EveryUpdate(), _ => transform.eulerAngles != oldEuler);
             // A save happens only on the frame the left mouse button is released or a movement key
             // is released, not on every frame of a drag.
-            monitorStream = Observable.Merge(new IObservable<long>[] { p1, p2 }).Where(_ => Input.GetMouseButtonUp(0) || keyUp).Subscribe(_ =>
+            monitorStream = Observable.Merge(new IObservable<long>[] { positionChanged, rotationChanged }).Where(_ => Input.GetMouseButtonUp(0) || keyUp).Subscribe(_ =>
             {
                 SaveData();
             }).AddTo(this);

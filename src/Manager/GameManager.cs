@@ -634,7 +634,7 @@ namespace Manager
 
             // Centroid example: items at x = 0, 2 and 4 place the group parent at x = 2. Positions
             // are cached before reparenting and then written back, so no member moves visibly.
-            Vector3[] aa = new Vector3[NewMomentCtrlSelectItems.Count];
+            Vector3[] savedPositions = new Vector3[NewMomentCtrlSelectItems.Count];
             if (NewMomentCtrlSelectItems.Count > 1)
             {
                 float x = 0;
@@ -646,7 +646,7 @@ namespace Manager
                     x += NewMomentCtrlSelectItems[i].transform.position.x;
                     y += NewMomentCtrlSelectItems[i].transform.position.y;
                     z += NewMomentCtrlSelectItems[i].transform.position.z;
-                    aa[i] = NewMomentCtrlSelectItems[i].transform.position;
+                    savedPositions[i] = NewMomentCtrlSelectItems[i].transform.position;
                 }
                 if (AmomentGamePartent.transform)
                 {
@@ -674,7 +674,7 @@ namespace Manager
 
 
                     NewMomentCtrlSelectItems[i].transform.SetParent(AmomentGamePartent.transform, true);
-                    NewMomentCtrlSelectItems[i].transform.position = aa[i];
+                    NewMomentCtrlSelectItems[i].transform.position = savedPositions[i];
 
                 }
             }
@@ -1122,9 +1122,9 @@ namespace Manager
         {
             return GameObject.Instantiate(itemName);
         }
-        public void CreateItem(ObjectInformationTransfer transfrer, Action<ObjectInformationTransfer> action,Action tion)
+        public void CreateItem(ObjectInformationTransfer transfrer, Action<ObjectInformationTransfer> action,Action done)
         {
-            mGameObjectPool.AllocateAB(transfrer, action,tion);
+            mGameObjectPool.AllocateAB(transfrer, action,done);
         }
         public void CreateItem(string path, string abName, Action<GameObject> action)
         {

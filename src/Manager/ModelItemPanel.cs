@@ -227,11 +227,11 @@ namespace Manager
                     // backslash. For example C:\pics\my.wall.png gives "my". Only '\' is treated
                     // as a separator.
                     var names = path.Split('\\');
-                    var nameN = names[names.Length - 1];
-                    var namee = nameN.Split('.');
-                    var nameNN = namee[0];
+                    var fileName = names[names.Length - 1];
+                    var fileNameParts = fileName.Split('.');
+                    var displayName = fileNameParts[0];
                     // The third DB_WallBean field is left empty for imported pictures.
-                    var resourceBean = new DB_WallBean(nameNN, path, string.Empty);
+                    var resourceBean = new DB_WallBean(displayName, path, string.Empty);
                     MonoSingleton<GameManager>.Instance.SetResoureceDataWall(resourceBean);
                     LoadItemAsset(resourceBean, AssetType.BGWall);
                 }
