@@ -533,7 +533,7 @@ public class PanelInterfave : UIPanel
 
 	private void AddNewSceneBtnInit()
 	{
-		if ((bool)btnAddNewScene)
+		if (btnAddNewScene)
 		{
 			btnAddNewScene.GetComponent<SceneItemEnterShow>().IsShowLine = true;
 			btnAddNewScene.transform.Find("Image").gameObject.SetActive(false);

@@ -298,7 +298,7 @@ public class ProjectPanelCanvas : MVCS.UIPanel
         int sceneId = bean.scene_ID;
 
         //初始化按钮
-        GameObject holder = Instantiate(mQuickPicAsset) as GameObject;
+        GameObject holder = Instantiate(mQuickPicAsset);
         GameObjectExpansion.Hide(holder.transform.Find("WaterMark").gameObject);
         // The name is built as project_scene_id, and the double-click handler splits it on '_' to
         // get the project id back; names must keep this form.

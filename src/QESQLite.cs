@@ -545,7 +545,7 @@ public class QESQLite : MonoBehaviour
 	{
 		// The log is cut to 150 characters to keep large parameter blobs out of the console. A
 		// null filterParameter throws here, before the update runs.
-		Debug.Log((object)("filterParameter::" + ((filterParameter.Length > 150) ? filterParameter.Substring(0, 150) : filterParameter)));
+		Debug.Log("filterParameter::" + ((filterParameter.Length > 150) ? filterParameter.Substring(0, 150) : filterParameter));
 		string[] wheres = new string[1]
 		{
 			"ID=" + id
@@ -975,7 +975,7 @@ public class QESQLite : MonoBehaviour
 		});
 		while (dataReader.Read())
 		{
-			Debug.Log((object)dataReader.GetInt32(dataReader.GetOrdinal("ID")));
+			Debug.Log(dataReader.GetInt32(dataReader.GetOrdinal("ID")));
 			dB_ProjectBean.id = dataReader.GetInt32(dataReader.GetOrdinal("ID"));
 			dB_ProjectBean.create_time = dataReader.GetString(dataReader.GetOrdinal("create_time"));
 			dB_ProjectBean.create_user = dataReader.GetString(dataReader.GetOrdinal("create_user"));
@@ -2051,17 +2051,17 @@ public class QESQLite : MonoBehaviour
 
 	public void DeleteUserPicture(DB_UserDataPicture pictureData)
 	{
-		Debug.Log((object)"删除图片");
+		Debug.Log("删除图片");
 		string[] wheres = new string[1]
 		{
 			"ID=" + pictureData.id
 		};
-		((IDataReader)mSql.DeleteData(GetUserPictureTableName(), wheres)).Close();
+		mSql.DeleteData(GetUserPictureTableName(), wheres).Close();
 	}
 
 	public void UpdatePictureDataWeightLast(DB_UserDataPicture pictureData)
 	{
-		((IDataReader)mSql.UpdateMaxWeight(GetUserPictureTableName(), pictureData.id)).Close();
+		mSql.UpdateMaxWeight(GetUserPictureTableName(), pictureData.id).Close();
 	}
 
 	public void UpdatePictureShotData(DB_UserDataPicture pictureData)

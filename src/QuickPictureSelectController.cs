@@ -794,7 +794,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         for (int i = 0; i < mContentTrans.childCount; i++)
         {
             QuickPictureItem item = (mContentTrans.GetChild(i).gameObject).GetComponent<QuickPictureItem>();
-            if ((long)sigId == item.GetId())
+            if (sigId == item.GetId())
             {
                 quickItem = item;
                 break;
@@ -935,7 +935,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
             //paste前的item数据
             controller.mode.InsertToSigPicture(bean);
             Sprite sp = ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(bean.shot_path_3d, 248, 140));
-            QuickPictureItem item = controller.view.projectPanel.CreateQuickPicture((Sprite)sp, bean);
+            QuickPictureItem item = controller.view.projectPanel.CreateQuickPicture(sp, bean);
 
             // The UI position mirrors the weight rule by going one sibling after the target.
             int thisSibInd = pasteTo.GetSubIndex() + 1;
@@ -1006,7 +1006,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
             //paste前的item数据//复制最上面一条
             controller.mode.InsertToSigPicture(bean);
             Sprite sp = ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(bean.shot_path_3d, 248, 140));
-            QuickPictureItem item = controller.view.projectPanel.CreateQuickPicture((Sprite)sp, bean);
+            QuickPictureItem item = controller.view.projectPanel.CreateQuickPicture(sp, bean);
             int thisSibInd = pasteToTop.GetSubIndex();
             item.SetSubIndex(thisSibInd);
             controller.view.projectPanel.ScrollToValue(item);
@@ -1132,7 +1132,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         }
         long id = quickPictureItem.GetId();
         DB_SigPictrureBean bean = MVCS.Singleton<MVCS.ControllerManager>.Instance.mode.SelectSigPictureFromID(id);
-        int DelectItemWeight = (int)bean.weight;
+        int DelectItemWeight = bean.weight;
         //item id    item weight
         controller.mode.GetPictrureBean((int)Constant.CURRENT_PROJECTID, (dblist) =>
         {

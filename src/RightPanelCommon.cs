@@ -2521,7 +2521,7 @@ public class RightPanelCommon
         // while different characters were selected.
         if (!FaceDic.ContainsKey(BtnStr))
         {
-            if ((bool)controller.allItemControl.CharacterType)
+            if (controller.allItemControl.CharacterType)
             {
                 switch (BtnStr)
                 {
