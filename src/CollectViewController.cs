@@ -257,9 +257,8 @@ public class CollectViewController : MonoBehaviour
                     // favourite's thumbnail.
                     addFilesDic.Add("cover.jpg", buffer);
                     Transform itemTransform = MVCS.Singleton<MVCS.ControllerManager>.Instance.allItemControl.SelectItemGo.transform;
-                    string modelJsonData = string.Empty;
                     SaveCharacterData saveCharacterData = new SaveCharacterData();
-                    modelJsonData = saveCharacterData.BuildModelData(itemTransform);
+                    string modelJsonData = saveCharacterData.BuildModelData(itemTransform);
                     storeMgr.DataStoreAdd((int)CollectType.People, name, modelJsonData, tag, addFilesDic, (responceData) =>
                     {
                         Debug.LogError(responceData);

@@ -661,9 +661,7 @@ public class ControllerCommon
             {
                 var item = controller.view.projectPanel.CreateQuickPicture(null, bean);
 
-                string path = "";
-
-                path = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
+                string path = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
 
                 // 重建快照
                 AsyncImageLoader.shareInstance().LoadImageCached(path, item.mIconImg.gameObject, null);
@@ -729,9 +727,7 @@ public class ControllerCommon
             {
                 var item = controller.view.projectPanel.CreateQuickPicture(null, bean);
 
-                string path = "";
-
-                path = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
+                string path = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
 
                 // 重建快照
                 AsyncImageLoader.shareInstance().LoadImageCached(path, item.mIconImg.gameObject, null);
@@ -789,9 +785,7 @@ public class ControllerCommon
             {
                 QuickPictureItem item = controller.view.projectPanel.CreateQuickPicture(null, bean);
 
-                string path = "";
-
-                path = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
+                string path = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
 
                 // 重建快照
                 AsyncImageLoader.shareInstance().LoadImageCached(path, item.mIconImg.gameObject, null);
@@ -880,9 +874,7 @@ public class ControllerCommon
 
             var item = controller.view.projectPanel.CreateQuickPicture(null, bean);
 
-            string path = "";
-
-            path = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
+            string path = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
             
             // 重建快照
             AsyncImageLoader.shareInstance().LoadImageCached(path, item.mIconImg.gameObject, null);
@@ -993,8 +985,7 @@ public class ControllerCommon
                 StoryShotItemObj = (GameObject)Resources.Load("_sw/StoryShotItem/StoryShotItemThd");
             }
 
-            GameObject StoryShotItem0 = StoryShotItemObj;
-            GameObject ShootItem = controller.NewInstantiate(StoryShotItem0);
+            GameObject ShootItem = controller.NewInstantiate(StoryShotItemObj);
 
             ShootItem.transform.Find("IsVip").transform.gameObject.Hide();
             ShootItem.transform.SetParent(controller.view.mStoryShootContent, false);
@@ -1143,8 +1134,7 @@ public class ControllerCommon
         {
             foreach (var dic in controller.objectPool.mPoolCatchDict)
             {
-                string key = dic.Key;
-                controller.objectPool.mPoolCatchDict[key].Clear();
+                controller.objectPool.mPoolCatchDict[dic.Key].Clear();
             }
         }
 
@@ -2611,12 +2601,9 @@ public class ControllerCommon
     /// <returns></returns>
     public GameObject FindBGIsOnlyOne()
     {
-        GameObject go = null;
-
         if (GameObject.Find("ObjectPool/Background"))
         {
-            go = GameObject.Find("ObjectPool/Background").gameObject;
-            return go;
+            return GameObject.Find("ObjectPool/Background").gameObject;
         }
 
         return null;
@@ -2639,9 +2626,7 @@ public class ControllerCommon
                 yield break;
             }
 
-            string realPatch = patch[0];
-
-            controller.saveOpen.OpenJsonData(realPatch, null);
+            controller.saveOpen.OpenJsonData(patch[0], null);
         }
         catch (Exception)
         {

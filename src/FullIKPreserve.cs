@@ -229,21 +229,19 @@ public class FullIKPreserve {
     /// 获取坐标
     /// </summary>
     private static Vector3 Getposition(JsonData json) {
-        Vector3 vector = new Vector3 {
+        return new Vector3 {
             x = GetParse(json["potx"]),
             y = GetParse(json["poty"]),
             z = GetParse(json["potz"])
         };
-        return vector;
     }
     private static Quaternion GetQuaternion(JsonData json) {
-        Quaternion q = new Quaternion {
+        return new Quaternion {
             x = GetParse(json["rotx"]),
             y = GetParse(json["roty"]),
             z = GetParse(json["rotz"]),
             w = GetParse(json["rotw"])
         };
-        return q;
     }
     private static float GetParse(JsonData data) {
         return float.Parse(data.ToString());
