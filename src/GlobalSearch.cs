@@ -74,9 +74,8 @@ public class GlobalSearch : MonoBehaviour
 
             foreach (string file in strFiles) //遍历指定目录匹配到的所有文件
             {
-                string strFile = file; //获取文件路径
                 // The extension test is case-sensitive, so ".SBM" is not matched.
-                if (File.Exists(strFile) && Path.GetExtension(file) == ".sbm") //判断是否文件是否存在
+                if (File.Exists(file) && Path.GetExtension(file) == ".sbm") //判断是否文件是否存在
                 {
                     Debug.LogError("存档路径：" + file);
                 }

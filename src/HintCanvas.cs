@@ -366,9 +366,7 @@ public class HintCanvas : MonoBehaviour
             // The model data is built now, from the selection as it is at click time. The capture
             // callback then sends that data with a screenshot taken later.
             Transform SelectedTran = controller.allItemControl.SelectItemGo.transform;
-            string dataAll = string.Empty;
-            SaveCharacterData sc = new SaveCharacterData();
-            dataAll = sc.BuildModelData(SelectedTran);
+            string dataAll = new SaveCharacterData().BuildModelData(SelectedTran);
            
 
             //使用截屏插件截取屏幕图片

@@ -54,9 +54,7 @@ public class LoginModel
 
 
 
-        LoginData loginData = new LoginData(account, password, isAutoLogin, isRemberPassword);
-
-        return loginData;
+        return new LoginData(account, password, isAutoLogin, isRemberPassword);
 
     }
 

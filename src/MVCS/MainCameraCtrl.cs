@@ -84,8 +84,7 @@ namespace MVCS
         /// </summary>
         public TransStruct GetTransStruct()
         {
-            TransStruct transStruct = new TransStruct {position = transform.position, eulerAngle = transform.eulerAngles};
-            return transStruct;
+            return new TransStruct {position = transform.position, eulerAngle = transform.eulerAngles};
         }
 
         public void SetTransStruct(TransStruct transStruct)
@@ -162,8 +161,7 @@ namespace MVCS
         void IMainCameraControlInterface.SetCameraSpeed(float value)
         {
             // Maps a 0..100 panel value to 0.01..10 units per second. For example, 30 gives 3.
-            var tmpVaue = value / 10f;
-            sensitivityMove = Mathf.Clamp(tmpVaue * 1f, 0.01f, 10f);
+            sensitivityMove = Mathf.Clamp(value / 10f, 0.01f, 10f);
         }
 
         /// <summary>

@@ -256,7 +256,6 @@ namespace MVCS
         public GameObject AllocateAB(ObjectInformationTransfer transfrer, Action<ObjectInformationTransfer> action, Action done, Action<GameObject> actions = null)
         {
             GameObject itemGo = null;
-            GameObject go = null;
             if (!mPoolCatchDict.ContainsKey(transfrer.abName))
             {
                 AddItemPoolDict(transfrer.abName);
@@ -276,7 +275,6 @@ namespace MVCS
                     itemGo.transform.eulerAngles = transfrer.rotation;
                     itemGo.transform.localScale = transfrer.scale;
                     itemGo.Show();
-                    go = itemGo;
                     ChildSetInfo(transfrer.json, itemGo.transform);
 
                     if (action != null)
@@ -290,7 +288,7 @@ namespace MVCS
                     }
                     if (actions != null)
                     {
-                        actions(go);
+                        actions(itemGo);
                     }
                 }
                 else
@@ -311,7 +309,6 @@ namespace MVCS
                         itemGo.transform.position = transfrer.position;
                         itemGo.transform.eulerAngles = transfrer.rotation;
                         itemGo.transform.localScale = transfrer.scale;
-                        go = itemGo;
                         // Newly loaded light items start inactive, while reused ones are shown.
                         // Note that Show was called earlier in this path.
                         if (itemGo.GetComponent<ItemLight>())
@@ -334,7 +331,7 @@ namespace MVCS
                         }
                         if (actions != null)
                         {
-                            actions(go);
+                            actions(itemGo);
                         }
 
                         ABFile.Unload(false);

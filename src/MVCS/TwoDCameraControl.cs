@@ -79,8 +79,7 @@ namespace MVCS
         /// </summary>
         public TransStruct GetTransStruct()
         {
-            TransStruct transStruct = new TransStruct {position = transform.position, eulerAngle = transform.eulerAngles};
-            return transStruct;
+            return new TransStruct {position = transform.position, eulerAngle = transform.eulerAngles};
         }
 
         /// <summary>
@@ -139,8 +138,7 @@ namespace MVCS
         void IMainCameraControlInterface.SetCameraSpeed(float value)
         {
             // Uses the same 0..100 to 0.01..10 mapping as the 3D control. For example, 50 gives 5.
-            var tmpVaue = value / 10f;
-            sensitivityMove = Mathf.Clamp(tmpVaue * 1f, 0.01f, 10f);
+            sensitivityMove = Mathf.Clamp(value / 10f, 0.01f, 10f);
         }
 
         /// <summary>

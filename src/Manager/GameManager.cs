@@ -1338,8 +1338,7 @@ namespace Manager
 
         public DB_SigPictrureBean SelectSigPictureFromID(long id)
         {
-            DB_SigPictrureBean bean = mQESql.SelectDataFromSigPictureById(id);
-            return bean;
+            return mQESql.SelectDataFromSigPictureById(id);
         }
 
         /// <summary>
@@ -1631,8 +1630,7 @@ namespace Manager
             {
                 // The picture item name must have the form a_b_id with a numeric third part, or
                 // Split or Parse throws.
-                long id = long.Parse(pictureItem.name.Split('_')[2]);
-                bean.sig_Id = id;
+                bean.sig_Id = long.Parse(pictureItem.name.Split('_')[2]);
             }
             bean.weight = weight;
             bean.status = 1;
@@ -1802,8 +1800,7 @@ namespace Manager
         }
         public DB_ProjectBean GetDataToProject(long id)
         {
-            DB_ProjectBean dbBean = mQESql.SelectDataFromProjectTableById(id, null);
-            return dbBean;
+            return mQESql.SelectDataFromProjectTableById(id, null);
         }
 
         public void GetDataToProject(long id, Action<DB_ProjectBean> action)

@@ -715,8 +715,7 @@ namespace Manager
 
             SuperTreeViewItem lastSi = lastItem.GetComponent<SuperTreeViewItem>();
             float ly = lastItem.transform.localPosition.y - lastItem.CachedRectTransform.rect.height / 2;
-            RectTransform lastLinenode = lastSi.mLineVertical.GetComponent<RectTransform>();
-            RectTransform currLineNode = lastLinenode;
+            RectTransform currLineNode = lastSi.mLineVertical.GetComponent<RectTransform>();
 
             for (int i = 1; i < n; i++)
             {
