@@ -43,7 +43,7 @@ public class SaveManager {
             CharacterItem character = itemTrans.GetComponent<CharacterItem>();
             if (character && character.GetType() == typeof(CharacterItem))
             {
-                CharacterItem item = character as CharacterItem;
+                CharacterItem item = character;
                 data["status"] = item.GetStaus();
                 data["face"] = item.GetFace();
                 data["clothes"] = item.GetClothesJson();
@@ -135,7 +135,7 @@ public class SaveManager {
                 CharacterItem character = itemTrans.GetComponent<CharacterItem>();
                 if (character && character.GetType() == typeof(CharacterItem))
                 {
-                    CharacterItem item = (CharacterItem)character;
+                    CharacterItem item = character;
                     data["status"] = item.GetStaus();
                     data["face"] = item.GetFace();
                     data["clothes"] = item.GetClothesJson();
@@ -235,7 +235,7 @@ public class SaveManager {
                     character.NeedRecord = true;
                     if (character.GetType() == typeof(CharacterItem))
                     {
-                        CharacterItem subCharacter = (CharacterItem)character;
+                        CharacterItem subCharacter = character;
                         //动作
                         subCharacter.SetStauts(int.Parse(data["status"].ToString()));
 
@@ -422,7 +422,7 @@ public class SaveManager {
                 character.NeedRecord = true;
                 if (character.GetType() == typeof(CharacterItem))
                 {
-                    CharacterItem subCharacter = (CharacterItem)character;
+                    CharacterItem subCharacter = character;
                     //动作
                     subCharacter.SetStauts(int.Parse(myValue.json["status"].ToString()));
 

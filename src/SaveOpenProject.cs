@@ -268,7 +268,7 @@ public class SaveOpenProject {
         JsonData data = JsonMapper.ToObject(jsonData);
         // Each entry in "data" must have a shot_path_3d, and a null value throws on ToString.
         for (int i = 0; i < data["data"].Count; i++) {
-            picture.Add(((JsonData)data["data"][i]["shot_path_3d"]).ToString());
+            picture.Add(data["data"][i]["shot_path_3d"].ToString());
         }
         return picture;
     }
@@ -311,15 +311,15 @@ public class SaveOpenProject {
         string decryptAllData = EncryptionAES.AESDecrypts(allData, "dataSecretKey");
         JsonData jsonData = JsonMapper.ToObject(decryptAllData);
         DB_ProjectBean itemBean = new DB_ProjectBean();
-        itemBean.id = long.Parse(((JsonData)jsonData["id"]).ToString());
-        itemBean.create_time = ((JsonData)jsonData["create_time"]).ToString();
-        itemBean.create_user = ((JsonData)jsonData["create_user"]).ToString();
-        itemBean.update_time = ((JsonData)jsonData["update_time"]).ToString();
-        itemBean.status = int.Parse(((JsonData)jsonData["status"]).ToString());
-        itemBean.scene_name = ((JsonData)jsonData["scene_name"]).ToString();
-        itemBean.scene_id = int.Parse(((JsonData)jsonData["scene_id"]).ToString());
+        itemBean.id = long.Parse(jsonData["id"].ToString());
+        itemBean.create_time = jsonData["create_time"].ToString();
+        itemBean.create_user = jsonData["create_user"].ToString();
+        itemBean.update_time = jsonData["update_time"].ToString();
+        itemBean.status = int.Parse(jsonData["status"].ToString());
+        itemBean.scene_name = jsonData["scene_name"].ToString();
+        itemBean.scene_id = int.Parse(jsonData["scene_id"].ToString());
         if (projectName == null) {
-            itemBean.project_name = ((JsonData)jsonData["project_name"]).ToString();
+            itemBean.project_name = jsonData["project_name"].ToString();
         } else {
             itemBean.project_name = projectName;
         }

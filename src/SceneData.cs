@@ -116,7 +116,7 @@ public class SceneData
             CharacterItem character = item.GetComponent<CharacterItem>();
             if (character && character.GetType() == typeof(CharacterItem))
             {
-                CharacterItem charac = (CharacterItem)character;
+                CharacterItem charac = character;
                 msgJson["status"] = charac.GetStaus();
                 msgJson["face"] = charac.GetFace();
                 msgJson["clothes"] = charac.GetClothesJson();
@@ -284,7 +284,7 @@ public class SceneData
                 CharacterItem character = item.GetComponent<CharacterItem>();
                 if (character && character.GetType() == typeof(CharacterItem))
                 {
-                    CharacterItem charac = (CharacterItem)character;
+                    CharacterItem charac = character;
                     msgJson["status"] = charac.GetStaus();
                     msgJson["face"] = charac.GetFace();
                     msgJson["clothes"] = charac.GetClothesJson();
@@ -558,7 +558,7 @@ public class SceneData
                             characterItem.NeedRecord = true;
                             if (characterItem.GetType() == typeof(CharacterItem))
                             {
-                                CharacterItem charac = (CharacterItem)characterItem;
+                                CharacterItem charac = characterItem;
                                 if (StringUtils.CheckContains(personData, "bindface"))
                                 {
                                     charac.SetFace(int.Parse(personData["bindface"].ToString()));
@@ -674,7 +674,7 @@ public class SceneData
                 characterItem.NeedRecord = true;
                 if (characterItem.GetType() == typeof(CharacterItem))
                 {
-                    CharacterItem charac = (CharacterItem)characterItem;
+                    CharacterItem charac = characterItem;
                     if (StringUtils.CheckContains(data, "face"))
                     {
                         charac.SetFace(int.Parse(data["face"].ToString()));
@@ -1300,7 +1300,7 @@ public class SceneData
                 characterItem.NeedRecord = true;
                 if (characterItem.GetType() == typeof(CharacterItem))
                 {
-                    CharacterItem charac = (CharacterItem)characterItem;
+                    CharacterItem charac = characterItem;
                     charac.SetStauts(int.Parse(vyValue.json["status"].ToString()));
 
                     //老的存档从这里读取	

@@ -358,7 +358,7 @@ public class SceneTreePanel : UIPanel
                 // Saving runs before the current ids are overwritten below and before the scene's
                 // items are recycled.
                 mode.SaveScene();//先保存,再切换
-                long projectId = (long)superTreeViewData.projectID;
+                long projectId = superTreeViewData.projectID;
                 int sceneID = superTreeViewData.sceneID;
                 Constant.CURRENT_PROJECTID = projectId;
                 Constant.CURRENT_SCENEID = sceneID;
@@ -429,7 +429,7 @@ public class SceneTreePanel : UIPanel
             case SuperTreeViewData.DataType.SCENE:
                 //点击场景
                 ImageOlickShow(superTreeViewData.sceneID);
-                long projectId = (long)superTreeViewData.projectID;
+                long projectId = superTreeViewData.projectID;
                 int sceneID = superTreeViewData.sceneID;
                 if (PublicAttribute.isStoryBoardPanel)
                 {

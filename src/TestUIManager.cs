@@ -110,7 +110,7 @@ public class TestUIManager : MonoBehaviour
         StreamReader reader = File.OpenText(jsontPath);
         JsonData dataObject = JsonMapper.ToObject(reader.ReadToEnd());
         // The package's td.json names the subfolder that receives the extracted files.
-        string dirPath = filePath + ((object)dataObject["name"]).ToString()+"/";
+        string dirPath = filePath + dataObject["name"].ToString()+"/";
         reader.Dispose();
         reader.Close();
 

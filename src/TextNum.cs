@@ -18,9 +18,9 @@ public class TextNum : MonoBehaviour
         PublicAttribute.Time = 0;
         foreach (Transform item in transform)
         {
-            PublicAttribute.Content += (int)item.transform.Find("MirrorNumber/Content").GetComponent<InputField>().text.Length;
-            PublicAttribute.Dialogue += (int)item.transform.Find("MirrorNumber/Dialogue").GetComponent<InputField>().text.Length;
-            PublicAttribute.Time += (int)item.transform.Find("MirrorNumber/Time").GetComponent<InputField>().text.Length;
+            PublicAttribute.Content += item.transform.Find("MirrorNumber/Content").GetComponent<InputField>().text.Length;
+            PublicAttribute.Dialogue += item.transform.Find("MirrorNumber/Dialogue").GetComponent<InputField>().text.Length;
+            PublicAttribute.Time += item.transform.Find("MirrorNumber/Time").GetComponent<InputField>().text.Length;
 
         }
 

@@ -45,7 +45,7 @@ public class TreeViewControl : MonoBehaviour
         Transform parent = TreeItems;
         for (int i = 0; i < Data.Count; i++)
         {
-            GameObject item = Template != null ? (GameObject)Instantiate(Template) : CreateDefaultItem();
+            GameObject item = Template != null ? Instantiate(Template) : CreateDefaultItem();
             item.name = Data[i].Name;
             item.transform.SetParent(parent, false);
             item.SetActive(true);
