@@ -1553,7 +1553,7 @@ public class SceneData
             Singleton<ControllerManager>.Instance.mode.GetPictrureBean(Constant.CURRENT_PROJECTID, delegate (List<DB_SigPictrureBean> dblist) {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if(dblist[i].status == 10|| dblist[i].status == 0)
+                    if(dblist[i].status == (int)EnumController.StoryStatus.SceneSave|| dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     {
                         continue;
                     }
@@ -1659,7 +1659,7 @@ public class SceneData
                         {                           
                                 for (int i = 0; i < dblist.Count; i++)
                             {
-                                if (dblist[i].status == 10 || dblist[i].status == 0)
+                                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                                 {
                                     continue;
                                 }
@@ -1717,7 +1717,7 @@ public class SceneData
         Singleton<ControllerManager>.Instance.mode.GetPictrureBean(Constant.CURRENT_PROJECTID, delegate (List<DB_SigPictrureBean> dblist) {
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 10 || dblist[i].status == 0)
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                 {
                     continue;
                 }
@@ -1809,7 +1809,7 @@ public class SceneData
                           
                                 for (int i = 0; i < dblist.Count; i++)
                             {
-                                if (dblist[i].status == 10 || dblist[i].status == 0)
+                                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                                 {
                                     continue;
                                 }

@@ -159,7 +159,7 @@ public class SceneRightButtonClick : MonoBehaviour, IPointerClickHandler
         {
             for (int i = 0; i < list.Count; i++)
             {
-                if (list[i].status == 10 || list[i].status == 0)
+                if (list[i].status == (int)EnumController.StoryStatus.SceneSave || list[i].status == (int)EnumController.StoryStatus.Delete)
                 {
                     continue;
                 }
@@ -187,7 +187,7 @@ public class SceneRightButtonClick : MonoBehaviour, IPointerClickHandler
               {
                   for (int n = 0; n < list.Count; n++)
                   {
-                      if(list[n].status == 10 || list[n].status == 0)
+                      if(list[n].status == (int)EnumController.StoryStatus.SceneSave || list[n].status == (int)EnumController.StoryStatus.Delete)
                       {
                           continue;
                       }
@@ -198,7 +198,7 @@ public class SceneRightButtonClick : MonoBehaviour, IPointerClickHandler
                       }
                  
                   }
-                  controller.mode.UpdateSigPictureStatus(id, 0);
+                  controller.mode.UpdateSigPictureStatus(id, (int)EnumController.StoryStatus.Delete);
               });
 
         }

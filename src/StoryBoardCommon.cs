@@ -959,9 +959,9 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    // Status 10 and status 0 rows are not part of the live order. A deleted frame
-                    // is stored with status 0, so it never takes part in renumbering.
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    // SceneSave (10) and Delete (0) rows are not part of the live order. A deleted frame
+                    // is stored with status Delete (0), so it never takes part in renumbering.
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     if (dblist[i].weight <= PasteEnterWeight && dblist[i].weight > msherDragWeight)
                     {
@@ -984,7 +984,7 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     if (dblist[i].weight < msherDragWeight && dblist[i].weight > PasteEnterWeight)
                     {
@@ -1248,7 +1248,7 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     if (dblist[i].weight > beanWeight)
                     {
@@ -1451,7 +1451,7 @@ public class StoryBoardCommon
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 10 || dblist[i].status == 0)
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     continue;
                 InstantiateStoryItem(dblist[i]);
             }
@@ -1478,7 +1478,7 @@ public class StoryBoardCommon
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 1)
+                if (dblist[i].status == (int)EnumController.StoryStatus.Save)
                 {
                     InstantiateStoryItem(dblist[i]);
                 }
@@ -1815,7 +1815,7 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     if (dblist[i].weight > DelectItemWeight)
                     {
@@ -1823,8 +1823,8 @@ public class StoryBoardCommon
                         controller.mode.UpdateSigPictureWeight(dblist[i].id, a);
                     }
                 }
-                // Status 0 hides the frame from every later load, since all loaders skip it.
-                controller.mode.UpdateSigPictureStatus(delId, 0);
+                // Delete (0) hides the frame from every later load, since all loaders skip it.
+                controller.mode.UpdateSigPictureStatus(delId, (int)EnumController.StoryStatus.Delete);
                 // The row is destroyed inside the callback, after the weights are rewritten.
                 controller.GameDestroy(m_RightMouseSelectDelete);
             });
@@ -1856,7 +1856,7 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     if (dblist[i].weight > DelectItemWeight)
                     {
@@ -1864,7 +1864,7 @@ public class StoryBoardCommon
                         controller.mode.UpdateSigPictureWeight(dblist[i].id, a);
                     }
                 }
-                controller.mode.UpdateSigPictureStatus(delId, 0);
+                controller.mode.UpdateSigPictureStatus(delId, (int)EnumController.StoryStatus.Delete);
                 controller.GameDestroy(m_RightMouseSelectDelete.transform.parent.gameObject);
             });
             // The grid's side editor fields are cleared so that text from the deleted frame cannot
@@ -2377,7 +2377,7 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     // Bounds are exclusive on both ends. The target keeps its weight, and the
                     // dragged frame takes the slot after it.
@@ -2407,7 +2407,7 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     if (PasteEnterWeight >= dblist[i].weight && dblist[i].weight > msherDragWeight)
                     {
@@ -2452,7 +2452,7 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     // The lower bound is inclusive because the target itself must move up to make
                     // room in front of it.
@@ -2481,7 +2481,7 @@ public class StoryBoardCommon
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     if (pasteEnterWeight > dblist[i].weight && dblist[i].weight > pasteDragWeight)
                     {

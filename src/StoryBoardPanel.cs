@@ -1229,7 +1229,7 @@ public class StoryBoardPanel : UIPanel
             {
                 for(int i = 0; i < dblist.Count; i++)
                 {
-                    if(dblist[i].status == 10 || dblist[i].status == 0)
+                    if(dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     {
                         continue;
                     }

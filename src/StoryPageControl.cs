@@ -1041,7 +1041,7 @@ public class StoryPageControl : MonoBehaviour
 
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     {
                         continue;
                     }
@@ -1054,7 +1054,7 @@ public class StoryPageControl : MonoBehaviour
                     }
                 }
 
-                GameManager.Instance.UpdateSigPictureStatus(deleteId, 0);
+                GameManager.Instance.UpdateSigPictureStatus(deleteId, (int)EnumController.StoryStatus.Delete);
 
                 Destroy(m_RightMouseSelectDelete);
             });
@@ -1289,7 +1289,7 @@ public class StoryPageControl : MonoBehaviour
 
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     {
                         continue;
                     }
@@ -1313,7 +1313,7 @@ public class StoryPageControl : MonoBehaviour
 
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     {
                         continue;
                     }
@@ -1418,7 +1418,7 @@ public class StoryPageControl : MonoBehaviour
 
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     {
                         continue;
                     }

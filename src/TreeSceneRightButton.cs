@@ -117,9 +117,9 @@ public class TreeSceneRightButton : MonoBehaviour, IPointerClickHandler
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                // Entries with status 10 or 0 are skipped. 0 is the status Test writes for a
+                // Entries with status SceneSave (10) or Delete (0) are skipped. 0 is the status Test writes for a
                 // removed entry.
-                if (dblist[i].status == 10 || dblist[i].status == 0) continue;
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete) continue;
                 beanList.Add(dblist[i]);
             }
 
@@ -140,14 +140,14 @@ public class TreeSceneRightButton : MonoBehaviour, IPointerClickHandler
             {
                 for (int j = 0; j < list.Count; j++)
                 {
-                    if (list[j].status == 10 || list[j].status == 0) continue;
+                    if (list[j].status == (int)EnumController.StoryStatus.SceneSave || list[j].status == (int)EnumController.StoryStatus.Delete) continue;
                     if (list[j].weight > DelectItemWeight)
                     {
                         int ItemWeight = list[j].weight - 1;
                         controller.mode.UpdateSigPictureWeight(list[j].id, ItemWeight);
                     }
                 }
-                controller.mode.UpdateSigPictureStatus(id, 0);
+                controller.mode.UpdateSigPictureStatus(id, (int)EnumController.StoryStatus.Delete);
             });
 
         }

@@ -478,14 +478,14 @@ namespace SuperTreeView
             // The root has parent id "-1" and id "1". New folders created under it take "1" as
             // their pid, which becomes the prefix of their generated ids.
             rootTreeViewItem.Pid = "-1";
-            rootTreeViewItem.Id = 1.ToString();
+            rootTreeViewItem.Id = ((int)CollectType.Action).ToString();
             // The root is editable, so right-click still offers "new folder", but it cannot be
             // renamed or deleted.
             rootTreeViewItem.IsEdit = true;
             rootTreeViewItem.IsRename = false;
             rootTreeViewItem.IsDelete = false;
             // The root type "1" is copied into every descendant by CreateTreeViewItem.
-            rootTreeViewItem.Type = 1.ToString();
+            rootTreeViewItem.Type = ((int)CollectType.Action).ToString();
 
             // The tree is fetched again each time the panel becomes visible, so edits made
             // elsewhere show up. Hiding does nothing.
@@ -527,7 +527,7 @@ namespace SuperTreeView
         {
             foreach (var collectTreeViewBean in treeViewBeans)
             {
-                if (collectTreeViewBean.Name == 1.ToString())
+                if (collectTreeViewBean.Name == ((int)CollectType.Action).ToString())
                 {
                     var data = collectTreeViewBean.Data;
                     // An empty Data string leaves the root with no children, but the record is

@@ -189,7 +189,7 @@ namespace SuperTreeView
 
                 List<MenuBean> menuBeans = MenuBeanTools.ParseFromJson(json);
                 // Compares against the string "1"; a Name of "01" or " 1" does not match.
-                if (treeViewBean.Name == 1.ToString())
+                if (treeViewBean.Name == ((int)CollectType.Action).ToString())
                 {
                     CreateMenuItem(collectTreeViewItem, menuBeans);
                 }
