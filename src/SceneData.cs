@@ -794,15 +794,15 @@ public class SceneData
                 if (data["abPath"] != null)
                 {
                     string abPath = data["abPath"].ToString();
-                    string aa = null;
+                    string sceneParentDir = null;
                     if (temp != null)
                     {
                         for (int i = 0; i < temp.Split('/').Length - 1; i++)
                         {
-                            aa = aa + temp.Split('/')[i] + "/";
+                            sceneParentDir = sceneParentDir + temp.Split('/')[i] + "/";
                         }
 
-                        filePath = aa + abPath.Split('/')[abPath.Split('/').Length - 2] + "/" + itemName + "." + plat;
+                        filePath = sceneParentDir + abPath.Split('/')[abPath.Split('/').Length - 2] + "/" + itemName + "." + plat;
                     }
                     else
                     {
@@ -844,24 +844,24 @@ public class SceneData
     /// <summary>
     /// 记录需要下载的资源
     /// </summary>
-    /// <param name="vyValue"></param>
-    private static void SetABUrl(ObjectInformationTransfer vyValue)
+    /// <param name="transfer"></param>
+    private static void SetABUrl(ObjectInformationTransfer transfer)
     {
-        if (vyValue.urlPath != null)
+        if (transfer.urlPath != null)
         {
-            string url = StringUtils.AESDncrypt(vyValue.urlPath);
+            string url = StringUtils.AESDncrypt(transfer.urlPath);
             bool isKey = true;
 
             if (url != null)
             {
-                Singleton<ControllerManager>.Instance.mode.GetHttpDownload(vyValue.urlPath, delegate (DB_ResourceBean db) {
+                Singleton<ControllerManager>.Instance.mode.GetHttpDownload(transfer.urlPath, delegate (DB_ResourceBean db) {
                     if (db == null)
                     {
                         if (listFer.Count > 0)
                         {
                             for (int i = 0; i < listFer.Count; i++)
                             {
-                                if (vyValue.urlPath.Equals(listFer[i].urlPath))
+                                if (transfer.urlPath.Equals(listFer[i].urlPath))
                                 {
                                     isKey = false;
                                 }
@@ -870,7 +870,7 @@ public class SceneData
 
                         if (isKey == true)
                         {
-                            listFer.Add(vyValue);
+                            listFer.Add(transfer);
                         }
                     }
                 });
@@ -1277,61 +1277,61 @@ public class SceneData
     /// <summary>
     /// 修改获取对象位置信息
     /// </summary>
-    /// <param name="vyValue"></param>
-    public static void SetObjcetInformation(ObjectInformationTransfer vyValue)
+    /// <param name="transfer"></param>
+    public static void SetObjcetInformation(ObjectInformationTransfer transfer)
     {
-        if (vyValue.obj)
+        if (transfer.obj)
         {
-            vyValue.obj.transform.parent = vyValue.parent;
-            vyValue.obj.transform.position = vyValue.position;
-            vyValue.obj.transform.eulerAngles = vyValue.rotation;
+            transfer.obj.transform.parent = transfer.parent;
+            transfer.obj.transform.position = transfer.position;
+            transfer.obj.transform.eulerAngles = transfer.rotation;
 
-            if (StringUtils.CheckContains(vyValue.json, "scale"))
+            if (StringUtils.CheckContains(transfer.json, "scale"))
             {
-                Vector3 itemScale = ToolUtils.Str2Vec(vyValue.json["scale"].ToString());
-                vyValue.obj.transform.localScale = itemScale;
+                Vector3 itemScale = ToolUtils.Str2Vec(transfer.json["scale"].ToString());
+                transfer.obj.transform.localScale = itemScale;
             }
 
-            Singleton<ControllerManager>.Instance.objectPool.ChildSetInfo(vyValue.json, vyValue.obj.transform);
+            Singleton<ControllerManager>.Instance.objectPool.ChildSetInfo(transfer.json, transfer.obj.transform);
 
-            CharacterItem characterItem = vyValue.obj.GetComponent<CharacterItem>();
+            CharacterItem characterItem = transfer.obj.GetComponent<CharacterItem>();
             if (characterItem)
             {
                 characterItem.NeedRecord = true;
                 if (characterItem.GetType() == typeof(CharacterItem))
                 {
                     CharacterItem charac = characterItem;
-                    charac.SetStauts(int.Parse(vyValue.json["status"].ToString()));
+                    charac.SetStauts(int.Parse(transfer.json["status"].ToString()));
 
                     //老的存档从这里读取	
-                    if (StringUtils.CheckContains(vyValue.json, "face"))
+                    if (StringUtils.CheckContains(transfer.json, "face"))
                     {
-                        charac.SetFace(int.Parse(vyValue.json["face"].ToString()));
+                        charac.SetFace(int.Parse(transfer.json["face"].ToString()));
                     }
 
-                    if (StringUtils.CheckContains(vyValue.json, "clothes"))
+                    if (StringUtils.CheckContains(transfer.json, "clothes"))
                     {
-                        charac.SetClothesJson(vyValue.json["clothes"].ToString());
+                        charac.SetClothesJson(transfer.json["clothes"].ToString());
                     }
 
                 }
             }
             //ik信息读取
-            if (vyValue.json.ContainsKey("ikData"))
-                if (vyValue.json["ikData"] != null)
-                    if (vyValue.json["ikData"].ToString() != string.Empty)
+            if (transfer.json.ContainsKey("ikData"))
+                if (transfer.json["ikData"] != null)
+                    if (transfer.json["ikData"].ToString() != string.Empty)
                     {
-                        IKSolverFullBodyControl fullBody = vyValue.obj.GetComponent<IKSolverFullBodyControl>();
+                        IKSolverFullBodyControl fullBody = transfer.obj.GetComponent<IKSolverFullBodyControl>();
                         Debug.Log("修改 物体信息");
-                        FullIKPreserve.SetFullIKBody(vyValue.json["ikData"].ToString(), fullBody, true);
-                        fullBody.Skeleton.enabled = bool.Parse(vyValue.json["ikSkeleton"].ToString());
+                        FullIKPreserve.SetFullIKBody(transfer.json["ikData"].ToString(), fullBody, true);
+                        fullBody.Skeleton.enabled = bool.Parse(transfer.json["ikSkeleton"].ToString());
                     }
 
             //多图信息读取
-            if (vyValue.json.ContainsKey("wallPath"))
-                if (vyValue.json["wallPath"] != null)
-                    if (vyValue.json["wallPath"].ToString() != string.Empty)
-                        vyValue.obj.GetComponent<Wall>().LoadPicture(vyValue.json["wallPath"].ToString());
+            if (transfer.json.ContainsKey("wallPath"))
+                if (transfer.json["wallPath"] != null)
+                    if (transfer.json["wallPath"].ToString() != string.Empty)
+                        transfer.obj.GetComponent<Wall>().LoadPicture(transfer.json["wallPath"].ToString());
         }
         else
         {
@@ -1371,14 +1371,14 @@ public class SceneData
     /// <summary>
     /// 从服务器下载
     /// </summary>
-    /// <param name="vyValue"></param>
+    /// <param name="transfer"></param>
     /// <param name="vAction"></param>
-    private static void TheDownload(ObjectInformationTransfer vyValue, Action vAction)
+    private static void TheDownload(ObjectInformationTransfer transfer, Action vAction)
     {
-        if (vyValue.urlPath != null)
+        if (transfer.urlPath != null)
         {
-            string name = vyValue.abPath.Split('/')[vyValue.abPath.Split('/').Length - 2];
-            string url = StringUtils.AESDncrypt(vyValue.urlPath);
+            string name = transfer.abPath.Split('/')[transfer.abPath.Split('/').Length - 2];
+            string url = StringUtils.AESDncrypt(transfer.urlPath);
             Debug.Log("打印ab包下载地址：" + url);
             bool isKey = true;
 
@@ -1391,7 +1391,7 @@ public class SceneData
                         {
                             for (int i = 0; i < listFer.Count; i++)
                             {
-                                if (vyValue.urlPath.Equals(listFer[i].urlPath))
+                                if (transfer.urlPath.Equals(listFer[i].urlPath))
                                 {
                                     isKey = false;
                                 }
@@ -1400,25 +1400,25 @@ public class SceneData
 
                         if (isKey == true)
                         {
-                            listFer.Add(vyValue);
+                            listFer.Add(transfer);
                         }
                     }
                     else
                     {
-                        Singleton<ControllerManager>.Instance.objectPool.AllocateAB(vyValue, SetObjcetInformation, vAction);
+                        Singleton<ControllerManager>.Instance.objectPool.AllocateAB(transfer, SetObjcetInformation, vAction);
                     }
                 });  
             }                      
         }
         else
         {
-            GameObject itemGo = Singleton<ControllerManager>.Instance.objectPool.Allocate(vyValue.abName);
+            GameObject itemGo = Singleton<ControllerManager>.Instance.objectPool.Allocate(transfer.abName);
             if (itemGo)
             {
-                itemGo.transform.position = vyValue.position;
-                itemGo.transform.eulerAngles = vyValue.rotation;
-                itemGo.transform.localScale = vyValue.scale;
-                GetItemGO(itemGo, vyValue.json);
+                itemGo.transform.position = transfer.position;
+                itemGo.transform.eulerAngles = transfer.rotation;
+                itemGo.transform.localScale = transfer.scale;
+                GetItemGO(itemGo, transfer.json);
             }
         }
     }
@@ -1427,25 +1427,25 @@ public class SceneData
     /// 从本地加载
     /// </summary>
     /// <param name="parent"></param>
-    /// <param name="vyValue"></param>
+    /// <param name="transfer"></param>
     /// <param name="action"></param>
-    private static void LocalLoad(Transform parent, ObjectInformationTransfer vyValue, Action<ObjectInformationTransfer> action, Action vAction)
+    private static void LocalLoad(Transform parent, ObjectInformationTransfer transfer, Action<ObjectInformationTransfer> action, Action vAction)
     {
-        if (!File.Exists(vyValue.abPath))
+        if (!File.Exists(transfer.abPath))
         {
-            GameObject itemGo = Singleton<ControllerManager>.Instance.objectPool.Allocate(vyValue.abName);
+            GameObject itemGo = Singleton<ControllerManager>.Instance.objectPool.Allocate(transfer.abName);
             if (itemGo)
             {
-                itemGo.transform.position = vyValue.position;
-                itemGo.transform.eulerAngles = vyValue.rotation;
-                itemGo.transform.localScale = vyValue.scale;
-                GetItemGO(itemGo, vyValue.json);
+                itemGo.transform.position = transfer.position;
+                itemGo.transform.eulerAngles = transfer.rotation;
+                itemGo.transform.localScale = transfer.scale;
+                GetItemGO(itemGo, transfer.json);
             }
             return;
         }
             
-        Singleton<ControllerManager>.Instance.objectPool.AllocateAB(vyValue, SetObjcetInformation, vAction, delegate (GameObject go) {
-            GetItemGO(go, vyValue.json);
+        Singleton<ControllerManager>.Instance.objectPool.AllocateAB(transfer, SetObjcetInformation, vAction, delegate (GameObject go) {
+            GetItemGO(go, transfer.json);
         });
     }
     /// <summary>

@@ -320,17 +320,17 @@ public class SkyBoxManager : MonoBehaviour
         // a time.
         if (skyBoxItemsDay.Count > 0)
         {
-            foreach (var VARIABLE in skyBoxItemsDay)
+            foreach (var skyBoxItem in skyBoxItemsDay)
             {
-                VARIABLE.gameObject.SetActive(isSun);
+                skyBoxItem.gameObject.SetActive(isSun);
             }
         }
 
         if (skyBoxItemsNight.Count > 0)
         {
-            foreach (var VARIABLE in skyBoxItemsNight)
+            foreach (var skyBoxItem in skyBoxItemsNight)
             {
-                VARIABLE.gameObject.SetActive(!isSun);
+                skyBoxItem.gameObject.SetActive(!isSun);
             }
         }
     }
@@ -347,17 +347,17 @@ public class SkyBoxManager : MonoBehaviour
         {
             if (ControllerManager.Instance.lights.currentLight.GetComponent<ItemLight>().isSun)
             {
-                foreach (var VARIABLE in skyBoxItemsNight)
+                foreach (var skyBoxItem in skyBoxItemsNight)
                 {
-                    VARIABLE.gameObject.SetActive(true);
+                    skyBoxItem.gameObject.SetActive(true);
                 }
             }
 
             if (!ControllerManager.Instance.lights.currentLight.GetComponent<ItemLight>().isSun)
             {
-                foreach (var VARIABLE in skyBoxItemsDay)
+                foreach (var skyBoxItem in skyBoxItemsDay)
                 {
-                    VARIABLE.gameObject.SetActive(true);
+                    skyBoxItem.gameObject.SetActive(true);
                 }
             }
         }

@@ -57,18 +57,18 @@ public class SliderUpDown : MonoBehaviour {
 
 
     /// <summary>
-    /// Step equals scro.size; with size 0.2 and value 0.9, adding gives 1.1, which Scrollbar clamps
+    /// Step equals scrollbar.size; with size 0.2 and value 0.9, adding gives 1.1, which Scrollbar clamps
     /// to 1.
     /// </summary>
-    void SetScrollbar(Scrollbar scro,bool isAdd=true)
+    void SetScrollbar(Scrollbar scrollbar,bool isAdd=true)
     {
         if (isAdd)
         {
-            scro.value += scro.size;
+            scrollbar.value += scrollbar.size;
         }
         else
         {
-            scro.value -= scro.size;
+            scrollbar.value -= scrollbar.size;
         }
     }
 }

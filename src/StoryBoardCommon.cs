@@ -2318,10 +2318,10 @@ public class StoryBoardCommon
         NewMarkBtnOutLine(btn);
         if (controller.view.storyBoardPanel.m_SelectEle)
         {
-            string[] ss = controller.view.storyBoardPanel.m_SelectEle.name.Split('_');
-            Sprite sp = Resources.Load<Sprite>("_sw/" + ImgColor + "/" + ImgColor + "_" + ss[1]);
+            string[] nameParts = controller.view.storyBoardPanel.m_SelectEle.name.Split('_');
+            Sprite sp = Resources.Load<Sprite>("_sw/" + ImgColor + "/" + ImgColor + "_" + nameParts[1]);
             controller.view.storyBoardPanel.m_SelectEle.GetComponent<Image>().sprite = sp;
-            controller.view.storyBoardPanel.m_SelectEle.name = ImgColor + "_" + ss[1];
+            controller.view.storyBoardPanel.m_SelectEle.name = ImgColor + "_" + nameParts[1];
             if (element.EleEdiotrMark.ContainsKey(controller.view.storyBoardPanel.m_SelectEle))
             {
                 GameObject oGameObject = element.EleEdiotrMark[controller.view.storyBoardPanel.m_SelectEle];

@@ -1379,19 +1379,19 @@ public class StoryPageControl : MonoBehaviour
 
             DB_SigPictrureBean bean = new DB_SigPictrureBean();
 
-            string ss = TimeStamp.GetTimeStame();
+            string timeStamp = TimeStamp.GetTimeStame();
 
             // The duplicate's screenshot is a file copy stored under a new timestamp name, so the
             // two rows do not share one image file.
-            System.IO.File.Copy(Constant.CATCHPATH_CAPTURE + CopyStoryAltas.shot_path_3d, Constant.CATCHPATH_CAPTURE + ss + ".jpg");
-            bean.create_time = ss;
+            System.IO.File.Copy(Constant.CATCHPATH_CAPTURE + CopyStoryAltas.shot_path_3d, Constant.CATCHPATH_CAPTURE + timeStamp + ".jpg");
+            bean.create_time = timeStamp;
             bean.create_user = Constant.USER_ID.ToString();
             bean.project_id = CopyStoryAltas.project_id;
-            bean.update_time = ss;
+            bean.update_time = timeStamp;
             bean.status = CopyStoryAltas.status;
             bean.dimension = CopyStoryAltas.dimension;
             bean.scene_ID = CopyStoryAltas.scene_ID;
-            bean.shot_path_3d = ss + ".jpg";
+            bean.shot_path_3d = timeStamp + ".jpg";
 
             bean.dispatch = CopyStoryAltas.dispatch; 
 

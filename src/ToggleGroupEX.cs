@@ -26,10 +26,10 @@ public class ToggleGroupEX : MonoBehaviour {
     /// </summary>
     public void notifyToggle(ToggleEX toggleEx)
     {
-        foreach(ToggleEX exex in _toggleExes)
+        foreach(ToggleEX other in _toggleExes)
         {
-            if (exex != toggleEx)
-                exex.IsOn = false;
+            if (other != toggleEx)
+                other.IsOn = false;
         }
     }
 }
