@@ -93,13 +93,13 @@ public class ModeManager : MonoBehaviour
             {
                 DB_SigPictrureBean bean = dbList[i];
                 // Status 10 marks the staging row that holds the working scene data.
-                if (bean.status == 10)//暂存区
+                if (bean.status == (int)EnumController.StoryStatus.SceneSave)//暂存区
                 {
                     index = i;
                 }
                 // Status 10 rows are noted as the staging slot before this skip. Rows with no
                 // image or with status 0 are not shown.
-                if (string.IsNullOrEmpty(bean.shot_path_3d) || bean.status == 0)
+                if (string.IsNullOrEmpty(bean.shot_path_3d) || bean.status == (int)EnumController.StoryStatus.Delete)
                 {
                     continue;
                 }
@@ -132,7 +132,7 @@ public class ModeManager : MonoBehaviour
                 DB_SigPictrureBean bean = dbList[i];
 
                 // Rows without a snapshot file, or with status 0, get no thumbnail.
-                if (string.IsNullOrEmpty(bean.shot_path_3d) || bean.status == 0)
+                if (string.IsNullOrEmpty(bean.shot_path_3d) || bean.status == (int)EnumController.StoryStatus.Delete)
                 {
                     continue;
                 }
@@ -202,7 +202,7 @@ public class ModeManager : MonoBehaviour
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 10 || dblist[i].status == 0 || dblist[i].status == 100)
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete || dblist[i].status == (int)EnumController.StoryStatus.DefaultStatus)
                     continue;
                 int downWeight = dblist[i].weight;
                 if (weight <= downWeight)
@@ -239,7 +239,7 @@ public class ModeManager : MonoBehaviour
         bean.update_time = times;
         // Status 100 marks the placeholder picture of a new, empty scene. It has no shot path and
         // weight 0, and SaveSigPictureDB leaves it out of the weight maximum.
-        bean.status = 100;
+        bean.status = (int)EnumController.StoryStatus.DefaultStatus;
         bean.filter_path_3d = null;
         bean.mirrorText = null;
         bean.fiterParameter = null;
@@ -290,7 +290,7 @@ public class ModeManager : MonoBehaviour
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 10 || dblist[i].status == 0)
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     continue;
                 int downWeight = dblist[i].weight;
                 if (weight <= downWeight)
@@ -340,7 +340,7 @@ public class ModeManager : MonoBehaviour
         // This writes a status 10 row, the staging row that UpdateSceneDataSigPicture and
         // SelectSigPictureBySceneIdAndStatus look up by status 10. Shot and scene paths are left
         // unset.
-        bean.status = 10;
+        bean.status = (int)EnumController.StoryStatus.SceneSave;
         bean.isLink = 0;
         bean.dimension = (int)PublicAttribute.mDimension;
         bean.scene_ID = Constant.CURRENT_SCENEID;
@@ -379,7 +379,7 @@ public class ModeManager : MonoBehaviour
     {
         string sceneData = SceneData.SaveSceneData();
         // This overwrites the scene data of the status 10 staging row for this project and scene.
-        mQESql.UpdateSigPictureSceneData(projectId, sceneId, 10, sceneData); ;
+        mQESql.UpdateSigPictureSceneData(projectId, sceneId, (int)EnumController.StoryStatus.SceneSave, sceneData); ;
     }
 
     public void SaveScene()
@@ -393,7 +393,7 @@ public class ModeManager : MonoBehaviour
     public void SelectSigPictureBySceneIdAndStatus(long projectId, int sceneId, Action<string> sceneData)
     {
         // Only the scene_path_3d of the status 10 row is passed on to the caller.
-        mQESql.SelectSigPictureSceenDataByProjectIDAndSceneIdAndStatus(projectId, sceneId, 10, delegate (DB_SigPictrureBean sigPictureBean)
+        mQESql.SelectSigPictureSceenDataByProjectIDAndSceneIdAndStatus(projectId, sceneId, (int)EnumController.StoryStatus.SceneSave, delegate (DB_SigPictrureBean sigPictureBean)
         {
             sceneData(sigPictureBean.scene_path_3d);
         });
@@ -465,7 +465,7 @@ public class ModeManager : MonoBehaviour
             foreach (DB_SigPictrureBean bean in dbList)
             {
                 // Only rows with status 1 and a snapshot path get a thumbnail.
-                if (string.IsNullOrEmpty(bean.shot_path_3d) || bean.status != 1)
+                if (string.IsNullOrEmpty(bean.shot_path_3d) || bean.status != (int)EnumController.StoryStatus.Save)
                 {//状态值为1(没有被删除状态的数据才进行显示)
                     continue;
                 }

@@ -397,13 +397,13 @@ public class PersonalCenterUI : MVCS.UIPanel
                     controller.imageLoader.LoadImage(imgUrl, imgPayment);
                     // resPayType 1 shows the Alipay hint and 0 shows the WeChat hint. Any other
                     // value leaves the previous hint and icons in place.
-                    if (resPayType == 1)
+                    if (resPayType == (int)PayType.ALIPAY)
                     {
                         txtPayTip.text = "请使用支付宝扫描二维码完成付款";
                         imgAliPay.gameObject.Show();
                         imgWeiChatPay.gameObject.Hide();
                     }
-                    else if (resPayType == 0)
+                    else if (resPayType == (int)PayType.WEICHAR)
                     {
                         txtPayTip.text = "请使用微信扫描二维码完成付款";
                         imgAliPay.gameObject.Hide();

@@ -533,7 +533,7 @@ public class PreView : MonoSingleton<PreView>
                 // The scale is reset because SetParent keeps world scale by default.
                 StoryBoardItem.transform.SetParent(m_PreGridPanel.transform);
                 StoryBoardItem.transform.localScale = Vector3.one;
-                int index = j * 5;
+                int index = j * ONE_PAGE_MAX;
 
                 m_StoryBoardItemList.Add(StoryBoardItem);
                 // Frames are taken from m_BeanTransList starting at this page's offset and moved

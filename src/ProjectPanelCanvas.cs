@@ -536,7 +536,7 @@ public class ProjectPanelCanvas : MVCS.UIPanel
         int enterweight = -1;
         int dragweight = -1;
 
-        if (mDobSelectQItem && mDobSelectQItem.GetFlag() == 4)
+        if (mDobSelectQItem && mDobSelectQItem.GetFlag() == (int)QuickPictureFlag.Flag.CLICK_DOUBLE)
         {
             childIndex = mDobSelectQItem.GetSubIndex();
             long SubId = mDobSelectQItem.GetId();
@@ -560,7 +560,7 @@ public class ProjectPanelCanvas : MVCS.UIPanel
                 {
                     // Status 10 and status 0 rows are skipped, so they never take part in
                     // renumbering.
-                    if (dblist[i].status == 10 || dblist[i].status == 0) continue;
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete) continue;
                     if (dblist[i].weight < dragweight && dblist[i].weight > enterweight)
                     {
                         var newweight = dblist[i].weight + 1;
@@ -584,10 +584,10 @@ public class ProjectPanelCanvas : MVCS.UIPanel
         }
         else if (mDobSelectQItem)
         {//寻找缩略图当前所有的子集
-            // With flag 4, the selection moves to the next sibling after the delete, provided one
+            // With flag 4 (CLICK_DOUBLE), the selection moves to the next sibling after the delete, provided one
             // exists.
             QuickPictureItem next = null;
-            if (mDobSelectQItem.GetFlag() == 4)
+            if (mDobSelectQItem.GetFlag() == (int)QuickPictureFlag.Flag.CLICK_DOUBLE)
             {
                 int childIndex = mDobSelectQItem.GetSubIndex() + 1;
                 if (childIndex < controller.view.mRecyleContentTrans.childCount)
@@ -621,7 +621,7 @@ public class ProjectPanelCanvas : MVCS.UIPanel
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 10 || dblist[i].status == 0) continue;
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete) continue;
                 if (dblist[i].weight > MaxWeight)
                 {
                     MaxWeight = dblist[i].weight;
@@ -630,11 +630,11 @@ public class ProjectPanelCanvas : MVCS.UIPanel
             //更新数据库 status 和 weight
             if (MaxWeight != -1)
             {
-                controller.mode.UpdateSigPicutureStatusAndWeight(bean.id, 1, MaxWeight + 1);
+                controller.mode.UpdateSigPicutureStatusAndWeight(bean.id, (int)EnumController.StoryStatus.Save, MaxWeight + 1);
             }
             else
             {
-                controller.mode.UpdateSigPicutureStatusAndWeight(bean.id, 1, 0);
+                controller.mode.UpdateSigPicutureStatusAndWeight(bean.id, (int)EnumController.StoryStatus.Save, 0);
             }
 
             quickItem.transform.SetAsLastSibling();

@@ -64,18 +64,18 @@ public class QuickPictureFlag : MonoBehaviour
         // and other values only store the number.
         switch (flag)
         {
-            case 0:
+            case (int)Flag.DEFAUT:
                 ResetFlag();
                 break;
-            case 1:
+            case (int)Flag.CTRL:
                 ColorChange(Color.gray);
                 break;
-            case 2:
+            case (int)Flag.DRAG:
                 ColorChange(Color.white);
                 break;
-            case 3:
+            case (int)Flag.CLICK:
                 break;
-            case 4:
+            case (int)Flag.CLICK_DOUBLE:
                 break;
             default:
                 break;

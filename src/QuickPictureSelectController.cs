@@ -259,7 +259,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
 
                 if (selectQuickPictureItem)
                 {
-                    selectQuickPictureItem.GetComponent<QuickPictureFlag>().SetFlag(0);
+                    selectQuickPictureItem.GetComponent<QuickPictureFlag>().SetFlag(QuickPictureFlag.Flag.DEFAUT);
                 }
                 // Clicks on the cut and copy buttons keep the current highlighted snapshot. This
                 // lets the panel act on it before the highlight is cleared.
@@ -289,7 +289,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
             ClearList();
             if (selectQuickPictureItem)
             {
-                selectQuickPictureItem.GetComponent<QuickPictureFlag>().SetFlag(0);
+                selectQuickPictureItem.GetComponent<QuickPictureFlag>().SetFlag(QuickPictureFlag.Flag.DEFAUT);
             }
             HideNowSelectQuickItemImg();
             UnityEngine.Debug.LogError("mSigSelectQItem null");
@@ -506,7 +506,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
             {
                 for (int j = 0; j < dblist.Count; j++)
                 {
-                    if (dblist[j].status == 10 || dblist[j].status == 0)
+                    if (dblist[j].status == (int)EnumController.StoryStatus.SceneSave || dblist[j].status == (int)EnumController.StoryStatus.Delete)
                         continue;
                     if (dblist[j].weight > DelectItemWeight)
                     {
@@ -514,7 +514,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
                         controller.mode.UpdateSigPictureWeight(dblist[j].id, weightNew);
                     }
                 }
-                controller.mode.UpdateSigPictureStatus(id, 0);
+                controller.mode.UpdateSigPictureStatus(id, (int)EnumController.StoryStatus.Delete);
             });
         }
 
@@ -531,7 +531,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
     /// </summary>
     private void Select(GameObject selectGo)
     {
-        selectGo.GetComponent<QuickPictureFlag>().SetFlag(1);
+        selectGo.GetComponent<QuickPictureFlag>().SetFlag(QuickPictureFlag.Flag.CTRL);
         mSelectList.Add(selectGo);
     }
     /// <summary>
@@ -540,7 +540,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
     /// <param name="unSelectGo"></param>
     private void UnSelect(GameObject unSelectGo)
     {
-        unSelectGo.GetComponent<QuickPictureFlag>().SetFlag(0);
+        unSelectGo.GetComponent<QuickPictureFlag>().SetFlag(QuickPictureFlag.Flag.DEFAUT);
         mSelectList.Remove(unSelectGo);
     }
     private void ClearList()
@@ -667,7 +667,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         {
             if (mSelectedItem)
             {
-                mSelectedItem.GetComponent<QuickPictureFlag>().SetFlag(0);
+                mSelectedItem.GetComponent<QuickPictureFlag>().SetFlag(QuickPictureFlag.Flag.DEFAUT);
             }
         }
     }
@@ -924,7 +924,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 10 || dblist[i].status == 0)
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     continue;
                 if (dblist[i].weight > beanwWeight)
                 {
@@ -995,7 +995,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 10 || dblist[i].status == 0)
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     continue;
                 if (dblist[i].weight >= beanwWeight)
                 {
@@ -1139,7 +1139,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
 
             for (int i = 0; i < dblist.Count; i++)
             {
-                if (dblist[i].status == 10 || dblist[i].status == 0)
+                if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     continue;
                 if (dblist[i].weight > DelectItemWeight)
                 {
@@ -1147,7 +1147,7 @@ public class QuickPictureSelectController : MonoSingleton<QuickPictureSelectCont
                     controller.mode.UpdateSigPictureWeight(dblist[i].id, weightNew);
                 }
             }
-            controller.mode.UpdateSigPictureStatus(id, 0);
+            controller.mode.UpdateSigPictureStatus(id, (int)EnumController.StoryStatus.Delete);
             Object.Destroy(quickPictureItem.gameObject);
 
         });

@@ -41,9 +41,9 @@ public class ReOpenScene : MonoBehaviour {
             StoryPageControl.m_StoryPanel_GridPanel.GetChild (i).gameObject.SetActive (false);
         }
         // Five items per page: page 2 shows children 10 to 14.
-        int startIndex = StoryPageControl.currentPageIndex * 5;
+        int startIndex = StoryPageControl.currentPageIndex * StoryPageControl.ONE_PAGE_MAX;
         for (int i = startIndex; i < StoryPageControl.m_StoryPanel_GridPanel.childCount; i++) {
-            if ((i - startIndex) < 5) {
+            if ((i - startIndex) < StoryPageControl.ONE_PAGE_MAX) {
                 StoryPageControl.m_StoryPanel_GridPanel.GetChild (i).gameObject.SetActive (true);
             } else {
                 break;

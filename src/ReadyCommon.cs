@@ -155,13 +155,13 @@ public class ReadyCommon
                         // image and colour stay.
                         for (int j = 0; j < dblist.Count; j++)
                         {
-                            if (dblist[j].status == 0 || dblist[j].status == 10)
+                            if (dblist[j].status == (int)EnumController.StoryStatus.Delete || dblist[j].status == (int)EnumController.StoryStatus.SceneSave)
                             {
                                 continue;
                             }
                             else
                             {
-                                if (dblist[j].status == 1 && dblist[j].weight == 0)
+                                if (dblist[j].status == (int)EnumController.StoryStatus.Save && dblist[j].weight == 0)
                                 { 
                                     Image img = itemGo.transform.Find("Image").GetComponent<Image>();
                                     // The preview is loaded at a tenth of 1920x1080, rounded up:
@@ -378,7 +378,7 @@ public class ReadyCommon
                     bool sigpic_true = false;
                     for (int i = 0; i < dblist.Count; i++)
                     {
-                        if (dblist[i].status == 0 || dblist[i].status == 10)
+                        if (dblist[i].status == (int)EnumController.StoryStatus.Delete || dblist[i].status == (int)EnumController.StoryStatus.SceneSave)
                         {
                             continue;
                         }
@@ -386,7 +386,7 @@ public class ReadyCommon
                         {
                             // The first picture with status 1 and weight 0 chooses the scene to
                             // open. Status 0 and 10 are skipped, as for the thumbnail.
-                            if (dblist[i].status == 1 && dblist[i].weight == 0)
+                            if (dblist[i].status == (int)EnumController.StoryStatus.Save && dblist[i].weight == 0)
                             {
                                 sigpic_true = true;
                                 int sceneId = dblist[i].scene_ID;
@@ -495,11 +495,11 @@ public class ReadyCommon
                             // 2D, and any other value leaves the current dimension unchanged.
                             if (load.Count > 0)
                             {
-                                if (load[0].dimension == 1)
+                                if (load[0].dimension == (int)EnumController.Dimension.THREE)
                                 {
                                     PublicAttribute.mDimension = EnumController.Dimension.THREE;
                                 }
-                                else if (load[0].dimension == 2)
+                                else if (load[0].dimension == (int)EnumController.Dimension.TWO)
                                 {
                                     PublicAttribute.mDimension = EnumController.Dimension.TWO;
                                 }

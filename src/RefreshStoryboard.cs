@@ -85,8 +85,8 @@ public class RefreshStoryboard : MonoSingleton<RefreshStoryboard>
                 {
                     // Records with status 10 or 0 are skipped and never get an item;
                     // RemoveFromStoryboardPanel sets status 0.
-                    if ((dblist[i].status == 10) 
-                    || (dblist[i].status == 0))
+                    if ((dblist[i].status == (int)EnumController.StoryStatus.SceneSave) 
+                    || (dblist[i].status == (int)EnumController.StoryStatus.Delete))
                     {
                         continue;
                     }
@@ -104,7 +104,7 @@ public class RefreshStoryboard : MonoSingleton<RefreshStoryboard>
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     {
                         continue;
                     }

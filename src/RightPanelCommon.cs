@@ -252,8 +252,8 @@ public class RightPanelCommon
         {
             for (int i = 0; i < dblist.Count; i++)
             {
-                // Only layer 0 actions are listed. Action_Type 6 is excluded from search.
-                if (dblist[i].Layer != 0 || dblist[i].Action_Type == 6)
+                // Only layer 0 actions are listed. Action_Type 6 (Face) is excluded from search.
+                if (dblist[i].Layer != 0 || dblist[i].Action_Type == (int)EnumController.SmallActionType.Face)
                 {
                     continue;
                 }

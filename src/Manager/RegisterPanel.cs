@@ -163,7 +163,7 @@ namespace Manager
 					return "获取验证码";
 				});
 
-			mLoginUIPanel.GetMsgCode (input_Account.text, 800);
+			mLoginUIPanel.GetMsgCode (input_Account.text, InterfaceConstant.REG_TYPE);
 		}
         private bool Limit()
         {

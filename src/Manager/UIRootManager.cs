@@ -755,7 +755,7 @@ namespace Manager
             {
                 for (int i = 0; i < dblist.Count; i++)
                 {
-                    if (dblist[i].status == 10 || dblist[i].status == 0)
+                    if (dblist[i].status == (int)EnumController.StoryStatus.SceneSave || dblist[i].status == (int)EnumController.StoryStatus.Delete)
                     {
                         continue;
                     }
@@ -767,7 +767,7 @@ namespace Manager
                 }
                 // The restored picture gets status 1. Its label shows weight + 1, so weight 0 is
                 // displayed as "1".
-                MonoSingleton<GameManager>.Instance.UpdateSigPictureStatus(bean.id, 1);
+                MonoSingleton<GameManager>.Instance.UpdateSigPictureStatus(bean.id, (int)EnumController.StoryStatus.Save);
                 StoryPageControl.GetTransForm(storyBoardItem.transform, "MirrorText").GetComponent<Text>().text = (bean.weight + 1).ToString();
             });
 
