@@ -17,8 +17,6 @@ public class SaveBGPicPanelData
     //数据为空的时候需要返回
     public string BuildModelData(Transform transform)
     {
-        string jsonData = string.Empty;
-
-        return jsonData;
+        return string.Empty;
     }
 }

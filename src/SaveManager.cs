@@ -552,9 +552,7 @@ public class SaveManager {
             isRemberPassword = PlayerPrefs.GetInt("RemberPassword",0) == 1 ? true : false;
         }
 
-        LoginData data = new LoginData(account, password, isAutoLogin, isRemberPassword);
-
-        return data;
+        return new LoginData(account, password, isAutoLogin, isRemberPassword);
     }
 
     private static T GetPrefsData<T>(string keyCode)

@@ -1504,9 +1504,7 @@ public class SceneData
         {
             savePass = PlayerPrefs.GetInt("RemberPassword", 0) == 1 ? true : false;
         }
-        LoginData loginData = new LoginData(acc, pass, isAuto, savePass);
-
-        return loginData;
+        return new LoginData(acc, pass, isAuto, savePass);
     }
 
     static T GetPrefsData<T>(string keyCode)

@@ -519,8 +519,7 @@ public class SceneTreePanel : UIPanel
         SuperTreeViewItem firstChildTreeViewItem = childItem.GetComponent<SuperTreeViewItem>();
         // Treats localPosition.y as the row's vertical center: bottom = y - height/2.
         float curPosY = childItem.transform.localPosition.y - childItem.CachedRectTransform.rect.height * 0.5f;
-        RectTransform childLinkLineRt = firstChildTreeViewItem.mLineVertical.GetComponent<RectTransform>();
-        RectTransform previewRt = childLinkLineRt;
+        RectTransform previewRt = firstChildTreeViewItem.mLineVertical.GetComponent<RectTransform>();
         for (int i = 1; i < childCount; i++)
         {
             childItem = treeList.GetItemByIndex(i);
