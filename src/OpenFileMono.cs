@@ -24,11 +24,11 @@ public class OpenFileMono
     /// <summary>
     /// 支持模型路径与本地ico文件
     /// </summary>
-    public string[] OpenFiles(string trg, string extension, string extension1, string name = "打开文件", bool isChoice=true)
+    public string[] OpenFiles(string filterName, string extension, string extension1, string name = "打开文件", bool isChoice=true)
     {
-        // A single filter named trg that accepts both extensions.
+        // A single filter named filterName that accepts both extensions.
         var extensions = new[] {
-                                    new ExtensionFilter(trg, extension, extension1),
+                                    new ExtensionFilter(filterName, extension, extension1),
                                 };
 
         return StandaloneFileBrowser.OpenFilePanel(name,

@@ -20,11 +20,11 @@ public class OptionsPanel : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		Transform transform = base.transform.Find("Options");
-		syncToggle = transform.Find("syncToggle").GetComponent<Toggle>();
-		shadowToggle = transform.Find("shadowToggle").GetComponent<Toggle>();
-		lightToggle = transform.Find("lightToggle").GetComponent<Toggle>();
-		ambientToggle = transform.Find("ambientToggle").GetComponent<Toggle>();
+		Transform options = base.transform.Find("Options");
+		syncToggle = options.Find("syncToggle").GetComponent<Toggle>();
+		shadowToggle = options.Find("shadowToggle").GetComponent<Toggle>();
+		lightToggle = options.Find("lightToggle").GetComponent<Toggle>();
+		ambientToggle = options.Find("ambientToggle").GetComponent<Toggle>();
 	}
 
 	/// <summary>

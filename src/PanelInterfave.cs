@@ -148,15 +148,15 @@ public class PanelInterfave : UIPanel
 		mTooltipPanel = base.transform.Find("tooltipPanel").gameObject;
 		mNewProjectPanelInputField = base.transform.Find("NewProjectPanel/InputField_Project").GetComponent<InputField>();
 		mNewPanel = base.transform.parent.Find("NewPanel").GetComponent<NewPanel>();
-		Transform transform = base.transform.Find("leftMune");
-		btnRecently = transform.Find("recently").GetComponent<Button>();
-		btnNew = transform.Find("new").GetComponent<Button>();
-		btnNewTemplate = transform.Find("newTemplate").GetComponent<Button>();
-		btnOpen = transform.Find("open").GetComponent<Button>();
-		btnPreserve = transform.Find("preserve").GetComponent<Button>();
-		btnSaveAs = transform.Find("saveAs").GetComponent<Button>();
-		btnExport = transform.Find("export").GetComponent<Button>();
-		btnReturn = transform.Find("return").GetComponent<Button>();
+		Transform leftMenu = base.transform.Find("leftMune");
+		btnRecently = leftMenu.Find("recently").GetComponent<Button>();
+		btnNew = leftMenu.Find("new").GetComponent<Button>();
+		btnNewTemplate = leftMenu.Find("newTemplate").GetComponent<Button>();
+		btnOpen = leftMenu.Find("open").GetComponent<Button>();
+		btnPreserve = leftMenu.Find("preserve").GetComponent<Button>();
+		btnSaveAs = leftMenu.Find("saveAs").GetComponent<Button>();
+		btnExport = leftMenu.Find("export").GetComponent<Button>();
+		btnReturn = leftMenu.Find("return").GetComponent<Button>();
 		mRecentlyPanel = base.transform.Find("Scroll View_ListModel");
 		mOpenPanel = base.transform.Find("openPanel");
 		mPanel = mOpenPanel.Find("panel").GetComponent<RectTransform>();
@@ -306,9 +306,9 @@ public class PanelInterfave : UIPanel
 				{
 					if (!string.IsNullOrEmpty(result))
 					{
-						Image component = itemGo.transform.Find("Image").GetComponent<Image>();
-						component.sprite = ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(result, 192, 108));
-						component.color = Color.white;
+						Image image = itemGo.transform.Find("Image").GetComponent<Image>();
+						image.sprite = ToolUtils.CreateSprite(FileUtils.LoadQuickFileImageByIO(result, 192, 108));
+						image.color = Color.white;
 					}
 				});
 				itemGo.GetComponent<Button>().onClick.AddListener(delegate
@@ -342,27 +342,27 @@ public class PanelInterfave : UIPanel
 						List<SceneBean> list = JsonUtils.ParseSceneJson(itemBean.scene_name);
 						if (list != null && list.Count > 0)
 						{
-							int num = list[0].sceneId;
-							Constant.CURRENT_SCENEID = num;
+							int sceneId = list[0].sceneId;
+							Constant.CURRENT_SCENEID = sceneId;
 							mUIRootManager.CreateItemScene(list);
 							GameManager.Instance.LoadProjectData(itemBean);
-							GameManager.Instance.LoadSceneData(itemBean.id, num);
+							GameManager.Instance.LoadSceneData(itemBean.id, sceneId);
 						}
 						mRefreshStoryBoard.DeleteData();
 						mRefreshStoryBoard.ReadData();
 					}
 				});
-				Transform transform = itemGo.transform.Find("Btn_Content");
-				transform.Find("Text").GetComponent<Text>().text = itemBean.project_name;
+				Transform contentButton = itemGo.transform.Find("Btn_Content");
+				contentButton.Find("Text").GetComponent<Text>().text = itemBean.project_name;
 				// A double-click on the title shows an inline field prefilled with the current
 				// project name.
-				transform.GetComponent<DoubleClikeButton>().OnDoubleClick.AddListener(delegate
+				contentButton.GetComponent<DoubleClikeButton>().OnDoubleClick.AddListener(delegate
 				{
-					GameObject gameObject = itemGo.transform.Find("InputField").gameObject;
-					gameObject.Show();
-					InputField component2 = gameObject.GetComponent<InputField>();
-					component2.text = itemBean.project_name;
-					component2.ActivateInputField();
+					GameObject inputFieldGo = itemGo.transform.Find("InputField").gameObject;
+					inputFieldGo.Show();
+					InputField inputField = inputFieldGo.GetComponent<InputField>();
+					inputField.text = itemBean.project_name;
+					inputField.ActivateInputField();
 				});
 			}
 		});
@@ -495,10 +495,10 @@ public class PanelInterfave : UIPanel
 			else
 			{
 				DoubleClikeButton component = mNewPanel.mCurrentSelectSceneItme.GetComponent<DoubleClikeButton>();
-				UISceneEvent component2 = mNewPanel.mCurrentSelectSceneItme.GetComponent<UISceneEvent>();
-				if (component2.callback != null)
+				UISceneEvent sceneEvent = mNewPanel.mCurrentSelectSceneItme.GetComponent<UISceneEvent>();
+				if (sceneEvent.callback != null)
 				{
-					component2.callback();
+					sceneEvent.callback();
 				}
 			}
 		}
@@ -905,11 +905,11 @@ public class PanelInterfave : UIPanel
 	private void OpenJsonData(string path)
 	{
 		base.gameObject.SetActive(false);
-		string s = File.ReadAllText(path, Encoding.Default);
-		Debug.Log(s);
-		string s2 = Tools.EncryptionAES.AESDecrypts(s, "dataSecretKey", string.Empty);
-		Debug.Log(s2);
-		JsonData jsonData = JsonMapper.ToObject(s2);
+		string encryptedJson = File.ReadAllText(path, Encoding.Default);
+		Debug.Log(encryptedJson);
+		string json = Tools.EncryptionAES.AESDecrypts(encryptedJson, "dataSecretKey", string.Empty);
+		Debug.Log(json);
+		JsonData jsonData = JsonMapper.ToObject(json);
 		DB_ProjectBean itemBean = new DB_ProjectBean();
 		itemBean.id = long.Parse(jsonData["id"].ToString());
 		itemBean.create_time = jsonData["create_time"].ToString();
@@ -991,10 +991,10 @@ public class PanelInterfave : UIPanel
 			if (list != null && list.Count > 0)
 			{
 				mUIRootManager.CreateItemScene(list);
-				int num = list[0].sceneId;
-				Constant.CURRENT_SCENEID = num;
+				int sceneId = list[0].sceneId;
+				Constant.CURRENT_SCENEID = sceneId;
 				GameManager.Instance.LoadProjectData(itemBean);
-				GameManager.Instance.LoadSceneData(dbBean.id, num);
+				GameManager.Instance.LoadSceneData(dbBean.id, sceneId);
 			}
 			mRefreshStoryBoard.DeleteData();
 			mRefreshStoryBoard.ReadData();
@@ -1051,25 +1051,25 @@ public class PanelInterfave : UIPanel
 		DirectoryInfo directoryInfo = new DirectoryInfo(project.project_patn);
 		// The picture folder beside the file is deleted and rebuilt on each save, so it holds only
 		// the shots the current data refers to.
-		string text = directoryInfo.Parent.FullName + "/picture/";
-		if (Directory.Exists(text))
+		string pictureDir = directoryInfo.Parent.FullName + "/picture/";
+		if (Directory.Exists(pictureDir))
 		{
-			Directory.Delete(text, true);
+			Directory.Delete(pictureDir, true);
 		}
-		Directory.CreateDirectory(text);
+		Directory.CreateDirectory(pictureDir);
 		List<string> picturePath = GameManager.Instance.GetPicturePath(content);
 		foreach (string item in picturePath)
 		{
-			if (IsPathInFolder(Constant.CATCHPATH_CAPTURE, item) && IsPathInFolder(text, item) && File.Exists(Constant.CATCHPATH_CAPTURE + item))
+			if (IsPathInFolder(Constant.CATCHPATH_CAPTURE, item) && IsPathInFolder(pictureDir, item) && File.Exists(Constant.CATCHPATH_CAPTURE + item))
 			{
-				File.Copy(Constant.CATCHPATH_CAPTURE + item, text + item);
+				File.Copy(Constant.CATCHPATH_CAPTURE + item, pictureDir + item);
 			}
 		}
 		// The file holds a single line of encrypted JSON, which OpenJsonData decrypts.
-		string s = Tools.EncryptionAES.AESEncrypts(content, "dataSecretKey", string.Empty);
+		string encrypted = Tools.EncryptionAES.AESEncrypts(content, "dataSecretKey", string.Empty);
 		using (StreamWriter streamWriter = new StreamWriter(project.project_patn, false, Encoding.UTF8))
 		{
-			streamWriter.WriteLine(s);
+			streamWriter.WriteLine(encrypted);
 			streamWriter.Close();
 		}
 		mTooltipPanel.SetActive(true);
@@ -1100,48 +1100,48 @@ public class PanelInterfave : UIPanel
 		openFileName.flags = 530440;
 		if (LocalDialog.GetSaveFileName(openFileName))
 		{
-			string text = openFileName.file.Split(new char[1]
+			string projectName = openFileName.file.Split(new char[1]
 			{
 				'\\'
 			})[openFileName.file.Split(new char[1]
 			{
 				'\\'
 			}).Length - 1];
-			string text2 = openFileName.file + "/" + text + ".td";
-			if (File.Exists(text2))
+			string projectFilePath = openFileName.file + "/" + projectName + ".td";
+			if (File.Exists(projectFilePath))
 			{
 				Debug.Log("已有同名文件");
 				return;
 			}
-			string text3 = openFileName.file + "/picture/";
-			if (Directory.Exists(text3))
+			string pictureDir = openFileName.file + "/picture/";
+			if (Directory.Exists(pictureDir))
 			{
-				Directory.Delete(text3, true);
+				Directory.Delete(pictureDir, true);
 			}
-			Directory.CreateDirectory(text3);
+			Directory.CreateDirectory(pictureDir);
 			List<string> picturePath = GameManager.Instance.GetPicturePath(data);
 			foreach (string item in picturePath)
 			{
-				if (IsPathInFolder(Constant.CATCHPATH_CAPTURE, item) && IsPathInFolder(text3, item) && File.Exists(Constant.CATCHPATH_CAPTURE + item))
+				if (IsPathInFolder(Constant.CATCHPATH_CAPTURE, item) && IsPathInFolder(pictureDir, item) && File.Exists(Constant.CATCHPATH_CAPTURE + item))
 				{
-					File.Copy(Constant.CATCHPATH_CAPTURE + item, text3 + item);
+					File.Copy(Constant.CATCHPATH_CAPTURE + item, pictureDir + item);
 				}
 			}
 			// The record is pointed at the new file before writing, then the file is reopened
 			// through OpenJsonData so the session matches what was saved.
 			project.isThis = "1";
-			project.project_patn = text2;
-			project.project_name = text;
+			project.project_patn = projectFilePath;
+			project.project_name = projectName;
 			GameManager.Instance.UpdateDataToProject(project);
 			Debug.Log(data);
-			string s = Tools.EncryptionAES.AESEncrypts(data, "dataSecretKey", string.Empty);
-			Debug.Log(s);
-			using (StreamWriter streamWriter = new StreamWriter(text2, false, Encoding.UTF8))
+			string encrypted = Tools.EncryptionAES.AESEncrypts(data, "dataSecretKey", string.Empty);
+			Debug.Log(encrypted);
+			using (StreamWriter streamWriter = new StreamWriter(projectFilePath, false, Encoding.UTF8))
 			{
-				streamWriter.WriteLine(s);
+				streamWriter.WriteLine(encrypted);
 				streamWriter.Close();
 			}
-			OpenJsonData(text2);
+			OpenJsonData(projectFilePath);
 		}
 	}
 
@@ -1167,40 +1167,40 @@ public class PanelInterfave : UIPanel
 			openFileName.flags = 530440;
 			if (LocalDialog.GetSaveFileName(openFileName))
 			{
-				string text = openFileName.file.Split(new char[1]
+				string projectName = openFileName.file.Split(new char[1]
 				{
 					'\\'
 				})[openFileName.file.Split(new char[1]
 				{
 					'\\'
 				}).Length - 1];
-				path = openFileName.file + "/" + text + ".td";
+				path = openFileName.file + "/" + projectName + ".td";
 				if (File.Exists(path))
 				{
 					Debug.Log("已有同名文件");
 					return;
 				}
-				string text2 = openFileName.file + "/picture/";
-				if (Directory.Exists(text2))
+				string pictureDir = openFileName.file + "/picture/";
+				if (Directory.Exists(pictureDir))
 				{
-					Directory.Delete(text2, true);
+					Directory.Delete(pictureDir, true);
 				}
-				Directory.CreateDirectory(text2);
+				Directory.CreateDirectory(pictureDir);
 				List<string> picturePath = GameManager.Instance.GetPicturePath(GetData());
 				foreach (string item in picturePath)
 				{
-					if (IsPathInFolder(Constant.CATCHPATH_CAPTURE, item) && IsPathInFolder(text2, item) && File.Exists(Constant.CATCHPATH_CAPTURE + item))
+					if (IsPathInFolder(Constant.CATCHPATH_CAPTURE, item) && IsPathInFolder(pictureDir, item) && File.Exists(Constant.CATCHPATH_CAPTURE + item))
 					{
-						File.Copy(Constant.CATCHPATH_CAPTURE + item, text2 + item);
+						File.Copy(Constant.CATCHPATH_CAPTURE + item, pictureDir + item);
 					}
 				}
 				// The pictures are copied from the current project's data before the new record is
 				// stored.
-				GameManager.Instance.SaveDataToProject(text, path, project.scene_name);
-				string s = Tools.EncryptionAES.AESEncrypts(GetData(true), "dataSecretKey", string.Empty);
+				GameManager.Instance.SaveDataToProject(projectName, path, project.scene_name);
+				string encrypted = Tools.EncryptionAES.AESEncrypts(GetData(true), "dataSecretKey", string.Empty);
 				using (StreamWriter streamWriter = new StreamWriter(path, false, Encoding.UTF8))
 				{
-					streamWriter.WriteLine(s);
+					streamWriter.WriteLine(encrypted);
 					streamWriter.Close();
 				}
 				OpenJsonData(path);

@@ -652,9 +652,9 @@ using UnityEngine.UI;
                 Debug.Log(finalhair + "" + finalcloth + "" + finalpant + "" + finalshoes + "" + finalsuit);
                 // The five part values are joined with no separator, so different combinations can
                 // form the same string. For example, 7,5,15,0,-1 gives "75150-1".
-                string a= finalhair + "" + finalcloth + "" + finalpant + "" + finalshoes + "" + finalsuit;
+                string outfitCode= finalhair + "" + finalcloth + "" + finalpant + "" + finalshoes + "" + finalsuit;
                 //假如日常或休闲退出面板时回归到默认套装，就进入
-                if (a == "75150-1" || a == "713100-1" || a == "75100-1" || a == "713150-1" || a == "617171-1" || a == "610141-1" || a == "617140-1" || a == "610171-1" || a == "610140-1" || a == "617141-1" || a == "617170-1" || a == "610170-1")
+                if (outfitCode == "75150-1" || outfitCode == "713100-1" || outfitCode == "75100-1" || outfitCode == "713150-1" || outfitCode == "617171-1" || outfitCode == "610141-1" || outfitCode == "617140-1" || outfitCode == "610171-1" || outfitCode == "610140-1" || outfitCode == "617141-1" || outfitCode == "617170-1" || outfitCode == "610170-1")
                 {
                     controller.view.popupWindow.GetComponent<Image>().enabled = false;
                     controller.view.HideUIPanel(EnumController.UIPanelType.PeopleHousePanel);

@@ -116,15 +116,15 @@ public class PersonCharacterPanel : MonoSingleton<PersonCharacterPanel>
         }
 	}
 
-    void RightPanelPosX(Vector2 v)
+    void RightPanelPosX(Vector2 clickPos)
     {
         if(m_RightClickActionPanel.transform.localPosition.x > 167)
         {
-            m_RightClickActionPanel.transform.localPosition = new Vector3(167, v.y);
+            m_RightClickActionPanel.transform.localPosition = new Vector3(167, clickPos.y);
         }
     }
     //　两个item共用的action菜单的 坐标计算
-      void RightPanelPosXandPosY(Vector2 v,float y)
+      void RightPanelPosXandPosY(Vector2 clickPos,float y)
     {
         if(m_RightClickActionPanel.transform.localPosition.x > 167) {
             m_RightClickActionPanel.transform.localPosition = new Vector3(167, y);

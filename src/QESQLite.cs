@@ -760,9 +760,9 @@ public class QESQLite : MonoBehaviour
 			dataReader.Close();
 			return 0;
 		}
-		int num = Convert.ToInt32(dataReader[0]);
+		int maxSceneId = Convert.ToInt32(dataReader[0]);
 		dataReader.Close();
-		return num;
+		return maxSceneId;
 	}
 
 	/// <summary>
@@ -1394,7 +1394,7 @@ public class QESQLite : MonoBehaviour
 	/// </summary>
 	public bool InsertDataToStoryboard(Dictionary<string, object> dict)
 	{
-		string[] array = new string[8]
+		string[] fields = new string[8]
 		{
 			"draw_path_2d",
 			"all_shot_path",
@@ -1405,12 +1405,12 @@ public class QESQLite : MonoBehaviour
 			"project_id",
 			"sig_id"
 		};
-		object[] array2 = new object[array.Length];
-		for (int i = 0; i < array.Length; i++)
+		object[] values = new object[fields.Length];
+		for (int i = 0; i < fields.Length; i++)
 		{
-			array2[i] = dict[array[i]];
+			values[i] = dict[fields[i]];
 		}
-		mSql.InsertUserData(GetStoryboardTableName(), array, array2);
+		mSql.InsertUserData(GetStoryboardTableName(), fields, values);
 		return true;
 	}
 
@@ -2034,19 +2034,19 @@ public class QESQLite : MonoBehaviour
 
 	public int SelectMaxWeightPictureData()
 	{
-		int num = 0;
+		int maxWeight = 0;
 		SqliteDataReader dataReader = mSql.SelectMaxWeightUserData(GetUserPictureTableName());
 		while (dataReader.Read())
 		{
 			if (!dataReader.IsDBNull(dataReader.GetOrdinal("MAX_WEIGHT")))
 			{
-				num = dataReader.GetInt32(dataReader.GetOrdinal("MAX_WEIGHT"));
+				maxWeight = dataReader.GetInt32(dataReader.GetOrdinal("MAX_WEIGHT"));
 			}
 		}
 		dataReader.Close();
 		// Returns the next free weight: the current max plus 1, or 1 for an empty table. For
 		// example, a max of 7 gives 8.
-		return ++num;
+		return ++maxWeight;
 	}
 
 	public void DeleteUserPicture(DB_UserDataPicture pictureData)

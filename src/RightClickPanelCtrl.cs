@@ -175,16 +175,16 @@ public class RightClickPanelCtrl : MonoBehaviour
         }
     }
 
-    private void RightPanelPosX(Vector2 v)
+    private void RightPanelPosX(Vector2 clickPos)
     {
         // 215 is the right-most local x; a menu at x = 300 is moved to x = 215 with the click's y.
         if (mRightClickPanel.transform.localPosition.x >215f)
         {
-            mRightClickPanel.transform.localPosition = new Vector2(215f, v.y);
+            mRightClickPanel.transform.localPosition = new Vector2(215f, clickPos.y);
         }
     }
 
-    private void RightPanelPosXandPosy(Vector2 v,float y)
+    private void RightPanelPosXandPosy(Vector2 clickPos,float y)
     {
         if (mRightClickPanel.transform.localPosition.x > 215f)
         {
