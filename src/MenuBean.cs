@@ -135,8 +135,7 @@ public class MenuBeanTools
         JsonData jsonRoot = JsonMapper.ToObject(data);
         JsonData menus = jsonRoot["menus"];
 
-        List<MenuBean> menuBeans = IteratorMenu(menus);
-        return menuBeans;
+        return IteratorMenu(menus);
     }
 
     /// <summary>

@@ -105,8 +105,7 @@ public class ModeManager : MonoBehaviour
                 }
 
                 QuickPictureItem quickPictureItem = controller.view.projectPanel.CreateQuickPicture(null, bean);
-                string shotpath = null;
-                shotpath = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
+                string shotpath = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
                 AsyncImageLoader.shareInstance().loadImageCached(this, shotpath, quickPictureItem.mIconImg);
             }
             if (callback != null)
@@ -138,8 +137,7 @@ public class ModeManager : MonoBehaviour
                 }
 
                 QuickPictureItem quickPictureItem = controller.view.projectPanel.CreateQuickPicture(null, bean);
-                string shotpath = null;
-                shotpath = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
+                string shotpath = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
                 AsyncImageLoader.shareInstance().loadImageCached(this, shotpath, quickPictureItem.mIconImg);
             }
 
@@ -406,8 +404,7 @@ public class ModeManager : MonoBehaviour
     }
     public DB_SigPictrureBean SelectSigPictureFromID(long id)
     {
-        DB_SigPictrureBean m_SigPictrueBean = mQESql.SelectDataFromSigPictureById(id);
-        return m_SigPictrueBean;
+        return mQESql.SelectDataFromSigPictureById(id);
     }
 
 
@@ -471,8 +468,7 @@ public class ModeManager : MonoBehaviour
                 }
                 //加载快速更新列表
                 QuickPictureItem quickPictureItem = controller.view.projectPanel.CreateQuickPicture(null, bean);
-                string shotpath = null;
-                shotpath = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
+                string shotpath = Constant.CATCHPATH_CAPTURE + bean.shot_path_3d;
                 AsyncImageLoader.shareInstance().loadImageCached(this, shotpath, quickPictureItem.mIconImg);
             }
         });
@@ -536,8 +532,7 @@ public class ModeManager : MonoBehaviour
             // The picture item's name must have at least three '_'-separated parts with a numeric
             // third part. For example, "x_y_42" gives sig_Id 42. Fewer parts throw
             // IndexOutOfRangeException and a non-number throws FormatException.
-            long pictureId = long.Parse(pictureItem.name.Split('_')[2]);
-            sb_bean.sig_Id = pictureId;
+            sb_bean.sig_Id = long.Parse(pictureItem.name.Split('_')[2]);
         }
         sb_bean.weight = weight;
         sb_bean.status = 1;

@@ -260,8 +260,7 @@ public class NewFilterPanel : UIPanel
             // shown as a toast for 2 seconds.
             controller.newFilterCommon.CheckImageAIBalanceTime2((iscontinue, info) =>
             {
-                bool isContinue = iscontinue;
-                if (!isContinue && mNowFiterBtn != "ThreeDBtn")
+                if (!iscontinue && mNowFiterBtn != "ThreeDBtn")
                 {
                     if (info == null)
                         controller.view.hintCanvas.SetFilterChargeTipPanelActive(true);
@@ -491,8 +490,7 @@ public class NewFilterPanel : UIPanel
         Debug.Log("全部渲染new");
         controller.newFilterCommon.CheckImageAIBalanceTime2((iscontinue, info) =>
         {
-            bool isContinue = iscontinue;
-            if (!isContinue && mNowFiterBtn != "ThreeDBtn")
+            if (!iscontinue && mNowFiterBtn != "ThreeDBtn")
             {
                 Debug.Log("原图渲染不需要次数校验");
                 if (info == null)

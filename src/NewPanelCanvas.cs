@@ -918,7 +918,6 @@ public class NewPanelCanvas : UIPanel
     private void SceneChooseBtnShow(bool isNeedChange, string Name)
     {
         #region 场景选择按钮
-        string mName = Name;
         for (int i = 0; i < SceneChooseList.Count; i++)
         {
             // 211/255 gives a light grey with full opacity.
@@ -927,7 +926,7 @@ public class NewPanelCanvas : UIPanel
 
         if (isNeedChange)
         {
-            switch (mName)
+            switch (Name)
             {
                 case "OutSideButton":
                     SceneChooseList[0].GetComponent<Image>().color = Color.white;

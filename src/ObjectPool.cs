@@ -45,9 +45,7 @@ public class ObjectPool
         {
             // 克隆一个
             // 扩充之后返回的对象，是激活状态的
-            GameObject go = GameObject.Instantiate(poolObj);
-
-            return go;
+            return GameObject.Instantiate(poolObj);
         }
 
         return null;

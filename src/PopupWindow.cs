@@ -96,10 +96,8 @@ public class PopupWindow : MonoBehaviour
         // occlusion brush first. The loop bounds must match the number of panels in the prefab.
         for (int i = 1; i < 6; i++)
         {
-            // The index is copied so each closure builds its own name. Here it is only used
-            // immediately, so sharing the loop variable would not matter either.
-            int I_index = i;
-            transform.Find("TwoDBrushMask/Panel" + I_index).GetComponent<Button>().onClick.AddListener(() =>
+            // The loop index is only used immediately to build the name; no closure captures it.
+            transform.Find("TwoDBrushMask/Panel" + i).GetComponent<Button>().onClick.AddListener(() =>
             {
                 controller.view.hintCanvas.ToastPanel("请先保存遮挡笔刷", 2f);
             });

@@ -328,8 +328,7 @@ public class ProjectPanelCanvas : MVCS.UIPanel
                 Constant.SELECT_QUICKPIC_CHILDINDEX = holder.transform.GetSiblingIndex();
 
                 string[] names = holder.name.Split('_');
-                long projectId = long.Parse(names[0]);
-                Constant.CURRENT_PROJECTID = projectId;
+                Constant.CURRENT_PROJECTID = long.Parse(names[0]);
                 //当前场景ID保存
                 Constant.CURRENT_SCENEID = sceneId;
 

@@ -103,8 +103,7 @@ public class QESQLite : MonoBehaviour
 			dataReader = mSql.SelectMAXIDTableData(GetSigPictureTableName());
 			while (dataReader.Read())
 			{
-				long id = (long)dataReader["ID_MAX"];
-				sigPicture.id = id;
+				sigPicture.id = (long)dataReader["ID_MAX"];
 			}
 		}
 		// When the insert succeeded, the first reader was replaced before this line runs, so only
@@ -1597,8 +1596,7 @@ public class QESQLite : MonoBehaviour
 			dataReader = mSql.SelectMAXIDTableData("animator_custom");
 			while (dataReader.Read())
 			{
-				long id = (long)dataReader["ID_MAX"];
-				sigPicture.Id = id;
+				sigPicture.Id = (long)dataReader["ID_MAX"];
 			}
 		}
 		dataReader.Close();
@@ -1687,8 +1685,7 @@ public class QESQLite : MonoBehaviour
 			dataReader = mSql.SelectMAXIDTableData("userdata_wall");
 			while (dataReader.Read())
 			{
-				long id = (long)dataReader["ID_MAX"];
-				sigPicture.Id = id;
+				sigPicture.Id = (long)dataReader["ID_MAX"];
 			}
 		}
 		dataReader.Close();
@@ -2162,11 +2159,9 @@ public class QESQLite : MonoBehaviour
 
 	private string GetDbPath(string dbName)
 	{
-		string result = string.Empty;
 		// Builds a connection string, not a file path. CATCHPATH_DB must end with a directory
 		// separator, because the name is appended straight after it.
-		result = "data source=" + Constant.CATCHPATH_DB + dbName;
-		return result;
+		return "data source=" + Constant.CATCHPATH_DB + dbName;
 	}
 
 	public string GetUserdataResourceName()

@@ -389,8 +389,7 @@ public class ReadyCommon
                             if (dblist[i].status == (int)EnumController.StoryStatus.Save && dblist[i].weight == 0)
                             {
                                 sigpic_true = true;
-                                int sceneId = dblist[i].scene_ID;
-                                Constant.CURRENT_SCENEID = sceneId;
+                                Constant.CURRENT_SCENEID = dblist[i].scene_ID;
 
                                 #region
                                 string allJson = File.ReadAllText(itemBean.project_patn, Encoding.Default);

@@ -107,8 +107,7 @@ namespace Manager
             }
             if (mItemDict.ContainsKey(uiType))
             {
-                GameObject showGameObject = mItemDict[uiType].gameObject;
-                showGo = showGameObject;
+                showGo = mItemDict[uiType].gameObject;
                 showGo.Show();
             }
             else
