@@ -154,11 +154,7 @@ namespace SuperTreeView
                 {
                     collectViewController.RequestTreeData((collectTreeDatas) =>
                     {
-                        List<TreeViewItem> oldItems = new List<TreeViewItem>(collectTreeViewItem.ChildTree.ChildTreeViewList);
-                        foreach (TreeViewItem oldItem in oldItems)
-                        {
-                            collectTreeViewItem.ChildTree.DeleteItem(oldItem);
-                        }
+                        collectTreeViewItem.Clear();
                         BuildTreeViewItem(collectTreeDatas);
                     });
                 }
