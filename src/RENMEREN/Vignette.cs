@@ -106,17 +106,10 @@ namespace RENMEREN
         {
             if (shader && shader.isSupported)
             {
-                if (!shader)
+                return new Material(shader)
                 {
-                    return null;
-                }
-                else
-                {
-                    return new Material(shader)
-                    {
-                        hideFlags = HideFlags.HideAndDontSave,
-                    };
-                }
+                    hideFlags = HideFlags.HideAndDontSave,
+                };
             }
             else
             {
