@@ -23,7 +23,6 @@ public class DragDemo : MonoBehaviour, IBeginDragHandler, IDragHandler
     {
         Vector3 globalMousePos;
         Vector2 imgSize = ((RectTransform)this.transform).sizeDelta;
-        Vector2 canvasSize = currentCavas.GetComponent<RectTransform>().sizeDelta;
         Rect canvasRect = currentCavas.GetComponent<RectTransform>().rect;
         float imgWidth = imgSize.x;
         float imgHeight = imgSize.y;
