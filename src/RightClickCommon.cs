@@ -339,18 +339,6 @@ public class RightClickCommon
                 // the saved data is applied.
                 controller.allItemControl.ResetItems(m_PasteItem);
 
-                // In this callback the saved data is applied before the position code below. Any
-                // position set from the saved data is then replaced by the mouse or offset
-                // placement.
-                if (m_CopyGameObj.tag == "Charactor")
-                {
-                    PastePersonInfo(m_PasteItem, mCopyMan, usePos);
-                }
-                else
-                {
-                    PasteItemInfo(m_PasteItem, mCopyMan, usePos);
-                }
-
                 if (PublicAttribute.mDimension == EnumController.Dimension.TWO)
                 {
                     Vector3 twoDimensionPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f);
@@ -387,6 +375,14 @@ public class RightClickCommon
                 TransformCommand trsanformCommand1 = new TransformCommand(m_PasteItem.transform, m_PasteItem.transform.position, m_PasteItem.transform.localRotation, m_PasteItem.transform.localScale);
                 trsanformCommand1.DestoryTras();
                 controller.commandManager.AddCommand(trsanformCommand1);
+                if (m_CopyGameObj.tag == "Charactor")
+                {
+                    PastePersonInfo(m_PasteItem, mCopyMan, usePos);
+                }
+                else
+                {
+                    PasteItemInfo(m_PasteItem, mCopyMan, usePos);
+                }
             });
         }
         else
