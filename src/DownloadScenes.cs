@@ -63,8 +63,8 @@ public class DownloadScenes : MonoBehaviour {
             for (int i = 0; i < assetBeanList.Count; i++)
             {
                 mBean = MonoSingleton<Manager.GameManager>.Instance.GetResourceName(assetBeanList[i].Name);
-                Debug.Log(mBean.ResourceType);
-                if (mBean == null && !mBean.ResourceType.Equals(ResourceType.Scene))
+                Debug.Log(mBean?.ResourceType);
+                if (mBean == null || !mBean.ResourceType.Equals(((int)ResourceType.Scene).ToString()))
                 {
                     Debug.Log("未下载！");
                 }
