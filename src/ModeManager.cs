@@ -537,10 +537,10 @@ public class ModeManager : MonoBehaviour
         sb_bean.weight = weight;
         sb_bean.status = 1;
         sb_bean.project_Id = Constant.CURRENT_PROJECTID;
-        // Here the new row is inserted first and weights are increased from its weight afterwards.
-        // The other overload does these two steps in the opposite order.
-        mQESql.InsertDataToStoryboard(sb_bean);
+        // Stored weights are shifted before the new row is inserted, as in the other overload, so
+        // the shift only touches rows that already exist.
         mQESql.IncreaseStoryboardWeight(Constant.CURRENT_PROJECTID, sb_bean.weight);
+        mQESql.InsertDataToStoryboard(sb_bean);
         //获取控制组件更新信息
         if (storyboardGo)
         {

@@ -1635,11 +1635,10 @@ namespace Manager
             bean.weight = weight;
             bean.status = 1;
             bean.project_Id = Constant.CURRENT_PROJECTID;
-            mQESql.InsertDataToStoryboard(bean);
-            // Here the row is inserted before later weights are increased. The QuickPictureItem
-            // overload does it the other way round, so whether the new row is itself shifted
-            // depends on the query.
+            // Later weights are increased before the row is inserted, as in the QuickPictureItem
+            // overload, so the new row is not shifted itself.
             mQESql.IncreaseStoryboardWeight(Constant.CURRENT_PROJECTID, bean.weight);
+            mQESql.InsertDataToStoryboard(bean);
             if (storyboardGo)
             {
                 storyboardGo.GetComponent<StoryboardItem>().SetStoryboardBean(bean);
