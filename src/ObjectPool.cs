@@ -45,7 +45,9 @@ public class ObjectPool
         {
             // 克隆一个
             // 扩充之后返回的对象，是激活状态的
-            return GameObject.Instantiate(poolObj);
+            GameObject go = GameObject.Instantiate(poolObj);
+            poolObjs.Add(go);
+            return go;
         }
 
         return null;
