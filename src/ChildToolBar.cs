@@ -156,7 +156,7 @@ public class ChildToolBar : UIPanel
     void Update()
     {
        // The label is looked up only once the tree has more than two children, and then kept;
-       // renaming before that throws in Btn_Rename.
+       // renaming before that leaves the label as it is.
        if (IconText == null && TestParent.childCount > 2)
        {
             IconText = transform.parent.Find("ProjectPanel/TreeScrollView/Viewport/TreeView/ItemPrefab1(Clone)/Icon/Text").GetComponent<Text>();
@@ -208,7 +208,8 @@ public class ChildToolBar : UIPanel
     void Btn_Rename(string content)
     {
         InputFieldEvent.Rename(content);
-        IconText.text = content;
+        if (IconText != null)
+            IconText.text = content;
     }
 
     void Btn_CloseRename()
