@@ -158,6 +158,8 @@ namespace MVCS
                     // The next command down is only used if it is also a binding. That older
                     // binding's saved transforms are applied to the objects of the binding just
                     // popped.
+                    if (commandStack.Count == 0)
+                        return;
                     baseCommand = commandStack.Peek();
                     if (baseCommand.CommandDescribe == "绑定")
                     {
