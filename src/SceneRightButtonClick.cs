@@ -46,10 +46,12 @@ public class SceneRightButtonClick : MonoBehaviour, IPointerClickHandler
                             // If it was the only scene, nothing is reloaded after the recycle.
                             if (i == 0 && scenebeanlist.Count > 1)
                             {
+                                Constant.CURRENT_SCENEID = scenebeanlist[i + 1].sceneId;
                                 controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, scenebeanlist[i + 1].sceneId, controller.controllerCommon.LoadLastSnapshot);
                             }
                             else if (i > 0)
                             {
+                                Constant.CURRENT_SCENEID = scenebeanlist[i - 1].sceneId;
                                 controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, scenebeanlist[i - 1].sceneId, controller.controllerCommon.LoadLastSnapshot);
                             }
                         }
@@ -127,10 +129,12 @@ public class SceneRightButtonClick : MonoBehaviour, IPointerClickHandler
                             controller.controllerCommon.OnRecycle();
                             if (i == 0 && scenebeanlist.Count > 1)
                             {
+                                Constant.CURRENT_SCENEID = scenebeanlist[i + 1].sceneId;
                                 controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, scenebeanlist[i + 1].sceneId, controller.controllerCommon.LoadLastSnapshot);
                             }
                             else if(i>0)
                             {
+                                Constant.CURRENT_SCENEID = scenebeanlist[i - 1].sceneId;
                                 controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, scenebeanlist[i - 1].sceneId, controller.controllerCommon.LoadLastSnapshot);
                             }
                         }

@@ -74,10 +74,12 @@ public class TreeSceneRightButton : MonoBehaviour, IPointerClickHandler
                                 controller.controllerCommon.OnRecycle();
                                 if (i == 0 && scenebeanlist.Count > 1)
                                 {
+                                    Constant.CURRENT_SCENEID = scenebeanlist[i + 1].sceneId;
                                     controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, scenebeanlist[i + 1].sceneId, controller.controllerCommon.LoadLastSnapshot);
                                 }
                                 else if (i > 0)
                                 {
+                                    Constant.CURRENT_SCENEID = scenebeanlist[i - 1].sceneId;
                                     controller.mode.LoadSceneData(Constant.CURRENT_PROJECTID, scenebeanlist[i - 1].sceneId, controller.controllerCommon.LoadLastSnapshot);
                                 }
                             }

@@ -401,7 +401,8 @@ public class ProjectTests : IDisposable
     }
 
     // A scene is renamed from its tree row's right-click menu, the project by double-clicking its
-    // row; deleting another scene drops it from the project and its shots from the order.
+    // row; deleting another scene drops it from the project and its shots from the order; deleting
+    // the open scene makes its neighbour the current one.
     [Fact]
     public void RenameAndDeleteScenes()
     {
@@ -431,6 +432,16 @@ public class ProjectTests : IDisposable
         Click(Row(id), "ClickButton", 2);
         Rename(id, 0, "新项目名");
         Assert.Equal("新项目名", C.mode.GetDataToProject(id).project_name);
+        Assert.Equal(second, Constant.CURRENT_SCENEID);
+
+        C.newScene.ShowNewSceneWindow();
+        int third = Constant.CURRENT_SCENEID;
+        EngineLoop.Step();
+        TreeSceneRightButton open = Row(id, third).Find("ClickButton").GetComponent<TreeSceneRightButton>();
+        open.OnPointerClick(right);   // the menu, still open from the rename, closes
+        open.OnPointerClick(right);
+        Click(C.view.projectPanel.transform, "RightPanel/Btn_Delete");
+        Click(C.view.hintCanvas.transform, "hintPanel/newWindo/btnConserve");
         Assert.Equal(second, Constant.CURRENT_SCENEID);
     }
 
