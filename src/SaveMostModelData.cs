@@ -44,6 +44,7 @@ public class SaveMostModelData
                 jsonArr.Add(itemJson);
                 
             });
+            json["data"] = jsonArr;
 
             modelData = json.ToJson();
         }
