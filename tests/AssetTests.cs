@@ -418,6 +418,15 @@ public class AssetTests
         ProgramBoot.RunUntil(() => PeopleTree() == "服装");
         Assert.StartsWith("2-", folder.Id);
 
+        // The folder lists its own category's favourites, also when another category's root was clicked last.
+        string added = null;
+        C.stores.DataStoreAdd((int)CollectType.People, "战士", "{}", folder.Id, new System.Collections.Generic.Dictionary<string, byte[]> { { "cover.jpg", new byte[] { 1 } } }, r => added = r);
+        ProgramBoot.RunUntil(() => added != null);
+        Click(tree.ChildTreeViewList.Last(r => r.Id == ((int)CollectType.Action).ToString()), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        ProgramBoot.Settle();
+        Click(folder, UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        ProgramBoot.RunUntil(() => Content(EnumController.AssetType.Collect).Find(LitJson.JsonMapper.ToObject(added)["result"].ToString()) != null);
+
         Click(folder, UnityEngine.EventSystems.PointerEventData.InputButton.Right);
         menu.Find("Rename").GetComponent<Button>().onClick.Invoke();
         folder.transform.Find("InputField").GetComponent<InputField>().onEndEdit.Invoke("戏服");

@@ -24,8 +24,7 @@ namespace SuperTreeView
        
 
         /// <summary>
-        /// dictTreeData holds only the three category roots. Clicking a root also makes it the
-        /// current root, whose Type chooses the collection for later folder clicks.
+        /// dictTreeData holds only the three category roots.
         /// </summary>
         protected override void SelectItemTextName(TreeViewItem item)
         {
@@ -42,8 +41,7 @@ namespace SuperTreeView
             }
             else
             {
-                // A folder uses the Type of the last clicked root, not the root above it. Before
-                // any root has been clicked, rootTreeViewItem is whatever the base class holds.
+                // A folder uses the Type of its root, which the click made current.
                 CollectType collectType = (CollectType)int.Parse(rootTreeViewItem.Type);
                 string nameId = item.Id;
                 collectViewController.LoadCollectData(collectType, string.Empty, nameId,
@@ -55,6 +53,17 @@ namespace SuperTreeView
             }
            
            
+        }
+
+        /// <summary>
+        /// A click on a row makes the root above it current: its Type chooses the collection, and
+        /// the menu's edits save its tree.
+        /// </summary>
+        protected override void OnItemCustomEvent(TreeViewItem item, CustomEvent customEvent, object param = null)
+        {
+            rootTreeViewItem = item;
+            while (rootTreeViewItem.ParentTreeItem != null) rootTreeViewItem = rootTreeViewItem.ParentTreeItem;
+            base.OnItemCustomEvent(item, customEvent, param);
         }
 
         public override void InitView()
