@@ -174,7 +174,8 @@ public class AssetTests
         return content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
     }
 
-    // Choosing "植物" in the props tree lists the built-in assets of that category (the master database's) as tiles.
+    // Choosing "植物" in the props tree lists the built-in assets of that category (the master database's) as tiles;
+    // a row chooses the category its label names.
     [Fact]
     public void CategoryClickListsItsAssets()
     {
@@ -182,6 +183,8 @@ public class AssetTests
         Click(PropsRow("植物"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
         ProgramBoot.RunUntil(() => Shown(Content(EnumController.AssetType.OutsideView)).Contains("盆栽"));
         Assert.Equal("植物", C.view.rightPanelCanvas.ButStr);
+        Click(PropsRow("其他食物"), UnityEngine.EventSystems.PointerEventData.InputButton.Left);
+        Assert.Equal("其他食物", C.view.rightPanelCanvas.ButStr);
     }
 
     // The download-state toggles filter the listed chairs (a built-in one and the server's undownloaded one),

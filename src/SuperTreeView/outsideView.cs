@@ -382,7 +382,7 @@ namespace SuperTreeView
 
             TreeViewItem categers58 = categery_sixth.ChildTree.AppendItem("ItemPrefab1", null);
             script = categers58.GetComponent<ItemScript2>();
-            script.SetItemInfo("Favorite", "其它食物");
+            script.SetItemInfo("Favorite", "其他食物");
             categers5_length = script.mSelectImg.GetComponent<RectTransform>().gameObject;
             categers5_length.GetComponent<RectTransform>().sizeDelta = new Vector2(43f, 10f);
 
