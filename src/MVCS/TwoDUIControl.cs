@@ -106,8 +106,8 @@ namespace MVCS
             Debug.Log("加载");
           
             GameObject generatGo = GeneratGameobject("Background");
-            generatGo.GetComponent<Transform>().rotation = new Quaternion(0, 0, 0, 0);
             if (generatGo == null) return;//弄一个null可以进入，另外一个不能进入，就直接判断
+            generatGo.GetComponent<Transform>().rotation = new Quaternion(0, 0, 0, 0);
             // The pool may hand back the same object that is already the background. It is only
             // destroyed when a different object replaced it.
             if (generatGo != nowBGGameObj && nowBGGameObj != null)
