@@ -198,6 +198,8 @@ namespace Manager
 		public void RegisterSuccess (string phone, string pwd)
 		{
 			ShowToast ("注册成功");
+			// Marked only now, so RegisterPanel refuses codes for a number once it is registered.
+			PlayerPrefs.SetString (phone, phone);
 			ShowUIPanel (LoginUIPanelType.LoginPanel);
 			input_Phone.text = phone;
 			input_Password.text = pwd;

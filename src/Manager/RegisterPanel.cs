@@ -172,8 +172,6 @@ namespace Manager
                 mLoginUIPanel.ShowToast("号码已经被注册过！");
                 return true;
             }
-            else
-                PlayerPrefs.SetString(set_phonenum, set_phonenum);
 
             System.DateTime dt = DateTime.Now;
 
