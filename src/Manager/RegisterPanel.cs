@@ -184,7 +184,8 @@ namespace Manager
                 file.CreateText().Close();
                 file.CreationTimeUtc = dto.UtcDateTime;
                 UnityEngine.Debug.Log("第一次创建" + file.CreationTimeUtc);
-                string filetime = file.CreationTime.ToString();
+                // Month/day/year in every culture, so the second part is the day that limitTime holds.
+                string filetime = file.CreationTime.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 char[] separator = { '/' };
                 string[] substrings = filetime.Split(separator);
                 UnityEngine.Debug.Log(substrings[1]);
