@@ -1625,13 +1625,15 @@ public class QESQLite : MonoBehaviour
 
 	public void SelectFullAData(long id, Action<string> callback)
 	{
-		SqliteDataReader dataReader = mSql.SelectLimitData("animator_custom", id);
+		// The row is found by its id: SelectLimitData filters on shot columns this table lacks.
+		SqliteDataReader dataReader = mSql.SelectFullTableData("animator_custom");
 		string text = string.Empty;
 		while (dataReader.Read())
 		{
-			// Reads a column named "json", while the insert and update write "jsonData".
-			// GetOrdinal throws if the name does not exist.
-			text = dataReader.GetString(dataReader.GetOrdinal("json"));
+			if (dataReader.GetInt64(dataReader.GetOrdinal("id")) == id)
+			{
+				text = dataReader.GetString(dataReader.GetOrdinal("jsonData"));
+			}
 		}
 		dataReader.Close();
 		if (callback != null)
