@@ -1715,11 +1715,15 @@ public class QESQLite : MonoBehaviour
 
 	public void SelectFullAWallData(long id, Action<string> callback)
 	{
-		SqliteDataReader dataReader = mSql.SelectLimitData("userdata_wall", id);
+		// Found by its id, as the animator entries are. Nothing writes a wall's jsonData: NULL reads as empty.
+		SqliteDataReader dataReader = mSql.SelectFullTableData("userdata_wall");
 		string text = string.Empty;
 		while (dataReader.Read())
 		{
-			text = dataReader.GetString(dataReader.GetOrdinal("json"));
+			if (dataReader.GetInt64(dataReader.GetOrdinal("id")) == id)
+			{
+				text = dataReader["jsonData"].ToString();
+			}
 		}
 		dataReader.Close();
 		if (callback != null)
