@@ -370,10 +370,9 @@ public class ChildToolBar : UIPanel
         }
         else
         {
-            if (GameManager.Instance.Toorbarselect)
+            // A selection without a BaseItem leaves the label as it is.
+            if (GameManager.Instance.Toorbarselect && GameManager.Instance.Toorbarselect.GetComponent<BaseItem>())
             {
-                // Assumes the single selection has a BaseItem; without one this throws every
-                // frame.
                 if (GameManager.Instance.Toorbarselect.GetComponent<BaseItem>().CanDrag == false)
                 {
                     btn_LockAndUnLock_Text.text = "解锁";
