@@ -976,6 +976,10 @@ public class PanelInterfave : UIPanel
 					dB_SigPictrureBean.weight = int.Parse(jsonData["data"][j]["weight"].ToString());
 					dB_SigPictrureBean.isLink = int.Parse(jsonData["data"][j]["isLink"].ToString());
 					dB_SigPictrureBean.dimension = int.Parse(jsonData["data"][j]["dimension"].ToString());
+					dB_SigPictrureBean.dispatch = ToolsCommon.GetJsonString(jsonData["data"][j], "dispatch");
+					dB_SigPictrureBean.movement = ToolsCommon.GetJsonString(jsonData["data"][j], "movement");
+					dB_SigPictrureBean.dialogue = ToolsCommon.GetJsonString(jsonData["data"][j], "dialogue");
+					dB_SigPictrureBean.time = ToolsCommon.GetJsonString(jsonData["data"][j], "time");
 					GameManager.Instance.SaveSigPictureNullDB(dB_SigPictrureBean);
 					// A shot picture is copied only when its name stays inside both the source
 					// picture folder and the capture folder, and the source file exists.
