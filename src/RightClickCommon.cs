@@ -270,9 +270,21 @@ public class RightClickCommon
                         //判断是否点击到地面，如果没有则按照以前的规则
                         if (PublicAttribute.isHitGroud)
                         {
-                            // With no ground hit, the pooled object keeps whatever position
-                            // Allocate gave it. This branch has no offset fallback.
                             m_PasteItem.transform.position = new Vector3(RightClickPanelCtrl.mMouseSpacePos.x, RightClickPanelCtrl.mMouseSpacePos.y, RightClickPanelCtrl.mMouseSpacePos.z);
+                        }
+                        else
+                        {
+                            MeshFilter filter = m_CopyGameList[i].GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>();
+                            if (filter)
+                            {
+                                Vector3 size = m_CopyGameList[i].GetComponentInChildren<ItemStatesControl>().GetComponent<MeshFilter>().mesh.bounds.size;
+                                float colliderSize = (size.x) * m_CopyGameList[i].transform.lossyScale.x;
+                                m_PasteItem.transform.position = new Vector3(m_CopyGameList[i].transform.position.x + colliderSize + 0.1f, m_CopyGameList[i].transform.position.y, m_CopyGameList[i].transform.position.z);
+                            }
+                            else
+                            {
+                                m_PasteItem.transform.position = new Vector3(RightClickPanelCtrl.mMouseSpacePos.x, RightClickPanelCtrl.mMouseSpacePos.y, RightClickPanelCtrl.mMouseSpacePos.z);
+                            }
                         }
                     }
                     m_PasteItem.transform.SetParent(controller.mode.m_ObjectPool.transform, false);

@@ -477,5 +477,7 @@ public class EditingTests
         Menu("Paste");
         Assert.NotNull(At(new Vector3(-0.9f, 0, 2)));
         Assert.NotNull(At(new Vector3(3.1f, 0, 2)));
+        Toolbar("Btn_Paste");   // the toolbar's paste too
+        Assert.Equal(2, C.objectPool.mParent.Cast<Transform>().Count(t => t.gameObject.activeSelf && (t.position - new Vector3(3.1f, 0, 2)).magnitude < 0.01f));
     }
 }
