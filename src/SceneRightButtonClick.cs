@@ -69,9 +69,10 @@ public class SceneRightButtonClick : MonoBehaviour, IPointerClickHandler
         delectBtnClick.gameObject.Hide();
     }
 
-    private void Update()
+    private void LateUpdate()
     {
         // Any left-button release hides the button, so it only stays visible until the next click.
+        // This runs after the event system's Update, so a click on the button itself is handled first.
         if (Input.GetMouseButtonUp(0))
         {
             if (delectBtnClick.gameObject.activeSelf)
