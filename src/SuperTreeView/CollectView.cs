@@ -24,7 +24,8 @@ namespace SuperTreeView
        
 
         /// <summary>
-        /// dictTreeData holds only the three category roots.
+        /// dictTreeData holds only the three category roots. Clicking a root also makes it the
+        /// current root.
         /// </summary>
         protected override void SelectItemTextName(TreeViewItem item)
         {
@@ -41,8 +42,8 @@ namespace SuperTreeView
             }
             else
             {
-                // A folder uses the Type of its root, which the click made current.
-                CollectType collectType = (CollectType)int.Parse(rootTreeViewItem.Type);
+                // A folder is given its root's Type when it is made, so it chooses its own collection.
+                CollectType collectType = (CollectType)int.Parse(item.Type);
                 string nameId = item.Id;
                 collectViewController.LoadCollectData(collectType, string.Empty, nameId,
                      (responce) =>
@@ -56,14 +57,14 @@ namespace SuperTreeView
         }
 
         /// <summary>
-        /// A click on a row makes the root above it current: its Type chooses the collection, and
-        /// the menu's edits save its tree.
+        /// A right-click makes the root above the row current, so the menu's edits save that root's
+        /// tree.
         /// </summary>
-        protected override void OnItemCustomEvent(TreeViewItem item, CustomEvent customEvent, object param = null)
+        protected override void RightSelectItemTextName(TreeViewItem item)
         {
             rootTreeViewItem = item;
             while (rootTreeViewItem.ParentTreeItem != null) rootTreeViewItem = rootTreeViewItem.ParentTreeItem;
-            base.OnItemCustomEvent(item, customEvent, param);
+            base.RightSelectItemTextName(item);
         }
 
         public override void InitView()
